@@ -1,0 +1,67 @@
+namespace Common.Extensions
+{
+	using System;
+	using System.Globalization;
+	using Pelravel.MobileServices;
+	
+	public static class DateTimeExtensions
+	{
+		public static string ToShortDateString(this DateTime tmp)
+		{
+			return tmp.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
+		}
+
+		public static string GetFullDateString(this DateTime tmp)
+		{
+			return tmp.ToString(CrossGlobalization.Current.FullDateTimePattern);
+		}
+
+		public static string GetRENTADEXFormatString(this DateTime tmp)
+		{
+			// ToUniversalTime treats an Unspecified kind as local, so only Local or Unspecified
+			// input is shifted here.
+			return tmp.ToUniversalTime().ToString("yyyy-MM-dd-HH-mm-ss");
+		}
+		public static string GetRENTADEXUpdateFormatString(this DateTime tmp)
+		{
+            // Invariant culture keeps the month/day order and the AM/PM designator fixed whatever
+            // the phone's language.
+            return tmp.ToUniversalTime().ToString("MM/dd/yyyy h:mm:ss tt", CultureInfo.InvariantCulture);
+		}
+		public static string GetZuluTimeForRequest(this DateTime tmp)
+		{
+			// The value is written as is, with no conversion, so the caller must pass a time
+			// already in UTC for the Z suffix to hold.
+			return tmp.ToString("yyyy-MM-ddTHH:mm:ssZ");
+		}		
+
+		public static DateTime LocalToUtc(this DateTime? tmp)
+		{
+			if (!tmp.HasValue)
+			{
+				throw new ArgumentException();
+			}
+
+			// The stored kind is overwritten, so a value already marked Utc is still read as local
+			// and shifted.
+			return DateTime.SpecifyKind(tmp.Value, DateTimeKind.Local).ToUniversalTime();
+		}
+
+		public static DateTime UtcToLocal(this DateTime tmp)
+		{
+			return UtcToLocal((DateTime?)tmp);
+		}
+
+		public static DateTime UtcToLocal(this DateTime? tmp)
+		{
+			if (!tmp.HasValue)
+			{
+				throw new ArgumentException();
+			}
+
+			// Forces Utc kind first; otherwise an Unspecified value would be read as local and not
+			// shifted.
+			return DateTime.SpecifyKind(tmp.Value, DateTimeKind.Utc).ToLocalTime();
+		}
+	}
+}

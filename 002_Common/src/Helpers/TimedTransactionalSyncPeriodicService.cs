@@ -1,0 +1,80 @@
+using Common.Extensions;
+using Common.PeriodicServices;
+using Common.Sync;
+using Common.WebService;
+using Pelravel.MobileServices;
+using System.Threading.Tasks;
+
+namespace Common.Helpers
+{
+    /// <summary>
+    /// Runs the transactional data sync through SyncDataController, and starts only when
+    /// AppSettings.UseNewSync is true.
+    /// </summary>
+    public class TimedTransactionalSyncPeriodicService : PeriodicService
+    {
+        private static TimedTransactionalSyncPeriodicService _instance;
+
+        public TimedTransactionalSyncPeriodicService() => ServiceName = "Timed Transactional Data Backgound Sync Service";
+
+        public static TimedTransactionalSyncPeriodicService Instance => _instance ?? (_instance = new TimedTransactionalSyncPeriodicService());
+
+        public override bool IsAbleToRun => true;
+
+        protected override async Task RunAction()
+        {
+            if (!ConnectivityHelper.Instance.CanSendAPIRequests)
+            {
+                ShowLocalNotification();
+            }
+            else
+            {
+                // The version call runs first as a server probe. A server error goes to
+                // HandleUnauthorizedException and skips this run.
+                var response = await RENTADEXService.Instance.GetCompanySystemVersion().ConfigureAwait(false);
+
+                if (response?.EncounteredInternalServerError == true)
+                {
+                    HandleUnauthorizedException();
+                    return;
+                }
+
+                // Waits up to 5 × 15 s = 75 s for a running sync to finish. If it is still
+                // running, this run is skipped.
+                var tries = 5;
+                while (SyncDataController.Instance.SyncRunning && tries > 0)
+                {
+                    await Task.Delay(15000);
+                    tries--;
+                }
+
+                if (!SyncDataController.Instance.SyncRunning)
+                {
+                    await SyncDataController.Instance.RunTransactionalDataSync(CurrentServiceTechId, true, true);
+                }
+            }
+        }
+
+        protected override Task<bool> StartAction() => Task.FromResult(AppSettings.UseNewSync);
+
+        /// <summary>
+        /// Returns true when nothing was running, otherwise SyncRunning as read right after
+        /// StopSyncing.
+        /// </summary>
+        protected override Task<bool> StopAction()
+        {
+            if (SyncDataController.Instance.SyncRunning)
+            {
+                SyncDataController.Instance.StopSyncing();
+                return Task.FromResult(SyncDataController.Instance.SyncRunning);
+            }
+            return Task.FromResult(true);
+        }
+
+        private void ShowLocalNotification()
+        {
+            if (AppSettings.DisplayOnSyncSkipped)
+                CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(6, LLR.Instance.MobileAutoSyncSkippedTitle, LLR.Instance.MobileAutoSyncSkippedBody, imageIconName: ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Common.Models.Generated
+{
+	/// <summary>
+	/// Reads a CompanyNoteType and its notes from server JSON. CanWrite is false, so writing falls
+	/// back to default serialization.
+	/// </summary>
+	public class CompanyNoteType_JsonConverter : Newtonsoft.Json.JsonConverter
+	{
+		public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			serializer.Serialize(writer, value, typeof(CompanyNoteType));
+		}
+		
+		/// <summary>
+		/// Any token other than StartObject gives null with the reader unmoved. On success the
+		/// reader stops on EndObject.
+		/// </summary>
+		public override object ReadJson(Newtonsoft.Json.JsonReader reader, System.Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
+		{
+			if (reader.TokenType != Newtonsoft.Json.JsonToken.StartObject)
+			{
+				return null;
+			}
+		
+			var model = new CompanyNoteType();
+			var memberName = String.Empty;
+			while (reader.Read() && reader.TokenType == Newtonsoft.Json.JsonToken.PropertyName)
+			{
+				switch (memberName = reader.Value.ToString())
+				{
+					case "CodeNumber":
+						model.CodeNumber = reader.ReadAsString();
+						break;
+					case "Comments":
+						model.Comments = reader.ReadAsString();
+						break;
+					case "CreatedDateTime":
+						model.CreatedDateTime = (reader.ReadAsDateTime() ?? new DateTime());
+						break;
+					case "CreatedUserId":
+						model.CreatedUserId = (reader.ReadAsInt32() ?? default(System.Int32));
+						break;
+					case "Id":
+						model.Id = (reader.ReadAsInt32() ?? default(System.Int32));
+						break;
+					case "IsDeleted":
+						model.IsDeleted = (reader.ReadAsBoolean() ?? default(System.Boolean));
+						break;
+					case "SortOrder":
+						model.SortOrder = (reader.ReadAsInt32() ?? default(System.Int32));
+						break;
+					case "Value":
+						model.Value = reader.ReadAsString();
+						break;
+					case "CompanyNote":
+						// Steps onto StartArray first. A JSON null leaves the list null, and each
+						// note may nest this type again.
+						reader.Read();
+						model.CompanyNote = serializer.Deserialize<System.Collections.Generic.List<CompanyNote>>(reader);
+						break;
+					default:
+						// The prefix match is case-sensitive. ReadAsString throws on an object or
+						// array, and a repeated key overwrites.
+						if (memberName.StartsWith("UDF"))
+						{
+							model.UserDefinedValuesFromServer[memberName] = reader.ReadAsString();
+						}
+						else
+						{
+							// If we don't recognize the property, advance to the next item
+							reader.Skip();
+						}
+						break;
+				}
+			}
+			return model;
+		}
+		
+		public override Boolean CanConvert(System.Type objectType)
+		{
+			return (objectType == typeof(CompanyNoteType));
+		}
+		
+		public override Boolean CanWrite
+		{
+			get
+			{
+				return false;
+			}
+		}
+	}
+	
+}

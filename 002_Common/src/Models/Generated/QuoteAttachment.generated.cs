@@ -1,0 +1,51 @@
+using System;
+using Common.Library;
+using Common.Models;
+
+namespace Common.Models.Generated
+{
+	/// <summary>
+	/// This join row ties one attachment to one quote, and both ids are required.
+	/// </summary>
+	[Newtonsoft.Json.JsonConverter(typeof(QuoteAttachment_JsonConverter))]
+	public class QuoteAttachment : ModelEntity
+	{
+		#region SQLite.PrimaryKey
+
+		[SQLite.PrimaryKey]
+		public override int Id { get; set; }
+
+		#endregion
+
+		#region ModelEntity (override)
+
+		public override DateTime CreatedDateTime { get; set; }
+		public override int CreatedUserId { get; set; }
+		public override DateTime LastUpdatedDateTime { get; set; }
+		public override int LastUpdatedUserId { get; set; }
+		public override DateTime? DeletedDateTime { get; set; }
+		public override bool IsDeleted { get; set; }
+
+		#endregion
+
+		#region ForeignKey
+
+		[Required][ForeignKey] public int? AttachmentId { get; set; }
+		[Required][ForeignKey] public int? QuoteId { get; set; }
+
+		#endregion // ForeignKey
+
+		#region Properties
+
+		#endregion // Properties
+
+		#region SQLite.Ignore
+
+		/// <summary>
+		/// Only the attachment side has a navigation object; the quote is reached through QuoteId.
+		/// </summary>
+		[SQLite.Ignore] public Attachment Attachment { get; set; }
+
+		#endregion // SQLite.Ignore
+	} // QuoteAttachment
+} // Common.Models.Generated

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using MobileCommon;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Common.Models.Generated
+{
+	/// <summary>
+	/// Reads a UserDefinedValueQuoteLine from server JSON, for reading only.
+	/// </summary>
+	public class UserDefinedValueQuoteLine_JsonConverter : JsonConverter
+	{
+		public override void WriteJson(JsonWriter writer, Object value, JsonSerializer serializer)
+		{
+			serializer.Serialize(writer, value, typeof(UserDefinedValueQuoteLine));
+		}
+
+		public override Object ReadJson(JsonReader reader, Type objectType, Object existingValue, JsonSerializer serializer)
+		{
+			// Returns null for JSON null or any token other than an object start.
+			if (reader.TokenType != JsonToken.StartObject) { return null; }
+			var model = new UserDefinedValueQuoteLine();
+			var key = String.Empty;
+
+			// The loop ends with the reader on EndObject, as Newtonsoft expects.
+			while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
+			{
+				key = reader.Value.ToString();
+
+				switch (key)
+				{
+					case "CreatedDateTime":
+						model.CreatedDateTime = reader.ReadAsDateTime().GetValueOrDefault();
+						break;
+					case "CreatedUserId":
+						// Null or missing numbers become 0 through GetValueOrDefault.
+						model.CreatedUserId = reader.ReadAsInt32().GetValueOrDefault();
+						break;
+					case "Id":
+						model.Id = reader.ReadAsInt32().GetValueOrDefault();
+						break;
+					case "IsDeleted":
+						model.IsDeleted = reader.ReadAsBoolean().GetValueOrDefault();
+						break;
+					case "RecordId":
+						model.RecordId = reader.ReadAsInt32().GetValueOrDefault();
+						break;
+					case "SignatureId":
+						model.SignatureId = reader.ReadAsInt32();
+						break;
+					case "UserDefinedFieldId":
+						model.UserDefinedFieldId = reader.ReadAsInt32().GetValueOrDefault();
+						break;
+					case "UserDefinedListValueId":
+						model.UserDefinedListValueId = reader.ReadAsInt32();
+						break;
+					case "Value":
+						model.Value = reader.ReadAsString();
+						break;
+					case "Signature":
+						// Step onto the value so Deserialize does not start on the property name.
+						reader.Read();
+						model.Signature = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Signature>(reader);
+						break;
+					case "UserDefinedField":
+						reader.Read();
+						model.UserDefinedField = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<UserDefinedField>(reader);
+						break;
+					case "UserDefinedListValue":
+						reader.Read();
+						model.UserDefinedListValue = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<UserDefinedListValue>(reader);
+						break;
+					default:
+						// UDF-prefixed extras are kept as text, with repeats overwriting earlier
+						// ones. Other unknown keys are skipped whole.
+						if (key.StartsWith("UDF"))
+							model.UserDefinedValuesFromServer[key] = reader.ReadAsString();
+						else
+							reader.Skip();
+						break;
+				}
+			}
+
+			return model;
+		}
+
+		public override Boolean CanConvert(Type objectType)
+		{
+			return objectType == typeof(UserDefinedValueQuoteLine);
+		}
+
+		public override Boolean CanWrite => false;
+	}
+}

@@ -1,0 +1,73 @@
+using Common.Helpers;
+using Common.Models;
+using Common.WebService;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.Extensions;
+
+namespace Common.Sync
+{
+    /// <summary>
+    /// Sends one integration message per queued inspection-result notification, then clears the
+    /// queue.
+    /// </summary>
+    public class OrderLineSendInspectionIntegrationComponent : BaseSyncComponent
+    {
+        #region override
+
+
+        public override async Task Run(CancellationToken ct)
+        {
+            var operation = SettingsAbstraction.Instance.MobileCompletedInspectionIntegrationMessageConfig;
+
+            // Without a configured integration operation the queue is kept, so notifications wait
+            // until one is set.
+            if (operation == null)
+                return;
+
+            // get all OrderLineInspectionResultNotification rows
+            var olirns = await DM.CDB.Table<OrderLineInspectionResultNotification>().ToListAsync().ConfigureAwait(false);
+
+            if (!olirns.Any())
+                return;
+
+            var tasks = new List<Task>();
+
+            foreach (var item in olirns)
+            {
+                // Each sent operation gets its own copy because the clone below keeps the next Id
+                // from overwriting one still being sent.
+                operation.Id = item.InspectionResultId;
+
+                // enqueue task for send integration message
+                tasks.Add(RENTADEXService.Instance.SendIntegrationUpdateEntity(operation));
+
+                // Clone for replacing item instead recreation.
+                operation = operation.Clone() as IntegrationOperation;
+
+                // wait before sending next request
+                var delay = (SettingsAbstraction.Instance?.MobileDelayBetweenSameRequestsInSeconds ?? 0.05);
+                // A missing, zero or negative delay falls back to 0.05 s, so each send is followed
+                // by a wait of at least 50 ms.
+                if (delay <= 0)
+                {
+                    delay = 0.05;
+                }
+                await Task.Delay((int)(1000 * delay)).ConfigureAwait(false);
+            }
+
+            // remove all OrderLineInspectionResultNotification rows
+            tasks.Add(DM.CDB.DeleteAllAsync(olirns));
+
+            // The rows are deleted alongside the sends rather than after them, so a failed send
+            // does not keep its notification for retry.
+            await Task.WhenAll(tasks).ConfigureAwait(false);
+        }
+
+        #endregion
+    }
+}

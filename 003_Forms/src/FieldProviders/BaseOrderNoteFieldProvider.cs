@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Extensions;
+using Common.Helpers;
+using Common.Models.Generated;
+using Common.WebService;
+using Forms.Providers;
+using Forms.ViewModels;
+using ViewModels;
+
+namespace Forms.FieldProviders
+{
+
+    public class BaseOrderNoteFieldProvider : IOrderNoteFieldProvider
+    {
+        public virtual async Task<IEnumerable<IPropertyCellViewModel>> GetCellViewModels(OrderNote obj, IEnumerable<NoteType> noteTypes, Employee createdUser, List<FieldVisibilitySettings> visibilitySettings, bool isRichTextNoteType)
+        {
+            var viewmodels = new List<IPropertyCellViewModel>();
+            // Returns an empty list when the user lacks the view-all right or the note is null;
+            // nothing is initialised or reset then.
+            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.View, RightState.All) && obj != null)
+            {
+                CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderNote));
+                bool canEdit;
+                // Editing needs a plain-text note written by the logged-in user, plus either the
+                // edit-all right or the edit-self right on a note with a negative id.
+                if (!isRichTextNoteType
+                    && createdUser != null
+                    && RENTADEXService.Instance.LoggedInUserId == createdUser.UserId
+                    && (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.All) || (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.Self) && obj.Id < 0)))
+                    canEdit = true;
+                else
+                    canEdit = false;
+                // When the settings list is null or has no match, the setting passed on is null
+                // and GetShowOnMobile decides whether the cell shows.
+                var createdBySettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(Employee) && x.FieldName == nameof(Employee.FullName));
+                if (createdBySettings.GetShowOnMobile())
+                {
+                    // The author cell is built in an Employee session; a missing author uses id 0
+                    // and the deleted-user label.
+                    CellProvider.Instance.InitalizeForPropertySession(createdUser?.Id ?? 0, nameof(Employee));
+                    viewmodels.Add(CellBuilder.Build(createdBySettings, () => CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUser), sortOrder: 10, required: false, useSeperator: false, imageSize: 50, isEditable: true, noBorder: canEdit));
+                    // Switches back to the note's session so the cells that follow are keyed to
+                    // the note.
+                    CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderNote));
+                }
+
+                var createdDateSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.MobileCreatedDateTime));
+                if (createdDateSettings.GetShowOnMobile())
+                {
+                    // Prefers the mobile creation time and falls back to the server creation time
+                    // before converting to local time.
+                    DateTime? dateToShow = (obj.MobileCreatedDateTime ?? obj.CreatedDateTime);
+                    viewmodels.Add(CellBuilder.Build(createdDateSettings, () => CellProvider.Instance.GetDisplayString(nameof(OrderNote.CreatedDateTime), dateToShow.UtcToLocal().ToString()), sortOrder: 100, required: false, useSeperator: true, imageSize: 50, isEditable: true, noBorder: true));
+                }
+
+                var noteTypeSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.NoteTypeId));
+                if (noteTypeSettings.GetShowOnMobile())
+                {
+                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, required: false, isEditable: false, noBorder: false, title: LLR.Instance.NoteType, valueHandler: new NoteTypeValueHandler()), sortOrder: 20, required: true, useSeperator: true, imageSize: 50, isEditable: true, noBorder: canEdit));
+                }
+
+                var contentsSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.Contents));
+                if (contentsSettings.GetShowOnMobile())
+                {
+                    // Rich-text contents get a web cell with no visibility-setting wrapper and no
+                    // edit check.
+                    if (isRichTextNoteType)
+                    {
+                        var webViewCell = CellProvider.Instance.GetWebCell(obj.Contents, nameof(OrderNote.Contents), null);
+                        webViewCell.SortOrder = 30;
+                        viewmodels.Add(webViewCell);
+                    }
+                    else
+                    {
+                        viewmodels.Add(CellBuilder.Build(contentsSettings, () =>
+                        {
+                            var contentsCell = CellProvider.Instance.GetParsableString(nameof(OrderNote.Contents), obj.Contents, SettingsAbstraction.Instance.MobileOrderNoteParsingRegex, -1, null, new NoteValueHandler());
+                            contentsCell.Required = true;
+                            contentsCell.IsEditable = true;
+                            return contentsCell;
+                        }, sortOrder: 30, required: true, useSeperator: true, imageSize: 50, isEditable: true, noBorder: canEdit));
+                    }
+                }
+                // Clears the property session once every cell has been built.
+                CellProvider.Instance.ResetPropertySession();
+            }
+            return viewmodels;
+        }
+    }
+}

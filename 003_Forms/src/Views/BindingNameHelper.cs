@@ -1,0 +1,16 @@
+namespace Forms.Views
+{
+    public class BindingNameHelper
+    {
+        /// <summary>
+        /// Names of view-model properties, kept as constants so bindings change if the properties
+        /// are renamed.
+        /// </summary>
+        public const string SelectedItem = nameof(ViewModels.DocumentAddViewModel.SelectedItem);
+        public const string Contents = nameof(ViewModels.DocumentAddViewModel.Contents);
+
+        public BindingNameHelper()
+        {
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using Xamarin.Forms;
+using ViewModels;
+
+namespace Forms.Views
+{
+    public class EntityPropertySliderCell : CustomPropertyCellBase
+    {
+        /// <summary>
+        /// Caption text is rebuilt from the slider value on every change, so the label is not bound
+        /// to a view-model title.
+        /// </summary>
+        protected Slider SliderItem;
+        string _titleFormatString = "{0}";
+        
+        public EntityPropertySliderCell()
+        {
+            // The base binding on DisplayName is dropped here; otherwise it would overwrite the
+            // formatted caption set in OnSliderValueChanged.
+            DisplayName.RemoveBinding(Label.TextProperty);                                     
+
+            SliderItem = new Slider();
+            AddChild(SliderItem);
+        }
+        
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Binding and handler are attached only while visible and detached on disappearing, so
+            // a recycled cell never updates a record it no longer shows.
+            SliderItem.SetBinding(Slider.ValueProperty, "Value");
+            SliderItem.ValueChanged += OnSliderValueChanged;
+        }
+
+        protected override void OnDisappearing()
+        {
+            SliderItem.RemoveBinding(Slider.ValueProperty);
+            SliderItem.ValueChanged -= OnSliderValueChanged;
+	        base.OnDisappearing();
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+
+            if (!(BindingContext is EntitySliderCellViewModel bindingContext))
+            {
+                return;
+            }
+
+            // Maximum is set before Minimum so that raising both above the old range never leaves
+            // Minimum above Maximum for a moment.
+            SliderItem.Maximum = bindingContext.MaxValue;
+            SliderItem.Minimum = bindingContext.MinValue;
+
+            // A null or empty title keeps the previous format, "{0}" at first, which shows just
+            // the number.
+            if (!string.IsNullOrEmpty(bindingContext.Title))
+            {
+                _titleFormatString = bindingContext.Title;
+            }
+           
+            // Sets the caption once for the new context, since ValueChanged only fires when the
+            // value actually changes. The old value of 0 is ignored.
+            OnSliderValueChanged(null, new ValueChangedEventArgs(0, bindingContext.GetValueOrDefault()));
+        }
+
+        void OnSliderValueChanged(object sender, ValueChangedEventArgs e)
+        {
+            // The value is truncated, not rounded: 4.9 with format "Level {0}" shows "Level 4".
+            DisplayName.Text = string.Format(_titleFormatString, (int)e.NewValue);
+        }
+    }
+}

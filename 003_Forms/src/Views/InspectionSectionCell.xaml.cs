@@ -1,0 +1,60 @@
+using Forms.Converters;
+using Forms.ViewModels;
+using MobileCommon;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Forms.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InspectionSectionCell : ViewCell
+    {
+        static BoolToLineBreakModeConverter _wrapConverter = new BoolToLineBreakModeConverter();
+        /// <summary>
+        /// Static, so the two colors are read from the app resources once, when this type is first
+        /// used; the app's resources must already hold both keys by then.
+        /// </summary>
+        static BoolToColorConverter _backgroundConverter = new BoolToColorConverter
+        {
+            NegativeColor = ((Color)MobileApp.CurrentApp.Resources["ServiceProMidnightGray"]).ToHex(),
+            PositiveColor = ((Color)MobileApp.CurrentApp.Resources["ServiceProSearchGray"]).ToHex(),
+        };
+
+        public InspectionSectionCell()
+        {
+            InitializeComponent();
+            InfoButton.Margin = new Thickness(10, 0, 0, 0);
+            InfoButton.SetDynamicResource(Button.TextColorProperty, "DefaultSelectableColor");
+            // Shading follows IsCollapsed through the converter, so it updates whenever the view
+            // model raises the change.
+            GridLayout.SetBinding(VisualElement.BackgroundColorProperty, nameof(InspectionSectionResultViewModel.IsCollapsed), BindingMode.Default, _backgroundConverter);
+            SectionLabel.SetBinding(Label.LineBreakModeProperty, nameof(InspectionSectionResultViewModel.WordWrap), BindingMode.Default, _wrapConverter);
+            SectionLabel.SetDynamicResource(Label.TextColorProperty, "SecondaryTextColor");
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+
+            // A binding context that is not a section view model, including null, leaves the
+            // current title and commands in place.
+            if (BindingContext is InspectionSectionResultViewModel vm == false)
+            {
+                return;
+            }
+
+            // The title is set once here, not bound, so later changes to Title are not shown.
+            SectionLabel.Text = vm.Title;
+
+            var labelTapRecognizer = new TapGestureRecognizer();
+            labelTapRecognizer.Command = vm.LabelCommand;
+            SectionLabel.GestureRecognizers.Add(labelTapRecognizer);
+
+            InfoButton.Command = vm.NoteCommand;
+
+            var tapRecognizer = new TapGestureRecognizer();
+            tapRecognizer.Command = vm.CollapseCommand;
+            GridLayout.GestureRecognizers.Add(tapRecognizer);
+        }
+    }
+}

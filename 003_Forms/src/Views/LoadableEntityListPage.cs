@@ -1,0 +1,34 @@
+using Common.Helpers;
+using Forms.Tabs;
+using Pelravel.Localization.Interfaces;
+using Newtonsoft.Json;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using ViewModels;
+using ViewModels.Interfaces;
+using ViewModels.Interfaces.Queue;
+using ViewModels.Models;
+
+
+namespace Forms.Views
+{
+	public class LoadableEntityListPage : EntityListPage
+    {
+        protected ActivityIndicator LoadingIndicator;
+
+        public LoadableEntityListPage(ListViewCachingStrategy caching) : base(caching)
+        {
+            LoadingIndicator = new ActivityIndicator
+            {
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center
+            };
+            // The spinner's running state and its visibility are both bound to IsLoading, so it
+            // shows only while loading and takes no space otherwise.
+            LoadingIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(ViewModel.IsLoading));
+            LoadingIndicator.SetBinding(IsVisibleProperty, nameof(ViewModel.IsLoading));
+            // Row 3 of the content grid, column 0; the picker page puts its buttons in row 4.
+            ContentLayout.Children.Add(LoadingIndicator, 0, 3);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Pelravel.MobileServices.Abstractions
+{
+    /// <summary>
+    /// Severity used by IAnalytics.Report, which defaults to Warning.
+    /// </summary>
+    public enum ExceptionLevel
+    {
+        Warning,
+        Error,
+        Critical
+    }
+}

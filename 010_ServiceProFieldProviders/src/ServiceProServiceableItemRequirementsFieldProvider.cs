@@ -1,0 +1,20 @@
+using Services;
+using Services.Resources;
+using Forms.FieldProviders;
+using Forms.Providers;
+using Forms.ViewModels;
+using Telerik.XamarinForms.DataControls.ListView;
+
+namespace ServicePro.FieldProviders
+{
+    /// <summary>
+    /// Internal, unlike most providers here, so it cannot be referenced from outside this assembly.
+    /// </summary>
+    class ServiceProServiceableItemRequirementsFieldProvider : BaseServiceableItemRequirementsFieldProvider
+    {
+        public ServiceProServiceableItemRequirementsFieldProvider()
+          : base()
+        {
+        }
+    }
+}
