@@ -118,7 +118,7 @@ namespace Pelravel.CustomForms.Droid
             // DateAndTime begins with the date dialog, and its positive handler then opens the
             // time dialog.
             if (Element.PickerMode == DateTimePickerMode.Date ||
-                Element.PickerMode == DateTimePickerMode.DateAndTime)
+                Element.PickerMode == DateTimePickerMode.DateTime)
             {
                 ShowDatePicker(date);
             }

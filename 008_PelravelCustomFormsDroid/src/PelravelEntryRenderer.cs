@@ -60,7 +60,7 @@ namespace Pelravel.CustomForms.Droid
 
                 // Suggestions are disabled for non-default case modes so predictive text cannot
                 // bypass the case filter.
-                if (Element.CaseSensitivity != CaseSensitivity.Default)
+                if (Element.CaseSensitivity != CaseSensitivity.Normal)
                     Control.InputType = Android.Text.InputTypes.TextFlagNoSuggestions;
 
                 Control.SetTextColor(Element.TextColor.ToAndroid());

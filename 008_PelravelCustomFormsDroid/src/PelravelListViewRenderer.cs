@@ -56,7 +56,7 @@ namespace Pelravel.CustomForms.Droid
 
                 switch (Element.ScrollToOnItemSourceChange)
                 {
-                    case ScrollTo.Unknown:
+                    case ScrollTo.None:
                         break;
 
                     case ScrollTo.Top:
@@ -146,11 +146,11 @@ namespace Pelravel.CustomForms.Droid
             // fling.
             if (currentScrollState == ScrollState.Idle && scrollState != ScrollState.Idle)
             {
-                Element.ScrollStarted?.Invoke(Element, new ScrolledEventArgs(_hasFlingOccured));
+                Element.ScrollStarted?.Invoke(Element, new ScrolledEventArgs(_hasFlingOccured, _isScrollingUp));
             }
             else if (currentScrollState != ScrollState.Idle && scrollState == ScrollState.Idle)
             {
-                Element.ScrollCompleted?.Invoke(Element, new ScrolledEventArgs(_hasFlingOccured));
+                Element.ScrollCompleted?.Invoke(Element, new ScrolledEventArgs(_hasFlingOccured, _isScrollingUp));
                 _isScrollingUp = null;
             }
 

@@ -30,7 +30,7 @@ namespace Forms.Converters
                 case Uppercase: return CaseSensitivity.Uppercase;
                 // Unknown codes, null and lowercase "u" or "l" all fall back to Anything, since
                 // matching is exact.
-                case Anything: default: return CaseSensitivity.Anything;
+                case Anything: default: return CaseSensitivity.Normal;
             }
         }
         public static string Convert(CaseSensitivity value)
@@ -40,7 +40,7 @@ namespace Forms.Converters
                 case CaseSensitivity.Lowercase: return Lowercase;
                 case CaseSensitivity.Uppercase: return Uppercase;
                 // Any value outside the three named ones is stored as "A".
-                case CaseSensitivity.Anything: default: return Anything;
+                case CaseSensitivity.Normal: default: return Anything;
             }
         }
     }

@@ -40,7 +40,7 @@ namespace Forms.ViewModels
         public string TextFontFamily => FontIconHelper.Instance.SolidFont;
         public bool DisplayCellButton => true;
         public ICommand CellButtonCommand => NoteCommand;
-        public CaseSensitivity TextCaseSensitivity => CaseSensitivity.Upper;
+        public CaseSensitivity TextCaseSensitivity => CaseSensitivity.Uppercase;
         public string ValueAsNullable { get => ValueAsString; set => ValueAsString = value; }
         public bool AllowNegativeValue { get; private set; }
         public double Max { get; private set; }

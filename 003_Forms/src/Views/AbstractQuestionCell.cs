@@ -1,3 +1,4 @@
+using Pelravel.CustomForms.Converters;
 using Forms.Controls;
 using ViewModels.Interfaces;
 using Xamarin.Forms;

@@ -1,3 +1,4 @@
+using Pelravel.CustomForms.Converters;
 using Autofac;
 using Common.Helpers;
 using Pelravel.CustomForms;

@@ -73,7 +73,7 @@ namespace Forms.Views
                 // Setter touches EntityListView, so it must only be set after the constructor has
                 // created the list.
                 EntityListView.ScrollToOnItemSourceChange =
-                    _scrollToTopOnReload ? ScrollTo.FirstItem : ScrollTo.MaintainPosition;
+                    _scrollToTopOnReload ? ScrollTo.Top : ScrollTo.None;
             }
         }
 

@@ -1,3 +1,4 @@
+using Pelravel.CustomForms.Converters;
 using Forms.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,3 +1,4 @@
+using Pelravel.CustomForms.Converters;
 using Forms.Converters;
 using Forms.ViewModels;
 using MobileCommon;

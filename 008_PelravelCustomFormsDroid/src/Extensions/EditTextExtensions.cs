@@ -38,18 +38,18 @@ namespace Pelravel.CustomForms.Droid.Extensions
       else if (maxLengthFilter != null)
         filters.Add(maxLengthFilter);
 
-      // With Default casing or monitoring off, caseFilter is set to null. Removing null does
+      // With Normal casing or monitoring off, caseFilter is set to null. Removing null does
       // nothing, so the filter already there is kept.
-      if (shouldEnableCaseMonitoring && casing != CaseSensitivity.Default)
+      if (shouldEnableCaseMonitoring && casing != CaseSensitivity.Normal)
       {
         filters.Remove(caseFilter);
 
         switch (casing)
         {
-          case CaseSensitivity.AllLower:
+          case CaseSensitivity.Lowercase:
             caseFilter = new InputFilterAllLower();
             break;
-          case CaseSensitivity.AllUpper:
+          case CaseSensitivity.Uppercase:
             caseFilter = new InputFilterAllCaps();
             break;
         }

@@ -138,7 +138,7 @@ namespace Pelravel.CustomForms.Droid.Fragments
             // values.
             if (_element.PrimaryMaxInputLength > 0)
             {
-                _primaryEntry.SetInputFilters(_element.PrimaryMaxInputLength, CaseSensitivity.Ignore, false);
+                _primaryEntry.SetInputFilters(_element.PrimaryMaxInputLength, CaseSensitivity.Normal, false);
             }
 
             if (!string.IsNullOrEmpty(_element.PrimaryPlaceHolder))
@@ -151,7 +151,7 @@ namespace Pelravel.CustomForms.Droid.Fragments
             _secondaryEntry = view.FindViewById<EditText>(Resource.Id.SISecondaryEntry);
             if (_element.SecondaryMaxInputLength > 0)
             {
-                _secondaryEntry.SetInputFilters(_element.SecondaryMaxInputLength, CaseSensitivity.Ignore, false);
+                _secondaryEntry.SetInputFilters(_element.SecondaryMaxInputLength, CaseSensitivity.Normal, false);
             }
 
             if (!string.IsNullOrEmpty(_element.SecondaryPlaceHolder))

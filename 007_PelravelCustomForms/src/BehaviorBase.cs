@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
 
-namespace Forms
+namespace Pelravel.CustomForms
 {
 	/// <summary>
 	/// Contains common methods for behaviors.

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using Xamarin.Forms;
 
-namespace Forms
+namespace Pelravel.CustomForms.Converters
 {
 	/// <summary>
 	/// Value converter that converts from a boolean to WordWrap (true) or TailTruncation (false). For details:
