@@ -64,5 +64,13 @@ namespace Pelravel.MobileServices
             }
             return _response.Task;
         }
+
+        /// <summary>
+        /// The settings screen sends no data back; a return through the URL completes the request.
+        /// </summary>
+        public override void ProcessResponseUrlAction(string url)
+        {
+            _response?.TrySetResult(new SettingsResponse());
+        }
     }
 }

@@ -1,10 +1,58 @@
-// Stand-in for Mono.Android's Android.Content: only the members the parts call.
+// Stand-in for Mono.Android's Android.Content: only the members the parts call. Contexts share one
+// device: its system services, package manager and resources; intents carry their data for real.
 using System;
+using System.Collections.Generic;
+using Android.Content.PM;
+using Android.Content.Res;
 
 namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
+        public const string AlarmService = "alarm";
+        public const string LocationService = "location";
+        public const string NotificationService = "notification";
+
+        static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+        static readonly PackageManager packageManager = new PackageManager();
+        static readonly Resources resources = new Resources();
+        static string packageName;
+
+        /// <summary>The app's package name (its manifest's); the app head or the device side sets it.</summary>
+        public string PackageName
+        {
+            get => packageName;
+            set => packageName = value;
+        }
+
+        public PackageManager PackageManager => packageManager;
+
+        public Resources Resources => resources;
+
+        /// <summary>One instance of each system service for the whole device.</summary>
+        public Java.Lang.Object GetSystemService(string name)
+        {
+            lock (services)
+            {
+                if (!services.TryGetValue(name, out var service))
+                {
+                    service = name switch
+                    {
+                        AlarmService => new Android.App.AlarmManager(),
+                        LocationService => new Android.Locations.LocationManager(),
+                        NotificationService => new Android.App.NotificationManager(),
+                        _ => null,
+                    };
+                    services[name] = service;
+                }
+                return service;
+            }
+        }
+
+        /// <summary>The stand-in has no other apps or screens to show: the request is taken and dropped.</summary>
+        public virtual void StartActivity(Intent intent)
+        {
+        }
     }
 
     public class ContextWrapper : Context
@@ -13,5 +61,150 @@ namespace Android.Content
 
     public class ContextThemeWrapper : ContextWrapper
     {
+    }
+
+    [Flags]
+    public enum ActivityFlags
+    {
+        GrantReadUriPermission = 0x1,
+        ResetTaskIfNeeded = 0x200000,
+        NewTask = 0x10000000,
+    }
+
+    public class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(string pkg, string cls)
+        {
+            PackageName = pkg;
+            ClassName = cls;
+        }
+
+        public string PackageName { get; }
+
+        public string ClassName { get; }
+    }
+
+    public class Intent : Java.Lang.Object
+    {
+        public const string ActionDefault = "android.intent.action.VIEW";
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        readonly List<string> categories = new List<string>();
+
+        public Intent()
+        {
+        }
+
+        public Intent(string action)
+        {
+            Action = action;
+        }
+
+        public Intent(string action, Android.Net.Uri uri)
+        {
+            Action = action;
+            Data = uri;
+        }
+
+        public Intent(Context packageContext, Type type)
+        {
+            ComponentType = type;
+        }
+
+        public Intent(Context packageContext, Java.Lang.Class cls) : this(packageContext, cls.Type)
+        {
+        }
+
+        public string Action { get; private set; }
+
+        public Android.Net.Uri Data { get; private set; }
+
+        public string Type { get; private set; }
+
+        public ActivityFlags Flags { get; private set; }
+
+        public ICollection<string> Categories => categories;
+
+        public ComponentName Component { get; private set; }
+
+        /// <summary>The managed class an explicit intent names (stand-in only).</summary>
+        public Type ComponentType { get; }
+
+        public Intent SetAction(string action)
+        {
+            Action = action;
+            return this;
+        }
+
+        public Intent SetData(Android.Net.Uri data)
+        {
+            Data = data;
+            return this;
+        }
+
+        public Intent SetDataAndType(Android.Net.Uri data, string type)
+        {
+            Data = data;
+            Type = type;
+            return this;
+        }
+
+        public Intent SetComponent(ComponentName component)
+        {
+            Component = component;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public Intent AddCategory(string category)
+        {
+            categories.Add(category);
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtra(string name, bool value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value as string : null;
+
+        public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var value) && value is bool b ? b : defaultValue;
+
+        /// <summary>The device's system apps handle every settings and view action.</summary>
+        public ComponentName ResolveActivity(PackageManager pm) => Component ?? new ComponentName("android", Action);
+    }
+
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+        public abstract void OnReceive(Context context, Intent intent);
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; }
+
+        public string Label { get; set; }
     }
 }
