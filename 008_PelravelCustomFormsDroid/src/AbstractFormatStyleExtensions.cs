@@ -1,7 +1,5 @@
 using Java.Text;
 
-using Pelravel.CustomForms.Forms.Fields;
-
 using NativeDateFormat = Java.Text.DateFormat;
 
 namespace Pelravel.CustomForms.Droid
@@ -24,7 +22,7 @@ namespace Pelravel.CustomForms.Droid
 			}
 		}
 
-		public static NativeDateFormat GetNativeFormatter(AbstractFormatStyle dateStyle, AbstractFormatStyle timeStyle)
+		public static NativeDateFormat GetNativeFormatter(this AbstractFormatStyle dateStyle, AbstractFormatStyle timeStyle)
 		{
 			// Starts as Short date plus Short time, which is what comes back when both styles are
 			// None.

@@ -9,6 +9,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelBoxView), typeof(Pelravel.CustomForms.Droid.PelravelBoxViewRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -16,6 +16,7 @@ using Button = Xamarin.Forms.Button;
 using ButtonRenderer = Xamarin.Forms.Platform.Android.AppCompat.ButtonRenderer;
 using Color = Xamarin.Forms.Color;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelButton), typeof(Pelravel.CustomForms.Droid.PelravelButtonRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -9,6 +9,7 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using AColor = Android.Graphics.Color;
 using Color = Xamarin.Forms.Color;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelCheckBox), typeof(Pelravel.CustomForms.Droid.PelravelCheckBoxRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

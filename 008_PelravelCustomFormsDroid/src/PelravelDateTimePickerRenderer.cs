@@ -14,6 +14,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelDateTimePicker), typeof(Pelravel.CustomForms.Droid.PelravelDateTimePickerRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -12,6 +12,7 @@ using AColor = Android.Graphics.Color;
 using AView = Android.Views.View;
 using Size = Xamarin.Forms.Size;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelEditor), typeof(Pelravel.CustomForms.Droid.PelravelEditorRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

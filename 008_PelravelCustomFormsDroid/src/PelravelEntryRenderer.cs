@@ -8,6 +8,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelEntry), typeof(Pelravel.CustomForms.Droid.PelravelEntryRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

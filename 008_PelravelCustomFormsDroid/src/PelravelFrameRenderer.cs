@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Views;
-using AndroidX.Core.View;
 using AndroidX.Fragment.App;
 using Pelravel.CustomForms.Droid;
 using Pelravel.CustomForms;

@@ -1,6 +1,7 @@
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using Pelravel.CustomForms;
 using Pelravel.CustomForms.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Android.Content;
 using Android.Graphics;
+using Pelravel.CustomForms;
 using Pelravel.CustomForms.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

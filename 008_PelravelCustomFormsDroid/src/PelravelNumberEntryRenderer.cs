@@ -9,6 +9,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelNumberEntry), typeof(Pelravel.CustomForms.Droid.PelravelNumberEntryRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

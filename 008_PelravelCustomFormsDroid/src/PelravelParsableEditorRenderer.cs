@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Timer = Java.Util.Timer;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelParsableEditor), typeof(Pelravel.CustomForms.Droid.PelravelParsableEditorRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -19,6 +19,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelPicker), typeof(Pelravel.CustomForms.Droid.PelravelPickerRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

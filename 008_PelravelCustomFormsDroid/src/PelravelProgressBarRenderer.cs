@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;
 using Android.Content;

@@ -11,6 +11,7 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using AndroidX.Core.Graphics.Drawable;
 using Android.OS;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelSwitch), typeof(Pelravel.CustomForms.Droid.PelravelSwitchRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -11,6 +11,7 @@ using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Java.Lang;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelTabbedPage), typeof(Pelravel.CustomForms.Droid.PelravelTabbedRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
 	/// <summary>

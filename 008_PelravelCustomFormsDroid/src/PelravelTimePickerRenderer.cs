@@ -8,7 +8,9 @@ using Pelravel.CustomForms.Droid.Dialogs;
 using Pelravel.CustomForms.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using TimePicker = Xamarin.Forms.TimePicker;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelTimePicker), typeof(Pelravel.CustomForms.Droid.PelravelTimePickerRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

@@ -8,6 +8,7 @@ using Pelravel.CustomForms.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelWebView), typeof(Pelravel.CustomForms.Droid.PelravelWebViewRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>

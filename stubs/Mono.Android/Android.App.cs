@@ -11,6 +11,37 @@ namespace Android.App
 {
     public class Activity : ContextThemeWrapper
     {
+        FragmentManager fragmentManager;
+
+        /// <summary>The intent that started the activity; the app head's launcher intent by default.</summary>
+        public Intent Intent { get; set; } = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+
+        /// <summary>True for the first activity of its task, which the stand-in's one activity is.</summary>
+        public bool IsTaskRoot { get; set; } = true;
+
+        public bool IsFinishing { get; private set; }
+
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
+
+        public Android.Views.IWindowManager WindowManager { get; } = new WindowManagerImplementation();
+
+        /// <summary>The view that has the focus in the activity's content, if any.</summary>
+        public Android.Views.View CurrentFocus => Content?.FindFocus();
+
+        /// <summary>The activity's content view.</summary>
+        public Android.Views.ViewGroup Content { get; set; }
+
+        public FragmentManager FragmentManager => fragmentManager ??= new FragmentManager(this);
+
+        public void Finish()
+        {
+            IsFinishing = true;
+        }
+
+        class WindowManagerImplementation : Java.Lang.Object, Android.Views.IWindowManager
+        {
+            public Android.Views.Display DefaultDisplay { get; } = new Android.Views.Display();
+        }
     }
 
     public class Application : ContextWrapper
@@ -205,5 +236,204 @@ namespace Android.App
 
         /// <summary>The notifications in the shade, by id (stand-in only).</summary>
         public IReadOnlyDictionary<int, Notification> Shown => shown;
+    }
+
+    /// <summary>A window shown over the activity. Dismissing or cancelling it tells the fragment that showed
+    /// it and the DismissEvent handlers.</summary>
+    public class Dialog : Java.Lang.Object, IDialogInterface
+    {
+        /// <summary>The dialogs on screen, oldest first: what the device shows over the activity.</summary>
+        public static IList<Dialog> Showing { get; } = new List<Dialog>();
+
+        public Dialog(Context context)
+        {
+            Context = context;
+        }
+
+        public Context Context { get; }
+
+        public string Title { get; private set; }
+
+        public bool IsShowing { get; private set; }
+
+        public bool Cancelable { get; private set; } = true;
+
+        public bool CanceledOnTouchOutside { get; private set; }
+
+        public Android.Views.View ContentView { get; set; }
+
+        internal IDialogInterfaceOnDismissListener Listener { get; set; }
+
+        public event EventHandler DismissEvent;
+
+        public void SetTitle(string title)
+        {
+            Title = title;
+        }
+
+        public void SetCancelable(bool flag)
+        {
+            Cancelable = flag;
+        }
+
+        public void SetCanceledOnTouchOutside(bool cancel)
+        {
+            CanceledOnTouchOutside = cancel;
+        }
+
+        public virtual void Show()
+        {
+            if (IsShowing)
+                return;
+            IsShowing = true;
+            Showing.Add(this);
+        }
+
+        public void Dismiss()
+        {
+            if (!IsShowing)
+                return;
+            IsShowing = false;
+            Showing.Remove(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+            Listener?.OnDismiss(this);
+        }
+
+        public void Cancel()
+        {
+            (Listener as IDialogInterfaceOnCancelListener)?.OnCancel(this);
+            Dismiss();
+        }
+
+        public T FindViewById<T>(int id) where T : Android.Views.View => ContentView?.FindViewById<T>(id);
+    }
+
+    /// <summary>A dialog with a title, a message or view and up to three buttons; a button click runs its
+    /// handler and dismisses the dialog.</summary>
+    public class AlertDialog : Dialog
+    {
+        internal readonly Dictionary<DialogButtonType, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons
+            = new Dictionary<DialogButtonType, (string, EventHandler<DialogClickEventArgs>)>();
+        readonly Dictionary<int, Android.Widget.Button> shownButtons = new Dictionary<int, Android.Widget.Button>();
+
+        public AlertDialog(Context context) : base(context)
+        {
+        }
+
+        /// <summary>The items of a list dialog; a tap on one runs ItemsHandler with its position.</summary>
+        public string[] Items { get; internal set; }
+
+        internal EventHandler<DialogClickEventArgs> ItemsHandler { get; set; }
+
+        /// <summary>The buttons exist once the dialog is shown, as on Android.</summary>
+        public override void Show()
+        {
+            foreach (var button in buttons)
+            {
+                var view = new Android.Widget.Button(Context) { Text = button.Value.Text };
+                var which = button.Key;
+                view.Click += (sender, e) =>
+                {
+                    button.Value.Handler?.Invoke(this, new DialogClickEventArgs((int)which));
+                    Dismiss();
+                };
+                shownButtons[(int)which] = view;
+            }
+            base.Show();
+        }
+
+        public Android.Widget.Button GetButton(int whichButton) => shownButtons.TryGetValue(whichButton, out var button) ? button : null;
+
+        public void ClickItem(int which)
+        {
+            ItemsHandler?.Invoke(this, new DialogClickEventArgs(which));
+            Dismiss();
+        }
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly AlertDialog dialog;
+
+            public Builder(Context context)
+            {
+                dialog = new AlertDialog(context);
+            }
+
+            public Builder SetTitle(string title)
+            {
+                dialog.SetTitle(title);
+                return this;
+            }
+
+            public Builder SetView(Android.Views.View view)
+            {
+                dialog.ContentView = view;
+                return this;
+            }
+
+            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
+            {
+                dialog.Items = items;
+                dialog.ItemsHandler = handler;
+                return this;
+            }
+
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(DialogButtonType.Positive, text, handler);
+
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetButton(DialogButtonType.Positive, Android.Resource.String.Text(textId), handler);
+
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(DialogButtonType.Negative, text, handler);
+
+            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetButton(DialogButtonType.Negative, Android.Resource.String.Text(textId), handler);
+
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(DialogButtonType.Neutral, text, handler);
+
+            Builder SetButton(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
+            {
+                dialog.buttons[which] = (text, handler);
+                return this;
+            }
+
+            public AlertDialog Create() => dialog;
+        }
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        internal FragmentManager(Activity activity)
+        {
+            Activity = activity;
+        }
+
+        internal Activity Activity { get; }
+    }
+
+    public class Fragment : Java.Lang.Object
+    {
+        public Activity Activity { get; internal set; }
+    }
+
+    /// <summary>Shows the dialog its OnCreateDialog builds; the dialog's cancel and dismiss come back to it.</summary>
+    public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
+    {
+        public Dialog Dialog { get; private set; }
+
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
+
+        public void Show(FragmentManager manager, string tag)
+        {
+            Activity = manager?.Activity;
+            Dialog = OnCreateDialog(null);
+            Dialog.Listener = this;
+            Dialog.Show();
+        }
+
+        public virtual void OnCancel(IDialogInterface dialog)
+        {
+        }
+
+        public virtual void OnDismiss(IDialogInterface dialog)
+        {
+        }
     }
 }

@@ -26,4 +26,14 @@ namespace Android.Content.PM
                 .SetComponent(new ComponentName(packageName, packageName));
         }
     }
+
+    public enum ScreenOrientation
+    {
+        Unspecified = -1,
+        Landscape = 0,
+        Portrait = 1,
+        Sensor = 4,
+        ReverseLandscape = 8,
+        ReversePortrait = 9,
+    }
 }

@@ -10,6 +10,7 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string AlarmService = "alarm";
+        public const string InputMethodService = "input_method";
         public const string LocationService = "location";
         public const string NotificationService = "notification";
 
@@ -41,6 +42,7 @@ namespace Android.Content
                         AlarmService => new Android.App.AlarmManager(),
                         LocationService => new Android.Locations.LocationManager(),
                         NotificationService => new Android.App.NotificationManager(),
+                        InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
                         _ => null,
                     };
                     services[name] = service;
@@ -88,6 +90,8 @@ namespace Android.Content
     {
         public const string ActionDefault = "android.intent.action.VIEW";
         public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
@@ -169,6 +173,8 @@ namespace Android.Content
             return this;
         }
 
+        public bool HasCategory(string category) => categories.Contains(category);
+
         public Intent AddCategory(string category)
         {
             categories.Add(category);
@@ -206,5 +212,40 @@ namespace Android.Content
         public bool Enabled { get; set; }
 
         public string Label { get; set; }
+    }
+
+    public interface IDialogInterface : Android.Runtime.IJavaObject
+    {
+        void Cancel();
+
+        void Dismiss();
+    }
+
+    public interface IDialogInterfaceOnCancelListener : Android.Runtime.IJavaObject
+    {
+        void OnCancel(IDialogInterface dialog);
+    }
+
+    public interface IDialogInterfaceOnDismissListener : Android.Runtime.IJavaObject
+    {
+        void OnDismiss(IDialogInterface dialog);
+    }
+
+    public enum DialogButtonType
+    {
+        Neutral = -3,
+        Negative = -2,
+        Positive = -1,
+    }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(int which)
+        {
+            Which = which;
+        }
+
+        /// <summary>The button (a DialogButtonType) or the list position clicked.</summary>
+        public int Which { get; }
     }
 }

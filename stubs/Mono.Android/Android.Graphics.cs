@@ -97,15 +97,138 @@ namespace Android.Graphics
 
     public struct Color
     {
-        readonly int argb;
+        int argb;
 
         public Color(int argb)
         {
             this.argb = argb;
         }
 
+        public Color(byte r, byte g, byte b, byte a)
+        {
+            argb = (a << 24) | (r << 16) | (g << 8) | b;
+        }
+
         public static Color Blue => new Color(unchecked((int)0xFF0000FF));
 
+        public static Color Red => new Color(unchecked((int)0xFFFF0000));
+
+        public static Color Transparent => new Color(0);
+
+        public byte A
+        {
+            get => (byte)(argb >> 24);
+            set => argb = (argb & 0x00FFFFFF) | (value << 24);
+        }
+
+        public byte R => (byte)(argb >> 16);
+
+        public byte G => (byte)(argb >> 8);
+
+        public byte B => (byte)argb;
+
         public int ToArgb() => argb;
+
+        public static implicit operator int(Color color) => color.argb;
+
+        public static bool operator ==(Color left, Color right) => left.argb == right.argb;
+
+        public static bool operator !=(Color left, Color right) => left.argb != right.argb;
+
+        public override bool Equals(object obj) => obj is Color other && other.argb == argb;
+
+        public override int GetHashCode() => argb;
+
+        public override string ToString() => "#" + ((uint)argb).ToString("X8");
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        public sealed class Style : Java.Lang.Object
+        {
+            Style()
+            {
+            }
+
+            public static Style Fill { get; } = new Style();
+
+            public static Style Stroke { get; } = new Style();
+        }
+
+        public Color Color { get; set; }
+
+        public float StrokeWidth { get; set; }
+
+        public bool AntiAlias { get; set; }
+
+        public Style PaintStyle { get; private set; } = Style.Fill;
+
+        public void SetStyle(Style style)
+        {
+            PaintStyle = style;
+        }
+    }
+
+    public class PorterDuff : Java.Lang.Object
+    {
+        public sealed class Mode : Java.Lang.Object
+        {
+            Mode()
+            {
+            }
+
+            public static Mode SrcIn { get; } = new Mode();
+        }
+    }
+
+    public class RectF : Java.Lang.Object
+    {
+        public RectF(float left, float top, float right, float bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public float Left { get; }
+
+        public float Top { get; }
+
+        public float Right { get; }
+
+        public float Bottom { get; }
+    }
+
+    public class Path : Java.Lang.Object
+    {
+        public sealed class Direction : Java.Lang.Object
+        {
+            Direction()
+            {
+            }
+
+            public static Direction Cw { get; } = new Direction();
+        }
+
+        /// <summary>The rounded rectangles added, in order.</summary>
+        public System.Collections.Generic.IList<(RectF Rect, float Rx, float Ry)> RoundRects { get; } = new System.Collections.Generic.List<(RectF, float, float)>();
+
+        public void AddRoundRect(RectF rect, float rx, float ry, Direction dir)
+        {
+            RoundRects.Add((rect, rx, ry));
+        }
+    }
+
+    /// <summary>A surface of the view's size; what is drawn on it is not kept.</summary>
+    public class Canvas : Java.Lang.Object
+    {
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public void DrawPath(Path path, Paint paint)
+        {
+        }
     }
 }

@@ -20,4 +20,12 @@ namespace Android.Runtime
     {
         internal static object GetPeer(IntPtr handle) => null;
     }
+
+    /// <summary>A Java list over a copy of the items.</summary>
+    public class JavaList<T> : System.Collections.ObjectModel.Collection<T>
+    {
+        public JavaList(System.Collections.Generic.IEnumerable<T> items) : base(new System.Collections.Generic.List<T>(items))
+        {
+        }
+    }
 }

@@ -30,4 +30,89 @@ namespace Android.Webkit
             return mime == Unknown && extension.ToLowerInvariant() != "bin" ? null : mime;
         }
     }
+
+    public interface IValueCallback : Android.Runtime.IJavaObject
+    {
+        void OnReceiveValue(Java.Lang.Object value);
+    }
+
+    /// <summary>The device's cookie store: whether cookies are taken, and how many are held.</summary>
+    public class CookieManager : Java.Lang.Object
+    {
+        public static CookieManager Instance { get; } = new CookieManager();
+
+        public bool AcceptCookie { get; private set; } = true;
+
+        public System.Net.CookieContainer Cookies { get; private set; } = new System.Net.CookieContainer();
+
+        public void SetAcceptCookie(bool accept)
+        {
+            AcceptCookie = accept;
+        }
+
+        public void RemoveAllCookie()
+        {
+            Cookies = new System.Net.CookieContainer();
+        }
+
+        public void RemoveAllCookies(IValueCallback callback)
+        {
+            RemoveAllCookie();
+            callback?.OnReceiveValue(new Java.Lang.Boolean(true));
+        }
+
+        public void Flush()
+        {
+        }
+    }
+
+    public class WebSettings : Java.Lang.Object
+    {
+        public bool SaveFormData { get; set; } = true;
+
+        public bool SavePassword { get; set; } = true;
+    }
+
+    public class WebViewClient : Java.Lang.Object
+    {
+        public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
+        {
+        }
+
+        public virtual void OnPageFinished(WebView view, string url)
+        {
+        }
+    }
+
+    /// <summary>A web view that keeps the page it is asked to show; the page is not fetched or drawn. Loading
+    /// or reloading tells the client the page started and finished.</summary>
+    public class WebView : Android.Widget.FrameLayout
+    {
+        WebViewClient client = new WebViewClient();
+
+        public WebView(Android.Content.Context context) : base(context)
+        {
+        }
+
+        public WebSettings Settings { get; } = new WebSettings();
+
+        public string Url { get; private set; }
+
+        public void SetWebViewClient(WebViewClient value)
+        {
+            client = value ?? new WebViewClient();
+        }
+
+        public void LoadUrl(string url)
+        {
+            Url = url;
+            Reload();
+        }
+
+        public void Reload()
+        {
+            client.OnPageStarted(this, Url, null);
+            client.OnPageFinished(this, Url);
+        }
+    }
 }

@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Pelravel.CustomForms.Pages;
 using Pelravel.Localization.Interfaces;
 
 namespace Pelravel.CustomForms.Droid.Dialogs

@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using JValue = Newtonsoft.Json.Linq.JValue;
 
 namespace Pelravel.CustomForms.Droid.Fragments
 {

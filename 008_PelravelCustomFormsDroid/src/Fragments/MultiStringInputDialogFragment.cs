@@ -9,9 +9,9 @@ using Android.Views;
 using Android.Widget;
 using Pelravel.CustomForms.Dialogs;
 using Pelravel.CustomForms.Droid.Extensions;
+using Pelravel.CustomForms.Droid.Helpers;
 using Pelravel.CustomForms.Extensions;
 using Pelravel.CustomForms.Helpers;
-using MobileCommon.Utilities;
 using Plugin.CurrentActivity;
 
 namespace Pelravel.CustomForms.Droid.Fragments

@@ -14,6 +14,7 @@ using Pelravel.Common.Visual;
 using Pelravel.CustomForms.Dialogs;
 using Pelravel.CustomForms.Droid.Adapters;
 using Pelravel.CustomForms.Droid.Extensions;
+using Pelravel.CustomForms.Droid.Helpers;
 using Pelravel.CustomForms.Droid.Models;
 using Pelravel.CustomForms.Extensions;
 using Pelravel.CustomForms.Helpers;

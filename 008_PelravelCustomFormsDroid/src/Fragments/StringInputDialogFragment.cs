@@ -83,7 +83,7 @@ namespace Pelravel.CustomForms.Droid.Fragments
             // Zero or a negative value means no length limit.
             if (_element.MaxInputLength > 0)
             {
-                _entry.SetInputFilters(_element.MaxInputLength);
+                _entry.SetInputFilters(_element.MaxInputLength, CaseSensitivity.Normal, false);
             }
             if (!string.IsNullOrEmpty(_element.PlaceHolder))
             {

@@ -10,6 +10,7 @@ using Android.Widget;
 using System.Threading;
 using Android.Content;
 using Pelravel.CustomForms.Dialogs;
+using Pelravel.CustomForms.Droid.Extensions;
 
 namespace Pelravel.CustomForms.Droid.Fragments
 {

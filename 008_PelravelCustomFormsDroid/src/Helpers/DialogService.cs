@@ -17,7 +17,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
 {
   public class DialogService : Java.Lang.Object, IDialogService
   {
-    private Dialogs.IPelravelDialog _element;
+    private IPelravelDialog _element;
     private TaskCompletionSource<bool> _tcs;
 
     private Android.App.DialogFragment _currentFragment;
@@ -32,7 +32,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
     /// <summary>
     /// Same as the overload below, with pushOnMainUIThread set to false.
     /// </summary>
-    public void Show<T>(T pelravelDialog, TaskCompletionSource<bool> tcs) where T : class, Dialogs.IPelravelDialog
+    public void Show<T>(T pelravelDialog, TaskCompletionSource<bool> tcs) where T : class, IPelravelDialog
     {
       Show(pelravelDialog, tcs, false);
     }
@@ -41,7 +41,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
     /// pushOnMainUIThread has no effect here. A dialog of any type not listed below is stored but
     /// never shown.
     /// </summary>
-    public void Show<T>(T pelravelDialog, TaskCompletionSource<bool> tcs, bool pushOnMainUIThread) where T : class, Dialogs.IPelravelDialog
+    public void Show<T>(T pelravelDialog, TaskCompletionSource<bool> tcs, bool pushOnMainUIThread) where T : class, IPelravelDialog
     {
       // A null dialog throws. The dialog and the completion source are kept until OnDismiss, which
       // reports the result.
@@ -65,7 +65,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
       }
     }
 
-    private TResult CreateFragment<TResult, TDialog>(TDialog element) where TResult : Fragments.IDialogFragment<TDialog>, new() where TDialog : Dialogs.IPelravelDialog
+    private TResult CreateFragment<TResult, TDialog>(TDialog element) where TResult : Fragments.IDialogFragment<TDialog>, new() where TDialog : IPelravelDialog
     {
       TResult fragment = new TResult();
       // The fragment gets its state through Arguments from its own ConvertToBundle.
@@ -73,7 +73,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
       return fragment;
     }
 
-    public void Hide<T>(T pelravelDialog) where T : class, Dialogs.IPelravelDialog
+    public void Hide<T>(T pelravelDialog) where T : class, IPelravelDialog
     {
 
     }
@@ -95,7 +95,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
     }
 
     #region ShowFragment
-    private void ShowFragment<T, TDialog>(TDialog viewForDialog) where T : Fragments.IDialogFragment<TDialog>, new() where TDialog : Dialogs.IPelravelDialog
+    private void ShowFragment<T, TDialog>(TDialog viewForDialog) where T : Fragments.IDialogFragment<TDialog>, new() where TDialog : IPelravelDialog
     {
       var fragment = CreateFragment<T, TDialog>(viewForDialog);
 
@@ -180,7 +180,7 @@ namespace Pelravel.CustomForms.Droid.Helpers
 		/// <param name="action"></param>
 		/// <returns></returns>
 		///*************************************************************************
-		public bool UpdateElement<TDialog>(Action<TDialog> action) where TDialog : class, Dialogs.IPelravelDialog
+		public bool UpdateElement<TDialog>(Action<TDialog> action) where TDialog : class, IPelravelDialog
     {
       // Runs only when the current dialog is of type TDialog. Returns false when no dialog is
       // shown or the type differs.
