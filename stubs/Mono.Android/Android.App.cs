@@ -206,4 +206,11 @@ namespace Android.App
         /// <summary>The notifications in the shade, by id (stand-in only).</summary>
         public IReadOnlyDictionary<int, Notification> Shown => shown;
     }
+
+    public class Instrumentation : Java.Lang.Object
+    {
+        protected Instrumentation(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+    }
 }

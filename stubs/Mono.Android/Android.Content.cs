@@ -207,4 +207,8 @@ namespace Android.Content
 
         public string Label { get; set; }
     }
+
+    public abstract class ContentResolver : Java.Lang.Object
+    {
+    }
 }

@@ -108,4 +108,12 @@ namespace Android.Graphics
 
         public int ToArgb() => argb;
     }
+
+    public class PointF : Java.Lang.Object
+    {
+    }
+
+    public class RectF : Java.Lang.Object
+    {
+    }
 }

@@ -44,4 +44,12 @@ namespace Android.OS
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value as string : null;
     }
+
+    public class Handler : Java.Lang.Object
+    {
+    }
+
+    public abstract class AsyncTask : Java.Lang.Object
+    {
+    }
 }

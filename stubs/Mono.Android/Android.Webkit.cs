@@ -30,4 +30,8 @@ namespace Android.Webkit
             return mime == Unknown && extension.ToLowerInvariant() != "bin" ? null : mime;
         }
     }
+
+    public class WebView : Android.Widget.FrameLayout
+    {
+    }
 }

@@ -15,7 +15,7 @@ namespace Java.Lang
 
         protected Object(IntPtr javaReference, JniHandleOwnership transfer)
         {
-            handle = javaReference;
+            SetHandle(javaReference, transfer);
         }
 
         public IntPtr Handle => handle;
@@ -29,6 +29,7 @@ namespace Java.Lang
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
         {
             handle = value;
+            JNIEnv.Register(value, this);
         }
 
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
@@ -44,6 +45,8 @@ namespace Java.Lang
         public void Dispose()
         {
             Dispose(true);
+            JNIEnv.Unregister(handle);
+            handle = IntPtr.Zero;
         }
 
         protected virtual void Dispose(bool disposing)
@@ -60,5 +63,41 @@ namespace Java.Lang
 
         /// <summary>The managed type the class stands for (stand-in only).</summary>
         public Type Type { get; }
+    }
+
+    public interface ICharSequence : IJavaObject
+    {
+    }
+
+    public interface IRunnable : IJavaObject
+    {
+        void Run();
+    }
+
+    public abstract class Enum : Object
+    {
+        protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+    }
+
+    public sealed class Integer : Object
+    {
+    }
+
+    public sealed class String : Object, ICharSequence
+    {
+        readonly string value;
+
+        public String(string value)
+        {
+            this.value = value;
+        }
+
+        public override string ToString() => value;
+    }
+
+    public class Thread : Object
+    {
     }
 }

@@ -17,4 +17,8 @@ namespace Java.Util
 
         public override string ToString() => name;
     }
+
+    public class Date : Java.Lang.Object
+    {
+    }
 }

@@ -10,7 +10,7 @@ namespace Com.Telerik.Testingextension.Automation
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation']/class[@name='Descriptor']"
 	[global::Android.Runtime.Register("com/telerik/testingextension/automation/Descriptor", DoNotGenerateAcw=true)]
-	public abstract class Descriptor : global::Java.Lang.Object, global::Com.Telerik.Testing.Serialization.IJSONCoding {
+	public abstract partial class Descriptor : global::Java.Lang.Object, global::Com.Telerik.Testing.Serialization.IJSONCoding {
 		/// <summary>
 		/// Cached JNI field ID, valid for Descriptor's class; IntPtr.Zero means not yet resolved.
 		/// </summary>

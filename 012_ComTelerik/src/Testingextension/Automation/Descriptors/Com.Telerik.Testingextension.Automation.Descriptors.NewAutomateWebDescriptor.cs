@@ -8,7 +8,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	///  </para>
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/NewAutomateWebDescriptor", DoNotGenerateAcw=true)]
-	public class NewAutomateWebDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class NewAutomateWebDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Per-type cache for the Java class reference. It is declared new so this type resolves

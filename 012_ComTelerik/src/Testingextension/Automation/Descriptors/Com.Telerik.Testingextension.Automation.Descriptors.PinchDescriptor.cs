@@ -8,7 +8,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	///  </para>
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/PinchDescriptor", DoNotGenerateAcw=true)]
-	public class PinchDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class PinchDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Holds this type's own Java class reference, separate from the base type's cache.

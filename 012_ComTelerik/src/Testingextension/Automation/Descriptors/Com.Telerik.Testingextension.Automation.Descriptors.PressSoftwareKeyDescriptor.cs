@@ -7,7 +7,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// <para>This descriptor represents a command, which will press on software key.</para>
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/PressSoftwareKeyDescriptor", DoNotGenerateAcw=true)]
-	public class PressSoftwareKeyDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class PressSoftwareKeyDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Declared new so this type caches its own Java class reference and does not overwrite the

@@ -5,7 +5,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='TapDescriptor']"
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/TapDescriptor", DoNotGenerateAcw=true)]
-	public class TapDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class TapDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 		/// <summary>
 		/// Cached JNI class handle; FindClass fills it on first use and reuses it afterwards, so
 		/// the class lookup happens only once per process.

@@ -5,7 +5,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='ToggleDescriptor']"
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/ToggleDescriptor", DoNotGenerateAcw=true)]
-	public class ToggleDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class ToggleDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 		/// <summary>
 		/// Cached JNI class handle for ToggleDescriptor, resolved on first access.
 		/// </summary>

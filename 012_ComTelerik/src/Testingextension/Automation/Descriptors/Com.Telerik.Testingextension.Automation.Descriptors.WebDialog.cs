@@ -5,7 +5,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='WebDialog']"
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/WebDialog", DoNotGenerateAcw=true)]
-	public class WebDialog : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class WebDialog : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 		/// <summary>
 		/// Cached JNI class handle for WebDialog, looked up on first use.
 		/// </summary>

@@ -9,7 +9,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// forwards to.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/DragDescriptor", DoNotGenerateAcw=true)]
-	public class DragDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor
+	public class DragDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor
 	{
 		/// <summary>
 		/// Hidden with new so each bound class keeps its own cached class reference.

@@ -9,7 +9,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// which this class forwards to.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/ElementExistsDescriptor", DoNotGenerateAcw=true)]
-	public class ElementExistsDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor
+	public class ElementExistsDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor
 	{
 		/// <summary>
 		/// Declared new so this class caches its own class reference instead of the base class's.

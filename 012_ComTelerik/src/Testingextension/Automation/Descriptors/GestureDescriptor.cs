@@ -12,7 +12,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	// Summary:
 	//     Represents a gesture recording descriptor.
 	[global::Android.Runtime.Register("com/telerik/testingextension/automation/descriptors/GestureDescriptor", DoNotGenerateAcw = true)]
-	public class GestureDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor
+	public class GestureDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor
 	{
 		/// <summary>
 		/// Cached JNI class reference, filled in by JNIEnv.FindClass on the first use of class_ref.

@@ -11,7 +11,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	// Summary:
 	//     Represents a highlight element descriptor.
 	[global::Android.Runtime.Register("com/telerik/testingextension/automation/descriptors/HighlightElementDescriptor", DoNotGenerateAcw=true)]
-	public class HighlightElementDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor
+	public class HighlightElementDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor
 	{
 		/// <summary>
 		/// This type's own cached JNI class reference. It hides the base class field, and class_ref

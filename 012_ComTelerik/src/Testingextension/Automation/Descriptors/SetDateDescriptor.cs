@@ -5,7 +5,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='SetDateDescriptor']"
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/SetDateDescriptor", DoNotGenerateAcw=true)]
-	public class SetDateDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor
+	public class SetDateDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor
 	{
 
 		// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='SetDateDescriptor']"

@@ -8,7 +8,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// is generated, so the Java class must already exist on the device.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/SetTextDescriptor", DoNotGenerateAcw=true)]
-	public class SetTextDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class SetTextDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Cached global class reference, filled on first use by FindClass and reused afterwards;

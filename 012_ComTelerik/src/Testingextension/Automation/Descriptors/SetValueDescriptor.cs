@@ -8,7 +8,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// already exist rather than being generated.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/SetValueDescriptor", DoNotGenerateAcw=true)]
-	public class SetValueDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class SetValueDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Per-type cache of the Java class reference, hiding the base field so subclasses don't

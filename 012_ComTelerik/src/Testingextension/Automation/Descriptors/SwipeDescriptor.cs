@@ -8,7 +8,7 @@ namespace Com.Telerik.Testingextension.Automation.Descriptors
 	/// performOperation, with no extra setter.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/SwipeDescriptor", DoNotGenerateAcw=true)]
-	public class SwipeDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class SwipeDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Per-type cached class reference; "new" keeps it separate from the base class's cache.

@@ -6,7 +6,7 @@ using Android.Runtime;
 namespace Com.Telerik.Testingextension.Automation.Descriptors {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.telerik.testingextension.automation.descriptors']/class[@name='ZoomDescriptor']"
 	[global::Android.Runtime.Register ("com/telerik/testingextension/automation/descriptors/ZoomDescriptor", DoNotGenerateAcw=true)]
-	public class ZoomDescriptor : global::Com.Telerik.Testingextension.Automation.Descriptors.QueryDescriptor {
+	public class ZoomDescriptor : global::Com.Telerik.Testingextension.Automation.QueryDescriptor {
 
 		/// <summary>
 		/// Cached JNI class reference, filled on first use of class_ref. It hides the base class's

@@ -1,0 +1,26 @@
+using System;
+using Android.Runtime;
+
+namespace Com.Telerik.Testingextension {
+	// Bound type that the binding names but did not hold; only what its callers use.
+	[Register ("com/telerik/testingextension/MobileTestingInstrumentation", DoNotGenerateAcw=true)]
+	public class MobileTestingInstrumentation : global::Android.App.Instrumentation {
+
+		internal static IntPtr java_class_handle;
+		internal static IntPtr class_ref {
+			get {
+				return JNIEnv.FindClass ("com/telerik/testingextension/MobileTestingInstrumentation", ref java_class_handle);
+			}
+		}
+
+		protected override IntPtr ThresholdClass {
+			get { return class_ref; }
+		}
+
+		protected override global::System.Type ThresholdType {
+			get { return typeof (MobileTestingInstrumentation); }
+		}
+
+		protected MobileTestingInstrumentation (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+	}
+}
