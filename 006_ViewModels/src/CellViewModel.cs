@@ -1,6 +1,4 @@
 using Pelravel.Common.Models;
-using Pelravel.AD.Models;
-using Pelravel.AD.Models.LocalChange;
 using ViewModels.Infos;
 
 namespace ViewModels

@@ -6,11 +6,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 
-using MobileCommon;
-using MobileCommon.Configuration;
-using MobileCommon.Extensions;
-using MobileCommon.Types.Lists;
-
 using ViewModels.Infos;
 
 namespace ViewModels
@@ -241,15 +236,15 @@ namespace ViewModels
 
         protected virtual void UpdateIsIndexingFlag(bool newValue) => IsIndexing = newValue;
 
-        public virtual int IndexOf(T itemToFind) => this.OperationOccuredHandler(itemToFind: itemToFind,
-                                                                                 shouldSkip: CheckIsIndexing(),
-                                                                                 execute: PerformIndexOf,
-                                                                                 updateStateFlag: UpdateIsIndexingFlag);
+        public virtual int IndexOf(T itemToFind) => this.OperationOccuredHandler(item: itemToFind,
+                                                                                 isOccuring: CheckIsIndexing(),
+                                                                                 runOccuringOperation: PerformIndexOf,
+                                                                                 updateOccuringFunction: UpdateIsIndexingFlag);
 
 
-        public virtual Task<int> IndexOfAsync(T itemToFind) => this.OperationOccuredHandlerAsync(shouldSkip: CheckIsIndexing(),
-                                                                                                 execute: () => Task.FromResult(PerformIndexOf(itemToFind)),
-                                                                                                 updateStateFlag: UpdateIsIndexingFlag);
+        public virtual Task<int> IndexOfAsync(T itemToFind) => this.OperationOccuredHandlerAsync(isOccuring: CheckIsIndexing(),
+                                                                                                 runOccuringOperation: () => Task.FromResult(PerformIndexOf(itemToFind)),
+                                                                                                 updateOccuringFunction: UpdateIsIndexingFlag);
 
         #endregion
 
@@ -264,14 +259,14 @@ namespace ViewModels
 
         protected virtual void UpdateIsCheckingContainsFlag(bool newValue) => IsCheckingContains = newValue;
 
-        public virtual bool Contains(T itemToFind) => this.OperationOccuredHandler(itemToFind: itemToFind,
-                                                                                   shouldSkip: CheckIsCheckingContains(),
-                                                                                   execute: PerformContainsCheck,
-                                                                                   updateStateFlag: UpdateIsCheckingContainsFlag);
+        public virtual bool Contains(T itemToFind) => this.OperationOccuredHandler(item: itemToFind,
+                                                                                   isOccuring: CheckIsCheckingContains(),
+                                                                                   runOccuringOperation: PerformContainsCheck,
+                                                                                   updateOccuringFunction: UpdateIsCheckingContainsFlag);
 
-        public virtual Task<bool> ContainsAsync(T itemToFind) => this.OperationOccuredHandlerAsync(shouldSkip: CheckIsCheckingContains(),
-                                                                                                   execute: () => PerformContainsCheckAsync(itemToFind),
-                                                                                                   updateStateFlag: UpdateIsCheckingContainsFlag);
+        public virtual Task<bool> ContainsAsync(T itemToFind) => this.OperationOccuredHandlerAsync(isOccuring: CheckIsCheckingContains(),
+                                                                                                   runOccuringOperation: () => PerformContainsCheckAsync(itemToFind),
+                                                                                                   updateOccuringFunction: UpdateIsCheckingContainsFlag);
 
         #endregion
 
@@ -297,15 +292,15 @@ namespace ViewModels
 
         protected virtual void UpdateIsFindingFlag(bool newValue) => IsFinding = newValue;
 
-        public virtual T Find(Func<T, bool> findOperation = null) => this.OperationOccuredHandler(findOperation: findOperation,
-                                                                                                  shouldSkip: CheckIsFinding(),
-                                                                                                  execute: PerformFindFirst,
-                                                                                                  updateStateFlag: UpdateIsFindingFlag);
+        public virtual T Find(Func<T, bool> findOperation = null) => this.OperationOccuredHandler(innerFunction: findOperation,
+                                                                                                  isOccuring: CheckIsFinding(),
+                                                                                                  runOccuringOperation: PerformFindFirst,
+                                                                                                  updateOccuringFunction: UpdateIsFindingFlag);
 
-        public virtual Task<T> FindAsync(Func<T, bool> findOperation = null) => this.OperationOccuredHandlerAsync(findOperation: findOperation,
-                                                                                                                  shouldSkip: CheckIsFinding(),
-                                                                                                                  execute: PerformFindFirstAsync,
-                                                                                                                  updateStateFlag: UpdateIsFindingFlag);
+        public virtual Task<T> FindAsync(Func<T, bool> findOperation = null) => this.OperationOccuredHandlerAsync(innerFunction: findOperation,
+                                                                                                                  isOccuring: CheckIsFinding(),
+                                                                                                                  runOccuringOperation: PerformFindFirstAsync,
+                                                                                                                  updateOccuringFunction: UpdateIsFindingFlag);
 
         #endregion
 
@@ -341,40 +336,40 @@ namespace ViewModels
         protected virtual void UpdateIsInsertingFlag(bool newValue) => IsInserting = newValue;
 
         public virtual void Insert(int index,
-                                   T itemToAdd) => this.OperationOccuredHandler(index: index,
-                                                                                itemToAdd: itemToAdd,
-                                                                                shouldSkip: CheckIsInserting(),
-                                                                                execute: PerformSingleInsert,
-                                                                                updateStateFlag: UpdateIsInsertingFlag);
+                                   T itemToAdd) => this.OperationOccuredHandler(item1: index,
+                                                                                item2: itemToAdd,
+                                                                                isOccuring: CheckIsInserting(),
+                                                                                runOccuringOperation: PerformSingleInsert,
+                                                                                updateOccuringFunction: UpdateIsInsertingFlag);
 
         public virtual Task InsertAsync(int index,
-                                        T itemToAdd) => OperationOccuredHandlerAsync(shouldSkip: CheckIsInserting(),
-                                                                                     execute: () =>
+                                        T itemToAdd) => OperationOccuredHandlerAsync(isOccuring: CheckIsInserting(),
+                                                                                     runOccuringOperation: () =>
                                                                                      {
                                                                                          PerformSingleInsert(index,
                                                                                                              itemToAdd);
 
                                                                                          return Task.CompletedTask;
                                                                                      },
-                                                                                     updateStateFlag: UpdateIsInsertingFlag);
+                                                                                     updateOccuringFunction: UpdateIsInsertingFlag);
 
         public virtual void Insert(int index,
-                                   IEnumerable<T> itemsToAdd) => this.OperationOccuredHandler(index: index,
-                                                                                              itemsToAdd: itemsToAdd,
-                                                                                              shouldSkip: CheckIsInserting(),
-                                                                                              execute: PerformMultiInsert,
-                                                                                              updateStateFlag: UpdateIsInsertingFlag);
+                                   IEnumerable<T> itemsToAdd) => this.OperationOccuredHandler(item1: index,
+                                                                                              item2: itemsToAdd,
+                                                                                              isOccuring: CheckIsInserting(),
+                                                                                              runOccuringOperation: PerformMultiInsert,
+                                                                                              updateOccuringFunction: UpdateIsInsertingFlag);
 
         public virtual Task InsertAsync(int index,
-                                        IEnumerable<T> itemsToAdd) => OperationOccuredHandlerAsync(shouldSkip: CheckIsInserting(),
-                                                                                                   execute: () =>
+                                        IEnumerable<T> itemsToAdd) => OperationOccuredHandlerAsync(isOccuring: CheckIsInserting(),
+                                                                                                   runOccuringOperation: () =>
                                                                                                    {
                                                                                                        PerformMultiInsert(index,
                                                                                                                           itemsToAdd);
 
                                                                                                        return Task.CompletedTask;
                                                                                                    },
-                                                                                                   updateStateFlag:
+                                                                                                   updateOccuringFunction:
                                                                                                    UpdateIsInsertingFlag);
 
         #endregion
@@ -421,33 +416,33 @@ namespace ViewModels
             IsAdding = newValue;
         }
 
-        public virtual void Add(T itemToAdd) => this.OperationOccuredHandler(itemToAdd: itemToAdd,
-                                                                             shouldSkip: CheckIsAdding(),
-                                                                             execute: PerformSingleAdd,
-                                                                             updateStateFlag: UpdateIsAddingFlag);
+        public virtual void Add(T itemToAdd) => this.OperationOccuredHandler(item: itemToAdd,
+                                                                             isOccuring: CheckIsAdding(),
+                                                                             runOccuringOperation: PerformSingleAdd,
+                                                                             updateOccuringFunction: UpdateIsAddingFlag);
 
-        public virtual Task AddAsync(T itemToAdd) => OperationOccuredHandlerAsync(shouldSkip: CheckIsAdding(),
-                                                                                  execute: () =>
+        public virtual Task AddAsync(T itemToAdd) => OperationOccuredHandlerAsync(isOccuring: CheckIsAdding(),
+                                                                                  runOccuringOperation: () =>
                                                                                   {
                                                                                       PerformSingleAdd(itemToAdd);
 
                                                                                       return Task.CompletedTask;
                                                                                   },
-                                                                                  updateStateFlag: UpdateIsAddingFlag);
+                                                                                  updateOccuringFunction: UpdateIsAddingFlag);
 
-        public virtual void Add(IEnumerable<T> itemsToAdd) => this.OperationOccuredHandler(itemsToAdd: itemsToAdd,
-                                                                                           shouldSkip: CheckIsAdding(),
-                                                                                           execute: PerformMultiAdd,
-                                                                                           updateStateFlag: UpdateIsAddingFlag);
+        public virtual void Add(IEnumerable<T> itemsToAdd) => this.OperationOccuredHandler(item: itemsToAdd,
+                                                                                           isOccuring: CheckIsAdding(),
+                                                                                           runOccuringOperation: PerformMultiAdd,
+                                                                                           updateOccuringFunction: UpdateIsAddingFlag);
 
-        public virtual Task AddAsync(IEnumerable<T> itemsToAdd) => OperationOccuredHandlerAsync(shouldSkip: CheckIsAdding(),
-                                                                                                execute: () =>
+        public virtual Task AddAsync(IEnumerable<T> itemsToAdd) => OperationOccuredHandlerAsync(isOccuring: CheckIsAdding(),
+                                                                                                runOccuringOperation: () =>
                                                                                                 {
                                                                                                     PerformMultiAdd(itemsToAdd);
 
                                                                                                     return Task.CompletedTask;
                                                                                                 },
-                                                                                                updateStateFlag:
+                                                                                                updateOccuringFunction:
                                                                                                 UpdateIsAddingFlag);
 
         #endregion
@@ -482,33 +477,33 @@ namespace ViewModels
 
         protected virtual void UpdateIsRemovingFlag(bool newValue) => IsRemoving = newValue;
 
-        public virtual void Remove(T itemToRemove) => this.OperationOccuredHandler(itemToRemove: itemToRemove,
-                                                                                   shouldSkip: CheckIsRemoving(),
-                                                                                   execute: PerformSingleRemove,
-                                                                                   updateStateFlag: UpdateIsRemovingFlag);
+        public virtual void Remove(T itemToRemove) => this.OperationOccuredHandler(item: itemToRemove,
+                                                                                   isOccuring: CheckIsRemoving(),
+                                                                                   runOccuringOperation: PerformSingleRemove,
+                                                                                   updateOccuringFunction: UpdateIsRemovingFlag);
 
-        public virtual Task RemoveAsync(T itemToRemove) => OperationOccuredHandlerAsync(shouldSkip: CheckIsRemoving(),
-                                                                                        execute: () =>
+        public virtual Task RemoveAsync(T itemToRemove) => OperationOccuredHandlerAsync(isOccuring: CheckIsRemoving(),
+                                                                                        runOccuringOperation: () =>
                                                                                         {
                                                                                             PerformSingleRemove(itemToRemove);
 
                                                                                             return Task.CompletedTask;
                                                                                         },
-                                                                                        updateStateFlag: UpdateIsRemovingFlag);
+                                                                                        updateOccuringFunction: UpdateIsRemovingFlag);
 
-        public virtual void Remove(IEnumerable<T> itemsToRemove) => this.OperationOccuredHandler(itemsToRemove: itemsToRemove,
-                                                                                                 shouldSkip: CheckIsRemoving(),
-                                                                                                 execute: PerformMultiRemove,
-                                                                                                 updateStateFlag: UpdateIsRemovingFlag);
+        public virtual void Remove(IEnumerable<T> itemsToRemove) => this.OperationOccuredHandler(item: itemsToRemove,
+                                                                                                 isOccuring: CheckIsRemoving(),
+                                                                                                 runOccuringOperation: PerformMultiRemove,
+                                                                                                 updateOccuringFunction: UpdateIsRemovingFlag);
 
-        public virtual Task RemoveAsync(IEnumerable<T> itemsToRemove) => OperationOccuredHandlerAsync(shouldSkip: CheckIsRemoving(),
-                                                                                                      execute: () =>
+        public virtual Task RemoveAsync(IEnumerable<T> itemsToRemove) => OperationOccuredHandlerAsync(isOccuring: CheckIsRemoving(),
+                                                                                                      runOccuringOperation: () =>
                                                                                                       {
                                                                                                           PerformMultiRemove(itemsToRemove);
 
                                                                                                           return Task.CompletedTask;
                                                                                                       },
-                                                                                                      updateStateFlag:
+                                                                                                      updateOccuringFunction:
                                                                                                       UpdateIsRemovingFlag);
 
         #endregion
@@ -532,18 +527,18 @@ namespace ViewModels
 
         protected virtual void UpdateIsClearingFlag(bool newValue) => IsClearing = newValue;
 
-        public virtual void Clear() => OperationOccuredHandler(shouldSkip: CheckIsClearing(),
-                                                               execute: PerformClearing,
-                                                               updateStateFlag: UpdateIsClearingFlag);
+        public virtual void Clear() => OperationOccuredHandler(isOccuring: CheckIsClearing(),
+                                                               runOccuringOperation: PerformClearing,
+                                                               updateOccuringFunction: UpdateIsClearingFlag);
 
-        public virtual Task ClearAsync() => OperationOccuredHandlerAsync(shouldSkip: CheckIsClearing(),
-                                                                         execute: () =>
+        public virtual Task ClearAsync() => OperationOccuredHandlerAsync(isOccuring: CheckIsClearing(),
+                                                                         runOccuringOperation: () =>
                                                                          {
                                                                              PerformClearing();
 
                                                                              return Task.CompletedTask;
                                                                          },
-                                                                         updateStateFlag: UpdateIsClearingFlag);
+                                                                         updateOccuringFunction: UpdateIsClearingFlag);
 
         #endregion
 
@@ -562,9 +557,9 @@ namespace ViewModels
                 throw new ArgumentNullException();
             }
 
-            return this.OperationOccuredHandlerAsync<IEnumerable<T>>(shouldSkip: CheckIsSearching(),
-                                                                     execute: operation,
-                                                                     updateStateFlag: UpdateIsSearchingFlag);
+            return this.OperationOccuredHandlerAsync<IEnumerable<T>>(isOccuring: CheckIsSearching(),
+                                                                     runOccuringOperation: operation,
+                                                                     updateOccuringFunction: UpdateIsSearchingFlag);
         }
 
         protected virtual void UpdateIsSearchingFlag(bool newValue) => IsSearching = newValue;
@@ -670,19 +665,19 @@ namespace ViewModels
         /// </summary>
         private IEnumerable<T> GetItemsForReset(IEnumerable<T> items = null) => items ?? _backupSourceForSearch ?? Enumerable.Empty<T>();
 
-        public virtual void Reset(IEnumerable<T> items = null) => this.OperationOccuredHandler(itemsToAdd: GetItemsForReset(items),
-                                                                                               shouldSkip: CheckIsResetting(),
-                                                                                               execute: PerformReset,
-                                                                                               updateStateFlag: UpdateIsResettingFlag);
+        public virtual void Reset(IEnumerable<T> items = null) => this.OperationOccuredHandler(item: GetItemsForReset(items),
+                                                                                               isOccuring: CheckIsResetting(),
+                                                                                               runOccuringOperation: PerformReset,
+                                                                                               updateOccuringFunction: UpdateIsResettingFlag);
 
-        public virtual Task ResetAsync(IEnumerable<T> items = null) => OperationOccuredHandlerAsync(shouldSkip: CheckIsResetting(),
-                                                                                                    execute: () =>
+        public virtual Task ResetAsync(IEnumerable<T> items = null) => OperationOccuredHandlerAsync(isOccuring: CheckIsResetting(),
+                                                                                                    runOccuringOperation: () =>
                                                                                                     {
                                                                                                         PerformReset(GetItemsForReset(items));
 
                                                                                                         return Task.CompletedTask;
                                                                                                     },
-                                                                                                    updateStateFlag: UpdateIsResettingFlag);
+                                                                                                    updateOccuringFunction: UpdateIsResettingFlag);
 
         #endregion
 

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using ViewModels.Infos;
 
 namespace ViewModels
 {
@@ -17,5 +18,12 @@ namespace ViewModels
         /// Reload can tell a pull-to-refresh apart from other reloads.
         /// </summary>
         Task LoadDataLive();
+    }
+
+    /// <summary>
+    /// An asynchronous page view model of a specific Info type.
+    /// </summary>
+    public interface IAsyncPageViewModel<TInfo> : IAsyncPageViewModel, IPageViewModel<TInfo> where TInfo : IPageInfo
+    {
     }
 }

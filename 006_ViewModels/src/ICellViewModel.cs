@@ -1,3 +1,4 @@
+using ViewModels.Infos;
 using Pelravel.Common.Models;
 
 namespace ViewModels
@@ -31,5 +32,12 @@ namespace ViewModels
     public interface IClearable
     {
         bool IsClearable { get; }
+    }
+
+    /// <summary>
+    /// A cell view model of a specific Info type.
+    /// </summary>
+    public interface ICellViewModel<TInfo> : ICellViewModel, IViewModel<TInfo> where TInfo : ICellInfo
+    {
     }
 }

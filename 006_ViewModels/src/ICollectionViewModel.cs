@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Collections;
+using ViewModels.Infos;
 namespace ViewModels
 {
     /// <summary>
@@ -188,5 +189,12 @@ namespace ViewModels
         /// <param name="searchOperation">What to do for each piece to search for.</param>
         /// <returns>The task of searching for objects.</returns>
         Task<IEnumerable<T>> Search(IEnumerable<string> searchText, Func<IEnumerable<string>, T, bool> searchOperation);
+    }
+
+    /// <summary>
+    /// Interface for the CollectionViewModel class of a specific Info type.
+    /// </summary>
+    public interface ICollectionViewModel<T, TInfo> : ICollectionViewModel<T>, IViewModel<TInfo> where TInfo : ICollectionInfo<T>
+    {
     }
 }

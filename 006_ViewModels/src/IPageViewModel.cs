@@ -39,4 +39,11 @@ namespace ViewModels
         /// </summary>
         ICommand CancelCommand { get; }
     }
+
+    /// <summary>
+    /// Interface for the PageViewModel generic class.
+    /// </summary>
+    public interface IPageViewModel<TInfo> : IPageViewModel, IViewModel<TInfo> where TInfo : IPageInfo
+    {
+    }
 }

@@ -31,4 +31,11 @@ namespace ViewModels
         /// </summary>
         Func<int, int, bool> ShouldIndexChange { get; set; }
     }
+
+    /// <summary>
+    /// Interface for a picker cell view model whose items are of type T.
+    /// </summary>
+    public interface IPickerCellViewModel<T> : IPickerCellViewModel
+    {
+    }
 }

@@ -55,4 +55,20 @@ namespace ViewModels
         /// <returns>The section info.</returns>
         TResultInfo GetSectionInfo<TResult, TResultInfo>() where TResultInfo : ISectionInfo<TResult>;
     }
+
+    /// <summary>
+    /// A section whose cells can be added, removed and looked up.
+    /// </summary>
+    public interface ISectionViewModel<TCell> : ISectionViewModel, ICollectionViewModel<TCell> where TCell : ICellViewModel
+    {
+    }
+
+    /// <summary>
+    /// Interface for the SectionViewModel class.
+    /// </summary>
+    public interface ISectionViewModel<TCell, TInfo> : ISectionViewModel<TCell>, ICollectionViewModel<TCell, TInfo>
+        where TCell : ICellViewModel
+        where TInfo : ISectionInfo<TCell>
+    {
+    }
 }

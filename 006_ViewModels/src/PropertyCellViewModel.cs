@@ -1,12 +1,8 @@
-using MobileCommon.PropertyChanges.NullExtentions;
-using MobileCommon.ViewModelHelpers;
-using MobileLocalization;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using ViewModels.Infos;
-using ViewModels.ValueHandlers;
 
 namespace ViewModels
 {

@@ -1,6 +1,4 @@
 using System.Windows.Input;
-using MobileCommon.PropertyChanges.ReflectionUtils;
-using MobileLocalization;
 using System;
 using System.Collections.Generic;
 using ViewModels.Infos;

@@ -3,10 +3,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Collections.Generic;
 using Pelravel.Common.Models;
-using Pelravel.AD.Models;
-using Pelravel.AD.Models.LocalChange;
 using ViewModels.Infos;
-using Pelravel.Logging;
 using Plugin.Connectivity;
 
 namespace ViewModels

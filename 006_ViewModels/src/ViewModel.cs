@@ -1,5 +1,3 @@
-using MobileCommon.BaseClasses;
-using MobileCommon.ViewModelHelpers;
 using Pelravel.Localization.Interfaces;
 using System;
 using System.Runtime.CompilerServices;
