@@ -483,7 +483,8 @@ namespace ViewModels
 		}
 
 		/// <summary>
-		/// The sorted sequence replaces both Contents and Source through Reset. Throws on null.
+		/// The sorted sequence replaces both Contents and Source through PerformReset, since
+		/// Reset is skipped while the sort's own flag keeps IsLoading set. Throws on null.
 		/// </summary>
 		protected virtual Task SortAction(IEnumerable<TCell> sortedCollection)
 		{
@@ -497,7 +498,7 @@ namespace ViewModels
 				IsSorting || IsLoading,
 				() =>
 				{
-					Reset(sortedCollection);
+					PerformReset(sortedCollection);
 
 					return Task.CompletedTask;
 				},
@@ -515,11 +516,17 @@ namespace ViewModels
 			return SortAction(Source.OrderByDescending(orderDescendingOperation));
 		}
 
+		/// <summary>
+		/// The items are read once, so Contents and Source hold the same cells even when the
+		/// sequence builds them, and a sequence over Source is read before Source is cleared.
+		/// </summary>
 		protected override void PerformReset(IEnumerable<TCell> items)
 		{
-			Contents.Reset(items);
+			var cells = items.ToList();
 
-			Source.Reset(items);
+			Contents.Reset(cells);
+
+			Source.Reset(cells);
 		}
 
 		protected Task OperationOccuredHandler(Func<Task> runOccuringOperation)
