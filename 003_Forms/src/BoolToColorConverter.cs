@@ -1,4 +1,3 @@
-using MobileViewModels;
 using System;
 using System.Globalization;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using Forms.Helpers;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Common.Utilities;
 using ViewModels;
 using ViewModels.Infos;
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Pelravel.CustomForms;
 using ViewModels;
 using Xamarin.Forms;
+using Pelravel.MobileServices.Abstractions;
 
 namespace Forms
 {

@@ -1,6 +1,5 @@
 using Common.Helpers;
 
-using MobileCommon.Constants;
 
 using Xamarin.Forms;
 

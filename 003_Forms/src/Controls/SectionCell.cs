@@ -2,7 +2,6 @@ using Xamarin.Forms;
 
 using Pelravel.CustomForms;
 
-using Forms.Effects;
 
 using ViewModels;
 

@@ -15,6 +15,7 @@ using Forms.ViewModels;
 using Pelravel.MobileServices.Abstractions;
 using ViewModels;
 using Xamarin.Essentials;
+using Pelravel.CustomForms.Extensions;
 
 namespace Forms.FieldProviders
 {

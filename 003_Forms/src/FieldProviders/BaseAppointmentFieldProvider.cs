@@ -6,8 +6,6 @@ using Common.Models.Generated;
 using Common.Sync;
 using Forms.Providers;
 using Forms.ViewModels;
-using Pelravel.Forms.ViewModels;
-using Pelravel.MobileCommon.Extensions;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
-using Common.Prioritize;
 using Forms.Providers;
 using Forms.ViewModels;
 using ViewModels;

@@ -5,7 +5,6 @@ using Forms.Providers;
 using Common.Extensions;
 
 using Common.Helpers;
-using Forms.Enums;
 using Forms.ViewModels;
 using Pelravel.Localization.Interfaces;
 using ViewModels;

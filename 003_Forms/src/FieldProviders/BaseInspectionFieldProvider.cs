@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Common.Enums;
 using Common.Helpers;
 using Common.Models.Generated;
-using Forms.Enums;
 using Forms.Providers;
 using Forms.ViewModels;
 

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using Common.Helpers;
 using Common.Database;
 using Forms.Providers;
-using Common.Models.ModelSettings;
 
 namespace Forms.FieldProviders
 {

@@ -5,12 +5,10 @@ using System.Threading.Tasks;
 
 using SQLite;
 
-using Common.Enumerations;
 using Common.Models;
 using Common.Models.Generated;
 using Common.Helpers;
 using Common.Database;
-using Common.Models.ViewQuery;
 using Common.Extensions;
 
 using ViewModels;

@@ -1,12 +1,10 @@
 using Common.Database;
 using Common.Extensions;
 using Common.Helpers;
-using Common.Localization;
 using Common.Models;
 using Common.Models.Generated;
 using Forms.Providers;
 using Forms.ViewModels;
-using Pelravel.Forms.ViewModels.FVS;
 using Newtonsoft.Json;
 using SQLite;
 using System;

@@ -9,12 +9,11 @@ using Common.Helpers;
 using Common.Database;
 using Forms.Extensions;
 using Forms.ViewModels;
-using Loaders;
 using Common;
-using Task= Common.Models.Generated.Task;
 
 namespace Forms.FieldProviders
 {
+    using Task= Common.Models.Generated.Task;
     /// <summary>
     /// Builds the task line's fields in display order, from 10 for description to 70 for notes.
     /// </summary>

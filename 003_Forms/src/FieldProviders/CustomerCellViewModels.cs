@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;

@@ -1,11 +1,9 @@
 using Common.Helpers;
-using Common.Localization;
 using Common.Models;
 using Common.Models.Generated;
 using Common.Services;
 using Forms.Providers;
 using Forms.ViewModels;
-using Pelravel.Forms.ViewModels;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 
 using Xamarin.Forms;
-using Device = Xamarin.Forms.Device;
 
 namespace Forms.Helpers
 {

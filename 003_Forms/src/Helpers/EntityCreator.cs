@@ -10,7 +10,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using ExtendedXaml;
 using Forms.Views;
 using Pelravel.Common.Visual;
 using Pelravel.CustomForms;
@@ -18,11 +17,9 @@ using Pelravel.CustomForms.Dialogs;
 using Pelravel.MobileServices;
 using Pelravel.MobileServices.Abstractions;
 using SQLite;
-using Task = System.Threading.Tasks.Task;
 using Database = Common.Database;
 using Xamarin.Forms;
 using Forms.ViewModels;
-using ExtendedXaml.Extensions;
 
 
 namespace Forms.Helpers

@@ -13,7 +13,6 @@ using Common.Services;
 using Forms.ViewModels;
 using Pelravel.MobileServices.Abstractions;
 using Xamarin.Forms;
-using Task = System.Threading.Tasks.Task;
 
 namespace Forms.Helpers
 {

@@ -7,7 +7,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.LocalOnly;
 using Pelravel.MobileServices.Abstractions;
 using SQLite;
 

@@ -8,19 +8,15 @@ using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;
 using Common.Services;
-using Common.Pricing;
 using Common.WebService;
 using Common.Database;
 using Pelravel.MobileServices.Abstractions;
-using Pelravel.Forms.Views;
 using Forms.ViewModels;
 using Forms.Views;
-using Forms.Views.Cells;
 using ViewModels;
 using ViewModels.Infos;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using Forms.Elements.Buttons;
 
 namespace Forms.Helpers
 {

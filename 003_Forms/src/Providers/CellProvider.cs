@@ -20,7 +20,6 @@ using ViewModels.Infos;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Pelravel.MobileServices;
-using Task = System.Threading.Tasks.Task;
 
 namespace Forms.Providers
 {

@@ -1,26 +1,16 @@
 using System;
 using Forms.Helpers;
-using Forms.Renderers;
-using Forms.Resources;
-using Forms.RepeatableStuffFix;
 using Forms.Views;
-using Forms.Views.Inventory.Controls;
-using Pelravel.Forms;
-using Pelravel.Forms.Controls;
-using Pelravel.Forms.Extensions;
-using Pelravel.Forms.Models;
-using Pelravel.Forms.Services;
 using Common.Database;
 using Common.Extensions;
 using Common.Helpers;
-using Common.Library;
-using Common.Logging;
 using Common.Models;
 using Common.Models.Generated;
 using ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using PLocation = Common.Extensions.PLocation;
+using ViewModels.Infos;
 
 
 namespace Forms.ViewModels

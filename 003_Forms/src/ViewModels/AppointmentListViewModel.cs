@@ -7,7 +7,6 @@ using Forms.Providers;
 using Forms.Views;
 using Pelravel.MobileServices;
 using Pelravel.MobileServices.Abstractions;
-using Pelravel.Localization.Validation;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using Forms.Helpers;
 using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Forms.PlatformConfiguration;
+using Common.Helpers;
 
 namespace Forms.ViewModels
 {

@@ -11,13 +11,11 @@ using Common.Extensions;
 using Common.Database;
 using ViewModels;
 using ViewModels.Infos;
-using ViewModels.EventHandlers;
 
 using Forms.Extensions;
 using Forms.Controls;
 using Forms.Providers;
 using Forms.Helpers;
-using Forms.Constants;
 
 using Telerik.XamarinForms.DataControls;
 using System.Linq;

@@ -17,7 +17,6 @@ using SQLite;
 using Forms.Providers;
 using Pelravel.MobileServices.Abstractions;
 using System;
-using Task = System.Threading.Tasks.Task;
 using TaskModel = Common.Models.Generated.Task;
 
 namespace Forms.ViewModels

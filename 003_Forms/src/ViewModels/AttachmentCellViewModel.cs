@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Common.Models.Generated;
 using Forms.Helpers;
-using Forms.Interfaces;
 using Common.Factory;
 using Common.Helpers;
 using Common.WebService;

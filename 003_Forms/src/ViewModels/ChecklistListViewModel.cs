@@ -1,13 +1,11 @@
 using Common.Attributes;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
 using Forms.Providers;
 using Forms.Views;
-using Pelravel.Forms.ViewModels.Interfaces;
 using Pelravel.MobileServices.Abstractions;
-using MvvmUtilities.ExtensionMethods;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -15,7 +13,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using static Common.Helpers.AH;
 
 namespace Forms.ViewModels
 {

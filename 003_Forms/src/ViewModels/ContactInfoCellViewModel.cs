@@ -1,7 +1,5 @@
-using Common.Cells;
 using Common.Database;
 using Common.Helpers;
-using Common.Localization;
 using Common.Factory;
 
 using ViewModels;

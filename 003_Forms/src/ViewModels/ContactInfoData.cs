@@ -1,9 +1,7 @@
-using Common.Delegates;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Services.Interfaces;
 using Pelravel.MobileServices;
 
 namespace Forms.ViewModels

@@ -6,16 +6,9 @@ using Common.Models;
 using Common.Models.Generated;
 using Forms.Extensions;
 using Forms.Helpers;
-using Forms.Pages;
-using Forms.SearchOperations;
 using IdentityModel.OidcClient;
 using Microsoft.CSharp.RuntimeBinder;
-using MobileServices;
-using Pelravel.CustomForms.Dynamic;
-using MobileServices.Abstractions;
 using Pelravel.MobileServices.Abstractions;
-using Pelravel.MobileSite.Localization;
-using MobileViewModels;
 using Newtonsoft.Json;
 using SQLite;
 using System;
@@ -30,16 +23,10 @@ using Xamarin.Forms.Xaml;
 using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Essentials;
-using ZXing.Net.Mobile.Forms;
 using Pelravel.Localization.Interfaces;
 using Pelravel.MobileServices;
 using Plugin.Media;
-using MediaFile = Pelravel.CustomForms.MediaFile;
-using Common.Settings;
-using MobileServices.Extensions;
-using Common.QueryGeneration;
-using SerializationFormat = Common.Serialization.SerializationFormat;
-using Rg.Plugins.Popup.Extensions;
+using MediaFile = Plugin.Media.Abstractions.MediaFile;
 
 namespace Forms.ViewModels
 {

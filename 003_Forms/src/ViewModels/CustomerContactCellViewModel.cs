@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Common.Cells;
 using Common.Models;
 using Common.Helpers;
 using Common.Factory;

@@ -1,11 +1,8 @@
 using Common.Database.Repositories;
-using Common.Delegates;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Services.File;
-using Common.Services.Interfaces;
 using Forms.Views;
 using Pelravel.MobileServices;
 using System.Collections.Generic;

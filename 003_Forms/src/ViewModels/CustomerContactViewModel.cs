@@ -7,7 +7,6 @@ using Common.Enums;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.Views;
 using Forms.Helpers;
 using Pelravel.MobileServices;
 using ViewModels;

@@ -7,7 +7,6 @@ using Common.Factory;
 using Common.Helpers;
 using Common.Database;
 using Common.Extensions;
-using Common.FieldDefinitions;
 using Common.Models.Generated;
 using Forms.Views;
 using Forms.Helpers;

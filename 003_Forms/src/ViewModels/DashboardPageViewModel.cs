@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Common.Attributes;
 using Common.Database;
-using Common.Header;
 using Common.Models.Generated;
 using Forms.Helpers;
 using Forms.Views;

@@ -4,7 +4,6 @@ using Common;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Validation;
 using Forms.Helpers;
 using ViewModels;
 using Xamarin.Essentials;

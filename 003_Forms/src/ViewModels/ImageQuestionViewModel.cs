@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 using Common;
 using Common.Attributes;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models.Generated;
 

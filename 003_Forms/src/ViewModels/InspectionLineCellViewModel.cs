@@ -11,7 +11,6 @@ using Common.Models.Generated;
 using Forms.Helpers;
 using Pelravel.Localization.Interfaces;
 using ViewModels.Infos;
-using ViewModels.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

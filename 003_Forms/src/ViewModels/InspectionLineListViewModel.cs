@@ -1,6 +1,5 @@
 using Common.Attributes;
 using Common.Extensions;
-using Common.DevicePower;
 using System.Threading.Tasks;
 using Common.Models.Generated;
 using System.Collections.Generic;
@@ -18,10 +17,8 @@ using ViewModels;
 using Common;
 using Common.Factory;
 using ViewModels.Infos;
-using ViewModels.Messages;
 using Xamarin.Forms;
 using Forms.Views;
-using Forms.Cells;
 using Forms.Helpers;
 using Forms.Providers;
 

@@ -19,7 +19,6 @@ using Common.Sync;
 using Common.Extensions;
 using Xamarin.Forms;
 using ViewModels;
-using Common.Enumerations;
 
 namespace Forms.ViewModels
 {

@@ -3,7 +3,6 @@ using Common.Factory;
 using Common.Helpers;
 using Common.Models;
 using Forms.Providers;
-using Pelravel.Forms.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;

@@ -17,17 +17,14 @@ using Common.Models.Generated;
 using Forms.ViewModels;
 using Forms.Views;
 using Pelravel.CustomForms;
-using Pelravel.Forms.Utility;
 using Pelravel.Localization.Interfaces;
 using Pelravel.MobileServices.Abstractions;
-using Pelravel.MobileServices.Infos;
 using SQLite;
 using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Forms;
 using OrderLine = Common.Models.Generated.OrderLine;
 using OrderSegment = Common.Models.Generated.OrderSegment;
-using Task = System.Threading.Tasks.Task;
 
 namespace Forms.ViewModels
 {

@@ -17,7 +17,6 @@ using Common.Models.Generated;
 using Common.Sync;
 
 using Forms.Helpers;
-using Forms.Presentation;
 
 using Autofac;
 

@@ -9,7 +9,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.Sync;
-using Forms.Factories;
 using Forms.Helpers;
 using Forms.Views;
 using Pelravel.MobileServices;

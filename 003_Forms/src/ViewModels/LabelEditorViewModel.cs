@@ -12,7 +12,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.WebService;
-using Forms.Models;
 using Forms.Providers;
 using Forms.Views;
 using Pelravel.MobileServices;

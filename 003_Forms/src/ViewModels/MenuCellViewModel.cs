@@ -2,7 +2,6 @@ using System;
 using Common.Helpers;
 using ViewModels;
 using ViewModels.Infos;
-using Pelravel.CustomForms.Providers;
 using Xamarin.Forms;
 using Common.Factory;
 

@@ -1,7 +1,6 @@
 using Common;
 using Common.Attributes;
 using Common.Database;
-using Common.Exceptions;
 using Common.Extensions;
 using Common.Factory;
 using Common.Helpers;
@@ -17,7 +16,6 @@ using Pelravel.MobileServices.Abstractions;
 using Pelravel.Localization.Interfaces;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

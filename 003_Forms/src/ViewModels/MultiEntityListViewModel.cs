@@ -18,7 +18,6 @@ using Pelravel.MobileServices.Abstractions;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;
 using PunchClock = Common.Models.PunchClock;
-using Task = System.Threading.Tasks.Task;
 using SectionViewModel = ViewModels.SectionViewModel<ViewModels.ICellViewModel, ViewModels.Infos.SectionInfo<ViewModels.ICellViewModel>>;
 using SectionPageInfo = ViewModels.Infos.CollectionPageInfo<ViewModels.SectionViewModel<ViewModels.ICellViewModel, ViewModels.Infos.SectionInfo<ViewModels.ICellViewModel>>>;
 using ViewModels;

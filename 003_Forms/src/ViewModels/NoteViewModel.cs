@@ -18,8 +18,8 @@ using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Device = Xamarin.Forms.Device;
 using static Common.Helpers.DependencyManager;
+using Pelravel.MobileServices;
 
 namespace Forms.ViewModels {
     /// <summary>

@@ -4,7 +4,6 @@ using Common.Helpers;
 using Common.Models.Generated;
 using Forms.Helpers;
 using Pelravel.CustomForms;
-using Pelravel.CustomForms.Forms;
 using Pelravel.CustomForms.IViewModels;
 using System;
 using System.Windows.Input;

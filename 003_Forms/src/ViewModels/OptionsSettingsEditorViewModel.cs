@@ -7,18 +7,13 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.Interviews;
-using Common.Models.Standards;
-using Data;
 using Forms.Providers;
 using ViewModels;
 using ViewModels.Infos;
 using Common.Attributes;
 using Forms.Views;
 using Xamarin.Forms;
-using ViewModels.Lists;
 using Common.Factory;
-using ViewModels.Helpers;
 
 namespace Forms.ViewModels
 {

@@ -10,7 +10,6 @@ using Common.Factory;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.Sync;
-using DataControls.CheckboxGroup;
 using Forms;
 using Forms.Helpers;
 using Forms.Providers;
@@ -18,7 +17,6 @@ using Forms.Views;
 using Pelravel.MobileServices;
 using ViewModels;
 using ViewModels.Infos;
-using ViewModels.Repositories;
 
 namespace Forms.ViewModels
 {

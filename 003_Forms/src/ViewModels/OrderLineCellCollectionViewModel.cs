@@ -7,7 +7,6 @@ using Common.Factory;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Forms.Pages.ViewControllers;
 using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Forms;

@@ -1,15 +1,11 @@
 using Autofac;
 using Common.Database;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Forms.CacheLoaders;
 using Forms.Helpers;
-using Forms.Localization;
-using Forms.Services;
 using Forms.Views;
-using Pelravel.Forms;
 using Pelravel.Localization.Interfaces;
 using Pelravel.MobileServices.Abstractions;
 using System;
@@ -17,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ViewModels;
-using Task = System.Threading.Tasks.Task;
 
 namespace Forms.ViewModels
 {

@@ -1,5 +1,4 @@
 using Common.Helpers;
-using Pelravel.Forms;
 using Pelravel.MobileServices.Abstractions;
 using System;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using Common.Attributes;
 using Common.Database.Repositories;
 using Common.Extensions;
 using Common.Helpers;
-using Common.Helpers.PageSearchFilter;
 using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;

@@ -5,18 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using Forms.FieldProviders;
 using Common;
-using Common.Annotations;
 using Common.Attributes;
 using Common.Database;
 using Common.Database.Repositories;
 using Common.Extensions;
-using Common.Mappings;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.Tasks;
 using Forms.Views;
 using global::ViewModels;
-using Pelravel.Forms.Utilities.Attributes;
 using Xamarin.Forms;
 
 namespace Forms.ViewModels

@@ -7,8 +7,6 @@ using Common.Models.Generated;
 using Common.Sync;
 using Forms.Helpers;
 using Forms.Providers;
-using Pelravel.Forms.Callbacks;
-using Pelravel.Forms.Utilities;
 using Pelravel.MobileServices;
 using System;
 using System.Collections.Generic;

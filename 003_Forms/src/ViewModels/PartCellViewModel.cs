@@ -3,7 +3,6 @@ using Common.Factory;
 using Common.Helpers;
 using Forms;
 using Forms.Views;
-using Pelravel.MobileViewModels.ViewModels;
 using System;
 using Xamarin.Forms;
 using Common.Models.Generated;

@@ -4,7 +4,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Pelravel.MobileForms.Extensions;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

@@ -17,6 +17,7 @@ using Pelravel.MobileServices;
 using ViewModels.Infos;
 using Xamarin.Forms;
 using static Forms.Views.EntityCell;
+using ViewModels;
 
 namespace Forms.ViewModels
 {

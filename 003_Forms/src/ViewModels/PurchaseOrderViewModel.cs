@@ -192,7 +192,7 @@ namespace Forms.ViewModels
 						return;
 					}
 					var vm = new PurchaseOrderItemViewModel(cvm.EntityId);
-					await FormsNavigator.Instance.PushPageAsync(Forms.ViewModels.ViewFactory.CreatePage(vm), false);
+					await FormsNavigator.Instance.PushPageAsync(Forms.ViewFactory.CreatePage(vm), false);
 					break;
 			}
 		}

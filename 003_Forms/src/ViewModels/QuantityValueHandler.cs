@@ -1,7 +1,4 @@
 using Forms.Views;
-using Pelravel.Forms.Utilities;
-using Pelravel.MobileViewModels.ViewModels;
-using Pelravel.MobileViewModels.ViewModels.Handlers;
 using Newtonsoft.Json;
 using System;
 using Common.Helpers;

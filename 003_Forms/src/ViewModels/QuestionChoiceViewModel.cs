@@ -14,7 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
-using ViewModelEntityCell = ViewModels.EntityCellViewModel;
+using ViewModelEntityCell = Forms.ViewModels.EntityCellViewModel;
 using ViewModelCellInfo = ViewModels.Infos.CellInfo;
 using AsyncRelayCommand = ViewModels.AsyncRelayCommand;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using ViewModels;
 using ViewModels.Infos;
 using Common.Models;
-using Forms.Pages;
 using Common.Services;
 using Models=Common.Models;
 using Common.Models.Generated;

@@ -5,7 +5,6 @@ using Common.Models.Generated;
 using Forms.Helpers;
 using ViewModels.Infos;
 using Models = Common.Models;
-using Pelravel.Cf.ViewModels.Infos;
 using Pelravel.Common.Models;
 using ModelHelpers = Common.Helpers.ModelHelper<Common.Models.Generated.RepairItem>;
 using SQLite;
@@ -13,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using ViewModels;
 using Forms.ViewModels;
-using Forms.Pages;
 
 namespace Forms.ViewModels
 {

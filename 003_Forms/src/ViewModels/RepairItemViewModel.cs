@@ -3,7 +3,6 @@ using Common.Attributes;
 using Common.Database;
 using Common.Extensions;
 using Common.Helpers;
-using Common.Interfaces;
 using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;

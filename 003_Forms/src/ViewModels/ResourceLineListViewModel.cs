@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Pelravel.Forms.ViewModels;
 using Pelravel.MobileServices.Abstractions;
 using Common.Helpers;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Sync;
 using Forms.Extensions;
 using Forms.Helpers;
@@ -19,7 +18,6 @@ using Common.Attributes;
 using Common.Models.Generated;
 using Common.Models;
 using Common.Extensions;
-using Forms.TemplateSelectors;
 
 namespace Forms.ViewModels
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using ViewModels;
 using ViewModels.Infos;
 using Common.Helpers;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Sync;
 using Forms.Helpers;
 using Forms.Providers;

@@ -7,11 +7,9 @@ using Common.Database;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.ViewModels.Factories;
 using Forms.Providers;
 using Forms.Views;
 using Pelravel.MobileServices;
-using Pelravel.MobileServices.Extensions;
 using SQLite;
 using ViewModels;
 

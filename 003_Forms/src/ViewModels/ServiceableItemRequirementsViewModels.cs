@@ -1,11 +1,9 @@
 using Autofac;
 using Common;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Factory;
 using Common.Sync;
 using Forms.Helpers;
-using Pelravel.Forms.Utils;
-using MobileCommon;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Common.Attributes;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;

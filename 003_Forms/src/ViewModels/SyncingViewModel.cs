@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Common;
 using Common.Attributes;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;

@@ -10,14 +10,14 @@ using ViewModels;
 
 namespace Forms.ViewModels {
     public class TaskCellViewModel : EntityCellViewModel {
-        Task CurrentTask;
+        Common.Models.Generated.Task CurrentTask;
         OrderLine _taskOrderline;
         bool _openChecklistButtonVisibility;
         string _buttonText;
         Style _openChecklistButtonStyle;
         Command _openChecklistButtonCommand;
 
-        public TaskCellViewModel(Task task, OrderLine orderLine, IAppSettings appSettings) : base(DependencyManager.GetInfo<CellInfo>(x => x.CreateCell(null)), task.Id, appSettings) {
+        public TaskCellViewModel(Common.Models.Generated.Task task, OrderLine orderLine, IAppSettings appSettings) : base(DependencyManager.GetInfo<CellInfo>(x => x.CreateCell(null)), task.Id, appSettings) {
             CurrentTask = task;
             TaskOrderline = orderLine;
             ButtonText = LLR.Instance.OpenChecklist;

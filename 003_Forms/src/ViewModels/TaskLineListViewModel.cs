@@ -6,11 +6,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Common.Attributes;
-using Common.Conversion;
 using Common.Database;
 using Common.Extensions;
 using Common.Helpers;
-using Common.Managers;
 using Common.Models.Generated;
 using Common.Sync;
 using Forms.Helpers;
@@ -21,7 +19,6 @@ using Pelravel.MobileServices;
 using Pelravel.MobileServices.Abstractions;
 using ViewModels;
 using ViewModels.Infos;
-using Task = System.Threading.Tasks.Task;
 
 #endregion
 

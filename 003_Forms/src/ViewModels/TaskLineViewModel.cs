@@ -11,13 +11,9 @@ using Common.Database;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
-using Common.Models.PropertyCells;
 using Common.Sync;
-using Common.ViewModels;
-using Common.ViewModels.CellViewModels;
 using ViewModels;
 using ViewModels.Infos;
-using MobileServices;
 
 namespace Forms.ViewModels
 {

@@ -9,7 +9,6 @@ using ViewModels;
 using System.Linq;
 using System;
 using Common.Sync;
-using Common.ViewModels;
 using Pelravel.MobileServices;
 using Forms.Helpers;
 using Common.Helpers;
@@ -18,7 +17,7 @@ using Forms.Providers;
 namespace Forms.ViewModels
 {
     [ViewType(typeof(Views.EntityListPage), typeof(Forms.Views.EntityAddCell), null, 1, false, null, false, false, false, false, false, true, false)]
-    public class TaskListViewModel : Common.ViewModels.PickListViewModel<IEnumerable<int>, int, ICellViewModel, Common.Models.Generated.Task>
+    public class TaskListViewModel : PickListViewModel<IEnumerable<int>, int, ICellViewModel, Common.Models.Generated.Task>
     {
 		/// <summary>
 		/// A cell counts as picked only when IsAdded is true; a null cell counts as not picked.

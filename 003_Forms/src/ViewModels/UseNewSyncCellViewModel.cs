@@ -1,6 +1,5 @@
 using Common.Sync;
 using Common.Extensions;
-using Common.Sync.Interfaces;
 using Common.Helpers;
 using Forms.Helpers;
 using Common.WebService;

@@ -1,6 +1,6 @@
 using Forms.Controls;
-using ViewModels.Interfaces;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Pelravel.CustomForms;
 using Forms.ViewModels;
 using Forms.Helpers;

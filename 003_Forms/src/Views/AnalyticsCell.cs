@@ -2,6 +2,7 @@ using Common.Helpers;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using ViewModels;
 
 namespace Forms.Views

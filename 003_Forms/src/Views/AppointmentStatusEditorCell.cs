@@ -1,5 +1,6 @@
 using Forms.ViewModels;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

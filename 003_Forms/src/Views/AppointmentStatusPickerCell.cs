@@ -1,7 +1,3 @@
-using Pelravel.AssetRegistryMobileApp;
-using Pelravel.AssetRegistryMobileApp.Converters;
-using Pelravel.Forms.ServicePro.ViewModels;
-using Pelravel.Forms.Utilities;
 using Xamarin.Forms;
 
 namespace Forms.Views {

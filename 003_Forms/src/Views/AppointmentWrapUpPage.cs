@@ -7,7 +7,6 @@ using Microsoft.AppCenter.Crashes;
 
 using Pelravel.CustomForms;
 
-using MobileCommon.Constants;
 
 using Xamarin.Forms;
 

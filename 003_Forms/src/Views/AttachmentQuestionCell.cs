@@ -2,6 +2,7 @@ using Forms.Controls;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Forms.Helpers;
 
 namespace Forms.Views

@@ -1,5 +1,4 @@
 using Common.Helpers;
-using MobileServices.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System;
-using Common.Views;
 using Forms.Controls;
 using Forms.Helpers;
 using Pelravel.CustomForms;

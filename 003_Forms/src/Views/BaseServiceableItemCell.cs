@@ -1,6 +1,6 @@
 namespace Forms.Views {
 	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute ( global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile )]
-	public partial class BaseServiceableItemCell : global::Pelravel.CustomForms.EntityCell {
+	public partial class BaseServiceableItemCell : EntityCell {
 		public BaseServiceableItemCell () => InitializeComponent ();
 		protected override void OnBindingContextChanged () {
 			base.OnBindingContextChanged ();

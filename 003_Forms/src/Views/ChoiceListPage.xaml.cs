@@ -1,14 +1,12 @@
 using Autofac;
 using Common.Helpers;
 using Pelravel.CustomForms;
-using MobileViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
 using static MobileViewModels.FormQuestionCellViewModel;
 using static MobileViewModels.ChoiceListPageViewModel;
 using Forms.Helpers;
-using MobileServices.Abstractions.Models;
 using Forms.Controls;
 
 namespace Forms.Views

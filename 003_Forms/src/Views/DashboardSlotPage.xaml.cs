@@ -1,4 +1,3 @@
-using Forms.Services;
 using Forms.ViewModels;
 using Forms.Helpers;
 using Xamarin.Forms;

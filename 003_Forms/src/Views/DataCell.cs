@@ -1,7 +1,6 @@
 using Common.Helpers;
-using SettingsForms.Forms.ViewCells.Base;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

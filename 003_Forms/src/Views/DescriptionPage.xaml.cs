@@ -1,4 +1,3 @@
-using Forms.Resources;
 using Forms.ViewModels;
 using ViewModels.Infos;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
-using SettingsForms.Forms.ViewCells.Base;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

@@ -7,12 +7,11 @@ using Forms.Controls;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
-using Pelravel.Services.Messages;
 using Telerik.XamarinForms.Primitives;
 using ViewModels;
 using Xamarin.Forms;
 using CommonHelpers = Common.Helpers;
-using CFH = Common.Forms.Helpers;
+using CFH = Xamarin.Forms;
 
 
 

@@ -1,8 +1,6 @@
-using Forms.Controls.EntitySearch;
 using Xamarin.Forms;
 using ViewModels;
 using Common.Helpers;
-using ViewModels.Models;
 using Pelravel.Localization.Interfaces;
 
 namespace Forms.Views

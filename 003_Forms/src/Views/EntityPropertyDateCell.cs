@@ -3,7 +3,6 @@ using Pelravel.CustomForms;
 using Pelravel.Localization.Interfaces;
 using ViewModels;
 using Common.Helpers;
-using ViewModels.Interfaces;
 
 namespace Forms.Views
 {

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Pelravel.CustomForms;
 using ViewModels;
-using ViewModels.Interfaces;
 using Common.Helpers;
 
 namespace Forms.Views

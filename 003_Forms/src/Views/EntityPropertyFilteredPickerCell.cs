@@ -5,15 +5,10 @@ using System.Linq;
 using Common.Enums;
 using Common.Helpers;
 using Forms.Helpers;
-using MobileCommon.Enums;
-using MobileViewModels.Helpers;
 using Pelravel.CustomForms;
 using Pelravel.Common.Visual;
-using ServicesV2.Abstractions.Entity.GA;
 using Xamarin.Forms;
-using Abstractions.Model;
-using Forms.Localization;
-using ServicesDTO.GA;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

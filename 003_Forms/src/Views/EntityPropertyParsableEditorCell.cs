@@ -1,5 +1,6 @@
 using Pelravel.CustomForms;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Forms.ViewModels;
 using Forms.Helpers;
 using Common.Helpers;

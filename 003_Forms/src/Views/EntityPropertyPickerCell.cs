@@ -5,6 +5,7 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Pelravel.Common.Visual;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

@@ -3,6 +3,7 @@ using Forms.ViewModels;
 
 using Pelravel.CustomForms;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

@@ -2,7 +2,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Forms.ViewModels;
 using Microsoft.AppCenter.Crashes;
-using MobileCommon.Helpers;
 using Xamarin.Forms;
 
 namespace Forms.Views

@@ -1,6 +1,5 @@
 using Common.Helpers;
 using Microsoft.AppCenter.Crashes;
-using MobileServices.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,5 @@
-using SettingsForms.Forms.ViewCells.Base;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

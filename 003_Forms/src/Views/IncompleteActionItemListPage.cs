@@ -1,6 +1,5 @@
 using Common.Helpers;
 using Forms.Behaviors;
-using Forms.Views.Cells;
 using Xamarin.Forms;
 
 namespace Forms.Views

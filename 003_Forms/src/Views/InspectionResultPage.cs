@@ -1,9 +1,7 @@
-using Forms.Views.Core;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Forms.Controls;
 using Forms.Views;
-using Forms.Views.Common;
 using Common.Helpers;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

@@ -2,6 +2,7 @@ using Common.Helpers;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

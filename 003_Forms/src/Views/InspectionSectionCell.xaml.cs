@@ -1,6 +1,5 @@
 using Forms.Converters;
 using Forms.ViewModels;
-using MobileCommon;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using System;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
-using ServiceContracts.Data;
 using Xamarin.Forms;
 
 namespace Forms.Views

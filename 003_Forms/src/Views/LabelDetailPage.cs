@@ -1,5 +1,4 @@
 using Common.Helpers;
-using Forms.Renderers;
 using Forms.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using Common.Helpers;
-using Forms.Renderers;
 
 using Pelravel.CustomForms;
 

@@ -1,11 +1,9 @@
 using Pelravel.CustomForms;
-using Pelravel.Forms.Utilities;
 using Pelravel.Localization.Interfaces;
 using Xamarin.Forms;
 using Common.Helpers;
 using Forms.ViewModels;
 using Forms.Controls;
-using Forms.Characteristics;
 using Forms.Helpers;
 using Plugin.Media;
 using Xamarin.Forms.Internals;

@@ -1,13 +1,9 @@
 using Common.Helpers;
-using Forms.Tabs;
 using Pelravel.Localization.Interfaces;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using ViewModels;
-using ViewModels.Interfaces;
-using ViewModels.Interfaces.Queue;
-using ViewModels.Models;
 
 
 namespace Forms.Views

@@ -1,5 +1,6 @@
 using Common.Helpers;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

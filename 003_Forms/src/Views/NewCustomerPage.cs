@@ -1,6 +1,5 @@
 using System;
 using Common.Helpers;
-using Common.ViewModels;
 using Forms.Controls;
 using Xamarin.Forms;
 

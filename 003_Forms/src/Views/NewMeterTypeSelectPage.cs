@@ -1,6 +1,5 @@
 using Common.Helpers;
 using Xamarin.Forms;
-using MobileServices;
 
 namespace Forms.Views
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Common.Helpers;
 using Forms.Controls;
 using Forms.Helpers;
-using Forms.Styles;
 using Forms.ViewModels;
 using Xamarin.Forms;
 

@@ -4,6 +4,7 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace Forms.Views
 {

@@ -1,15 +1,14 @@
 using Forms.Converters;
-using Forms.Services.ViewServices;
 using ViewModels;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
-using Pelravel.MobileViewModels;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using System;
 using Forms.Views;
 using Common.Helpers;
 using Forms.Helpers;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace Forms.Views
 {

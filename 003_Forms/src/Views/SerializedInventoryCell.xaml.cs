@@ -2,6 +2,7 @@ using Common.Helpers;
 using Forms.Controls;
 using Forms.ViewModels;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Xamarin.Forms.Xaml;
 
 namespace Forms.Views

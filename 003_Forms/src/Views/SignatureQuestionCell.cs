@@ -1,6 +1,5 @@
 using Forms.ViewModels;
 using Xamarin.Forms;
-using Forms.Services.ViewServices;
 using ViewModels;
 using Forms.Helpers;
 using Common.Helpers;

@@ -1,9 +1,5 @@
 using Pelravel.CustomForms;
-using Common.ViewModels.Models.Implementation;
-using Common.ViewModels.ViewModelBase.Implementation;
-using Common.ViewModels.ViewModelContracts;
 using Forms.Helpers;
-using Forms.TableCells;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
 using Common.Helpers;

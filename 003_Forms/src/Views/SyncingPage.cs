@@ -1,11 +1,7 @@
 using Pelravel.CustomForms;
-using Common.ViewModels.Models.Implementation;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
-using Common.ViewModels.ViewModelBase.Implementation;
-using Common.ViewModels.ViewModelContracts;
 using Forms.Helpers;
-using Forms.TableCells;
 using Common.Helpers;
 
 namespace Forms.Views

@@ -1,4 +1,3 @@
-using Pelravel.MobileViewModels;
 using Forms.Helpers;
 using ZXing;
 using ZXing.Mobile;

@@ -1,4 +1,3 @@
-using MobileCommon;
 using Xamarin.Forms;
 
 namespace Forms.Views

@@ -6,6 +6,7 @@ using Forms.Helpers;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 using Xamarin.Forms.PlatformConfiguration;
 using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Picker;
 using UpdateMode = Xamarin.Forms.PlatformConfiguration.iOSSpecific.UpdateMode;
