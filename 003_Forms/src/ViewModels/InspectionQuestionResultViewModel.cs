@@ -13,6 +13,7 @@ namespace Forms.ViewModels
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;
+    using Task = System.Threading.Tasks.Task;
     using System.Windows.Input;
     using Xamarin.Forms;
 
