@@ -7,12 +7,11 @@ using Forms.Controls;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
-using Pelravel.Services.Messages;
 using Telerik.XamarinForms.Primitives;
 using ViewModels;
 using Xamarin.Forms;
 using CommonHelpers = Common.Helpers;
-using CFH = Common.Forms.Helpers;
+using CFH = Xamarin.Forms;
 
 
 
@@ -73,7 +72,7 @@ namespace Forms.Views
                 // Setter touches EntityListView, so it must only be set after the constructor has
                 // created the list.
                 EntityListView.ScrollToOnItemSourceChange =
-                    _scrollToTopOnReload ? ScrollTo.FirstItem : ScrollTo.MaintainPosition;
+                    _scrollToTopOnReload ? ScrollTo.Top : ScrollTo.None;
             }
         }
 
