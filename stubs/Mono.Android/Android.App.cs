@@ -436,4 +436,11 @@ namespace Android.App
         {
         }
     }
+
+    public class Instrumentation : Java.Lang.Object
+    {
+        protected Instrumentation(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+    }
 }

@@ -248,4 +248,8 @@ namespace Android.Content
         /// <summary>The button (a DialogButtonType) or the list position clicked.</summary>
         public int Which { get; }
     }
+
+    public abstract class ContentResolver : Java.Lang.Object
+    {
+    }
 }

@@ -231,4 +231,8 @@ namespace Android.Graphics
         {
         }
     }
+
+    public class PointF : Java.Lang.Object
+    {
+    }
 }

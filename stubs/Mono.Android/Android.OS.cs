@@ -95,4 +95,8 @@ namespace Android.OS
             return true;
         }
     }
+
+    public abstract class AsyncTask : Java.Lang.Object
+    {
+    }
 }

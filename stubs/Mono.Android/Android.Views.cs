@@ -295,6 +295,13 @@ namespace Android.Views
         }
     }
 
+    public sealed class MotionEvent : Java.Lang.Object
+    {
+        public sealed class PointerCoords : Java.Lang.Object
+        {
+        }
+    }
+
     public class InflateException : Exception
     {
         public InflateException(string message) : base(message)

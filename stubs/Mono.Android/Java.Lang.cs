@@ -15,7 +15,7 @@ namespace Java.Lang
 
         protected Object(IntPtr javaReference, JniHandleOwnership transfer)
         {
-            handle = javaReference;
+            SetHandle(javaReference, transfer);
         }
 
         public IntPtr Handle => handle;
@@ -29,6 +29,7 @@ namespace Java.Lang
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
         {
             handle = value;
+            JNIEnv.Register(value, this);
         }
 
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
@@ -44,6 +45,8 @@ namespace Java.Lang
         public void Dispose()
         {
             Dispose(true);
+            JNIEnv.Unregister(handle);
+            handle = IntPtr.Zero;
         }
 
         public static implicit operator Object(int value) => new Integer(value);
@@ -74,6 +77,18 @@ namespace Java.Lang
     public static class ICharSequenceExtensions
     {
         public static string SubSequence(this ICharSequence text, int start, int end) => text.ToString().Substring(start, end - start);
+    }
+
+    public interface IRunnable : IJavaObject
+    {
+        void Run();
+    }
+
+    public abstract class Enum : Object
+    {
+        protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
     }
 
     public class String : Object, ICharSequence
@@ -182,5 +197,9 @@ namespace Java.Lang
         public NumberFormatException(string message) : base(message)
         {
         }
+    }
+
+    public class Thread : Object
+    {
     }
 }

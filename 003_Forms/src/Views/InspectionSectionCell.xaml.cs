@@ -1,7 +1,6 @@
 using Pelravel.CustomForms.Converters;
 using Forms.Converters;
 using Forms.ViewModels;
-using MobileCommon;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
