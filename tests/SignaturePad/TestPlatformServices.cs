@@ -7,8 +7,8 @@ namespace ServicePro.Tests.SignaturePad
 {
     /// <summary>
     /// Test-side platform services, for tests that build pages without the app's Android host: the
-    /// pages read Device.RuntimePlatform, which answers Android here; every other member answers its
-    /// type's default.
+    /// pages read Device.RuntimePlatform, which answers Android here, and DependencyService gets the loaded
+    /// assemblies; every other member answers its type's default.
     /// </summary>
     public class TestPlatformServices : DispatchProxy
     {
@@ -29,6 +29,12 @@ namespace ServicePro.Tests.SignaturePad
             if (targetMethod.Name == "get_RuntimePlatform")
             {
                 return Device.Android;
+            }
+
+            // DependencyService looks through these for the app's registered services.
+            if (targetMethod.Name == "GetAssemblies")
+            {
+                return AppDomain.CurrentDomain.GetAssemblies();
             }
 
             return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void)
