@@ -148,7 +148,8 @@ namespace Android.Views
             IsFocused = false;
         }
 
-        public View FindFocus() => IsFocused ? this : null;
+        /// <summary>The focused view at or under this one, if any.</summary>
+        public View FindFocus() => FindViewTraversal(v => v.IsFocused);
 
         public void JumpDrawablesToCurrentState()
         {
@@ -230,9 +231,6 @@ namespace Android.Views
             }
             return null;
         }
-
-        /// <summary>The focused view under this one, if any.</summary>
-        public new View FindFocus() => FindViewTraversal(v => v.IsFocused);
     }
 
     public class LayoutInflater : Java.Lang.Object
