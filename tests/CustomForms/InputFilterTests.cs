@@ -3,6 +3,7 @@ using System.Linq;
 using Android.Text;
 using Android.Widget;
 using Pelravel.CustomForms;
+using Pelravel.CustomForms.Droid;
 using Pelravel.CustomForms.Droid.Extensions;
 using Xunit;
 
@@ -25,11 +26,12 @@ namespace ServicePro.Tests.CustomForms
             return current + source.ToString();
         }
 
+        /// <summary>The native field of a number entry, as its renderer sets it up.</summary>
         static EditText NumberField(int? decimalPrecision, double? max, double? min, bool allowNegative)
         {
-            var field = new EditText(new Android.App.Activity());
-            field.SetInputFilters(decimalPrecision, max, min, allowNegative);
-            return field;
+            var renderer = new PelravelNumberEntryRenderer(new Android.App.Activity());
+            renderer.SetElement(new PelravelNumberEntry { DecimalPrecision = decimalPrecision, Max = max, Min = min, AllowNegativeValue = allowNegative });
+            return renderer.Control;
         }
 
         [Fact]
@@ -53,6 +55,13 @@ namespace ServicePro.Tests.CustomForms
             Assert.Equal("100", Type(NumberField(null, 100, null, true), "10", "0"));
             Assert.Equal("-", Type(NumberField(null, 100, null, true), "", "-"));
             Assert.Equal("0", Type(NumberField(null, 100, null, false), "", "-5"));
+
+            var renderer = new PelravelNumberEntryRenderer(new Android.App.Activity());
+            var entry = new PelravelNumberEntry();
+            renderer.SetElement(entry);
+            Assert.Equal("999", Type(renderer.Control, "99", "9"));
+            entry.Max = 100;
+            Assert.Equal("99", Type(renderer.Control, "99", "9"));
         }
 
         [Fact]
