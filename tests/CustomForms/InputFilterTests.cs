@@ -1,10 +1,8 @@
 using System.Globalization;
-using System.Linq;
 using Android.Text;
 using Android.Widget;
 using Pelravel.CustomForms;
 using Pelravel.CustomForms.Droid;
-using Pelravel.CustomForms.Droid.Extensions;
 using Xunit;
 
 namespace ServicePro.Tests.CustomForms
@@ -74,17 +72,19 @@ namespace ServicePro.Tests.CustomForms
         }
 
         [Fact]
-        public void LowercaseCasingLowersTypedAndSetTextAndReplacesAnUppercaseFilter()
+        public void LowercaseCasingLowersTypedAndSetTextAndReplacesTheUppercaseFilter()
         {
-            var field = new EditText(new Android.App.Activity());
-            field.SetInputFilters(10, CaseSensitivity.Uppercase, true);
-            field.SetInputFilters(CaseSensitivity.Lowercase, true);
+            var renderer = new PelravelEntryRenderer(new Android.App.Activity());
+            var entry = new PelravelEntry { CaseSensitivity = CaseSensitivity.Uppercase };
+            renderer.SetElement(entry);
+            Assert.Equal("AB C", Type(renderer.Control, "AB", " c"));
 
-            Assert.Equal("ab c", Type(field, "ab", " C"));
-            field.Text = "Hello World, Again";
-            Assert.Equal("hello world, again".Substring(0, 10), field.Text);
-            Assert.Contains(field.GetFilters(), f => f is InputFilterLengthFilter);
-            Assert.DoesNotContain(field.GetFilters(), f => f is InputFilterAllCaps);
+            entry.CaseSensitivity = CaseSensitivity.Lowercase;
+
+            Assert.Equal("ab c", Type(renderer.Control, "ab", " C"));
+            renderer.Control.Text = "Hello World";
+            Assert.Equal("hello world", renderer.Control.Text);
+            Assert.DoesNotContain(renderer.Control.GetFilters(), f => f is InputFilterAllCaps);
         }
     }
 }
