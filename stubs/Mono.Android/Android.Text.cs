@@ -39,7 +39,6 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        ClassText = 0x1,
         ClassNumber = 0x2,
         NumberFlagSigned = 0x1000,
         NumberFlagDecimal = 0x2000,
@@ -94,16 +93,6 @@ namespace Android.Text
         public int BeforeCount { get; }
 
         public int AfterCount { get; }
-    }
-
-    public class AfterTextChangedEventArgs : EventArgs
-    {
-        public AfterTextChangedEventArgs(IEditable editable)
-        {
-            Editable = editable;
-        }
-
-        public IEditable Editable { get; }
     }
 
     public class TextUtils : Java.Lang.Object

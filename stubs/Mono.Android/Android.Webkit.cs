@@ -84,8 +84,8 @@ namespace Android.Webkit
         }
     }
 
-    /// <summary>A web view that keeps the page it is asked to show; the page is not fetched or drawn. Loading
-    /// or reloading tells the client the page started and finished.</summary>
+    /// <summary>A web view; no page is fetched or drawn. Reloading tells the client the page started and
+    /// finished.</summary>
     public class WebView : Android.Widget.FrameLayout
     {
         WebViewClient client = new WebViewClient();
@@ -96,23 +96,15 @@ namespace Android.Webkit
 
         public WebSettings Settings { get; } = new WebSettings();
 
-        public string Url { get; private set; }
-
         public void SetWebViewClient(WebViewClient value)
         {
             client = value ?? new WebViewClient();
         }
 
-        public void LoadUrl(string url)
-        {
-            Url = url;
-            Reload();
-        }
-
         public void Reload()
         {
-            client.OnPageStarted(this, Url, null);
-            client.OnPageFinished(this, Url);
+            client.OnPageStarted(this, null, null);
+            client.OnPageFinished(this, null);
         }
     }
 }

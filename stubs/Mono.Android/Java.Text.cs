@@ -7,7 +7,6 @@ namespace Java.Text
     {
         public const int Full = 0;
         public const int Long = 1;
-        public const int Medium = 2;
         public const int Short = 3;
 
         readonly string pattern;

@@ -221,10 +221,13 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override global::Android.Webkit.WebView CreateNativeControl() => new global::Android.Webkit.WebView(Context);
 
+        /// <summary>No page is loaded, so a script the element runs gives an empty result.</summary>
         protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
         {
             base.OnElementChanged(e);
             CreateControlIfNeeded(e);
+            if (e.NewElement != null)
+                ((IWebViewController)e.NewElement).EvaluateJavaScriptRequested += script => System.Threading.Tasks.Task.FromResult(string.Empty);
         }
     }
 
