@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Forms {
-    [XamlFilePath( "DarkResourceDictionary.xaml" )]
     public partial class DarkResourceDictionary : ResourceDictionary {
         public DarkResourceDictionary() {
             // Loads the resources declared in XAML; without it the dictionary stays empty.

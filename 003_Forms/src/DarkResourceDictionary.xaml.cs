@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Forms
 {
-    [XamlFilePath("DarkResourceDictionary.xaml")]
     public partial class DarkResourceDictionary : Xamarin.Forms.ResourceDictionary
     {
         /// <summary>
