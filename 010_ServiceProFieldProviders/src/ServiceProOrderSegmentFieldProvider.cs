@@ -1,5 +1,3 @@
-using Services;
-using Services.Resources;
 using Forms.FieldProviders;
 using Forms.Providers;
 using Forms.ViewModels;
