@@ -156,8 +156,13 @@ namespace Android.Runtime
         public static IntPtr ToLocalJniHandle(Java.Lang.ICharSequence value) => value?.Handle ?? IntPtr.Zero;
     }
 
-    public sealed class JavaList<T>
+    /// <summary>A Java list over a copy of the items.</summary>
+    public sealed class JavaList<T> : System.Collections.ObjectModel.Collection<T>
     {
+        public JavaList(IEnumerable<T> items) : base(new List<T>(items))
+        {
+        }
+
         public static IList<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
         public static IntPtr ToLocalJniHandle(IList<T> items) => IntPtr.Zero;
     }
