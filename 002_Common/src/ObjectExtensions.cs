@@ -60,7 +60,7 @@ namespace Common
             if (string.IsNullOrEmpty(propertyName))
                 throw new ArgumentException("The provided property name is not useable for the scan operation.", paramName: nameof(propertyName));
 
-            return currentType?.GetRuntimeProperty(propertyName)?.GetCustomAttribute(typeof(Required)) is Required;
+            return currentType?.GetRuntimeProperty(propertyName)?.GetCustomAttribute(typeof(RequiredAttribute)) is RequiredAttribute;
         }
 
         public static bool AreAllRequiredPropertiesValid(this object obj)
@@ -71,8 +71,8 @@ namespace Common
                 return true;
 
             return obj?.GetType()?.GetRuntimeProperties()
-                ?.Where(x => x.GetCustomAttribute(typeof(Required)) is Required)
-                ?.All(x => Required.IsNotNullOrEmptyString(x, obj)) == true;
+                ?.Where(x => x.GetCustomAttribute(typeof(RequiredAttribute)) is RequiredAttribute)
+                ?.All(x => RequiredAttribute.IsNotNullOrEmptyString(x, obj)) == true;
         }
 
         public static bool AreAllRequestedRequiredPropertiesValid(this object obj,
@@ -99,7 +99,7 @@ namespace Common
         /// Unknown property names give false here, unlike the foreign key check.
         /// </summary>
         public static bool IsPropertyNotNullOrEmpty(this object obj, string propertyName) =>
-            obj?.GetType()?.GetRuntimeProperty(propertyName) is PropertyInfo pi && Required.IsNotNullOrEmptyString(pi, obj);
+            obj?.GetType()?.GetRuntimeProperty(propertyName) is PropertyInfo pi && RequiredAttribute.IsNotNullOrEmptyString(pi, obj);
 
         public static bool IsPropertyForeignKey(this object obj, string propertyName) => IsPropertyForeignKey(obj?.GetType(), propertyName);
 

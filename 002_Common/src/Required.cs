@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace Common
 {
-    public class Required : Attribute
+    public class RequiredAttribute : Attribute
     {
 		/// <summary>
 		/// Any value whose ToString is empty fails, so an empty string is rejected but a zero or

@@ -7,6 +7,10 @@ namespace Pelravel.MobileServices.Abstractions
     {
         Warning,
         Error,
-        Critical
+        Critical,
+        Handled,
+        Misc,
+        Info,
+        Normal
     }
 }

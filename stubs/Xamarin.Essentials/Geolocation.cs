@@ -34,5 +34,31 @@ namespace Xamarin.Essentials
 
         public static Task<Location> GetLastKnownLocationAsync()
             => Task.FromResult(LastKnownLocation);
+
+        /// <summary>The device answers a fix request with its current fix.</summary>
+        public static Task<Location> GetLocationAsync(GeolocationRequest request)
+            => Task.FromResult(LastKnownLocation);
+    }
+
+    public enum GeolocationAccuracy
+    {
+        Default,
+        Lowest,
+        Low,
+        Medium,
+        High,
+        Best
+    }
+
+    public class GeolocationRequest
+    {
+        public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
+        {
+            DesiredAccuracy = accuracy;
+            Timeout = timeout;
+        }
+
+        public GeolocationAccuracy DesiredAccuracy { get; set; }
+        public TimeSpan Timeout { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 using Common.Extensions;
 using Common.Models.Generated;
-using MobileServices.Abstractions.Services.Sqlite;
 using System;
 using System.Collections.Generic;
 using System.Linq;

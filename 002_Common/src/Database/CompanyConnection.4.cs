@@ -7,13 +7,9 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Services.Data;
-using Common.Services.Settings;
-using MobileViewModels.Extensions;
 using Newtonsoft.Json;
 using SQLite;
 using Xamarin.Essentials;
-using TextExtension = MobileViewModels.Extensions.TextExtension;
 
 namespace Common.Database
 {

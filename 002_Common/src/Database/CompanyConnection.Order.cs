@@ -1,11 +1,8 @@
 using Common.Constants;
-using Common.Enums;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Services.Application;
-using Common.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -272,5 +269,44 @@ namespace Common.Database {
             // ORDER BY.
             return lines;
         }
+
+        public const string ID = "Id";
+        public const string IS_DELETED = "IsDeleted";
+
+        /// <summary>
+        /// A resource line is charged in the unit of measure that its resource's rate (EMRR) names,
+        /// preferring the rate for the line's revenue code.
+        /// </summary>
+        public async Task<UnitOfMeasure> GetUnitOfMeasureForResourceOrderLine(OrderLine orderLine) {
+            var rates = await QueryAsync<EMRR>($"SELECT * FROM {nameof(EMRR)} WHERE {IS_DELETED} = 0 AND {nameof(EMRR.ResourceId)} = ?", orderLine.ResourceId);
+            var rate = rates.FirstOrDefault(x => x.RevenueCodeId == orderLine.RevenueCodeId) ?? rates.FirstOrDefault();
+            return rate?.UnitOfMeasureId == null ? null : await FindAsync<UnitOfMeasure>(rate.UnitOfMeasureId.Value);
+        }
+
+        /// <summary>
+        /// Lines created on the device (negative ids) that are due for posting: of the given order
+        /// only when one is given, and last edited before postComparisonTime unless they skip the
+        /// post delay.
+        /// </summary>
+        public Task<List<OrderLine>> GetNewOrderLinesForSync(int? orderId, DateTime? postComparisonTime) {
+            var sql = $"SELECT ol.* FROM {nameof(OrderLine)} ol INNER JOIN {OrderSegment.TABLE_NAME} os ON ol.{nameof(OrderLine.OrderSegmentId)} = os.{ID} " +
+                $"WHERE ol.{ID} < 0 AND ol.{IS_DELETED} = 0";
+            var args = new List<object>();
+            if (orderId != null) {
+                sql += $" AND os.{nameof(OrderSegment.OrderId)} = ?";
+                args.Add(orderId);
+            }
+            if (postComparisonTime != null) {
+                sql += $" AND (ol.{nameof(OrderLine.LastUpdatedDateTime)} < ? OR ol.{nameof(OrderLine.IgnorePostDelay)} = 1)";
+                args.Add(postComparisonTime.Value.Ticks);
+            }
+            return QueryAsync<OrderLine>(sql, args.ToArray());
+        }
+
+        /// <summary>
+        /// The warehouses a technician draws stock from: the source warehouse and the van.
+        /// </summary>
+        public Task<List<int>> GetWarehouseIds(ServiceTech tech) =>
+            System.Threading.Tasks.Task.FromResult(new[] { tech?.SourceWarehouseId, tech?.VanId }.Where(x => x > 0).Select(x => x.Value).Distinct().ToList());
     }
 }

@@ -3,10 +3,6 @@ using System.Threading.Tasks;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.Loggers;
-using Common.Services.App;
-using Common.Services.Data;
-using Common.Services.Settings;
 using SQLite;
 
 namespace Common.Database

@@ -6,6 +6,11 @@ namespace Common.Extensions
 	
 	public static class DateTimeExtensions
 	{
+		/// <summary>
+		/// A count of seconds as a delay; a count of zero or less gives no delay.
+		/// </summary>
+		public static TimeSpan FromSecondWithDefault(this int seconds) => seconds > 0 ? TimeSpan.FromSeconds(seconds) : TimeSpan.Zero;
+
 		public static string ToShortDateString(this DateTime tmp)
 		{
 			return tmp.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);

@@ -8,6 +8,7 @@ namespace Common.Extensions
 	using System.Linq.Expressions;
 	using System.Reflection;
 	using System.Threading.Tasks;
+	using Task = System.Threading.Tasks.Task;
 
     public static class IEnumerableExtensions
     {

@@ -19,7 +19,7 @@ namespace Common.Extensions
         /// <param name="notifyTime">The time the local notification should be delivered.</param>
         /// <param name="androidLargeImage">The large image to be displayed for the notification on Android.</param>
         /// <returns>An instance of the <see cref="LocalNotification"/> object that represents a standard Local Notification.</returns>
-        public static LocalNotification GeneratePELRAVELLocalNotification(IAppSettings appSettings, int id, string title, string body, DateTime notifyTime, string androidLargeImage = null)
+        public static LocalNotification GeneratePELRAVELLocalNotification(this IAppSettings appSettings, int id, string title, string body, DateTime notifyTime, string androidLargeImage = null)
         {
             // A time already past is refused; the comparison uses local time, so a UTC notifyTime
             // is judged against local clock values.
@@ -44,7 +44,7 @@ namespace Common.Extensions
         /// <param name="body">The body of the notification to be displayed in the notification panel.</param>
         /// <param name="androidLargeImage">The large image to be displayed for the notification on Android.</param>
         /// <returns>An instance of the <see cref="LocalNotification"/> object that represents a standard Local Notification.</returns>
-        public static LocalNotification GeneratePELRAVELLocalNotification(IAppSettings appSettings, int id, string title, string body, string androidLargeImage = null)
+        public static LocalNotification GeneratePELRAVELLocalNotification(this IAppSettings appSettings, int id, string title, string body, string androidLargeImage = null)
         {
             // Zero is accepted; only negative ids are rejected.
             if (id < 0)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models.Generated;
 
@@ -65,8 +65,8 @@ namespace Common.Extensions
                     break;
             }
 
-            // isCharge is false, so the check is made for an order line and not for a charge.
-            return obj.AreAllRequestedRequiredPropertiesValid(isCharge: false, propertyNames: requiredProperties.ToArray());
+            // includeRequired is false, so only the requested properties are checked.
+            return obj.AreAllRequestedRequiredPropertiesValid(false, requiredProperties.ToArray());
         }
 
         private static async Task<IEnumerable<string>> AreRequiredFVSPropertiesValid(OrderLine obj)

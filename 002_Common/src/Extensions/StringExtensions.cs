@@ -13,7 +13,7 @@ namespace Common.Extensions
         /// <summary>
         /// Format the house number, address, city, state and zip using .ToString()
         /// </summary>
-        public static string FormatAddress(string houseNumberAndStreet, string city, string state, string zip)
+        public static string FormatAddress(this string houseNumberAndStreet, string city, string state, string zip)
         {
             var hasHouseNumberAndStreet = !string.IsNullOrEmpty(houseNumberAndStreet);
             // City, state and zip are formatted first so that an empty result drops the separating

@@ -1,4 +1,4 @@
-using Common.ViewModels.Infos;
+using ViewModels.Infos;
 using System;
 using System.Runtime.CompilerServices;
 

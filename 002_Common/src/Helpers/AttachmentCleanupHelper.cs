@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Models.Generated;
 using Pelravel.MobileServices;
 using System;

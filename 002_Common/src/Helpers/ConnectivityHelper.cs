@@ -1,5 +1,4 @@
 using System;
-using Common.Settings;
 using Xamarin.Essentials;
 
 namespace Common.Helpers

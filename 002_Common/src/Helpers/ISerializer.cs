@@ -24,9 +24,9 @@ namespace Common.Helpers
 		/// shouldLeaveStreamOpen decides if the caller still owns the stream after reading; a null
 		/// buffer size uses the default.
 		/// </summary>
-		T GetObjectFromStream<T>(Stream stream, bool shouldLeaveStreamOpen, int? bufferSize = null);
+		T GetObjectFromStream<T>(Stream stream, bool shouldLeaveStreamOpen = false, int? bufferSize = null);
 
-		Task<T> GetObjectFromStreamAsync<T>(Stream stream, bool shouldLeaveStreamOpen, int? bufferSize = null);
+		Task<T> GetObjectFromStreamAsync<T>(Stream stream, bool shouldLeaveStreamOpen = false, int? bufferSize = null);
 
 		/// <summary>
 		/// Flattens a JSON object into string keys and string values.

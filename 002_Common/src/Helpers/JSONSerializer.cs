@@ -1,6 +1,4 @@
 using Common.Constants;
-using Common.Resx;
-using Common.Services.DataProvider;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -46,7 +44,7 @@ namespace Common.Helpers
             return JsonConvert.DeserializeObject<T>(json);
         }
 
-        public T GetObjectFromStream<T>(Stream stream, bool shouldLeaveStreamOpen, int? bufferSize = null)
+        public T GetObjectFromStream<T>(Stream stream, bool shouldLeaveStreamOpen = false, int? bufferSize = null)
         {
             // Caps the read buffer at 64 KiB. A seekable stream uses its own length when that is
             // smaller, so a 1,000-byte stream gets a 1,000-byte buffer. An unseekable stream
@@ -62,7 +60,7 @@ namespace Common.Helpers
             }
         }
 
-        public Task<T> GetObjectFromStreamAsync<T>(Stream stream, bool shouldLeaveStreamOpen, int? bufferSize = null)
+        public Task<T> GetObjectFromStreamAsync<T>(Stream stream, bool shouldLeaveStreamOpen = false, int? bufferSize = null)
         {
             return Task.Factory.StartNew(() => GetObjectFromStream<T>(stream, shouldLeaveStreamOpen));
         }

@@ -1,6 +1,5 @@
 using Common.Services;
 using Pelravel.Localization.Interfaces;
-using PELRAVEL.Shared;
 using System;
 
 namespace Common.Helpers

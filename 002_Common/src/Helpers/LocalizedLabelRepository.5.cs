@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Pelravel.Localization.Interfaces;
 using Common.Services;
 using Pelravel.Localization;
-using Common.Helpers.Shared;
 
 namespace Common.Helpers
 {

@@ -1,13 +1,9 @@
 using Common.Models;
 using Common.Models.Generated;
-using Common.Systems.Localization;
-using MobileCommon.OData;
-using MobileViewModels.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Task = System.Threading.Tasks.Task;
 
 namespace Common.Helpers
 {

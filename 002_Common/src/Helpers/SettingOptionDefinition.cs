@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Models;
 using Common.Models.Generated;
 

@@ -2,7 +2,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;

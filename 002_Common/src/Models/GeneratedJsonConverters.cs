@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Common.Helpers;
 using Newtonsoft.Json;
-using Common.ViewModels;
 using System.Linq;
 using Common;
 using Common.Models;

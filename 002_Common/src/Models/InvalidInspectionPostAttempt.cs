@@ -10,6 +10,8 @@ namespace Common.Models
     /// </summary>
     public class InvalidInspectionPostAttempt : ModelEntity, IFailedRequestAttempt
     {
+        public const string TABLE_NAME = nameof(InvalidInspectionPostAttempt);
+
         [PrimaryKey, AutoIncrement]
         public override int Id { get; set; }
 

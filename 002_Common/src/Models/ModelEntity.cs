@@ -1,9 +1,4 @@
-using Pelravel.Common.Attributes;
 using Pelravel.Common.Models;
-using Pelravel.Common.Services.Database;
-using Pelravel.Forms;
-using Pelravel.Forms.Attributes;
-using Pelravel.Forms.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -11,7 +6,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Common.Models.Generated;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Newtonsoft.Json.Linq;
 
 

@@ -14,5 +14,7 @@ namespace Common.Models
 		public int LastUpdatedUserId { get; set; }
 		public DateTime? DeletedDateTime { get; set; }
 		public bool IsDeleted { get; set; }
+
+		public const string DELETED = nameof(DELETED);
 	}
 }

@@ -1,5 +1,4 @@
 using Common.Models.Generated;
-using Pelravel.Common.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

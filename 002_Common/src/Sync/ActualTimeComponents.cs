@@ -10,9 +10,7 @@ using Common.Models.Generated;
 using Common.WebService;
 using Common.Helpers;
 using System;
-using static Common.Extensions.AssertionConcern;
 using static Common.Database.DM;
-using Plugin.Permissions.Abstractions;
 using Pelravel.MobileServices;
 using Pelravel.MobileServices.Abstractions;
 
@@ -41,15 +39,15 @@ namespace Common.Sync
                 // skipped, since the server could not resolve that line yet.
                 string sql = _orderId == null
                     ? $"SELECT * FROM ActualTime WHERE Id < 0 AND (ActualOrderLineId IS NULL OR ActualOrderLineId > 0)"
-                    : $@"SELECT at.* FROM {typeof( ActualTime ).Name} at INNER JOIN {typeof( OrderLine ).Name} ol ON at.{nameof( ActualTime.ActualOrderLineId )} = ol.{nameof( DBEntity.Id )}
-                        INNER JOIN {typeof( OrderSegment ).Name} os ON ol.{nameof( OrderLine.OrderSegmentId )} = os.{nameof( DBEntity.Id )}
-                        WHERE at.{nameof( DBEntity.Id )} < 0 AND os.{nameof( OrderSegment.OrderId )} = {_orderId} ";
+                    : $@"SELECT at.* FROM {typeof( ActualTime ).Name} at INNER JOIN {typeof( OrderLine ).Name} ol ON at.{nameof( ActualTime.ActualOrderLineId )} = ol.{nameof( ActualTime.Id )}
+                        INNER JOIN {typeof( OrderSegment ).Name} os ON ol.{nameof( OrderLine.OrderSegmentId )} = os.{nameof( ActualTime.Id )}
+                        WHERE at.{nameof( ActualTime.Id )} < 0 AND os.{nameof( OrderSegment.OrderId )} = {_orderId} ";
 
                 // With a post delay, only records untouched since the comparison time are sent,
                 // unless a record is flagged to bypass the delay.
                 if( postDelayMinutes > 0 )
                 {
-                    sql += $@"AND ({nameof( DBEntity.LastUpdatedDateTime )} < {postComparisonTime.GetValueOrDefault().Ticks} OR {nameof( DBEntity.IgnorePostDelay )} = 1) ";
+                    sql += $@"AND ({nameof( ActualTime.LastUpdatedDateTime )} < {postComparisonTime.GetValueOrDefault().Ticks} OR {nameof( ActualTime.IgnorePostDelay )} = 1) ";
                 }
 
                 var actualTimes = await CDB.QueryAsync<ActualTime>( sql );
@@ -83,7 +81,7 @@ namespace Common.Sync
                 // an earlier post may already have reached the server.
                 if( actualTime.PostedDateTime is null )
                 {
-                    await CDB.ExecuteAsync($"UPDATE {nameof(ActualTime)} SET {nameof(DBEntity.PostedDateTime)} = {DateTime.UtcNow.Ticks} WHERE {nameof(DBEntity.Id)} = {actualTime.Id}");
+                    await CDB.ExecuteAsync($"UPDATE {nameof(ActualTime)} SET {nameof(ActualTime.PostedDateTime)} = {DateTime.UtcNow.Ticks} WHERE {nameof(ActualTime.Id)} = {actualTime.Id}");
                 }
 
                 if( actualTime.PostedDateTime != null)
@@ -171,12 +169,12 @@ namespace Common.Sync
 
                 // Only lines the server knows (positive Id) and not deleted locally are used to
                 // fetch times.
-                var sql = $"SELECT {nameof( OrderLine.Id )} AS Result FROM {nameof( OrderLine )} WHERE {nameof( DBEntity.Id )} > 0 AND {nameof( DBEntity.IsDeleted )} = 0 AND {nameof( OrderLine.LineType )} IN ({string.Join( ",", lineTypes )})";
+                var sql = $"SELECT {nameof( OrderLine.Id )} AS Result FROM {nameof( OrderLine )} WHERE {nameof( ActualTime.Id )} > 0 AND {nameof( ActualTime.IsDeleted )} = 0 AND {nameof( OrderLine.LineType )} IN ({string.Join( ",", lineTypes )})";
 
                 if ( _orderId != null )
                 {
                     // With an order given, only lines in that order's segments are included.
-                    sql += $" AND {nameof( OrderLine.OrderSegmentId )} IN (SELECT {nameof( DBEntity.Id )} FROM {nameof( OrderSegment )} WHERE {nameof( OrderSegment.OrderId )} = {_orderId})";
+                    sql += $" AND {nameof( OrderLine.OrderSegmentId )} IN (SELECT {nameof( ActualTime.Id )} FROM {nameof( OrderSegment )} WHERE {nameof( OrderSegment.OrderId )} = {_orderId})";
                 }
 
                 var orderLines = await CDB.QueryAsync<SingleColumnSelector<int>>( sql ).ConfigureAwait( false );

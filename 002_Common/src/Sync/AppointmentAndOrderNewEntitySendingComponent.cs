@@ -1,5 +1,5 @@
 using Common.Database;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;

@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.WebService;

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 using Newtonsoft.Json.Linq;
 
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Models;
 using Common.Helpers;

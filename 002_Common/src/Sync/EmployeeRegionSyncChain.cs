@@ -1,5 +1,4 @@
 using Common.Models.Generated;
-using Common.Authentication;
 using Common.WebService;
 
 namespace Common.Sync

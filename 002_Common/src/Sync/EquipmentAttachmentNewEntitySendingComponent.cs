@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;

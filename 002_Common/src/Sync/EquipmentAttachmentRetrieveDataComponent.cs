@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;

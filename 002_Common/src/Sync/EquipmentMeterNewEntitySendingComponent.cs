@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
@@ -108,8 +108,8 @@ namespace Common.Sync
 
                 // Id and the timestamps are removed from the payload so the server assigns them.
                 obj.Remove(nameof(ModelEntity.Id));
-                obj.Remove(nameof(ModelEntityWithLabel.CreatedDateTime));
-                obj.Remove(nameof(ModelEntityWithLabel.LastUpdatedDateTime));
+                obj.Remove(nameof(ModelEntity.CreatedDateTime));
+                obj.Remove(nameof(ModelEntity.LastUpdatedDateTime));
 
                 var postedEntity = await RENTADEXService.Instance.PostItem("EquipmentMeter", obj, nameof(EquipmentMeter));
                 // On a general error the meter keeps its temporary id and is picked up again on

@@ -2,13 +2,13 @@ namespace Common.Sync
 {
     using Common.Database;
     using Common.Models;
-    using Common.Models.Api;
     using Common.Models.Generated;
     using Common.WebService;
     using Newtonsoft.Json.Linq;
     using System;
     using System.Linq;
     using System.Threading.Tasks;
+    using Task = System.Threading.Tasks.Task;
     using static Common.Database.DM;
 
     public class EquipmentMeterReadingNewEntitySendingComponent<T> : BaseSyncComponent where T : ModelEntity, IMeterReading, new()

@@ -12,6 +12,7 @@ namespace Common.Sync
     using System;
     using System.Threading;
     using System.Threading.Tasks;
+    using Task = System.Threading.Tasks.Task;
     using static Common.Database.DM;
 
     public class FieldVisibilitySettingsNewEntitySendingComponent : BaseSyncComponent

@@ -9,6 +9,7 @@ namespace Common.Sync
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
+    using Task = System.Threading.Tasks.Task;
     using static Common.Database.DM;
 
     public class FieldVisibilitySettingsRetrieveDataComponent : BaseSyncComponent

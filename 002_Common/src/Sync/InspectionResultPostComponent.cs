@@ -113,7 +113,7 @@ namespace Common.Sync
                 // In post-delay mode a line is kept only if it is already on the server, was last
                 // updated before postComparisonTime (compared in ticks), or has the delay override
                 // set.
-                filterString += $" AND ({nameof(PrimaryKeyEntity.Id)} > 0 OR {nameof(ModelEntity.LastUpdatedDateTime)} < {postComparisonTime.GetValueOrDefault().Ticks} OR {nameof(InspectionResult.IgnorePostDelay)} = 1)";
+                filterString += $" AND ({nameof(ModelEntity.Id)} > 0 OR {nameof(ModelEntity.LastUpdatedDateTime)} < {postComparisonTime.GetValueOrDefault().Ticks} OR {nameof(InspectionResult.IgnorePostDelay)} = 1)";
             }
             orderLines = await DM.CDB.QueryAsync<OrderLine>(filterString);
 
@@ -694,7 +694,7 @@ namespace Common.Sync
                 }
 
                 // The row is deleted only after the server has accepted it.
-                await DM.CDB.ExecuteAsync($"DELETE FROM '{nameof(InspectionQuestionChoiceResult)}' WHERE {nameof(DataRecord.Id)} = {iqcr.Id}");
+                await DM.CDB.ExecuteAsync($"DELETE FROM '{nameof(InspectionQuestionChoiceResult)}' WHERE {nameof(ModelEntity.Id)} = {iqcr.Id}");
             }
             catch (Exception ex)
             {
@@ -724,8 +724,8 @@ namespace Common.Sync
 
             InspectionPageResult inspectionPageResult = null;
 
-            InspectionSectionResult inspectionSectionResult = await DM.CDB.FindWithQueryAsync<InspectionSectionResult>($"SELECT {nameof(InspectionSectionResult.InspectionPageResultId)} FROM {nameof(InspectionSectionResult)} WHERE {nameof(DataRecord.Id)} = {iqr.InspectionSectionResultId}");
-            inspectionPageResult = await DM.CDB.FindWithQueryAsync<InspectionPageResult>($"SELECT {nameof(InspectionPageResult.InspectionResultId)} FROM {nameof(InspectionPageResult)} WHERE {nameof(DataRecord.Id)} = {inspectionSectionResult.InspectionPageResultId}");
+            InspectionSectionResult inspectionSectionResult = await DM.CDB.FindWithQueryAsync<InspectionSectionResult>($"SELECT {nameof(InspectionSectionResult.InspectionPageResultId)} FROM {nameof(InspectionSectionResult)} WHERE {nameof(ModelEntity.Id)} = {iqr.InspectionSectionResultId}");
+            inspectionPageResult = await DM.CDB.FindWithQueryAsync<InspectionPageResult>($"SELECT {nameof(InspectionPageResult.InspectionResultId)} FROM {nameof(InspectionPageResult)} WHERE {nameof(ModelEntity.Id)} = {inspectionSectionResult.InspectionPageResultId}");
 
             retval.ResultId = inspectionPageResult?.InspectionResultId;
             retval.PageResultId = inspectionSectionResult?.InspectionPageResultId;
@@ -784,8 +784,8 @@ namespace Common.Sync
                         .Where(x => x.InspectionResultId == sub.Id).ToList()
                         .FirstOrDefault();
 
-                    conn.Execute($"DELETE FROM {nameof(InspectionResult)} WHERE {nameof(DataRecord.Id)} = {sub.Id}");
-                    conn.Execute($"DELETE FROM {nameof(InspectionQuestionChoiceResult)} WHERE {nameof(DataRecord.Id)} = {sub.InspectionQuestionChoiceResultId}");
+                    conn.Execute($"DELETE FROM {nameof(InspectionResult)} WHERE {nameof(ModelEntity.Id)} = {sub.Id}");
+                    conn.Execute($"DELETE FROM {nameof(InspectionQuestionChoiceResult)} WHERE {nameof(ModelEntity.Id)} = {sub.InspectionQuestionChoiceResultId}");
                     conn.Execute($"DELETE FROM {nameof(InspectionQuestionResult)} WHERE {nameof(InspectionQuestionResult.InspectionResultId)} = {sub.Id}");
                     conn.Execute($"DELETE FROM {nameof(InspectionPageResult)} WHERE {nameof(InspectionPageResult.InspectionResultId)} = {sub.Id}");
                     conn.Execute($"DELETE FROM {nameof(InspectionSectionResult)} WHERE {nameof(InspectionSectionResult.InspectionPageResultId)} = {inspectionPageResult.Id}");

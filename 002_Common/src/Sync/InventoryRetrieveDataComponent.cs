@@ -1,3 +1,4 @@
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.WebService;

@@ -5,7 +5,6 @@ using Common.Database;
 using Common.Models.Generated;
 using Common.WebService;
 using Newtonsoft.Json.Linq;
-using Common.WebService.Extensions;
 using System.Collections.Generic;
 using Common.Extensions;
 using Common.Helpers;

@@ -11,6 +11,7 @@ namespace Common.Sync
     using Helpers;
     using Models;
     using Models.Generated;
+    using Task = System.Threading.Tasks.Task;
 
     /// <summary>
     /// Downloads all server Options and Settings into the local cache, then derives the

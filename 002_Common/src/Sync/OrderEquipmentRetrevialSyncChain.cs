@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;

@@ -2,7 +2,6 @@ using System;
 using Common.Models;
 using Common.Helpers;
 using Common.Database;
-using Common.Interfaces;
 using Common.Models.Generated;
 using Common.WebService;
 using Pelravel.MobileServices;

@@ -8,7 +8,6 @@ using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.OpenData;
 using Common.WebService;
 
 namespace Common.Sync

@@ -4,12 +4,10 @@ using System.Threading;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using Common.Authentication;
 using Common.Database;
 using Common.Extensions;
 using Common.Models;
 using Common.Models.Generated;
-using Common.Models.OpenData;
 using Common.WebService;
 
 namespace Common.Sync

@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Models;
 using Common.Models.Generated;
@@ -33,7 +33,7 @@ namespace Common.Sync
                 var new_repair_item_query = "SELECT * FROM RepairItem WHERE Id < 0 AND EquipmentId > 0 AND OrderId > 0";
                 if (_orderId.HasValue)
                 {
-                    new_repair_item_query += $" AND {nameof(RepairItemModel.OrderId)} = {_orderId}";
+                    new_repair_item_query += $" AND {nameof(RepairItem.OrderId)} = {_orderId}";
                 }
 
                 var notSentRepairItems = await CDB.QueryAsync<RepairItem>(new_repair_item_query).ConfigureAwait(false);
@@ -67,7 +67,7 @@ namespace Common.Sync
                         connection.Execute("UPDATE `OrderLine` SET RepairItemId = ? WHERE RepairItemId = ?", newId, oldId);
                         // Pending changes store Ids as text, so a queued edit that pointed at the
                         // temporary Id now carries the server Id when it is uploaded.
-                        connection.Execute($"UPDATE `{nameof(LocalChange)}` SET {nameof(LocalChangeModel.NewValue)} = {newId} WHERE {nameof(LocalChangeModel.EntityField)} IN ('SelectedRepairItemId', '{nameof(OrderModel.RepairItemId)}') AND {nameof(LocalChangeModel.NewValue)} = {oldId}");
+                        connection.Execute($"UPDATE `{nameof(LocalChange)}` SET {nameof(LocalChange.NewValue)} = {newId} WHERE {nameof(LocalChange.EntityField)} IN ('SelectedRepairItemId', '{nameof(OrderLine.RepairItemId)}') AND {nameof(LocalChange.NewValue)} = {oldId}");
                     }).ConfigureAwait(false);
 
                     // Orders whose selected repair item was changed offline are found through

@@ -1,4 +1,3 @@
-using Common.Exceptions;
 using Common.Helpers;
 using Common.Models;
 using Common.WebService;

@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Models;
 using Common.Models.Generated;
 using Common.WebService;
@@ -29,10 +29,10 @@ namespace Common.Sync
                 // With no order, every unsent serial that has no site or a positive site is taken;
                 // with an order, only serials reached through that order's repair items.
                 var new_serial_number_query = !_orderId.HasValue
-                    ? $"SELECT * FROM {nameof(SerialNumber)} WHERE {nameof(SerialNumberModel.Id)} < 0 AND ({nameof(SerialNumberModel.SiteId)} IS NULL OR {nameof(SerialNumberModel.SiteId)} > 0)"
-                    : $@"SELECT sn.* FROM {nameof(SerialNumber)} sn INNER JOIN {nameof(Equipment)} e ON sn.{nameof(SerialNumberModel.Id)} = e.{nameof(EquipmentModel.SerialNumberId)}
-                    INNER JOIN {nameof(RepairItem)} ri ON e.{nameof(EquipmentModel.Id)} = ri.{nameof(RepairItemModel.EquipmentId)}
-                    WHERE sn.{nameof(SerialNumberModel.Id)} < 0 AND ri.{nameof(RepairItemModel.OrderId)} = {_orderId}";
+                    ? $"SELECT * FROM {nameof(SerialNumber)} WHERE {nameof(SerialNumber.Id)} < 0 AND ({nameof(SerialNumber.SiteId)} IS NULL OR {nameof(SerialNumber.SiteId)} > 0)"
+                    : $@"SELECT sn.* FROM {nameof(SerialNumber)} sn INNER JOIN {nameof(Equipment)} e ON sn.{nameof(SerialNumber.Id)} = e.{nameof(Equipment.SerialNumberId)}
+                    INNER JOIN {nameof(RepairItem)} ri ON e.{nameof(Equipment.Id)} = ri.{nameof(RepairItem.EquipmentId)}
+                    WHERE sn.{nameof(SerialNumber.Id)} < 0 AND ri.{nameof(RepairItem.OrderId)} = {_orderId}";
 
                 var serials = await CDB.QueryAsync<SerialNumber>(new_serial_number_query).ConfigureAwait(false);
 
@@ -74,9 +74,9 @@ namespace Common.Sync
         private static async Task UpdateSerialNumberId(int oldId, int newId)
         {
             // NewValue is stored as text, so the new Id is written as a string.
-            await CDB.ExecuteAsync($@"UPDATE LocalChange SET {nameof(LocalChangeModel.NewValue)} = ? WHERE {nameof(LocalChangeModel.EntityType)} = '{nameof(Equipment)}'
-                AND {nameof(LocalChangeModel.EntityField)} = '{nameof(EquipmentModel.SerialNumberId)}' AND {nameof(LocalChangeModel.NewValue)} = ?", newId.ToString(), oldId);
-            await CDB.ExecuteAsync($"UPDATE {nameof(Equipment)} SET {nameof(EquipmentModel.SerialNumberId)} = ? WHERE {nameof(EquipmentModel.SerialNumberId)} = ?", newId, oldId);
+            await CDB.ExecuteAsync($@"UPDATE LocalChange SET {nameof(LocalChange.NewValue)} = ? WHERE {nameof(LocalChange.EntityType)} = '{nameof(Equipment)}'
+                AND {nameof(LocalChange.EntityField)} = '{nameof(Equipment.SerialNumberId)}' AND {nameof(LocalChange.NewValue)} = ?", newId.ToString(), oldId);
+            await CDB.ExecuteAsync($"UPDATE {nameof(Equipment)} SET {nameof(Equipment.SerialNumberId)} = ? WHERE {nameof(Equipment.SerialNumberId)} = ?", newId, oldId);
         }
     }
 }

@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
@@ -62,7 +62,7 @@ namespace Common.Sync
             {
                 // Requests start one after another, spaced by the delay, and are all awaited
                 // together afterwards.
-                serialNumberTasks.Add(RENTADEXService.Instance.GetAllFilteredFromServer<SerialNumber>(filter + $" and {nameof(ModelBase.LastUpdatedDateTime)} ge '{sndt.GetRENTADEXUpdateFormatString()}'"));
+                serialNumberTasks.Add(RENTADEXService.Instance.GetAllFilteredFromServer<SerialNumber>(filter + $" and {nameof(ModelEntity.LastUpdatedDateTime)} ge '{sndt.GetRENTADEXUpdateFormatString()}'"));
                 await Task.Delay((int)(1000 * secondMultiplier)).ConfigureAwait(false);
             }
             // The sync date is moved forward before the responses are awaited.

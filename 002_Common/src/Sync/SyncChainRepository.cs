@@ -137,7 +137,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.InspectionQuestionChoice, new StaticSyncChain<InspectionQuestionChoice>(SyncChainIdentifier.InspectionQuestionChoice, false));
             Add(SyncChainIdentifier.InspectionQuestionChoiceList, new StaticSyncChain<InspectionQuestionChoiceList>(SyncChainIdentifier.InspectionQuestionChoiceList, false));
             Add(SyncChainIdentifier.InspectionSection, new StaticSyncChain<InspectionSection>(SyncChainIdentifier.InspectionSection, false));
-            Add(SyncChainIdentifier.Task, new StaticSyncChain<Task>(SyncChainIdentifier.Task, false));
+            Add(SyncChainIdentifier.Task, new StaticSyncChain<Models.Generated.Task>(SyncChainIdentifier.Task, false));
             Add(SyncChainIdentifier.Warehouse, new StaticSyncChain<Models.Generated.Warehouse>(SyncChainIdentifier.Warehouse, false));
             Add(SyncChainIdentifier.Warranty, new StaticSyncChain<Warranty>(SyncChainIdentifier.Warranty, false));
             Add(SyncChainIdentifier.UserDefinedType, new StaticSyncChain<UserDefinedType>(SyncChainIdentifier.UserDefinedType, false));

@@ -1,4 +1,5 @@
-using Common.Database.DM;
+using static Common.Database.DM;
+using Common.Models;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;

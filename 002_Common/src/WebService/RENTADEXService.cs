@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using static Common.Database.DM;
 using DependencyManager = Common.Helpers.DependencyManager;
-using Task = System.Threading.Tasks.Task;
 
 namespace Common.WebService
 {
@@ -167,8 +166,8 @@ namespace Common.WebService
                     new Filter("EquipmentId", "eq", equipmentId.ToString())
                 };
 
-            request.Arguments.Add(new SPXreqArguments.FilterArgument(filters));
-            request.Arguments.Add(new SPXreqArguments.SelectArgument("Id"));
+            request.Arguments.Add(new FilterArgument(filters));
+            request.Arguments.Add(new SelectArgument("Id"));
             OpenDataResponse<List<RepairItem>> returnedInfo = await RENTADEXGet<List<RepairItem>>(request, false);
             // The result is null when no repair item exists for the pair, or when the request
             // failed.
@@ -181,7 +180,7 @@ namespace Common.WebService
         {
             RENTADEXRequest apiPost = new RENTADEXRequest(string.Format(OrderFromSiteIdFormat, order.SiteId))
             {
-                Arguments = { new SPXreqArguments.ExpandArguments { Arguments = { "OrderSegment" } } }
+                Arguments = { new ExpandArguments { Arguments = { "OrderSegment" } } }
             };
             // The expand returns the new OrderSegment along with the created order.
             return RENTADEXPost<Order>(apiPost, () => GetStringContent(order.GetPost()), attemptRefresh: 2);
@@ -329,7 +328,7 @@ namespace Common.WebService
                 throw new ArgumentException("orderLineId provided was invalid!");
             }
             var apiRequest = new RENTADEXRequest($"{nameof(OrderLine)}/{orderLineId}");
-            apiRequest.Arguments.Add(new SPXreqArguments.SelectArgument(nameof(OrderLine.InspectionResultId)));
+            apiRequest.Arguments.Add(new SelectArgument(nameof(OrderLine.InspectionResultId)));
             OpenDataResponse<OrderLine> returnedInfo = await RENTADEXGet<OrderLine>(apiRequest, false);
             // Result codes: an acceptable error returns 0, any other failure returns -1, and
             // success returns the line's InspectionResultId.
@@ -730,11 +729,11 @@ namespace Common.WebService
             deletedFilter.Add(new Filter(nameof(SQLiteModel.DeletedDateTime), "ge", "'" + lastSyncedTimeString + "'"));
 
             apiRequest.Arguments.AddRange(new RENTADEXArgument[] {
-                    new SPXreqArguments.InlineCountArgument(true),
-                    new SPXreqArguments.TopArgument(250),
-                    new SPXreqArguments.SkipArgument(0),
-                    new SPXreqArguments.FilterArgument(deletedFilter),
-                    new SPXreqArguments.SelectArgument(nameof(ModelEntity.Id))
+                    new InlineCountArgument(true),
+                    new TopArgument(250),
+                    new SkipArgument(0),
+                    new FilterArgument(deletedFilter),
+                    new SelectArgument(nameof(ModelEntity.Id))
             });
             return RENTADEXGetAll<T>(apiRequest, shouldPerformCountChecker: true);
         }
@@ -932,7 +931,7 @@ namespace Common.WebService
         #endregion
 
         LocalChange CreateLocalChange<T>(T model, string propertyName, object value, bool allowNull = false) where T : ISQLiteModel
-            => new LocalChange(model, propertyName, value: value != null ? value.ToString() : allowNull ? null : "");
+            => new LocalChange(model, propertyName, oldValue: null, newValue: value != null ? value.ToString() : allowNull ? null : "");
 
         OrderLine CreateNewTechLine(SQLite.SQLiteConnection conn, OrderLine oldLine, ServiceTech st, int? defaultOLStatusId)
         {
@@ -1022,13 +1021,13 @@ namespace Common.WebService
             return GetAllFromServer<T>(filters, expandable, selectArgs);
         }
 
-        public async Task<IEnumerable<T>> GetAllExpanded<T>(string entityName, List<SPXreqArguments.ExpandArguments> expands, int top = 10000) where T : ModelEntity
+        public async Task<IEnumerable<T>> GetAllExpanded<T>(string entityName, List<ExpandArguments> expands, int top = 10000) where T : ModelEntity
         {
             var apiRequest = new RENTADEXRequest(entityName);
             apiRequest.Arguments.AddRange(expands);
-            apiRequest.Arguments.AddRange(new SPXreqArguments.TopArgument(top));
-            apiRequest.Arguments.Add(new SPXreqArguments.SkipArgument(0));
-            apiRequest.Arguments.Add(new SPXreqArguments.InlineCountArgument(true));
+            apiRequest.Arguments.AddRange(new TopArgument(top));
+            apiRequest.Arguments.Add(new SkipArgument(0));
+            apiRequest.Arguments.Add(new InlineCountArgument(true));
             IEnumerable<OpenDataResponse<List<T>>> returnList = await RENTADEXGetAll<T>(apiRequest);
             return returnList.SelectMany(x => x.Data.Results);
         }
@@ -1077,7 +1076,7 @@ namespace Common.WebService
 
             var apiRequest = new RENTADEXRequest(entityTypeName);
 
-            var filter = new SPXreqArguments.FilterArgument();
+            var filter = new FilterArgument();
             // Only recent sync dates filter by LastUpdatedDateTime. DateTime.MinValue, as passed
             // by GetAllFromServer, always loads everything.
             if (dt > DateTime.Now.AddYears(-1))
@@ -1100,24 +1099,24 @@ namespace Common.WebService
 
             if (expandArgument != null && expandArgument.Any())
             {
-                apiRequest.Arguments.Add(new SPXreqArguments.ExpandArguments { Arguments = expandArgument });
+                apiRequest.Arguments.Add(new ExpandArguments { Arguments = expandArgument });
             }
 
             if (selectArgument != null && selectArgument.Any())
             {
-                apiRequest.Arguments.Add(new SPXreqArguments.SelectArgument(selectArgument.ToArray()));
+                apiRequest.Arguments.Add(new SelectArgument(selectArgument.ToArray()));
             }
 
-            apiRequest.Arguments.Add(new SPXreqArguments.TopArgument(top));
+            apiRequest.Arguments.Add(new TopArgument(top));
 
             // Skip is only sent alongside the inline count, because the paging in RENTADEXGetAll needs
             // both.
             if (shouldIncludeInlineCount)
             {
-                apiRequest.Arguments.Add(new SPXreqArguments.SkipArgument(0));
+                apiRequest.Arguments.Add(new SkipArgument(0));
             }
 
-            apiRequest.Arguments.Add(new SPXreqArguments.InlineCountArgument(shouldIncludeInlineCount));
+            apiRequest.Arguments.Add(new InlineCountArgument(shouldIncludeInlineCount));
             IEnumerable<OpenDataResponse<List<T>>> returnList = await RENTADEXGetAll<T>(apiRequest, shouldPerformCountChecker: shouldPerformCountChecker).ConfigureAwait(false);
             return returnList.SelectMany(x => x.Data.Results);
         }
@@ -1136,7 +1135,7 @@ namespace Common.WebService
 
             var apiRequest = new RENTADEXRequest(entityTypeName);
 
-            var filter = new SPXreqArguments.FilterArgument();
+            var filter = new FilterArgument();
             if (dt > DateTime.Now.AddYears(-1))
             {
                 string dateValue = dt.GetRENTADEXUpdateFormatString();
@@ -1157,17 +1156,17 @@ namespace Common.WebService
 
             if (expandArgument != null && expandArgument.Any())
             {
-                apiRequest.Arguments.Add(new SPXreqArguments.ExpandArguments { Arguments = expandArgument });
+                apiRequest.Arguments.Add(new ExpandArguments { Arguments = expandArgument });
             }
 
             if (selectArgument != null && selectArgument.Any())
             {
-                apiRequest.Arguments.Add(new SPXreqArguments.SelectArgument(selectArgument.ToArray()));
+                apiRequest.Arguments.Add(new SelectArgument(selectArgument.ToArray()));
             }
 
-            apiRequest.Arguments.Add(new SPXreqArguments.TopArgument(10000));
-            apiRequest.Arguments.Add(new SPXreqArguments.SkipArgument(0));
-            apiRequest.Arguments.Add(new SPXreqArguments.InlineCountArgument(true));
+            apiRequest.Arguments.Add(new TopArgument(10000));
+            apiRequest.Arguments.Add(new SkipArgument(0));
+            apiRequest.Arguments.Add(new InlineCountArgument(true));
             IEnumerable<OpenDataResponse<List<T>>> returnList = await RENTADEXGetAllSerial<T>(apiRequest).ConfigureAwait(false);
             return returnList.SelectMany(x => x.Data.Results);
         }
@@ -1181,9 +1180,9 @@ namespace Common.WebService
             RENTADEXRequest apiRequest = new RENTADEXRequest(entityName)
             {
                 Arguments = {
-                    new SPXreqArguments.InlineCountArgument(true),
-                    new SPXreqArguments.SkipArgument(0),
-                    new SPXreqArguments.TopArgument(10000)
+                    new InlineCountArgument(true),
+                    new SkipArgument(0),
+                    new TopArgument(10000)
                 }
             };
             return RENTADEXGetAll<T>(apiRequest);
@@ -1193,14 +1192,14 @@ namespace Common.WebService
         {
             var filter = new Filter() { Explicit = filterText };
             // An existing filter argument is reused, so all conditions go into a single filter.
-            var existing = request.Arguments.FirstOrDefault(x => x.GetType() == typeof(SPXreqArguments.FilterArgument)) as SPXreqArguments.FilterArgument;
+            var existing = request.Arguments.FirstOrDefault(x => x.GetType() == typeof(FilterArgument)) as FilterArgument;
             if (existing != null)
             {
                 existing.Arguments.Add(filter);
             }
             else
             {
-                existing = new SPXreqArguments.FilterArgument();
+                existing = new FilterArgument();
                 existing.Arguments.Add(filter);
                 request.Arguments.Add(existing);
             }
@@ -1240,7 +1239,7 @@ namespace Common.WebService
                 var additionalRequests = new List<Task<OpenDataResponse<List<T>>>>();
                 // Filter, select and expand arguments carry over to every page. Count, top and
                 // skip are rebuilt per page, so they are left out here to avoid duplicates.
-                var extras = request.Arguments.Where(x => !(x is SPXreqArguments.InlineCountArgument) && !(x is SPXreqArguments.TopArgument) && !(x is SPXreqArguments.SkipArgument)).ToList();
+                var extras = request.Arguments.Where(x => !(x is InlineCountArgument) && !(x is TopArgument) && !(x is SkipArgument)).ToList();
 
                 // The per-page delay comes from the settings value when present. Otherwise it is 1
                 // second when MobileIsGalvera is set, and 0 otherwise. The delay runs after each
@@ -1251,9 +1250,9 @@ namespace Common.WebService
                     RENTADEXRequest apiRequest = new RENTADEXRequest(request.Query)
                     {
                         Arguments = {
-                            new SPXreqArguments.InlineCountArgument(false),
-                            new SPXreqArguments.TopArgument(request.Top),
-                            new SPXreqArguments.SkipArgument(request.Top * i)
+                            new InlineCountArgument(false),
+                            new TopArgument(request.Top),
+                            new SkipArgument(request.Top * i)
                         }
                     };
                     foreach (RENTADEXArgument arg in extras) { apiRequest.Arguments.Add(arg); }
@@ -1316,15 +1315,15 @@ namespace Common.WebService
             // If this fires, then we should evaluate the returned response for a PageSize and a SkipValue.  We will use those instead of the protected values.
             if (segments > 1)
             {
-                var extras = request.Arguments.Where(x => !(x is SPXreqArguments.InlineCountArgument) && !(x is SPXreqArguments.TopArgument) && !(x is SPXreqArguments.SkipArgument)).ToList();
+                var extras = request.Arguments.Where(x => !(x is InlineCountArgument) && !(x is TopArgument) && !(x is SkipArgument)).ToList();
                 for (int i = 1; i < segments; i++)
                 {
                     RENTADEXRequest apiRequest = new RENTADEXRequest(request.Query)
                     {
                         Arguments = {
-                            new SPXreqArguments.InlineCountArgument(false),
-                            new SPXreqArguments.TopArgument(request.Top),
-                            new SPXreqArguments.SkipArgument(request.Top * i),
+                            new InlineCountArgument(false),
+                            new TopArgument(request.Top),
+                            new SkipArgument(request.Top * i),
                         }
                     };
                     foreach (RENTADEXArgument arg in extras) { apiRequest.Arguments.Add(arg); }

@@ -570,7 +570,7 @@ namespace Common.WebService
         /// signed in. A non-success status throws HttpRequestException from
         /// EnsureSuccessStatusCode, which is caught below and retried.
         /// </summary>
-        public Task<T?> RENTADEXGetSimple<T>(RENTADEXRequest request, int retry = 2) where T : struct
+        public Task<T?> RENTADEXGetSimple<T>(RENTADEXRequest request, int attemptRefresh = 2) where T : struct
         {
             Func<HttpRequestMessage> requestFunc = () =>
             {
@@ -579,7 +579,7 @@ namespace Common.WebService
 
             //here we want the request to be sent to the RENTADEXSend so that a retry can take swipe, then we will 
             //return the result value
-            return RENTADEXSendForSimpleResponse<T>(requestFunc, retry).ContinueWith(t =>
+            return RENTADEXSendForSimpleResponse<T>(requestFunc, attemptRefresh).ContinueWith(t =>
             {
                 // The request is disposed only after the send and every retry have finished,
                 // because requestFunc rebuilds the message from it on each attempt.
@@ -606,9 +606,9 @@ namespace Common.WebService
 
         #region Post Service Methods
 
-        public Task<OpenDataResponse<T>> RENTADEXPost<T>(RENTADEXRequest request, Func<HttpContent> contentFunc, int retry = 2)
+        public Task<OpenDataResponse<T>> RENTADEXPost<T>(RENTADEXRequest request, Func<HttpContent> contentFunc, int attemptRefresh = 2)
         {
-            return RENTADEXSend<T>(request, HttpMethod.Post, contentFunc, retry);
+            return RENTADEXSend<T>(request, HttpMethod.Post, contentFunc, attemptRefresh);
         }
 
         #endregion

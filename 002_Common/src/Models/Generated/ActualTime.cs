@@ -8,6 +8,9 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(ActualTime_JsonConverter))]
 	public partial class ActualTime : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(ActualTime);
+		public const string COLUMN_ACTUAL_ORDER_LINE_ID = nameof(ActualOrderLineId);
+
 		/// <summary>
 		/// A length of -1 marks Notes as unbounded, so no length check applies to it.
 		/// </summary>

@@ -5,37 +5,18 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 
 using Common.Models;
-using Common.Models.Extensions;
 using Common.Extensions;
 using Common.Services;
-using Common.Services.Hybrid;
-using Common.Services.Hybrid.Server;
-using Common.Services.Server;
-using Common.Services.Request;
-using Common.Services.ErrorService;
-using Common.Services.Persist;
-using Common.Services.Sync;
-using Common.Services.Zip;
-using Common.Config;
 
-using MobileCommon.Config;
-using MobileCommon.Models;
-using MobileCommon.Services;
-using MobileCommon.Services.Auth0;
-using MobileCommon.Services.Server;
-using MobileCommon.Services.Request;
 
-using MobileLocalization;
 
 using Microsoft.Extensions.Caching.Memory;
 
-using MobileViewModels.Controls;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
-using Plugin.Permissions.Abstractions;
 
 using Xamarin.Forms;
 
@@ -129,13 +110,13 @@ namespace Common.Models.Generated
 						// directly. Otherwise the serializer reads the object and leaves the
 						// reader on its EndObject.
 						reader.Read();
-						item.DefaultUnitOfMeasure = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.UnitOfMeasure>(reader);
+						item.DefaultUnitOfMeasure = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.UnitOfMeasure>(reader);
 						continue;
 					case "DefaultEquipmentMeter":
 						// There is no null check here. For a JSON null the serializer returns a
 						// null list, so DefaultEquipmentMeter can end up null rather than empty.
 						reader.Read();
-						item.DefaultEquipmentMeter = serializer.Deserialize<System.Collections.Generic.List<Common.Models.DefaultEquipmentMeter>>(reader);
+						item.DefaultEquipmentMeter = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.DefaultEquipmentMeter>>(reader);
 						continue;
 					default:
 				                // The prefix match is case-sensitive, so "udf1" is skipped rather
@@ -334,7 +315,7 @@ namespace Common.Models.Generated
 						continue;
 					case "OrderTemplateNote":
 						reader.Read();
-						item.OrderTemplateNote = serializer.Deserialize<System.Collections.Generic.List<Common.Models.OrderTemplateNote>>(reader);
+						item.OrderTemplateNote = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.OrderTemplateNote>>(reader);
 						continue;
 					default:
 				                if (itemKey.StartsWith("UDF"))
@@ -836,129 +817,129 @@ namespace Common.Models.Generated
 					// on its EndObject, ready for the loop's next Read.
 					case "AssignedTo":
 						reader.Read();
-						item.AssignedTo = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Employee>(reader);
+						item.AssignedTo = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Employee>(reader);
 						continue;
 					case "CallPriority":
 						reader.Read();
-						item.CallPriority = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.CallPriority>(reader);
+						item.CallPriority = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.CallPriority>(reader);
 						continue;
 					case "CallType":
 						reader.Read();
-						item.CallType = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.CallType>(reader);
+						item.CallType = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.CallType>(reader);
 						continue;
 					case "CompletedBy":
 						reader.Read();
-						item.CompletedBy = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Employee>(reader);
+						item.CompletedBy = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Employee>(reader);
 						continue;
 					case "ContactInfo":
 						reader.Read();
-						item.ContactInfo = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.ContactInfo>(reader);
+						item.ContactInfo = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.ContactInfo>(reader);
 						continue;
 					case "CreatedOrigin":
 						reader.Read();
-						item.CreatedOrigin = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.CreatedOrigin>(reader);
+						item.CreatedOrigin = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.CreatedOrigin>(reader);
 						continue;
 					case "Customer":
 						reader.Read();
-						item.Customer = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Customer>(reader);
+						item.Customer = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Customer>(reader);
 						continue;
 					case "CustomerContact":
 						reader.Read();
-						item.CustomerContact = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.CustomerContact>(reader);
+						item.CustomerContact = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.CustomerContact>(reader);
 						continue;
 					case "Division":
 						reader.Read();
-						item.Division = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Division>(reader);
+						item.Division = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Division>(reader);
 						continue;
 					case "OrderStatus":
 						reader.Read();
-						item.OrderStatus = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.OrderStatus>(reader);
+						item.OrderStatus = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.OrderStatus>(reader);
 						continue;
 					case "OrderTakenBy":
 						reader.Read();
-						item.OrderTakenBy = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Employee>(reader);
+						item.OrderTakenBy = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Employee>(reader);
 						continue;
 					case "Reason":
 						reader.Read();
-						item.Reason = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Reason>(reader);
+						item.Reason = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Reason>(reader);
 						continue;
 					case "Region":
 						reader.Read();
-						item.Region = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Region>(reader);
+						item.Region = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Region>(reader);
 						continue;
 					case "RelatedCall":
 						reader.Read();
-						item.RelatedCall = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Call>(reader);
+						item.RelatedCall = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Call>(reader);
 						continue;
 					case "SelectedRepairItem":
 						reader.Read();
-						item.SelectedRepairItem = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.RepairItem>(reader);
+						item.SelectedRepairItem = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.RepairItem>(reader);
 						continue;
 					case "ServiceCenter":
 						reader.Read();
-						item.ServiceCenter = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.ServiceCenter>(reader);
+						item.ServiceCenter = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.ServiceCenter>(reader);
 						continue;
 					case "ShipVia":
 						reader.Read();
-						item.ShipVia = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.ShipVia>(reader);
+						item.ShipVia = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.ShipVia>(reader);
 						continue;
 					case "Site":
 						reader.Read();
-						item.Site = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Site>(reader);
+						item.Site = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Site>(reader);
 						continue;
 					case "TargetWarehouse":
 						reader.Read();
-						item.TargetWarehouse = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Warehouse>(reader);
+						item.TargetWarehouse = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Warehouse>(reader);
 						continue;
 					case "Terms":
 						reader.Read();
-						item.Terms = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Terms>(reader);
+						item.Terms = reader.TokenType == JsonToken.Null ? null : serializer.Deserialize<Common.Models.Generated.Terms>(reader);
 						continue;
 					// A JSON null for a collection becomes a null list, not an empty one. Code
 					// that reads Appointment or the other lists below has to allow for null.
 					case "Appointment":
 						reader.Read();
-						item.Appointment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Appointment>>(reader);
+						item.Appointment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.Appointment>>(reader);
 						continue;
 					case "EquipmentMeterReading":
 						reader.Read();
-						item.EquipmentMeterReading = serializer.Deserialize<System.Collections.Generic.List<Common.Models.EquipmentMeterReading>>(reader);
+						item.EquipmentMeterReading = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.EquipmentMeterReading>>(reader);
 						continue;
 					case "OrderAttachment":
 						reader.Read();
-						item.OrderAttachment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.OrderAttachment>>(reader);
+						item.OrderAttachment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.OrderAttachment>>(reader);
 						continue;
 					case "OrderNote":
 						reader.Read();
-						item.OrderNote = serializer.Deserialize<System.Collections.Generic.List<Common.Models.OrderNote>>(reader);
+						item.OrderNote = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.OrderNote>>(reader);
 						continue;
 					case "OrderSegment":
 						reader.Read();
-						item.OrderSegment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.OrderSegment>>(reader);
+						item.OrderSegment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.OrderSegment>>(reader);
 						continue;
 					case "OrderTaxCode":
 						reader.Read();
-						item.OrderTaxCode = serializer.Deserialize<System.Collections.Generic.List<Common.Models.OrderTaxCode>>(reader);
+						item.OrderTaxCode = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.OrderTaxCode>>(reader);
 						continue;
 					case "Payment":
 						reader.Read();
-						item.Payment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Payment>>(reader);
+						item.Payment = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.Payment>>(reader);
 						continue;
 					case "PurchaseOrder":
 						reader.Read();
-						item.PurchaseOrder = serializer.Deserialize<System.Collections.Generic.List<Common.Models.PurchaseOrder>>(reader);
+						item.PurchaseOrder = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.PurchaseOrder>>(reader);
 						continue;
 					case "RepairItem":
 						reader.Read();
-						item.RepairItem = serializer.Deserialize<System.Collections.Generic.List<Common.Models.RepairItem>>(reader);
+						item.RepairItem = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.RepairItem>>(reader);
 						continue;
 					case "TechLocation":
 						reader.Read();
-						item.TechLocation = serializer.Deserialize<System.Collections.Generic.List<Common.Models.TechLocation>>(reader);
+						item.TechLocation = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.TechLocation>>(reader);
 						continue;
 					case "TechLocationHistory":
 						reader.Read();
-						item.TechLocationHistory = serializer.Deserialize<System.Collections.Generic.List<Common.Models.TechLocationHistory>>(reader);
+						item.TechLocationHistory = serializer.Deserialize<System.Collections.Generic.List<Common.Models.Generated.TechLocationHistory>>(reader);
 						continue;
 					default:
 				                // UDF values follow the same rules as in MeterType: the prefix

@@ -1,5 +1,3 @@
-using Common.Database.Extensions;
-using Common.Database.Models;
 using Newtonsoft.Json;
 using System;
 

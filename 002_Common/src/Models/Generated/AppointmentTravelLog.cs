@@ -1,16 +1,12 @@
 #pragma warning disable CS0108 // Hides inherited member; keyword 'new' is not required
 #pragma warning disable CS1591 // Missing XML comment for publicly visible type or member
-using Common.Data;
 using Common.Extensions;
-using Common.Globalization;
 using Common.Helpers;
-using Common.Interfaces;
 using Common.Models;
 using Newtonsoft.Json;
 using SQLite;
 using System;
 using System.Xml.Serialization;
-using static Common.Helpers.MobileLogger;
 
 namespace Common.Models.Generated
 {

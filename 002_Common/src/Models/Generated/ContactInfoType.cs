@@ -2,7 +2,6 @@ using System;
 using SQLite;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
-using Common.Business;
 
 namespace Common.Models.Generated
 {

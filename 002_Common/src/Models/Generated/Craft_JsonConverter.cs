@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using Common.Mobile.Models;
 using Common.Extensions;
 
 using System.Collections.Generic;

@@ -13,6 +13,9 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(Customer_JsonConverter))]
 	public class Customer : ModelEntity
 	{
+		public const string TableName = nameof(Customer);
+		public const string IdField = nameof(Id);
+
 		/// <summary>
 		/// SQLite-net uses Id as the table key; rows with the same Id replace or collide, so ids
 		/// must stay unique across synced records.

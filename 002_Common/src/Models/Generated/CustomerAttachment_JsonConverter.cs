@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using Common.Mobile.Models;
 
 
 namespace Common.Models.Generated

@@ -14,6 +14,10 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(Equipment_JsonConverter))]
 	public class Equipment : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(Equipment);
+		public const string TableName = nameof(Equipment);
+		public const string SiteIdField = nameof(SiteId);
+
 		/// <summary>
 		/// SQLite-net uses Id as the table key, so a record saved again with the same Id replaces
 		/// the stored row rather than adding one.

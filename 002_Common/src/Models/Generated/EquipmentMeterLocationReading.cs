@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Common.Helpers;
 using Xamarin.Essentials;
-using Common.Models.Local;
 
 namespace Common.Models.Generated
 {
@@ -18,7 +17,7 @@ namespace Common.Models.Generated
 		/// Asks for the best-accuracy position; when none comes back, the coordinates and altitude
 		/// stay null even though latitude and longitude are required.
 		/// </summary>
-		public async Task SetupDefaultValues(int? orderId)
+		public async System.Threading.Tasks.Task SetupDefaultValues(int? orderId)
 		{
 			var geolocation = await LocationHelper.Instance.GetPosition(GeolocationAccuracy.Best);
 			Latitude = geolocation?.Latitude;

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using SQLite;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using Common.Models.Local;
 
 namespace Common.Models.Generated
 {
@@ -17,11 +16,11 @@ namespace Common.Models.Generated
 		/// Completes at once; it sets the order and starts the reading at zero, leaving the meter
 		/// and read date as they were.
 		/// </summary>
-		public Task SetupDefaultValues(int? orderId)
+		public System.Threading.Tasks.Task SetupDefaultValues(int? orderId)
 		{
 			OrderId = orderId;
 			Reading = 0.00;
-			return Task.CompletedTask;
+			return System.Threading.Tasks.Task.CompletedTask;
 		}
 
 		/// <summary>

@@ -1,13 +1,7 @@
-using MobileCommon;
-using MobileCommon.Constants;
-using MobileCommon.Models;
-using MobileServices.Models;
-using MobileViewModels.Servicer.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SQLite;
 using System;
-using System.Extensions;
 using Xamarin.Forms;
 
 namespace Common.Models.Generated

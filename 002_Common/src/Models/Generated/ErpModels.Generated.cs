@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Common.Extensions;
-using Common.Models.Bases;
-using Common.Enums;
 using Models = Common.Models;
-using Common.Services.FileSystem;
 
 namespace Common.Models.Generated
 {

@@ -1,14 +1,8 @@
-using MobileCommon;
-using MobileCommon.Constants;
-using MobileCommon.Models;
-using MobileServices.Models;
-using MobileViewModels.Servicer.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SQLite;
 using System;
 using System.Collections.Generic;
-using System.Extensions;
 using Xamarin.Forms;
 
 namespace Common.Models.Generated
@@ -20,6 +14,9 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(Inspection_JsonConverter))]
     public class Inspection: ModelEntity
     {
+        public const string TABLE_NAME = nameof(Inspection);
+        public const string COLUMN_IS_CHECKLIST = nameof(IsChecklist);
+
         [PrimaryKey]
         public override Int32 Id
         {

@@ -1,14 +1,8 @@
-using MobileCommon;
-using MobileCommon.Constants;
-using MobileCommon.Models;
-using MobileServices.Models;
-using MobileViewModels.Servicer.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SQLite;
 using System;
 using System.Collections.Generic;
-using System.Extensions;
 using Xamarin.Forms;
 
 namespace Common.Models.Generated

@@ -6,8 +6,6 @@ using SQLite;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
-using Common.Interfaces;
-using Common.Services.BusinessObject;
 using System.Runtime.CompilerServices;
 
 namespace Common.Models.Generated

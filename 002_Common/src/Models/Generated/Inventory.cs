@@ -11,6 +11,8 @@ namespace Common.Models.Generated
 	[Newtonsoft.Json.JsonConverter(typeof(Inventory_JsonConverter))]
 	public class Inventory : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(Inventory);
+
 		// Max Lengths
 		//  (Length of CostECM)
 		[Newtonsoft.Json.JsonIgnore]

@@ -7,8 +7,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.ComponentModel;
 
-using Common.Interfaces;
-using Common.Services.BusinessObject;
 using System.Runtime.CompilerServices;
 
 namespace Common.Models.Generated

@@ -1,7 +1,6 @@
 namespace Common.Models.Generated
 {
     using System;
-    using System.ComponentModel.DataAnnotations;
     using SQLite;
     using Newtonsoft.Json;
     using Common.Extensions;

@@ -13,6 +13,11 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(Order_JsonConverter))]
     public class Order : ModelEntity
     {
+        public const string TableName = nameof(Order);
+        public const string IdField = nameof(Id);
+        public const string CustomerIdField = nameof(CustomerId);
+        public const string SiteIdField = nameof(SiteId);
+
         /// <summary>
         /// These lengths are constants, and a const is static, so it is never written as an
         /// instance member; the attribute only marks intent. Callers use them to trim or validate

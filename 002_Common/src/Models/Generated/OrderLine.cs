@@ -5,8 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using Common.Services;
 using System.Web;
 using SQLite;
-using Common.Logging;
-using Common.Services.Data;
 
 namespace Common.Models.Generated
 {	

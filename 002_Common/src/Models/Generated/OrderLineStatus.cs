@@ -12,6 +12,8 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(OrderLineStatus_JsonConverter))]
     public class OrderLineStatus : Code
     {
+        public const string TABLE_NAME = nameof(OrderLineStatus);
+
         /// <summary>
         /// Seven characters fits a hex colour such as #1A2B3C.
         /// </summary>

@@ -9,6 +9,10 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(OrderSegment_JsonConverter))]
 	public partial class OrderSegment : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(OrderSegment);
+		public const string TableName = nameof(OrderSegment);
+		public const string CustomerIdField = nameof(CustomerId);
+
 		/// <summary>
 		/// These limits are compile-time constants, not instance data, so they never appear in a
 		/// record's JSON. Keep each value in step with the column it guards.

@@ -13,6 +13,8 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(OrderSegmentStatus_JsonConverter))]
     public class OrderSegmentStatus : Code
     {
+        public const string TABLE_NAME = nameof(OrderSegmentStatus);
+
         /// <summary>
         /// Seven characters fits a hex colour such as #1A2B3C.
         /// </summary>

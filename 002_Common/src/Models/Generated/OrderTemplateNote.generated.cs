@@ -1,5 +1,4 @@
 using System;
-using Common.Library;
 using Common.Models;
 
 namespace Common.Models.Generated

@@ -2,7 +2,6 @@ namespace Common.Models.Generated
 {
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel.DataAnnotations;
     using SQLite;
     using Newtonsoft.Json;
     using Common.Extensions;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Models;
-using Common.Models.Binding;
-using Common.Models.Api;
 using Newtonsoft.Json;
 using Common.Extensions;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common.Library;
 using Common.Models;
 
 namespace Common.Models.Generated
@@ -12,6 +11,8 @@ namespace Common.Models.Generated
 	[Newtonsoft.Json.JsonConverter(typeof(RepairItem_JsonConverter))]
 	public class RepairItem : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(RepairItem);
+
 		#region const
 
 		/// <summary>

@@ -19,6 +19,7 @@ namespace Common.Models.Generated
         [JsonIgnore] public const int BILLINGBASIS_MAXLENGTH = 50;
         [JsonIgnore] public const int DESCRIPTION_MAXLENGTH = 250;
         [JsonIgnore] public const int RESOURCENUMBER_MAXLENGTH = 50;
+        public const string TABLE_NAME = nameof(Resource);
         [PrimaryKey] public override int Id { get; set; }
         public override DateTime CreatedDateTime { get; set; }
         public override int CreatedUserId { get; set; }

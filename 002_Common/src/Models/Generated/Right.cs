@@ -24,6 +24,7 @@ namespace Common.Models.Generated
         public override int LastUpdatedUserId { get; set; }
         public override DateTime? DeletedDateTime { get; set; }
         public override bool IsDeleted { get; set; }
+        public int? CompanyId { get; set; }
         [Required]
         public string Description { get; set; }
         public string Integration { get; set; }

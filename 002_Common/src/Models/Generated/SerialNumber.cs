@@ -13,6 +13,9 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(SerialNumber_JsonConverter))]
 	public class SerialNumber : ModelEntity
 	{
+		public const string TableName = nameof(SerialNumber);
+		public const string SiteIdField = nameof(SiteId);
+
 		[PrimaryKey]
 		override public System.Int32 Id { get; set; }
 		

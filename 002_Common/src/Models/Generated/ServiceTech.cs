@@ -2,7 +2,6 @@ namespace Common.Models.Generated
 {
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel.DataAnnotations;
     using SQLite;
     using Newtonsoft.Json;
     using Common.Extensions;
@@ -18,6 +17,8 @@ namespace Common.Models.Generated
     public class ServiceTech : ModelEntity
 	{
 		#region METADATA CONSTANTS
+		public const string TABLE_NAME = nameof(ServiceTech);
+
 		/// <summary>
 		/// Maximum lengths for string columns, excluded from JSON.
 		/// </summary>
@@ -91,7 +92,7 @@ namespace Common.Models.Generated
 		/// Fills techRegions once from the local database. It does nothing when userId is null or
 		/// the list already holds entries, so repeated calls do not add duplicates.
 		/// </summary>
-		public async Task SetTechRegions(int? userId)
+		public async System.Threading.Tasks.Task SetTechRegions(int? userId)
 		{
 			// The non-empty check acts as a cache: after the first successful load the list is
 			// never queried again for this instance.

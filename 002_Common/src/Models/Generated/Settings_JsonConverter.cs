@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Common.Extensions;
-using Common.Business;
 using Common.Services;
 using Newtonsoft.Json.Linq;
 using Common.Constants;

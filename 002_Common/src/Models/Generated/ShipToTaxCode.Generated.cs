@@ -10,6 +10,9 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(ShipToTaxCode_JsonConverter))]
     public class ShipToTaxCode : ModelEntity
     {
+        public const string TableName = nameof(ShipToTaxCode);
+        public const string ShipToIdField = nameof(ShipToId);
+
         #region Properties
         /// <summary>
         /// The unique id for this record.

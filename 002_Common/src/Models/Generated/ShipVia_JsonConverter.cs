@@ -1,6 +1,3 @@
-using Common.ViewModels;
-using Common.Models.Custom;
-using Enum;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

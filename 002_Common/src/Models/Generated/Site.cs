@@ -12,6 +12,10 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(Site_JsonConverter))]
     public class Site : ModelEntity
     {
+        public const string TableName = nameof(Site);
+        public const string ShipToIdField = nameof(ShipToId);
+        public const string OwningCustomerIdField = nameof(OwningCustomerId);
+
         /// <summary>
         /// SQLite-net takes the primary key from this attribute on the concrete class, so Id is
         /// overridden here to carry it instead of being inherited as is.
@@ -385,6 +389,8 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(Task_JsonConverter))]
     public class Task : ModelEntity
     {
+        public const string TABLE_NAME = nameof(Task);
+
         [SQLite.PrimaryKey()]
         public override int Id { get; set; }
         public override System.DateTime CreatedDateTime { get; set; }
@@ -700,6 +706,8 @@ namespace Common.Models.Generated
     [JsonConverter(typeof(UnitOfMeasure_JsonConverter))]
     public class UnitOfMeasure : Code
     {
+        public const string TABLE_NAME = nameof(UnitOfMeasure);
+
         [SQLite.PrimaryKey()]
         public override int Id { get; set; }
         public override System.DateTime CreatedDateTime { get; set; }

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using Autofac;
-using MobileViewModels;
-using ServicesAbstractions;
 using Pelravel.MobileServices;
 
 using Newtonsoft.Json;

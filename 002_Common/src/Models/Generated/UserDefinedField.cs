@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SQLite;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
-using Common.Business;
 
 namespace Common.Models.Generated
 {

@@ -8,6 +8,8 @@ namespace Common.Models.Generated
 	[JsonConverter(typeof(Warehouse_JsonConverter))]
 	public partial class Warehouse : ModelEntity
 	{
+		public const string TABLE_NAME = nameof(Warehouse);
+
 		/// <summary>
 		/// Constants are JsonIgnore and never serialized; -1 for Notes means unlimited length.
 		/// </summary>

@@ -1,5 +1,3 @@
-using MobileServices.Abstractions;
-using MobileServices.Extensions;
 using Newtonsoft.Json;
 using SQLite;
 using System.Collections.Generic;

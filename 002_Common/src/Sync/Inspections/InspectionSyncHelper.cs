@@ -1,4 +1,5 @@
-using Common.Database.DM;
+using static Common.Database.DM;
+using Pelravel.MobileServices;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.WebService;
