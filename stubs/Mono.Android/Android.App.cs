@@ -443,4 +443,11 @@ namespace Android.App
         {
         }
     }
+
+    /// <summary>Declares an activity to Android; the one marked MainLauncher is the one the launcher starts.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public bool MainLauncher { get; set; }
+    }
 }

@@ -305,6 +305,28 @@ namespace Xamarin.Forms.Platform.Android
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
         }
+
+        /// <summary>Makes the application the current one and shows its main page.</summary>
+        protected void LoadApplication(Application application)
+        {
+            if (application == null)
+                throw new ArgumentNullException(nameof(application));
+            Application.SetCurrentApplication(application);
+            FormsWindow.Show(this, application);
+        }
+
+        /// <summary>The activity comes on screen: the application starts.</summary>
+        protected virtual void OnStart()
+        {
+            FormsWindow.Application?.SendStart();
+        }
+
+        /// <summary>Android's back button: the app's pages handle it, else the activity finishes.</summary>
+        public virtual void OnBackPressed()
+        {
+            if (!FormsWindow.SendBackButtonPressed())
+                Finish();
+        }
     }
 
     public static class ColorExtensions

@@ -9,7 +9,6 @@ using Pelravel.CustomForms.Droid;
 using Pelravel.CustomForms.Droid.Helpers;
 using Pelravel.CustomForms.Helpers;
 using Plugin.CurrentActivity;
-using ServicePro.Tests.SignaturePad;
 using Xamarin.Forms;
 using Xunit;
 using AlertDialog = Android.App.AlertDialog;
@@ -22,7 +21,7 @@ namespace ServicePro.Tests.CustomForms
     {
         public DialogFlowTests()
         {
-            TestPlatformServices.Init();
+            Xamarin.Forms.Forms.Init(new AndroidX.AppCompat.App.AppCompatActivity(), null);
             DependencyService.Register<IDialogService, DialogService>();
             CrossCurrentActivity.Current.Activity = new AndroidX.AppCompat.App.AppCompatActivity();
         }

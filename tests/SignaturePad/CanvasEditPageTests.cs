@@ -12,8 +12,7 @@ namespace ServicePro.Tests.SignaturePad
     {
         public CanvasEditPageTests()
         {
-            TestPlatformServices.Init();
-            Device.SetIdiom(TargetIdiom.Phone);
+            Xamarin.Forms.Forms.Init(new AndroidX.AppCompat.App.AppCompatActivity(), null);
         }
 
         [Fact]

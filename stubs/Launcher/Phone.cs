@@ -1,0 +1,603 @@
+// Stand-in for the phone that runs the app (see README): it starts the app head's main activity as Android
+// does, shows the screen in front as text, and does what a user does on it, one command at a time.
+// All of it runs on the device's main thread (MainThreadLoop); the app's own logic stays in the app.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using SignaturePad.Forms;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+
+namespace Launcher
+{
+    public class Phone
+    {
+        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(300);
+        static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
+
+        readonly MainThreadLoop main = MainThreadLoop.Main;
+        readonly Dictionary<PromptArguments, string> promptTexts = new Dictionary<PromptArguments, string>();
+        Activity activity;
+        Picker openPicker;
+
+        /// <summary>The app head's activity marked as Android's main launcher.</summary>
+        public static Type FindMainActivity()
+        {
+            var appHead = Assembly.Load("ServicePro.Droid");
+            return appHead.GetTypes().Single(type => type.GetCustomAttributes<ActivityAttribute>().Any(activity => activity.MainLauncher));
+        }
+
+        /// <summary>True once the app's activity has finished (the app closed).</summary>
+        public bool Closed => activity?.IsFinishing ?? false;
+
+        /// <summary>Starts the app as Android does: the main activity is made, created and started on the main
+        /// thread; returns once the app waits on the user.</summary>
+        public void Start()
+        {
+            var type = FindMainActivity();
+            main.Invoke(() =>
+            {
+                activity = (Activity)Activator.CreateInstance(type);
+                Lifecycle("OnCreate", new object[] { null });
+                Lifecycle("OnStart", new object[0]);
+            });
+            main.WaitUntilIdle(Quiet, Patience);
+        }
+
+        /// <summary>Waits until the screen shows the text; false when it hasn't after the timeout.</summary>
+        public bool WaitFor(string text, TimeSpan timeout)
+        {
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while (!Render().Contains(text, StringComparison.OrdinalIgnoreCase))
+            {
+                if (waited.Elapsed > timeout)
+                    return false;
+                main.WaitUntilIdle(TimeSpan.FromMilliseconds(50), TimeSpan.FromMilliseconds(200));
+            }
+            return true;
+        }
+
+        /// <summary>The screen in front as text; the things a user can tap or type into are numbered.</summary>
+        public string Render() => main.Invoke(() => new Screen(this).Text);
+
+        /// <summary>
+        /// Does one command: tap &lt;text or number&gt;, type &lt;field&gt; &lt;text&gt;, back, or
+        /// draw x1,y1 x2,y2 … on the signature canvas; returns once the app waits on the user again.
+        /// </summary>
+        public void Do(string command)
+        {
+            command = command.Trim();
+            var space = command.IndexOf(' ');
+            var verb = (space < 0 ? command : command.Substring(0, space)).ToLowerInvariant();
+            var rest = space < 0 ? "" : command.Substring(space + 1).Trim();
+            main.Invoke(() =>
+            {
+                var screen = new Screen(this);
+                switch (verb)
+                {
+                    case "tap":
+                        var target = screen.Find(rest);
+                        if (target.Tap == null)
+                            throw new InvalidOperationException($"'{target.Name}' can't be tapped.");
+                        target.Tap();
+                        break;
+                    case "type":
+                        var (field, text) = screen.FindField(rest);
+                        field.Type(text);
+                        break;
+                    case "back":
+                        Back();
+                        break;
+                    case "draw":
+                        var canvas = screen.Canvas ?? throw new InvalidOperationException("There is no canvas on the screen.");
+                        canvas.AddStroke(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(ParsePoint).ToList());
+                        break;
+                    default:
+                        throw new ArgumentException($"Unknown command '{verb}': tap, type, back, draw or quit.");
+                }
+            });
+            main.WaitUntilIdle(Quiet, Patience);
+        }
+
+        void Lifecycle(string name, object[] arguments)
+        {
+            var method = activity.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arguments.Length == 0 ? Type.EmptyTypes : new[] { typeof(Android.OS.Bundle) }, null);
+            method?.Invoke(activity, arguments);
+        }
+
+        /// <summary>Android's back button: an open dialog closes, else the activity handles it.</summary>
+        void Back()
+        {
+            if (openPicker != null)
+            {
+                Unfocus(openPicker);
+                openPicker = null;
+                return;
+            }
+            var androidDialog = Android.App.Dialog.Showing.LastOrDefault();
+            if (androidDialog != null)
+            {
+                if (androidDialog.Cancelable)
+                    androidDialog.Cancel();
+                return;
+            }
+            switch (FormsWindow.Dialogs.LastOrDefault())
+            {
+                case AlertArguments alert:
+                    alert.SetResult(false);
+                    return;
+                case ActionSheetArguments actionSheet:
+                    actionSheet.SetResult(null);
+                    return;
+                case PromptArguments prompt:
+                    prompt.SetResult(null);
+                    return;
+            }
+            Lifecycle("OnBackPressed", new object[0]);
+        }
+
+        static Point ParsePoint(string text)
+        {
+            var parts = text.Split(',');
+            return new Point(double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture));
+        }
+
+        static void Focus(VisualElement element) => element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+
+        static void Unfocus(VisualElement element) => element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+
+        /// <summary>Something on the screen a user can tap or type into.</summary>
+        class Item
+        {
+            public string Name;
+            public Action Tap;
+            public Action<string> Type;
+        }
+
+        /// <summary>One drawing of the screen: its text and its numbered items.</summary>
+        class Screen
+        {
+            readonly Phone phone;
+            readonly StringBuilder text = new StringBuilder();
+            readonly List<Item> items = new List<Item>();
+            string lastLabel;
+            int depth;
+
+            public Screen(Phone phone)
+            {
+                this.phone = phone;
+                main.ThrowIfCrashed();
+                if (phone.Closed)
+                {
+                    text.AppendLine("(the app has closed)");
+                    return;
+                }
+                var pages = FormsWindow.Pages();
+                var dialogs = FormsWindow.Dialogs;
+                var androidDialogs = Android.App.Dialog.Showing.ToList();
+                var modal = dialogs.Count > 0 || androidDialogs.Count > 0 || phone.openPicker != null;
+                if (pages.Count == 0)
+                {
+                    text.AppendLine("(no app on screen)");
+                    return;
+                }
+                Bar(pages, modal);
+                var front = pages[pages.Count - 1];
+                if (front is ContentPage content)
+                    View(content.Content, modal);
+                if (phone.openPicker != null)
+                    PickerList(phone.openPicker);
+                foreach (var dialog in dialogs)
+                    Dialog(dialog, androidDialogs.Count == 0 && dialog == dialogs[dialogs.Count - 1]);
+                foreach (var dialog in androidDialogs)
+                    AndroidDialog(dialog, dialog == androidDialogs[androidDialogs.Count - 1]);
+            }
+
+            MainThreadLoop main => phone.main;
+
+            public string Text => text.ToString();
+
+            public CanvasView Canvas { get; private set; }
+
+            public Item Find(string name)
+            {
+                if (int.TryParse(name, out var number) && number >= 1 && number <= items.Count)
+                    return items[number - 1];
+                return items.FirstOrDefault(item => string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
+                    ?? items.FirstOrDefault(item => item.Name?.Contains(name, StringComparison.OrdinalIgnoreCase) == true)
+                    ?? throw new ArgumentException($"Nothing on the screen is called '{name}'.");
+            }
+
+            /// <summary>The field a type command names (its number, or the longest name its first words make) and the text.</summary>
+            public (Item Field, string Text) FindField(string command)
+            {
+                var words = command.Split(' ');
+                for (var count = words.Length - 1; count >= 1; count--)
+                {
+                    var name = string.Join(" ", words.Take(count));
+                    var field = int.TryParse(name, out var number) && number >= 1 && number <= items.Count
+                        ? items[number - 1]
+                        : items.FirstOrDefault(item => item.Type != null && string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase));
+                    if (field?.Type != null)
+                        return (field, string.Join(" ", words.Skip(count)));
+                }
+                throw new ArgumentException("No field on the screen matches: type <field> <text>.");
+            }
+
+            void Line(string line)
+            {
+                text.Append(' ', depth * 2).AppendLine(line);
+            }
+
+            /// <summary>A numbered line; on a screen under a dialog it shows without a number and does nothing.</summary>
+            void Numbered(string line, string name, Action tap, Action<string> type, bool inactive)
+            {
+                if (inactive)
+                {
+                    Line("    " + line);
+                    return;
+                }
+                items.Add(new Item { Name = name, Tap = tap, Type = type });
+                Line($"[{items.Count}] " + line);
+            }
+
+            void Bar(IReadOnlyList<Page> pages, bool inactive)
+            {
+                var front = pages[pages.Count - 1];
+                Line("== " + (front.Title ?? "") + " ==");
+                foreach (var page in pages)
+                {
+                    if (page is FlyoutPage flyoutPage)
+                        Numbered(flyoutPage.IsPresented ? "(close menu)" : "(menu)", "menu", () => flyoutPage.IsPresented = !flyoutPage.IsPresented, null, inactive);
+                    if (page is TabbedPage tabbedPage)
+                        foreach (var tab in tabbedPage.Children)
+                            Numbered($"tab {(tab == tabbedPage.CurrentPage ? "*" : "")}{tab.Title}", tab.Title, () => tabbedPage.CurrentPage = tab, null, inactive);
+                }
+                foreach (var item in pages.SelectMany(page => page.ToolbarItems))
+                    Numbered($"toolbar: {item.Text}{(item.IsEnabled ? "" : " (disabled)")}", item.Text, item.IsEnabled ? () => ((IMenuItemController)item).Activate() : null, null, inactive);
+                Line("--");
+            }
+
+            void View(Element element, bool inactive)
+            {
+                if (element == null || element is VisualElement visual && !visual.IsVisible)
+                    return;
+                switch (element)
+                {
+                    case Label label:
+                        var labelText = label.FormattedText?.ToString() ?? label.Text;
+                        if (string.IsNullOrEmpty(labelText))
+                            break;
+                        lastLabel = labelText;
+                        if (Tapped(label) is Action tapLabel)
+                            Numbered(labelText, labelText, tapLabel, null, inactive);
+                        else
+                            Line(labelText);
+                        return;
+                    case Button button:
+                        Numbered($"({button.Text}){(button.IsEnabled ? "" : " (disabled)")}", button.Text, button.IsEnabled ? button.SendClicked : (Action)null, null, inactive);
+                        return;
+                    case ImageButton imageButton:
+                        var imageName = (imageButton.Source as FileImageSource)?.File ?? imageButton.AutomationId ?? "image";
+                        Numbered($"({imageName})", imageName, imageButton.IsEnabled ? imageButton.SendClicked : (Action)null, null, inactive);
+                        return;
+                    case Entry entry:
+                        Field(entry, entry.Placeholder, entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text, value => entry.Text = value, inactive);
+                        return;
+                    case Editor editor:
+                        Field(editor, editor.Placeholder, editor.Text, value => editor.Text = value, inactive);
+                        return;
+                    case SearchBar searchBar:
+                        Field(searchBar, searchBar.Placeholder, searchBar.Text, value =>
+                        {
+                            searchBar.Text = value;
+                            searchBar.OnSearchButtonPressed();
+                        }, inactive);
+                        return;
+                    case Switch switchView:
+                        Numbered($"[{(switchView.IsToggled ? "on" : "off")}] {lastLabel}", lastLabel, () => switchView.IsToggled = !switchView.IsToggled, null, inactive || !switchView.IsEnabled);
+                        return;
+                    case CheckBox checkBox:
+                        Numbered($"[{(checkBox.IsChecked ? "x" : " ")}] {lastLabel}", lastLabel, () => checkBox.IsChecked = !checkBox.IsChecked, null, inactive || !checkBox.IsEnabled);
+                        return;
+                    case Picker picker:
+                        var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "";
+                        var pickerName = picker.Title ?? lastLabel;
+                        Numbered($"{pickerName}: <{selected}>", pickerName, () =>
+                        {
+                            Focus(picker);
+                            phone.openPicker = picker;
+                        }, value => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.First(item => string.Equals(item, value, StringComparison.OrdinalIgnoreCase))), inactive || !picker.IsEnabled);
+                        return;
+                    case DatePicker datePicker:
+                        Numbered($"{lastLabel}: <{datePicker.Date.ToString(datePicker.Format)}>", lastLabel, null, value => datePicker.Date = DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !datePicker.IsEnabled);
+                        return;
+                    case TimePicker timePicker:
+                        Numbered($"{lastLabel}: <{DateTime.Today.Add(timePicker.Time).ToString(timePicker.Format)}>", lastLabel, null, value => timePicker.Time = TimeSpan.Parse(value, CultureInfo.CurrentCulture), inactive || !timePicker.IsEnabled);
+                        return;
+                    case Slider slider:
+                        Numbered($"{lastLabel}: <{slider.Value}> ({slider.Minimum} to {slider.Maximum})", lastLabel, null, value => slider.Value = double.Parse(value, CultureInfo.InvariantCulture), inactive || !slider.IsEnabled);
+                        return;
+                    case Stepper stepper:
+                        Numbered($"{lastLabel}: <{stepper.Value}>", lastLabel, null, value => stepper.Value = double.Parse(value, CultureInfo.InvariantCulture), inactive || !stepper.IsEnabled);
+                        return;
+                    case ActivityIndicator indicator:
+                        if (indicator.IsRunning)
+                            Line("(busy)");
+                        return;
+                    case ProgressBar progressBar:
+                        Line($"(progress {progressBar.Progress:P0})");
+                        return;
+                    case WebView webView:
+                        Line($"(web page: {FormsWindow.AddressOf(webView) ?? "loading"})");
+                        return;
+                    case CanvasView canvas:
+                        Canvas = canvas;
+                        Line("(signature canvas: draw x1,y1 x2,y2 …)");
+                        return;
+                    case ListView listView:
+                        ListView(listView, inactive);
+                        return;
+                    case CollectionView collectionView:
+                        CollectionView(collectionView, inactive);
+                        return;
+                }
+                if (element is View tappable && Tapped(tappable) is Action tap)
+                {
+                    var name = string.Join(" ", Texts(tappable));
+                    Numbered("(tap: " + name + ")", name, tap, null, inactive);
+                    depth++;
+                    Children(element, true);
+                    depth--;
+                    return;
+                }
+                Children(element, inactive);
+            }
+
+            void Children(Element element, bool inactive)
+            {
+                foreach (var child in ((IElementController)element).LogicalChildren)
+                    View(child, inactive);
+            }
+
+            void Field(InputView view, string placeholder, string value, Action<string> set, bool inactive)
+            {
+                var name = lastLabel ?? placeholder;
+                if (!string.IsNullOrEmpty(placeholder))
+                    name = placeholder;
+                Numbered($"{name}: [{value}]{(view.IsReadOnly ? " (read-only)" : "")}", name, () =>
+                {
+                    Focus(view);
+                    Unfocus(view);
+                }, view.IsReadOnly ? null : value2 =>
+                {
+                    Focus(view);
+                    set(value2);
+                    Unfocus(view);
+                }, inactive || !view.IsEnabled);
+            }
+
+            static Action Tapped(View view)
+            {
+                var recognizer = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                return recognizer == null ? null : (Action)(() => recognizer.SendTapped(view));
+            }
+
+            static IEnumerable<string> Texts(Element element)
+            {
+                foreach (var child in ((IElementController)element).LogicalChildren)
+                {
+                    if (child is VisualElement visual && !visual.IsVisible)
+                        continue;
+                    if (child is Label label && !string.IsNullOrEmpty(label.Text))
+                        yield return label.Text;
+                    foreach (var text in Texts(child))
+                        yield return text;
+                }
+            }
+
+            void ListView(ListView listView, bool inactive)
+            {
+                View(listView.Header as View, inactive);
+                var cells = (ITemplatedItemsList<Cell>)listView.TemplatedItems;
+                if (listView.IsGroupingEnabled)
+                {
+                    for (var group = 0; group < cells.Count; group++)
+                    {
+                        var groupCells = cells.GetGroup(group);
+                        Cell(groupCells.HeaderContent, null, true);
+                        for (var row = 0; row < groupCells.Count; row++)
+                        {
+                            var cell = groupCells[row];
+                            var (g, r) = (group, row);
+                            Cell(cell, () => listView.NotifyRowTapped(g, r, cell), inactive);
+                        }
+                    }
+                }
+                else
+                {
+                    for (var row = 0; row < cells.Count; row++)
+                    {
+                        var cell = cells[row];
+                        var r = row;
+                        Cell(cell, () => listView.NotifyRowTapped(r, cell), inactive);
+                    }
+                }
+                View(listView.Footer as View, inactive);
+            }
+
+            void Cell(Cell cell, Action tap, bool inactive)
+            {
+                string rowText;
+                switch (cell)
+                {
+                    case null:
+                        return;
+                    case TextCell textCell:
+                        rowText = string.IsNullOrEmpty(textCell.Detail) ? textCell.Text : $"{textCell.Text} / {textCell.Detail}";
+                        break;
+                    case SwitchCell switchCell:
+                        rowText = $"[{(switchCell.On ? "on" : "off")}] {switchCell.Text}";
+                        tap = () => switchCell.On = !switchCell.On;
+                        break;
+                    case EntryCell entryCell:
+                        Numbered($"{entryCell.Label}: [{entryCell.Text}]", entryCell.Label, null, value => entryCell.Text = value, inactive);
+                        return;
+                    case ViewCell viewCell:
+                        rowText = string.Join(" ", Texts(viewCell.View ?? new ContentView()));
+                        break;
+                    default:
+                        rowText = cell.BindingContext?.ToString();
+                        break;
+                }
+                if (tap == null || !cell.IsEnabled)
+                    Line("- " + rowText);
+                else
+                    Numbered("- " + rowText, rowText, tap, null, inactive);
+                if (cell is ViewCell withView)
+                {
+                    depth++;
+                    View(withView.View, inactive);
+                    depth--;
+                }
+            }
+
+            void CollectionView(CollectionView collectionView, bool inactive)
+            {
+                var rows = collectionView.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+                if (rows.Count == 0 && collectionView.EmptyView != null)
+                    Line(collectionView.EmptyView.ToString());
+                foreach (var row in rows)
+                {
+                    var template = collectionView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(row, collectionView) : collectionView.ItemTemplate;
+                    var view = template?.CreateContent() as View;
+                    Action tap = collectionView.SelectionMode == SelectionMode.None ? null : (Action)(() => collectionView.SelectedItem = row);
+                    if (view == null)
+                    {
+                        Numbered("- " + row, row?.ToString(), tap, null, inactive || tap == null);
+                        continue;
+                    }
+                    view.BindingContext = row;
+                    var rowText = string.Join(" ", Texts(view));
+                    Numbered("- " + rowText, rowText, tap, null, inactive || tap == null);
+                    depth++;
+                    View(view, inactive);
+                    depth--;
+                }
+            }
+
+            void PickerList(Picker picker)
+            {
+                Line($"== {picker.Title ?? "Choose"} ==");
+                for (var index = 0; index < picker.Items.Count; index++)
+                {
+                    var chosen = index;
+                    Numbered(picker.Items[index], picker.Items[index], () =>
+                    {
+                        picker.SelectedIndex = chosen;
+                        Unfocus(picker);
+                        phone.openPicker = null;
+                    }, null, false);
+                }
+            }
+
+            void Dialog(object dialog, bool front)
+            {
+                switch (dialog)
+                {
+                    case AlertArguments alert:
+                        Line($"== {alert.Title} ==");
+                        if (!string.IsNullOrEmpty(alert.Message))
+                            Line(alert.Message);
+                        if (alert.Accept != null)
+                            Numbered($"({alert.Accept})", alert.Accept, () => alert.SetResult(true), null, !front);
+                        Numbered($"({alert.Cancel})", alert.Cancel, () => alert.SetResult(false), null, !front);
+                        break;
+                    case ActionSheetArguments actionSheet:
+                        Line($"== {actionSheet.Title} ==");
+                        foreach (var button in new[] { actionSheet.Destruction }.Concat(actionSheet.Buttons ?? Enumerable.Empty<string>()).Append(actionSheet.Cancel).Where(b => b != null))
+                            Numbered($"({button})", button, () => actionSheet.SetResult(button), null, !front);
+                        break;
+                    case PromptArguments prompt:
+                        Line($"== {prompt.Title} ==");
+                        if (!string.IsNullOrEmpty(prompt.Message))
+                            Line(prompt.Message);
+                        if (!phone.promptTexts.TryGetValue(prompt, out var typed))
+                            typed = prompt.InitialValue;
+                        Numbered($"{prompt.Placeholder}: [{typed}]", prompt.Placeholder ?? "text", null, value => phone.promptTexts[prompt] = value, !front);
+                        Numbered($"({prompt.Accept})", prompt.Accept, () => prompt.SetResult(typed ?? ""), null, !front);
+                        Numbered($"({prompt.Cancel})", prompt.Cancel, () => prompt.SetResult(null), null, !front);
+                        break;
+                }
+            }
+
+            /// <summary>A dialog of the Android views (shown by the app's Android side): its title, its
+            /// views, its list items and its buttons.</summary>
+            void AndroidDialog(Android.App.Dialog dialog, bool front)
+            {
+                Line($"== {dialog.Title} ==");
+                AndroidView(dialog.ContentView, !front);
+                if (!(dialog is Android.App.AlertDialog alert))
+                    return;
+                for (var index = 0; index < (alert.Items?.Length ?? 0); index++)
+                {
+                    var position = index;
+                    Numbered("- " + alert.Items[index], alert.Items[index], () => alert.ClickItem(position), null, !front);
+                }
+                foreach (var which in new[] { Android.Content.DialogButtonType.Negative, Android.Content.DialogButtonType.Neutral, Android.Content.DialogButtonType.Positive })
+                    AndroidView(alert.GetButton((int)which), !front);
+            }
+
+            void AndroidView(Android.Views.View view, bool inactive)
+            {
+                if (view == null || view.Visibility != Android.Views.ViewStates.Visible)
+                    return;
+                switch (view)
+                {
+                    case Android.Widget.CompoundButton check:
+                        Numbered($"[{(check.Checked ? "x" : " ")}] {check.Text}", check.Text, () => check.PerformClick(), null, inactive || !check.Enabled);
+                        return;
+                    case Android.Widget.Button button:
+                        Numbered($"({button.Text})", button.Text, () => button.PerformClick(), null, inactive || !button.Enabled);
+                        return;
+                    case Android.Widget.EditText edit:
+                        Numbered($"{edit.Hint}: [{edit.Text}]", edit.Hint, null, value => edit.Text = value, inactive || !edit.Enabled);
+                        return;
+                    case Android.Widget.TextView label:
+                        if (!string.IsNullOrEmpty(label.Text))
+                            Line(label.Text);
+                        return;
+                    case Android.Views.ViewGroup group:
+                        var rowTap = group.HasOnClickListeners && group.Enabled && !inactive;
+                        if (rowTap)
+                        {
+                            var rowText = string.Join(" ", AndroidTexts(group));
+                            Numbered("- " + rowText, rowText, () => group.PerformClick(), null, false);
+                            depth++;
+                        }
+                        for (var index = 0; index < group.ChildCount; index++)
+                            AndroidView(group.GetChildAt(index), inactive);
+                        if (rowTap)
+                            depth--;
+                        return;
+                }
+            }
+
+            static IEnumerable<string> AndroidTexts(Android.Views.View view)
+            {
+                if (view is Android.Widget.TextView label && !(view is Android.Widget.EditText) && !string.IsNullOrEmpty(label.Text))
+                    yield return label.Text;
+                if (view is Android.Views.ViewGroup group)
+                    for (var index = 0; index < group.ChildCount; index++)
+                        foreach (var text in AndroidTexts(group.GetChildAt(index)))
+                            yield return text;
+            }
+        }
+    }
+}

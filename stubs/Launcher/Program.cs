@@ -1,0 +1,32 @@
+// Stand-in for the phone (see README): starts the app head's main activity, shows the screen, and takes one
+// command a line on stdin: tap <text or number>, type <field> <text>, back, draw x1,y1 x2,y2 …, quit.
+using System;
+
+namespace Launcher
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var phone = new Phone();
+            phone.Start();
+            Console.Write(phone.Render());
+            string line;
+            while (!phone.Closed && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                if (line.Trim().Length == 0)
+                    continue;
+                try
+                {
+                    phone.Do(line);
+                }
+                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException && !e.Message.StartsWith("The app stopped"))
+                {
+                    Console.WriteLine("! " + e.Message);
+                }
+                Console.Write(phone.Render());
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,215 @@
+// Stand-in for the window of Xamarin.Forms' Android platform, the part a device draws: it holds the
+// application that FormsAppCompatActivity.LoadApplication shows, the pages on screen, and the alerts,
+// action sheets and prompts the pages ask for (kept open until answered). After each batch of main-thread
+// work it does what a frame does: pages that come on screen appear and those that leave disappear, and a
+// web view whose address changed loads it, fetched over HTTP one redirect at a time with its Navigating
+// (cancellable) and Navigated events. Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public static class FormsWindow
+    {
+        static readonly object subscriber = new object();
+        static readonly List<object> dialogs = new List<object>();
+        static readonly ConditionalWeakTable<WebView, WebPage> webPages = new ConditionalWeakTable<WebView, WebPage>();
+        static readonly HttpClient browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+        static List<Page> appeared = new List<Page>();
+
+        public static FormsAppCompatActivity Activity { get; private set; }
+
+        public static Application Application { get; private set; }
+
+        /// <summary>The open alerts (AlertArguments), action sheets (ActionSheetArguments) and prompts
+        /// (PromptArguments), oldest first; each closes when its SetResult is called.</summary>
+        public static IReadOnlyList<object> Dialogs
+        {
+            get
+            {
+                lock (dialogs)
+                {
+                    dialogs.RemoveAll(dialog => !IsOpen(dialog));
+                    return dialogs.ToList();
+                }
+            }
+        }
+
+        internal static void Open()
+        {
+            MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName, (page, arguments) => AddDialog(arguments));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName, (page, arguments) => AddDialog(arguments));
+            MessagingCenter.Subscribe<Page, PromptArguments>(subscriber, Page.PromptSignalName, (page, arguments) => AddDialog(arguments));
+            MainThreadLoop.Main.Idle += Frame;
+        }
+
+        internal static void Show(FormsAppCompatActivity activity, Application application)
+        {
+            Activity = activity;
+            Application = application;
+            appeared = new List<Page>();
+            MainThreadLoop.Main.Post(state => { }, null);
+        }
+
+        /// <summary>The pages on screen, from the window's root (the top modal page, else the main page)
+        /// to the page in front: a flyout page's flyout while it is presented, else its detail; a
+        /// navigation page's current page; a tabbed page's current tab.</summary>
+        public static IReadOnlyList<Page> Pages()
+        {
+            var pages = new List<Page>();
+            Collect(Root(), pages, false);
+            return pages;
+        }
+
+        /// <summary>What Android's back button does in the app, as the page in front handles it (a
+        /// navigation page pops, a modal page leaves); false when nothing handled it.</summary>
+        public static bool SendBackButtonPressed() => Root()?.SendBackButtonPressed() ?? false;
+
+        /// <summary>The address a web view shows: the last page it loaded.</summary>
+        public static string AddressOf(WebView view) => webPages.TryGetValue(view, out var page) ? page.Address : null;
+
+        static Page Root()
+        {
+            var modals = Application?.NavigationProxy.ModalStack;
+            return modals?.Count > 0 ? modals[modals.Count - 1] : Application?.MainPage;
+        }
+
+        static void Collect(Page page, List<Page> pages, bool bothSidesOfFlyouts)
+        {
+            if (page == null)
+                return;
+            pages.Add(page);
+            switch (page)
+            {
+                case FlyoutPage flyoutPage when bothSidesOfFlyouts:
+                    Collect(flyoutPage.Flyout, pages, true);
+                    Collect(flyoutPage.Detail, pages, true);
+                    break;
+                case FlyoutPage flyoutPage:
+                    Collect(flyoutPage.IsPresented ? flyoutPage.Flyout : flyoutPage.Detail, pages, false);
+                    break;
+                case NavigationPage navigationPage:
+                    Collect(navigationPage.CurrentPage, pages, bothSidesOfFlyouts);
+                    break;
+                case MultiPage<Page> multiPage:
+                    Collect(multiPage.CurrentPage, pages, bothSidesOfFlyouts);
+                    break;
+            }
+        }
+
+        static void AddDialog(object arguments)
+        {
+            lock (dialogs)
+                dialogs.Add(arguments);
+        }
+
+        static bool IsOpen(object dialog)
+        {
+            switch (dialog)
+            {
+                case AlertArguments alert:
+                    return !alert.Result.Task.IsCompleted;
+                case ActionSheetArguments actionSheet:
+                    return !actionSheet.Result.Task.IsCompleted;
+                case PromptArguments prompt:
+                    return !prompt.Result.Task.IsCompleted;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>A frame: pages on screen are attached to the platform (what they asked for while off
+        /// screen, such as alerts, comes now) and appear; both sides of a flyout page are attached, as
+        /// Android's drawer keeps them.</summary>
+        static void Frame()
+        {
+            if (Application == null)
+                return;
+            var onScreen = new List<Page>();
+            Collect(Root(), onScreen, true);
+            var left = appeared.Except(onScreen).Reverse().ToList();
+            var came = onScreen.Except(appeared).ToList();
+            appeared = onScreen;
+            foreach (var page in left)
+                page.SendDisappearing();
+            foreach (var page in came)
+            {
+                page.IsPlatformEnabled = true;
+                page.SendAppearing();
+            }
+            foreach (var view in onScreen.SelectMany(Views).OfType<WebView>())
+                LoadIfChanged(view);
+            if (left.Count > 0 || came.Count > 0)
+                MainThreadLoop.Main.Post(state => { }, null);
+        }
+
+        /// <summary>The views of a page, without those of the pages it holds.</summary>
+        static IEnumerable<Element> Views(Element element)
+        {
+            foreach (var child in ((IElementController)element).LogicalChildren)
+            {
+                if (child is Page)
+                    continue;
+                yield return child;
+                foreach (var descendant in Views(child))
+                    yield return descendant;
+            }
+        }
+
+        static void LoadIfChanged(WebView view)
+        {
+            var page = webPages.GetOrCreateValue(view);
+            var url = (view.Source as UrlWebViewSource)?.Url;
+            if (url == page.Requested)
+                return;
+            page.Requested = url;
+            if (!string.IsNullOrEmpty(url))
+                Load(view, page, url);
+        }
+
+        static async void Load(WebView view, WebPage page, string url)
+        {
+            var requested = page.Requested;
+            var source = view.Source;
+            while (true)
+            {
+                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
+                view.SendNavigating(navigating);
+                if (navigating.Cancel)
+                    return;
+                HttpResponseMessage response = null;
+                try
+                {
+                    response = await browser.GetAsync(url);
+                }
+                catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException || e is InvalidOperationException)
+                {
+                }
+                if (page.Requested != requested)
+                    return;
+                var status = (int?)response?.StatusCode;
+                if (status >= 300 && status < 400 && response.Headers.Location != null)
+                {
+                    url = new Uri(new Uri(url), response.Headers.Location).AbsoluteUri;
+                    continue;
+                }
+                page.Address = url;
+                var result = response?.IsSuccessStatusCode == true ? WebNavigationResult.Success : WebNavigationResult.Failure;
+                view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
+                return;
+            }
+        }
+
+        class WebPage
+        {
+            public string Requested;
+            public string Address;
+        }
+    }
+}
