@@ -249,8 +249,8 @@ namespace Launcher
 
             void Bar(IReadOnlyList<Page> pages, bool inactive)
             {
-                var front = pages[pages.Count - 1];
-                Line("== " + (front.Title ?? "") + " ==");
+                var titled = pages.LastOrDefault(page => page.Parent is NavigationPage) ?? pages[pages.Count - 1];
+                Line("== " + (titled.Title ?? "") + " ==");
                 foreach (var page in pages)
                 {
                     if (page is FlyoutPage flyoutPage)
@@ -335,7 +335,7 @@ namespace Launcher
                         Line($"(progress {progressBar.Progress:P0})");
                         return;
                     case WebView webView:
-                        Line($"(web page: {FormsWindow.AddressOf(webView) ?? "loading"})");
+                        Line($"(web page: {FormsWindow.AddressOf(webView) ?? "blank"})");
                         return;
                     case CanvasView canvas:
                         Canvas = canvas;

@@ -54,6 +54,8 @@ namespace Xamarin.Forms.Platform.Android
             Activity = activity;
             Application = application;
             appeared = new List<Page>();
+            lock (dialogs)
+                dialogs.Clear();
             MainThreadLoop.Main.Post(state => { }, null);
         }
 
