@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Common.Sync
+{
+    /// <summary>
+    /// One sync step: an ordered list of components that Execute runs one after another, so
+    /// uploads added first finish before the downloads added after them.
+    /// </summary>
+    public abstract class SyncChain : IDisposable
+    {
+        private readonly List<BaseSyncComponent> _components = new List<BaseSyncComponent>();
+
+        protected SyncChain(SyncChainIdentifier id)
+        {
+            Id = id;
+        }
+
+        public SyncChainIdentifier Id { get; }
+
+        /// <summary>
+        /// True for chains that move a technician's order data; a transactional sync runs only
+        /// these.
+        /// </summary>
+        public virtual bool ContainsOrderData => false;
+
+        protected bool IsDisposed { get; private set; }
+
+        public void Add(BaseSyncComponent component)
+        {
+            _components.Add(component);
+        }
+
+        /// <summary>
+        /// A component that throws is reported and the next one still runs; cancellation stops
+        /// the chain before its next component.
+        /// </summary>
+        public async Task Execute(CancellationToken ct = default)
+        {
+            foreach (var component in _components.ToArray())
+            {
+                if (ct.IsCancellationRequested)
+                {
+                    return;
+                }
+
+                try
+                {
+                    await component.Run(ct).ConfigureAwait(false);
+                }
+                catch (Exception e)
+                {
+                    ExceptionHandler.Instance.HandleSyncComponentException(e, Id.ToString());
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (!IsDisposed)
+            {
+                foreach (var component in _components)
+                {
+                    component.Dispose();
+                }
+
+                _components.Clear();
+                IsDisposed = true;
+            }
+
+            GC.SuppressFinalize(this);
+        }
+    }
+}
