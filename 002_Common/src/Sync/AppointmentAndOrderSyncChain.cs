@@ -25,7 +25,7 @@ namespace Common.Sync
             Add(new UpdateSendingComponent(typeof(OrderSegment), x => x.EntityId > 0 && x.IsReadyToSend));
             Add(new UpdateSendingComponent(typeof(Equipment), x => x.EntityId > 0 && x.IsReadyToSend));
             Add(new AppointmentAndOrderDeletedItemRemovingComponent());
-            Add(new AppointmentAndOrderRetrieveDataComponent(usePostDelay: false));
+            Add(new AppointmentAndOrderRetrieveDataComponent());
         }
     }
 }

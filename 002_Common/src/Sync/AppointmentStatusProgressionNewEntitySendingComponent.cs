@@ -18,7 +18,7 @@ namespace Common.Sync
     public class AppointmentStatusProgressionNewEntitySendingComponent : BaseSyncComponent
     {
         public AppointmentStatusProgressionNewEntitySendingComponent() :
-            base(allowConcurrent: false)
+            base()
         {
         }
 

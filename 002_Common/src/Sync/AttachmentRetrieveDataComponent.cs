@@ -1,3 +1,4 @@
+using Common.Database;
 using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models.Generated;

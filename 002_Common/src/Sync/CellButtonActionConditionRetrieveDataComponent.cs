@@ -1,3 +1,4 @@
+using Common.Database;
 using static Common.Database.DM;
 using Common.Models;
 using Common.Models.Generated;

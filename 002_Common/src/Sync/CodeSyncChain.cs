@@ -55,7 +55,7 @@ namespace Common.Sync
 
 
         public VistaCodeRetrieveDataComponent() :
-            base(allowConcurrent: false)
+            base()
         {
         }
 

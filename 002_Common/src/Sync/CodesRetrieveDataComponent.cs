@@ -16,7 +16,7 @@ namespace Common.Sync
     public class CodesRetrieveDataComponent : BaseSyncComponent
     {
         public CodesRetrieveDataComponent() :
-            base(allowConcurrent: false)
+            base()
         {
         }
 

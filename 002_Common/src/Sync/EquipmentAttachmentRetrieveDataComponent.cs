@@ -30,11 +30,11 @@ namespace Common.Sync
             var service = RENTADEXService.Instance;
             var lastSyncDateEquipmentAttachment = await lsdr.GetOrCreateLastSyncDate<EquipmentAttachment>();
             // Fetches at most 10000 changed links per run.
-            var equipmentAttchments = await service.GetAllEntities<EquipmentAttachment>(nameof(EquipmentAttachment),
-                                                                                        expandNavigations: new List<string>()
+            var equipmentAttchments = await service.GetAllEntities<EquipmentAttachment>(nameof(EquipmentAttachment), null,
+                                                                                        lastSyncDateEquipmentAttachment,
+                                                                                        expandArgument: new List<string>()
                                                                                             { nameof(EquipmentAttachment.Attachment) },
-                                                                                        top: 10000,
-                                                                                        lastDateTime: lastSyncDateEquipmentAttachment);
+                                                                                        top: 10000);
 
             var queryString = $"SELECT Id FROM {nameof(Attachment)}";
             var attachmentsList = await CDB.QueryAsync<Attachment>(queryString);

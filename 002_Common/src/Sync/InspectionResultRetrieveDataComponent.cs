@@ -23,7 +23,7 @@ namespace Common.Sync
         private TechPathDictionary _tpd = TechPathDictionary.Instance;
         private const string NewInspectionSyncEndpoint = "InspectionResult/GetServiceTechResults?serviceTechId={0}";
 
-        public InspectionResultRetrieveDataComponent() : base(isPreSyncComponent: false)
+        public InspectionResultRetrieveDataComponent() : base()
         {
         }
 
@@ -48,12 +48,10 @@ namespace Common.Sync
                 // then rethrows the first failure into the catch below.
                 var olFromServerTask = RENTADEXService.Instance.GetItems<OrderLine>(
                     inspectionOrderLineIds,
-                    columns: new[] { "*", },
-                    queryString: null,
-                    pageLimit: 10000);
+                    desiredProperties: new[] { "*", },
+                    top: 10000);
                 var irFromServerTask = RENTADEXService.Instance.RENTADEXGet<List<InspectionResult>>(
-                    new RENTADEXRequest(string.Format(NewInspectionSyncEndpoint, techId)),
-                    cancelPrevious: false);
+                    new RENTADEXRequest(string.Format(NewInspectionSyncEndpoint, techId)));
                 await Task.WhenAll(olFromServerTask, irFromServerTask).ConfigureAwait(false);
                 // A null result from either request reaches AfterSyncDataProcessing, which throws,
                 // so nothing is written when a download is missing.

@@ -17,7 +17,7 @@ namespace Common.Sync
     /// </summary>
     public class InspectionResultUpdateSendingComponent : BaseSyncComponent
     {
-        public InspectionResultUpdateSendingComponent() : base(isPreSyncComponent: false)
+        public InspectionResultUpdateSendingComponent() : base()
         {
         }
 

@@ -20,7 +20,7 @@ namespace Common.Sync
         /// <summary>
         /// Initialize InventoryAttachmentRetrieveDataComponent
         /// </summary>
-        public InventoryAttachmentRetrieveDataComponent() : base(isPreSyncComponent: false)
+        public InventoryAttachmentRetrieveDataComponent() : base()
         {
         }
 
@@ -40,9 +40,8 @@ namespace Common.Sync
                     "InventoryAttachment",
                     "/All",
                     lastSyncDate,
-                    pageLimit: 10000,
-                    expandColumns: new List<string> { nameof(InventoryAttachment.Attachment) },
-                    allColumns: true);
+                    top: 10000,
+                    expandArgument: new List<string> { nameof(InventoryAttachment.Attachment) });
 
             //Retain Attachments that we already have and filter them from the download list
             var currentAttachments = (await CDB.QueryAsync<Attachment>("SELECT Id FROM Attachment"))

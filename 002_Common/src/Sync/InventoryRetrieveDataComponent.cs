@@ -19,7 +19,7 @@ namespace Common.Sync
         /// <summary>
         /// Initialize InventoryRetrieveDataComponent
         /// </summary>
-        public InventoryRetrieveDataComponent() : base(isPreSyncComponent: false)
+        public InventoryRetrieveDataComponent() : base()
         {
         }
 
@@ -41,8 +41,8 @@ namespace Common.Sync
                 var inventory = await RENTADEXService.Instance.GetAllEntities<Inventory>(
                     "Inventory/All", null,
                     await lsdr.GetOrCreateLastSyncDate<Inventory>()
-                    , pageLimit: 10000,
-                    additionalColumns: properties.Where(x => x.Name != nameof(Inventory.UserDefinedValuesFromServer) && x.Name != nameof(Inventory.SerializedUserDefinedValues) && !x.PropertyType.ToString().Contains("Common.Models.Generated.")).Select(x => x.Name)).ConfigureAwait(false);
+                    , top: 10000,
+                    selectArgument: properties.Where(x => x.Name != nameof(Inventory.UserDefinedValuesFromServer) && x.Name != nameof(Inventory.SerializedUserDefinedValues) && !x.PropertyType.ToString().Contains("Common.Models.Generated.")).Select(x => x.Name)).ConfigureAwait(false);
 
                 if (inventory != null && inventory.Any()) await CDB.InsertOrReplaceAllAsync(inventory);
                 

@@ -44,7 +44,7 @@ namespace Common.Sync
             var delay = SettingsAbstraction.Instance?.MobileDelayBetweenSameRequestsInSeconds ?? (SettingsAbstraction.Instance?.MobileIsGalvera ?? false ? 1 : 0);
             foreach (var f in batches)
             {
-                tasks.Add(RENTADEXService.Instance.GetAllFilteredFromServer<Equipment>(f, nameof(Equipment.SerialNumber), "*"));
+                tasks.Add(RENTADEXService.Instance.GetAllFilteredFromServer<Equipment>(f, nameof(Equipment.SerialNumber), new[] { "*" }));
 
                 // The requests are started here but not awaited, so the delay spaces out their
                 // start times while they still run concurrently.

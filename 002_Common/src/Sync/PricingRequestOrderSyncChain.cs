@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Common.Models;
 using Common.Models.Generated;
@@ -20,14 +21,14 @@ namespace Common.Sync
 
         public async Task SyncNewOrder()
         {
-            await new CustomerNewEntitySendingComponent(OrderId).Run().ConfigureAwait(false);
+            await new CustomerNewEntitySendingComponent(OrderId).Run(CancellationToken.None).ConfigureAwait(false);
             var newOrderComponent = new AppointmentAndOrderNewEntitySendingComponent(OrderId);
-            await newOrderComponent.Run().ConfigureAwait(false);
+            await newOrderComponent.Run(CancellationToken.None).ConfigureAwait(false);
             // Re-reads the id from the creation component so that the retrieve step and the
             // components added later use the value it reports, falling back to 0 when it gives
             // null.
             OrderId = newOrderComponent.OrderId ?? 0;
-            await new AppointmentAndOrderRetrieveDataComponent(OrderId).Run().ConfigureAwait(false);
+            await new AppointmentAndOrderRetrieveDataComponent(OrderId).Run(CancellationToken.None).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -24,8 +24,7 @@ namespace Common.Sync
 
 				var purchaseOrderAttchments = await RENTADEXService.Instance.GetItems<PurchaseOrderAttachment>(
 					arr, "PurchaseOrderId",
-					null,
-					new List<string>(new[] { "Attachment" })
+					expands: new List<string>(new[] { "Attachment" })
 				).ConfigureAwait(false);
 
 				var existingAttachments = await DM.CDB.QueryAsync<Attachment>("SELECT Id FROM Attachment").ConfigureAwait(false);

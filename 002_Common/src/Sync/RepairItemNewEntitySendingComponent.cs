@@ -97,7 +97,7 @@ namespace Common.Sync
                             LocalChanges = lc,
                             EntityType = localChange.EntityType,
                             EntityId = localChange.EntityId,
-                            PatchContent = GetContent(lc)
+                            PatchContent = GetContent(lc, true, true)
                         });
                     }
 

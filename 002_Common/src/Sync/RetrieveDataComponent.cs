@@ -18,7 +18,7 @@ namespace Common.Sync
         protected Func<IEnumerable<T>, Task> _processData;
         protected Func<Task> _completion;
 
-        public RetrieveDataComponent(Func<Task<IEnumerable<T>>> getData, Func<IEnumerable<T>, Task> processData, Func<Task> completion)
+        public RetrieveDataComponent(Func<Task<IEnumerable<T>>> getData, Func<IEnumerable<T>, Task> processData, Func<Task> completion = null)
             : base(false)
         {
             _getData = getData;

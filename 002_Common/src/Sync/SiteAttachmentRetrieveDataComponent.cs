@@ -25,7 +25,7 @@ namespace Common.Sync
             var repo = new LastSyncDateRepo();
             var service = RENTADEXService.Instance;
             var lastDate = await repo.GetOrCreateLastSyncDate<SiteAttachment>();
-            var siteAttchments = await service.GetAllEntities<SiteAttachment>("SiteAttachment", "/All", lastDate, 10000, expansions: new List<string> { "Attachment" });
+            var siteAttchments = await service.GetAllEntities<SiteAttachment>("SiteAttachment", "/All", lastDate, 10000, expandArgument: new List<string> { "Attachment" });
 
             var siteAttchAll = await CDB.QueryAsync<Attachment>("SELECT Id FROM Attachment");
             var currentAttachments = siteAttchAll.SelectWhere(x => x.Id, x => x > 0);

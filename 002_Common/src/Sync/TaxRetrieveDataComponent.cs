@@ -80,7 +80,7 @@ namespace Common.Sync
             var orderTaxCodes = await RENTADEXService.Instance
                 .GetItems<OrderTaxCode>(orderIds,
                                          "OrderId",
-                                         selectClause: new[] { "*" })
+                                         desiredProperties: new[] { "*" })
                 .ConfigureAwait(false);
 
             await CDB.InsertOrReplaceAllAsync(orderTaxCodes);

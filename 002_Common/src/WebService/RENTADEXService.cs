@@ -1047,7 +1047,7 @@ namespace Common.WebService
         /// Defaults to pages of 10000 with no date limit, because DateTime.MinValue skips the date
         /// filter.
         /// </summary>
-        public Task<IEnumerable<T>> GetAllFromServer<T>(string entityName, List<Filter> filters, List<string> expands, IEnumerable<string> selectArgument = null, int? top = null) where T : class, ISQLiteModel => GetAllEntities<T>(entityName, null, DateTime.MinValue, top ?? 10000, filters, expands, selectArgument);
+        public Task<IEnumerable<T>> GetAllFromServer<T>(string entityName, List<Filter> filters, List<string> expands = null, IEnumerable<string> selectArgument = null, int? top = null) where T : class, ISQLiteModel => GetAllEntities<T>(entityName, null, DateTime.MinValue, top ?? 10000, filters, expands, selectArgument);
 
         /// <summary>
         /// This takes a DateTime parameter which loads data only after the passed in date.
