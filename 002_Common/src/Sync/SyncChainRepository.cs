@@ -7,6 +7,7 @@ using System.Linq;
 using Common.Models;
 using System;
 using System.Collections.Generic;
+using Resource = Common.Models.Generated.Resource;
 
 namespace Common.Sync
 {

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using static Common.Database.DM;
 using DependencyManager = Common.Helpers.DependencyManager;
+using Resource = Common.Models.Generated.Resource;
 
 namespace Common.WebService
 {
