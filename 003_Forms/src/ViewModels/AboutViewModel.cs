@@ -13,8 +13,6 @@ using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using AuthService = Pelravel.MobileServices.Abstractions.AuthService;
-using Dialogs = Forms.Helpers.Dialogs;
 
 namespace Forms.ViewModels
 {

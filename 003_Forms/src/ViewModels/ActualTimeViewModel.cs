@@ -14,7 +14,6 @@ using ViewModels;
 using Forms.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using AuthService = Pelravel.MobileServices.Abstractions.AuthService;
 using Pelravel.MobileServices;
 
 namespace Forms.ViewModels

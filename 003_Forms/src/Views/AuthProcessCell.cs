@@ -1,6 +1,7 @@
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.AuthProcessCellViewModel;
 
 namespace Forms.Views
 {

@@ -1,6 +1,7 @@
 using Common.Helpers;
 using Xamarin.Forms;
 using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.DataCellViewModel;
 
 namespace Forms.Views
 {

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.GlobalizationCellViewModel;
 
 namespace Forms.Views
 {

@@ -4,6 +4,7 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using System.Text.RegularExpressions;
+using ReadingViewModel = Forms.ViewModels.ReadingQuickEntryCellViewModel;
 
 namespace Forms.Views
 {
