@@ -55,6 +55,14 @@ namespace Forms
 			return flag;
 		}
 
+		/// <summary>
+		/// The change records the picked entities' ids, as the property stores them.
+		/// </summary>
+		public override ILocalChange GenerateLocalChange<TInfo>(TInfo propertyInfo, object oldValue, object newValue)
+		{
+			return new LocalChange(propertyInfo.EntityId, propertyInfo.EntityType, propertyInfo.PropertyName, (oldValue as IIdentifiableObject)?.Id.ToString(), (newValue as IIdentifiableObject)?.Id.ToString());
+		}
+
 		public async override Task UploadChange(ILocalChange change)
         {
             var appSettings = DependencyManager.GetService<IAppSettings>();

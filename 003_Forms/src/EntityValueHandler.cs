@@ -66,6 +66,11 @@ namespace Forms
 			return flag;
 		}
 
+		public override ILocalChange GenerateLocalChange<TInfo>(TInfo propertyInfo, object oldValue, object newValue)
+		{
+			return new LocalChange(propertyInfo.EntityId, propertyInfo.EntityType, propertyInfo.PropertyName, oldValue?.ToString(), newValue?.ToString());
+		}
+
 		public async override Task UploadChange(ILocalChange change)
         {
             var appSettings = DependencyManager.GetService<IAppSettings>();
