@@ -86,8 +86,17 @@ namespace Common.Sync
 
         public Task SyncFieldVisibilitySettings(CancellationToken ct) => new FieldVisibilitySettingsSyncChain().Execute(ct);
 
-        public Task CollectAndSaveUserDefinedFieldsAndValues(CancellationToken ct) =>
-            ExecuteChains(ct, SyncChainIdentifier.UserDefinedType, SyncChainIdentifier.UserDefinedField, SyncChainIdentifier.UserDefinedList, SyncChainIdentifier.UserDefinedListValue);
+        /// <summary>
+        /// Runs at login, before settings and rights are known, so the chains are built here
+        /// rather than taken from SyncChainRepository.
+        /// </summary>
+        public async Task CollectAndSaveUserDefinedFieldsAndValues(CancellationToken ct)
+        {
+            await new StaticSyncChain<UserDefinedType>(SyncChainIdentifier.UserDefinedType).Execute(ct).ConfigureAwait(false);
+            await new StaticSyncChain<UserDefinedField>(SyncChainIdentifier.UserDefinedField).Execute(ct).ConfigureAwait(false);
+            await new StaticSyncChain<UserDefinedList>(SyncChainIdentifier.UserDefinedList).Execute(ct).ConfigureAwait(false);
+            await new StaticSyncChain<UserDefinedListValue>(SyncChainIdentifier.UserDefinedListValue).Execute(ct).ConfigureAwait(false);
+        }
 
         public Task GetAndSaveTechEventTypes() =>
             new RetrieveDataFactory(TechPathDictionary.Instance, new LastSyncDateRepo()).GetComponent<TechEventType>().Run(CancellationToken.None);

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+using Autofac;
+using Common;
+using Common.Database;
+using Common.Helpers;
+using Common.Models;
+using Common.Models.Generated;
+using Common.Sync;
+using Common.WebService;
+using Microsoft.AspNetCore.Builder;
+using Server;
+using Xunit;
+using Task = System.Threading.Tasks.Task;
+
+namespace ServicePro.Tests.Sync
+{
+    /// <summary>
+    /// The sync engine against the web API stand-in, in-process on a free loopback port. The
+    /// client is signed in and set up the way the login code does it: the service gets the
+    /// address, tokens and company, the company database is opened and holds the user, company
+    /// and company user, and settings, options and user-defined fields come down through the sync
+    /// controller before the permission mode is chosen.
+    /// </summary>
+    public sealed class SignedInClient : IAsyncLifetime
+    {
+        public WebApplication Server { get; private set; }
+        public string Url { get; private set; }
+        public int TechId { get; private set; }
+        public int UserId { get; private set; }
+        readonly string _folder = Path.Combine(Path.GetTempPath(), "sync-tests-" + Guid.NewGuid().ToString("N"));
+
+        sealed class MessageHandler : IPelravelMessageHandler
+        {
+            public HttpMessageHandler GetHandler() => new HttpClientHandler();
+            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) => new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
+            public WebProxy GetProxyInfo() => null;
+        }
+
+        public async Task InitializeAsync()
+        {
+            Directory.CreateDirectory(_folder);
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
+            Server = await ServerHost.Start(0);
+            Url = ServerHost.Url(Server);
+
+            var databases = new SQLiteConnectionService();
+            databases.Initialize(_folder);
+            DependencyManager.Initalize(b =>
+            {
+                b.RegisterInstance<IPelravelMessageHandler>(new MessageHandler());
+                b.RegisterInstance<ISQLiteConnectionService>(databases);
+                b.Register<IAppUrlIdentifier>(x => new AppUrlIdentifier { DefaultURL = Url });
+            });
+
+            // The sign-in page's redirect carries the tokens, as the app's web view reads them.
+            using var web = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Url + "/") };
+            using var redirect = await web.GetAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={Url}/Mobile/Login&nonce=n&state=s");
+            var location = redirect.Headers.Location.OriginalString;
+            var fragment = location.Substring(location.IndexOf('#') + 1).Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => x[1]);
+            var identity = Payload(fragment["id_token"]);
+            var access = Payload(fragment["access_token"]);
+            UserId = (int)identity["uid"];
+            var companyId = (int)identity["cid"];
+
+            var appSettings = DependencyManager.GetService<IAppSettings>();
+            appSettings.AccessToken = "Bearer " + fragment["access_token"];
+            appSettings.LastLoggedInCompanyId = companyId;
+            appSettings.LastLoggedInUserId = UserId;
+            appSettings.SessionToken = (string)access["session"];
+
+            RENTADEXService.Instance.CompanyVersionNumber = (string)identity["cver"];
+            RENTADEXService.Instance.SetUrlWithTimeout(appSettings.Url, 60000);
+            RENTADEXService.Instance.SessionToken = appSettings.SessionToken;
+            RENTADEXService.Instance.AuthorizationToken = appSettings.AccessToken;
+            RENTADEXService.Instance.CompanyId = companyId;
+            RENTADEXService.Instance.CreateClient(true);
+
+            var hostUrl = appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty);
+            await DM.Instance.OpenCompanyConnectionAsync(hostUrl);
+            var company = (await RENTADEXService.Instance.GetAllFilteredFromServer<Company>($"Id eq {companyId}")).Single();
+            var companyUser = (await RENTADEXService.Instance.GetAllFilteredFromServer<CompanyUser>($"CompanyId eq {companyId} and UserId eq {UserId}")).Single();
+            var tech = (await RENTADEXService.Instance.GetAllFilteredFromServer<ServiceTech>($"EmployeeId eq {UserId} and IsActive eq true")).Single();
+            await DM.CDB.RunInTransactionAsync(c =>
+            {
+                c.Insert(new User { Id = UserId });
+                c.Insert(company);
+                c.Insert(companyUser);
+                c.InsertOrReplace(tech);
+            });
+
+            TechId = tech.Id;
+            RENTADEXService.Instance.LoggedInTechId = TechId;
+            RENTADEXService.Instance.LoggedInUserId = UserId;
+            appSettings.LastLoggedInTechId = TechId;
+
+            await SyncDataController.Instance.CollectAndSaveUserDefinedFieldsAndValues(CancellationToken.None);
+            await SyncDataController.Instance.SyncFieldVisibilitySettings(CancellationToken.None);
+            await SyncDataController.Instance.SyncOptionsAndSettings(CancellationToken.None);
+            await SettingsAbstraction.ReloadSettings();
+            PermissionManager.Instance.ShouldUseOptions = !SettingsAbstraction.Instance.UseRolesAndRightsConfiguration;
+        }
+
+        static JsonObject Payload(string token)
+        {
+            var part = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
+            return JsonNode.Parse(Convert.FromBase64String(part.PadRight(part.Length + (4 - part.Length % 4) % 4, '='))).AsObject();
+        }
+
+        public async Task DisposeAsync()
+        {
+            DM.Instance.CloseCompanyConnection();
+            await Server.StopAsync();
+            await Server.DisposeAsync();
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+    }
+
+    public class SyncTests : IClassFixture<SignedInClient>
+    {
+        readonly SignedInClient _client;
+
+        public SyncTests(SignedInClient client) => _client = client;
+
+        sealed class Subscriber : ISyncSubscriber
+        {
+            public List<string> Events { get; } = new List<string>();
+            public List<FailedRequestException> FailedRequests { get; } = new List<FailedRequestException>();
+            public void StartedSync() => Events.Add(nameof(StartedSync));
+            public void EndedSync(bool hideNotification = false) => Events.Add(nameof(EndedSync));
+            public void FailedInvalidToken() => Events.Add(nameof(FailedInvalidToken));
+            public void SyncException(Exception e) => Events.Add(nameof(SyncException));
+            public void SyncFailed() => Events.Add(nameof(SyncFailed));
+            public void FailedRequest(FailedRequestException e) => FailedRequests.Add(e);
+            public void AppBackgrounding() { }
+            public void AppResuming() { }
+        }
+
+        [Fact]
+        public async Task AFullSyncFillsTheTechniciansAppointmentsOrdersSegmentsAndLines()
+        {
+            var subscriber = new Subscriber();
+            MainSync.Instance.Subscribe(subscriber);
+            try
+            {
+                MainSync.Instance.Setup(await DM.CDB.GetByIdAsync<ServiceTech>(_client.TechId), await DM.CDB.GetByIdAsync<User>(_client.UserId));
+                await MainSync.Instance.Run();
+            }
+            finally
+            {
+                MainSync.Instance.Unsubscribe(subscriber);
+            }
+
+            Assert.Equal(new[] { nameof(ISyncSubscriber.StartedSync), nameof(ISyncSubscriber.EndedSync) }, subscriber.Events);
+            Assert.False(MainSync.Instance.SyncRunning);
+            // Open appointments shown on mobile only: 4 is closed, 5 is hidden.
+            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Order>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<OrderSegment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2, 3, 4 }, (await DM.CDB.Table<OrderLine>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal("Customer reports warm air since Monday.", (await DM.CDB.Table<OrderNote>().ToListAsync()).Single().Contents);
+        }
+    }
+}
