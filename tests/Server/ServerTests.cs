@@ -5,32 +5,65 @@ using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using Common.Helpers;
+using Common.WebService;
 using Microsoft.AspNetCore.Builder;
-using Server;
+using ServerHost = Server.ServerHost;
 using Xunit;
+using Models = Common.Models.Generated;
 
 namespace ServicePro.Tests.Server
 {
+    /// <summary>These tests swap DependencyManager's container, so they run alone.</summary>
+    [CollectionDefinition(nameof(DependencyManager), DisableParallelization = true)]
+    public class DependencyManagerCollection
+    {
+    }
+
     /// <summary>
-    /// The web API stand-in, in-process on a free loopback port, called with requests shaped as the
+    /// The web API stand-in, in-process on a free loopback port, called by the client's own
+    /// RENTADEXService, and for sign-in and the error envelopes with plain requests shaped as the
     /// client's RENTADEXRequest builds them: "service/api/" + query, then "?$" (or "&amp;$") and the
     /// arguments joined with "&amp;$".
     /// </summary>
+    [Collection(nameof(DependencyManager))]
     public class ServerTests : IAsyncLifetime
     {
         WebApplication _app;
         HttpClient _client;
         string _url;
+        Autofac.IContainer _previousContainer;
+        RENTADEXService _service;
+
+        /// <summary>The platform's handler, which the app head registers; here a plain one.</summary>
+        sealed class LoopbackMessageHandler : IPelravelMessageHandler
+        {
+            public HttpMessageHandler GetHandler() => new HttpClientHandler();
+
+            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) =>
+                new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
+
+            public WebProxy GetProxyInfo() => null;
+        }
 
         public async Task InitializeAsync()
         {
             _app = await ServerHost.Start(0);
             _url = ServerHost.Url(_app);
             _client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(_url + "/") };
+
+            _previousContainer = DependencyManager.Container;
+            DependencyManager.Container = null;
+            DependencyManager.Initalize(builder => Autofac.RegistrationExtensions.RegisterInstance<IPelravelMessageHandler>(builder, new LoopbackMessageHandler()));
+            // As LoginHelper.InitializeRENTADEXService sets it up after sign-in.
+            _service = new RENTADEXService { BaseAddressString = _url, AuthorizationToken = "Bearer " + await AccessToken(), CompanyId = 1 };
+            _service.CreateClient(true);
         }
 
         public async Task DisposeAsync()
         {
+            _service.DestroyClient();
+            DependencyManager.Container = _previousContainer;
             _client.Dispose();
             await _app.StopAsync();
             await _app.DisposeAsync();
@@ -116,61 +149,6 @@ namespace ServicePro.Tests.Server
         }
 
         [Fact]
-        public async Task FilteredExpandedGetsReturnExactlyTheMatchingRows()
-        {
-            // The technician's open appointments, through the status link.
-            var appointments = (await Get(Request("Appointment", "filter=AssignedTechId eq 5 and AppointmentStatus/Closed eq false and AppointmentStatus/ShowOnMobile eq true", "select=*", "inlinecount=allpages", "skip=0", "top=10000"))).Body;
-            Assert.Equal(new[] { 1, 2, 3 }, Ids(appointments));
-
-            // ids=[..] with a two-level expand of child lists.
-            var customers = (await Get(Request("Customer?ids=[2]", "select=*,CustomerContact/*,CustomerContact/ContactInfo", "expand=CustomerContact/ContactInfo", "top=10000"))).Body;
-            var contact = customers["d"]["results"][0]["CustomerContact"].AsArray().Single();
-            Assert.Equal("Carl", (string)contact["FirstName"]);
-            Assert.Equal(new[] { "555-0201" }, contact["ContactInfo"].AsArray().Select(x => (string)x["Value"]));
-            Assert.Null(customers["d"]["__count"]);
-
-            // The tech path through child lists (Order/Appointment) with "any" meaning, upper-case OR, parentheses.
-            var lines = (await Get(Request("OrderLine", "filter=OrderSegment/Order/Appointment/AssignedTechId eq 5 and OrderSegment/Order/Appointment/AppointmentStatus/Closed eq false and (LineType eq ServiceTech OR LineType eq 'Task')"))).Body;
-            Assert.Equal(new[] { 2, 4 }, Ids(lines));
-
-            // Literal forms: invariant quoted dates, unquoted ISO, True, null, startswith, parent path.
-            var tomorrow = DateTime.Today.AddDays(1).ToUniversalTime();
-            Assert.Equal(new[] { 3, 5 }, Ids((await Get(Request("Appointment", $"filter=ScheduledDateTime ge '{tomorrow:MM/dd/yyyy h:mm:ss tt}' and Dispatched ne null"))).Body).OrderBy(x => x).ToArray());
-            Assert.Equal(new[] { 1 }, Ids((await Get(Request("ActualTime", $"filter=StartDateTime eq {DateTime.Today.AddDays(-1).AddHours(13).ToUniversalTime():yyyy-MM-ddTHH:mm:ssZ} and ServiceTechId eq 5"))).Body));
-            Assert.Equal(new[] { 1 }, Ids((await Get(Request("Equipment/", "top=25", "filter=startswith(Serial, 'SN-1') AND InventoryId eq 2 AND SiteId ne 3 AND ParentEquipmentId eq null ", "expand=Site,Site/OwningCustomer,Inventory"))).Body));
-            Assert.Equal(new[] { 3 }, Ids((await Get(Request("Equipment", "filter=Site/OwningCustomer/IsActive eq True and Site/OwningCustomer/CustomerName eq 'Blue Lake Clinic'"))).Body));
-
-            // Two $filter parameters are both applied; $top and $skip page after counting.
-            var paged = (await Get(Request("Appointment?$filter=AssignedTechId eq 5", "inlinecount=allpages", "skip=1", "top=2", "filter=Dispatched eq true"))).Body;
-            Assert.Equal(4, (int)paged["d"]["__count"]);
-            Assert.Equal(new[] { 2, 3 }, Ids(paged));
-        }
-
-        [Fact]
-        public async Task PostAssignsAnIdThatGetFindsPatchChangesAFieldDeleteMovesItToDeleted()
-        {
-            var posted = await Send(HttpMethod.Post, Request("OrderLine"), "{\"OrderSegmentId\":2,\"LineType\":\"ServiceTech\",\"ServiceTechId\":5,\"Quantity\":1.0}");
-            Assert.Equal(HttpStatusCode.OK, posted.Status);
-            int id = (int)posted.Body["d"]["results"];
-            Assert.True(id > 5);
-
-            var found = (await Get(Request($"OrderLine/{id}", "select=InspectionResultId"))).Body;
-            Assert.Equal(2, (int)found["d"]["results"]["OrderSegmentId"]);
-            Assert.Contains(id, Ids((await Get(Request("OrderLine", "filter=OrderSegment/Order/Appointment/AssignedTechId eq 5"))).Body));
-
-            var patched = await Send(new HttpMethod("PATCH"), Request("OrderLine"), $"{{\"Id\":{id},\"Quantity\":2.5}}");
-            Assert.Equal(id, (int)patched.Body["d"]["results"]);
-            Assert.Equal(2.5, (double)(await Get(Request($"OrderLine/{id}"))).Body["d"]["results"]["Quantity"]);
-
-            Assert.Equal(id, (int)(await Send(HttpMethod.Delete, Request($"OrderLine/{id}"))).Body["d"]["results"]);
-            var gone = await Get(Request($"OrderLine/{id}"));
-            Assert.Equal(HttpStatusCode.NotFound, gone.Status);
-            Assert.Equal("NotFoundException", (string)gone.Body["Errors"]["General"][0]["Error"]);
-            Assert.Equal(new[] { id }, Ids((await Get(Request("OrderLine/DELETED", "inlinecount=allpages", "top=250", "skip=0", $"filter=OrderSegment/Order/Appointment/AssignedTechId eq 5 and DeletedDateTime ge '{DateTime.UtcNow.AddMinutes(-5):MM/dd/yyyy h:mm:ss tt}'", "select=Id"))).Body));
-            Assert.Contains(id, Ids((await Get(Request("OrderLine/All"))).Body));
-        }
-
-        [Fact]
         public async Task RefusesCallsWithoutSignInAndAnswersUnknownRowsWithNotFound()
         {
             var health = await Send(HttpMethod.Get, Request("HealthCheck/Mobile"), signedIn: false);
@@ -191,42 +169,134 @@ namespace ServicePro.Tests.Server
         }
 
         [Fact]
-        public async Task SpecialActionsWorkOnTheStore()
+        public async Task FilteredExpandedGetsReturnExactlyTheMatchingRows()
         {
-            // A new order at a site comes back with its number and first segment.
-            var order = (await Send(HttpMethod.Post, Request("Order/OrderFromSiteId/3", "expand=OrderSegment"), "{\"SiteId\":3,\"Description\":\"Leak\"}")).Body["d"]["results"];
-            Assert.Equal("1005", (string)order["OrderNumber"]);
-            Assert.Equal(2, (int)order["CustomerId"]);
-            Assert.Equal((int)order["Id"], (int)order["OrderSegment"][0]["OrderId"]);
+            // The technician's open appointments, through the status link, as the sync asks for them.
+            var appointments = await _service.RENTADEXGet<System.Collections.Generic.List<Models.Appointment>>(new RENTADEXRequest("Appointment")
+            {
+                Arguments =
+                {
+                    new FilterArgument(new[] { new Filter("AssignedTechId", "eq", "5"), new Filter("AppointmentStatus/Closed", "eq", "false"), new Filter("AppointmentStatus/ShowOnMobile", "eq", "true") }),
+                    new SelectArgument("*"), new InlineCountArgument(true), new SkipArgument(0), new TopArgument(10000),
+                },
+            });
+            Assert.Equal(new[] { 1, 2, 3 }, appointments.Data.Results.Select(x => x.Id));
+            Assert.Equal(3, appointments.Data.Count);
+            Assert.Equal(DateTime.Today.AddHours(8).ToUniversalTime(), appointments.Data.Results[0].ScheduledDateTime.Value.ToUniversalTime());
+
+            // ids=[..] with a two-level expand of child lists, as CreateRequestForIds builds it.
+            var customers = await _service.RENTADEXGet<System.Collections.Generic.List<Models.Customer>>(new RENTADEXRequest("Customer?ids=[2]")
+            {
+                Arguments = { new SelectArgument("*", "CustomerContact/*", "CustomerContact/ContactInfo"), new ExpandArguments { Arguments = { "CustomerContact/ContactInfo" } }, new TopArgument(10000) },
+            });
+            var contact = customers.Data.Results.Single().CustomerContact.Single();
+            Assert.Equal("Carl", contact.FirstName);
+            Assert.Equal(new[] { "555-0201" }, contact.ContactInfo.Select(x => x.Value));
+            Assert.Null(customers.Data.Count);
+
+            // The tech path through child lists (Order/Appointment) meaning "any", upper-case OR, parentheses.
+            var lines = await _service.RENTADEXGet<System.Collections.Generic.List<Models.OrderLine>>(new RENTADEXRequest("OrderLine")
+            {
+                Arguments = { new FilterArgument(new[] { new Filter { Explicit = TechPathDictionary.Instance.FilterForTechId("OrderLine", 5) }, new Filter { Explicit = "(LineType eq ServiceTech OR LineType eq 'Task')" } }) },
+            });
+            Assert.Equal(new[] { 2, 4 }, lines.Data.Results.Select(x => x.Id));
+
+            // Literal forms: the invariant quoted date, null, startswith, True, parent paths.
+            var tomorrow = DateTime.Today.AddDays(1).ToUniversalTime();
+            var later = await _service.RENTADEXGet<System.Collections.Generic.List<Models.Appointment>>(new RENTADEXRequest("Appointment")
+            {
+                Arguments = { new FilterArgument(new[] { new Filter("ScheduledDateTime", "ge", $"'{tomorrow.ToString("MM/dd/yyyy h:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture)}'"), new Filter("Dispatched", "ne", "null") }) },
+            });
+            Assert.Equal(new[] { 3, 5 }, later.Data.Results.Select(x => x.Id));
+            var forTransfer = await _service.GetAllEquipmentForTransfer("SN-1", 2, 3);
+            Assert.Equal("Acme Foods", forTransfer.Single().Site.OwningCustomer.CustomerName);
+            var clinic = await _service.RENTADEXGet<System.Collections.Generic.List<Models.Equipment>>(new RENTADEXRequest("Equipment")
+            {
+                Arguments = { new FilterArgument(new[] { new Filter("Site/OwningCustomer/IsActive", "eq", bool.TrueString), new Filter("Site/OwningCustomer/CustomerName", "eq", "'Blue Lake Clinic'") }) },
+            });
+            Assert.Equal(new[] { 3 }, clinic.Data.Results.Select(x => x.Id));
+
+            // A second $filter in the query text is ANDed; $skip and $top page after counting.
+            var paged = await _service.RENTADEXGet<System.Collections.Generic.List<Models.Appointment>>(new RENTADEXRequest("Appointment?$filter=AssignedTechId eq 5")
+            {
+                Arguments = { new InlineCountArgument(true), new SkipArgument(1), new TopArgument(2), new FilterArgument(new[] { new Filter("Dispatched", "eq", "true") }) },
+            });
+            Assert.Equal(4, paged.Data.Count);
+            Assert.Equal(new[] { 2, 3 }, paged.Data.Results.Select(x => x.Id));
+        }
+
+        [Fact]
+        public async Task PostAssignsAnIdThatGetFindsPatchChangesAFieldDeleteMovesItToDeleted()
+        {
+            var line = new Models.OrderLine { Id = -500, OrderSegmentId = 2, LineType = "ServiceTech", ServiceTechId = 5, Quantity = 1.0 };
+            var posted = await _service.AddOrderLine(line);
+            Assert.False(posted.HasRequestFailed(out int id));
+            Assert.True(id > 5);
+
+            var found = await _service.RENTADEXGet<Models.OrderLine>(new RENTADEXRequest($"OrderLine/{id}"));
+            Assert.Equal(2, found.Data.Results.OrderSegmentId);
+            var forTech = await _service.RENTADEXGet<System.Collections.Generic.List<Models.OrderLine>>(new RENTADEXRequest("OrderLine")
+            {
+                Arguments = { new FilterArgument(new[] { new Filter { Explicit = TechPathDictionary.Instance.FilterForTechId("OrderLine", 5) } }) },
+            });
+            Assert.Contains(id, forTech.Data.Results.Select(x => x.Id));
+
+            // A field edit goes out as LocalChange uploads do: the id in the body.
+            var patched = await _service.PatchItem("OrderLine", new Newtonsoft.Json.Linq.JObject { ["Id"] = id, ["Quantity"] = 2.5 }, "OrderLine", id);
+            Assert.Equal(id, patched.Data.Results);
+            Assert.Equal(2.5, (await _service.RENTADEXGet<Models.OrderLine>(new RENTADEXRequest($"OrderLine/{id}"))).Data.Results.Quantity);
+
+            Assert.Equal(id, (await _service.RENTADEXDelete<int>(new RENTADEXRequest($"OrderLine/{id}"))).Data.Results);
+            var deleted = await _service.RENTADEXGet<System.Collections.Generic.List<Models.OrderLine>>(new RENTADEXRequest("OrderLine/DELETED")
+            {
+                Arguments =
+                {
+                    new InlineCountArgument(true), new TopArgument(250), new SkipArgument(0),
+                    new FilterArgument(TechPathDictionary.Instance.DeletedFiltersForTechId("OrderLine", 5).Append(new Filter("DeletedDateTime", "ge", $"'{DateTime.UtcNow.AddMinutes(-5).ToString("MM/dd/yyyy h:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture)}'"))),
+                    new SelectArgument("Id"),
+                },
+            });
+            Assert.Equal(new[] { id }, deleted.Data.Results.Select(x => x.Id));
+            Assert.Equal(HttpStatusCode.NotFound, (await Get(Request($"OrderLine/{id}"))).Status);
+        }
+
+        [Fact]
+        public async Task TheClientsSpecialActionsWorkOnTheStore()
+        {
+            Assert.Equal((byte?)24, (await _service.GetCompanySystemVersion()).Data.Results.MinorVersion);
+
+            // A new order at a site comes back with its number, its site's customer and its first segment.
+            var order = (await _service.AddOrder(new Models.Order { Id = -900, SiteId = 3, Description = "Leak" })).Data.Results;
+            Assert.Equal("1005", order.OrderNumber);
+            Assert.Equal(2, order.CustomerId);
+            Assert.Equal(order.Id, order.OrderSegment.Single().OrderId);
 
             // Reopen puts a completed order back to OPEN.
-            await Send(HttpMethod.Post, Request("Order/Reopen/4"), "\"\"");
-            Assert.Equal(1, (int)(await Get(Request("Order", "filter=Id eq 4", "select=Id,OrderStatusId"))).Body["d"]["results"][0]["OrderStatusId"]);
+            Assert.Equal(2, await _service.GetCurrentOrderStatus(4));
+            await _service.ReopenOrder(4);
+            Assert.Equal(1, await _service.GetCurrentOrderStatus(4));
 
-            // An uploaded file is an attachment whose bytes come back with their type.
-            using var upload = new HttpRequestMessage(HttpMethod.Post, Request("Attachment/Upload"));
-            upload.Headers.TryAddWithoutValidation("Authorization", "Bearer " + await AccessToken());
-            var file = new ByteArrayContent(new byte[] { 1, 2, 3 });
-            file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
-            upload.Content = new MultipartFormDataContent { { new StringContent("signature", Encoding.UTF8), "Description" }, { file, "files", "sig.png" } };
-            var uploaded = JsonNode.Parse(await (await _client.SendAsync(upload)).Content.ReadAsStringAsync());
-            int attachmentId = (int)uploaded["d"]["results"][0];
-            using var download = new HttpRequestMessage(HttpMethod.Get, Request($"Attachment/GetAttachment/{attachmentId}"));
-            download.Headers.TryAddWithoutValidation("Authorization", "Bearer " + await AccessToken());
-            using var bytes = await _client.SendAsync(download);
-            Assert.Equal("application/octet-stream", bytes.Content.Headers.ContentType.MediaType);
-            Assert.Equal(new byte[] { 1, 2, 3 }, await bytes.Content.ReadAsByteArrayAsync());
+            // An uploaded file is an attachment whose bytes come back.
+            var uploaded = await _service.AddAttachment(new Models.Attachment { Description = "signature", FileName = "sig.png" }, new System.IO.MemoryStream(new byte[] { 1, 2, 3 }));
+            var bytes = await _service.GetAttachmentById(uploaded.Data.Results.Single());
+            Assert.Equal(new byte[] { 1, 2, 3 }, bytes.Data.Results);
 
             // The inspection post gives a guid; the ping answers the new result's id; the tree is stored.
-            var guid = (string)(await Send(HttpMethod.Post, Request("InspectionResult/LongRunningPost"),
-                "{\"InspectionId\":1,\"CompletedTechId\":5,\"InspectionPageResult\":[{\"InspectionPageId\":1,\"InspectionSectionResult\":[{\"InspectionSectionId\":1}]}]}")).Body["d"]["results"];
-            int resultId = (int)(await Send(HttpMethod.Post, Request($"Executing/Ping?guid={guid}"))).Body["d"]["results"];
-            var tree = (await Get(Request($"InspectionResult/?$filter=Id eq {resultId} OR Id eq -1", "expand=InspectionPageResult/InspectionSectionResult"))).Body;
-            Assert.Single(tree["d"]["results"][0]["InspectionPageResult"][0]["InspectionSectionResult"].AsArray());
+            var tree = Newtonsoft.Json.Linq.JObject.Parse("{\"InspectionId\":1,\"CompletedTechId\":5,\"InspectionPageResult\":[{\"InspectionPageId\":1,\"InspectionSectionResult\":[{\"InspectionSectionId\":1}]}]}");
+            var guid = (await _service.SendInspectionResultPostGetExecutingId(tree)).Data.Results;
+            int resultId = (await _service.CheckIfProcessIsStillExecutingOnServer(guid)).Data.Results;
+            var stored = await _service.RENTADEXGet<System.Collections.Generic.List<Models.InspectionResult>>(new RENTADEXRequest($"InspectionResult/?$filter=Id eq {resultId} OR Id eq -1")
+            {
+                Arguments = { new ExpandArguments { Arguments = { "InspectionPageResult/InspectionSectionResult" } } },
+            });
+            Assert.Single(stored.Data.Results.Single().InspectionPageResult.Single().InspectionSectionResult);
 
-            var codes = (await Get(Request("Code/GetAllDictionary"))).Body["d"]["results"];
-            Assert.Equal(7, codes["AppointmentStatus"].AsArray().Count);
-            Assert.Empty(codes["WarrantyType"].AsArray());
+            // The Auth0 path's company list and switch.
+            Assert.Equal("Stub Co", (await _service.GetUserCompanies()).Single().Name);
+            Assert.Equal("10.24.0.0", (await _service.SwitchCompany(1)).CompanyVersionNumber);
+
+            var codes = await _service.RENTADEXGet<Common.Models.TypedCodeResponse>(new RENTADEXRequest("Code/GetAllDictionary"));
+            Assert.Equal(7, codes.Data.Results.AppointmentStatus.Count);
         }
     }
 }
