@@ -89,12 +89,11 @@ namespace ServicePro.Tests.Server
 
         Task<(HttpStatusCode Status, JsonObject Body)> Get(string uri) => Send(HttpMethod.Get, uri);
 
-        static int[] Ids(JsonObject body) => body["d"]["results"].AsArray().Select(x => (int)x["Id"]).ToArray();
-
-        static JsonObject Payload(string token)
+        /// <summary>A token's payload, base64url-decoded as LoginHelper.DecodeToken does.</summary>
+        static string Payload(string token)
         {
             var part = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
-            return JsonNode.Parse(Convert.FromBase64String(part.PadRight(part.Length + (4 - part.Length % 4) % 4, '='))).AsObject();
+            return Encoding.UTF8.GetString(Convert.FromBase64String(part.PadRight(part.Length + (4 - part.Length % 4) % 4, '=')));
         }
 
         string _accessToken;
@@ -104,48 +103,45 @@ namespace ServicePro.Tests.Server
         {
             if (_accessToken == null)
             {
-                var fragment = await Authorize();
-                _accessToken = fragment["access_token"];
+                _accessToken = new IdentityModel.Client.AuthorizeResponse(await AuthorizeLocation()).AccessToken;
             }
             return _accessToken;
         }
 
-        async Task<System.Collections.Generic.Dictionary<string, string>> Authorize()
+        async Task<string> AuthorizeLocation()
         {
             var redirect = _url + "/Mobile/Login";
             using var response = await _client.GetAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={redirect}&nonce=n1&state=csrf-42");
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             var location = response.Headers.Location.OriginalString;
             Assert.StartsWith(redirect + "#", location);
-            return location.Substring(location.IndexOf('#') + 1).Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => x[1]);
+            return location;
         }
 
         [Fact]
         public async Task SignInAndTheFirstLoginCallsFindTheSeededUserCompanyAndTech()
         {
-            var root = await _client.GetStringAsync("");
-            Assert.Contains("data-configuration=\"{&quot;auth0Enabled&quot;:false}\"", root);
+            Assert.False((await _service.RENTADEXGetAuthConfig(_url)).Auth0Enabled);
 
-            var fragment = await Authorize();
-            Assert.Equal("csrf-42", fragment["state"]);
-            var identity = Payload(fragment["id_token"]);
-            Assert.Equal(10, (int)identity["uid"]);
-            Assert.Equal(1, (int)identity["cid"]);
-            Assert.Equal("10.24.0.0", (string)identity["cver"]);
-            Assert.True((long)Payload(fragment["access_token"])["exp"] > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-            Assert.False(string.IsNullOrEmpty((string)Payload(fragment["access_token"])["session"]));
+            // The web view's redirect, read as LoginHelper.ProcessURL reads it.
+            var redirect = new IdentityModel.Client.AuthorizeResponse(await AuthorizeLocation());
+            Assert.Equal("csrf-42", redirect.Values["state"]);
+            var identity = IdentityToken.Deserialize(Payload(redirect.IdentityToken));
+            Assert.Equal((10, 1, "10.24.0.0"), (identity.UID, identity.CID, identity.CompanyVersion));
+            var access = Common.WebService.AccessToken.Deserialize(Payload(redirect.AccessToken));
+            Assert.True(access.ExpirationTime > DateTime.UtcNow.AddDays(1));
+            Assert.False(string.IsNullOrEmpty(access.SessionToken));
 
-            var page = new[] { "top=10000", "skip=0", "inlinecount=allpages" };
-            Assert.Equal(new[] { 1 }, Ids((await Get(Request("Company", new[] { "filter=Id eq 1" }.Concat(page).ToArray()))).Body));
-            Assert.Single(Ids((await Get(Request("CompanyUser", new[] { "filter=CompanyId eq 1 and UserId eq 10" }.Concat(page).ToArray()))).Body));
-            var techs = (await Get(Request("ServiceTech", "filter=EmployeeId eq 10 and IsActive eq true and IsDeleted eq false", "inlinecount=allpages", "skip=0", "top=10000"))).Body;
-            Assert.Equal(new[] { 5 }, Ids(techs));
-            Assert.Equal(1, (int)techs["d"]["__count"]);
-
-            var fields = (await Get(Request("UserDefinedField", new[] { "select=*,UserDefinedType/CodeNumber", "expand=UserDefinedType", "filter=ShowOnMobile eq true" }.Concat(page).ToArray()))).Body;
-            Assert.Contains(fields["d"]["results"].AsArray(), x => (string)x["UserDefinedType"]["CodeNumber"] == "SIGNATURE" && (string)x["TableName"] == "Order");
-            var version = (await Get(Request("CompanySystemVersion/?Id=1"))).Body;
-            Assert.Equal(24, (int)version["d"]["results"]["MinorVersion"]);
+            // InitializeCompanySelection and CollectSettingsRightsAndUDFs, in order.
+            Assert.Single(await _service.GetAllFilteredFromServer<Models.Company>("Id eq 1"));
+            Assert.Single(await _service.GetAllFilteredFromServer<Models.CompanyUser>("CompanyId eq 1 and UserId eq 10"));
+            var techs = await _service.GetAllFilteredFromServer<Models.ServiceTech>("EmployeeId eq 10 and IsActive eq true and IsDeleted eq false");
+            Assert.Equal(new[] { 5 }, techs.Select(x => x.Id));
+            var fields = await _service.GetAllFilteredFromServer<Models.UserDefinedField>("ShowOnMobile eq true", "UserDefinedType", new[] { "*", "UserDefinedType/CodeNumber" });
+            Assert.Contains(fields, x => x.UserDefinedType.CodeNumber == "SIGNATURE" && x.TableName == "Order");
+            var lists = await _service.GetAllExpanded<Models.UserDefinedList>("UserDefinedList", new System.Collections.Generic.List<ExpandArguments> { new ExpandArguments { Arguments = { "UserDefinedListValue" } } });
+            Assert.Equal(new[] { "Clear", "Rain" }, lists.SelectMany(x => x.UserDefinedListValue).Select(x => x.Value));
+            Assert.Contains(await _service.GetAllFilteredFromServer<Models.Settings>(null), x => x.MobileLaborEnabled == true);
         }
 
         [Fact]
