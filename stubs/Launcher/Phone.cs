@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.App;
+using Pelravel.CustomForms;
 using SignaturePad.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -326,6 +327,12 @@ namespace Launcher
                         return;
                     case Stepper stepper:
                         Numbered($"{lastLabel}: <{stepper.Value}>", lastLabel, null, value => stepper.Value = double.Parse(value, CultureInfo.InvariantCulture), inactive || !stepper.IsEnabled);
+                        return;
+                    case PelravelCheckBox pelravelCheckBox:
+                        Numbered($"[{(pelravelCheckBox.IsChecked ? "x" : " ")}] {lastLabel}", lastLabel, () => pelravelCheckBox.IsChecked = !pelravelCheckBox.IsChecked, null, inactive || !pelravelCheckBox.IsEnabled);
+                        return;
+                    case PelravelDateTimePicker dateTimePicker:
+                        Numbered($"{lastLabel}: <{dateTimePicker.DateTime}>", lastLabel, null, value => dateTimePicker.DateTime = string.IsNullOrEmpty(value) ? (DateTime?)null : DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !dateTimePicker.IsEnabled);
                         return;
                     case ActivityIndicator indicator:
                         if (indicator.IsRunning)

@@ -2,6 +2,7 @@
 // Device.Info and the system styles): a phone running Android whose main thread is MainThreadLoop.
 // Nothing is drawn, so animations end at once and native views measure nothing.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -16,6 +17,9 @@ namespace Xamarin.Forms.Platform.Android
     class PlatformServices : IPlatformServices
     {
         static readonly HttpClient http = new HttpClient();
+
+        /// <summary>The running timers, kept from the garbage collector until their callbacks end them.</summary>
+        static readonly HashSet<Timer> timers = new HashSet<Timer>();
 
         public bool IsInvokeRequired => !MainThreadLoop.Main.IsMainThread;
 
@@ -81,9 +85,17 @@ namespace Xamarin.Forms.Platform.Android
             Timer timer = null;
             timer = new Timer(state => BeginInvokeOnMainThread(() =>
             {
-                if (!callback())
-                    timer.Dispose();
-            }), null, interval, interval);
+                lock (timers)
+                {
+                    if (!timers.Contains(timer) || callback())
+                        return;
+                    timers.Remove(timer);
+                }
+                timer.Dispose();
+            }));
+            lock (timers)
+                timers.Add(timer);
+            timer.Change(interval, interval);
         }
 
         public void QuitApplication() => FormsWindow.Activity?.Finish();
