@@ -1,4 +1,5 @@
-using Common.Database.DM;
+using Common.Database;
+using static Common.Database.DM;
 using Common.Models;
 using Common.Models.Generated;
 using Common.WebService;

@@ -1,4 +1,4 @@
-using Common.Database.DM;
+using static Common.Database.DM;
 using Common.Helpers;
 using Common.Models;
 using System;
@@ -17,7 +17,7 @@ namespace Common.Sync
     /// </summary>
     public class InspectionResultUpdateSendingComponent : BaseSyncComponent
     {
-        public InspectionResultUpdateSendingComponent() : base(isPreSyncComponent: false)
+        public InspectionResultUpdateSendingComponent() : base()
         {
         }
 

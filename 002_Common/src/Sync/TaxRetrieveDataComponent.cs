@@ -1,4 +1,5 @@
-using Common.Database.DM;
+using static Common.Database.DM;
+using Common.Models;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
@@ -79,7 +80,7 @@ namespace Common.Sync
             var orderTaxCodes = await RENTADEXService.Instance
                 .GetItems<OrderTaxCode>(orderIds,
                                          "OrderId",
-                                         selectClause: new[] { "*" })
+                                         desiredProperties: new[] { "*" })
                 .ConfigureAwait(false);
 
             await CDB.InsertOrReplaceAllAsync(orderTaxCodes);
