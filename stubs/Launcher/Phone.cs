@@ -261,7 +261,7 @@ namespace Launcher
                             Numbered($"tab {(tab == tabbedPage.CurrentPage ? "*" : "")}{tab.Title}", tab.Title, () => tabbedPage.CurrentPage = tab, null, inactive);
                 }
                 foreach (var item in pages.SelectMany(page => page.ToolbarItems))
-                    Numbered($"toolbar: {item.Text}{(item.IsEnabled ? "" : " (disabled)")}", item.Text, item.IsEnabled ? () => ((IMenuItemController)item).Activate() : null, null, inactive);
+                    Menu("toolbar: ", item, inactive);
                 Line("--");
             }
 
@@ -282,10 +282,11 @@ namespace Launcher
                             Line(labelText);
                         return;
                     case Button button:
-                        Numbered($"({button.Text}){(button.IsEnabled ? "" : " (disabled)")}", button.Text, button.IsEnabled ? button.SendClicked : (Action)null, null, inactive);
+                        var buttonName = NameOf(button, button.Text, button.ImageSource);
+                        Numbered($"({buttonName}){(button.IsEnabled ? "" : " (disabled)")}", buttonName, button.IsEnabled ? button.SendClicked : (Action)null, null, inactive);
                         return;
                     case ImageButton imageButton:
-                        var imageName = (imageButton.Source as FileImageSource)?.File ?? imageButton.AutomationId ?? "image";
+                        var imageName = NameOf(imageButton, null, imageButton.Source);
                         Numbered($"({imageName})", imageName, imageButton.IsEnabled ? imageButton.SendClicked : (Action)null, null, inactive);
                         return;
                     case Entry entry:
@@ -390,6 +391,19 @@ namespace Launcher
                 }, inactive || !view.IsEnabled);
             }
 
+            /// <summary>What a user calls a button or menu item: its text, else its image's file, else its automation or style id.</summary>
+            static string NameOf(Element element, string text, ImageSource image)
+            {
+                var name = !string.IsNullOrEmpty(text) ? text : (image as FileImageSource)?.File ?? element.AutomationId ?? element.StyleId;
+                return name ?? "image";
+            }
+
+            void Menu(string kind, MenuItem item, bool inactive)
+            {
+                var name = NameOf(item, item.Text, item.IconImageSource);
+                Numbered($"{kind}{name}{(item.IsEnabled ? "" : " (disabled)")}", name, item.IsEnabled ? () => ((IMenuItemController)item).Activate() : (Action)null, null, inactive);
+            }
+
             static Action Tapped(View view)
             {
                 var recognizer = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
@@ -412,6 +426,10 @@ namespace Launcher
             void ListView(ListView listView, bool inactive)
             {
                 View(listView.Header as View, inactive);
+                if (listView.IsRefreshing)
+                    Line("(refreshing)");
+                else if (listView.IsPullToRefreshEnabled && listView.RefreshAllowed)
+                    Numbered("(pull to refresh)", "refresh", listView.BeginRefresh, null, inactive);
                 var cells = (ITemplatedItemsList<Cell>)listView.TemplatedItems;
                 if (listView.IsGroupingEnabled)
                 {
@@ -467,6 +485,8 @@ namespace Launcher
                     Line("- " + rowText);
                 else
                     Numbered("- " + rowText, rowText, tap, null, inactive);
+                foreach (var action in cell.HasContextActions ? cell.ContextActions : Enumerable.Empty<MenuItem>())
+                    Menu("  hold: ", action, inactive);
                 if (cell is ViewCell withView)
                 {
                     depth++;
