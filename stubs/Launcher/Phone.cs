@@ -2,7 +2,6 @@
 // does, shows the screen in front as text, and does what a user does on it, one command at a time.
 // All of it runs on the device's main thread (MainThreadLoop); the app's own logic stays in the app.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -44,6 +43,8 @@ namespace Launcher
             var type = FindMainActivity();
             main.Invoke(() =>
             {
+                // A new run of the app: no window of an earlier one is left on the screen.
+                Android.App.Dialog.Showing.Clear();
                 activity = (Activity)Activator.CreateInstance(type);
                 Lifecycle("OnCreate", new object[] { null });
                 Lifecycle("OnStart", new object[0]);
@@ -109,7 +110,14 @@ namespace Launcher
         void Lifecycle(string name, object[] arguments)
         {
             var method = activity.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arguments.Length == 0 ? Type.EmptyTypes : new[] { typeof(Android.OS.Bundle) }, null);
-            method?.Invoke(activity, arguments);
+            try
+            {
+                method?.Invoke(activity, arguments);
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
         }
 
         /// <summary>Android's back button: an open dialog closes, else the activity handles it.</summary>
@@ -219,7 +227,7 @@ namespace Launcher
             public (Item Field, string Text) FindField(string command)
             {
                 var words = command.Split(' ');
-                for (var count = words.Length - 1; count >= 1; count--)
+                for (var count = words.Length; count >= 1; count--)
                 {
                     var name = string.Join(" ", words.Take(count));
                     var field = int.TryParse(name, out var number) && number >= 1 && number <= items.Count
