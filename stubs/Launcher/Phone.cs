@@ -418,17 +418,16 @@ namespace Launcher
                 return recognizer == null ? null : (Action)(() => recognizer.SendTapped(view));
             }
 
+            /// <summary>The texts of the visible labels in a view, the view included.</summary>
             static IEnumerable<string> Texts(Element element)
             {
+                if (element is VisualElement visual && !visual.IsVisible)
+                    yield break;
+                if (element is Label label && !string.IsNullOrEmpty(label.Text))
+                    yield return label.Text;
                 foreach (var child in ((IElementController)element).LogicalChildren)
-                {
-                    if (child is VisualElement visual && !visual.IsVisible)
-                        continue;
-                    if (child is Label label && !string.IsNullOrEmpty(label.Text))
-                        yield return label.Text;
                     foreach (var text in Texts(child))
                         yield return text;
-                }
             }
 
             void ListView(ListView listView, bool inactive)
@@ -513,14 +512,15 @@ namespace Launcher
                     var template = collectionView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(row, collectionView) : collectionView.ItemTemplate;
                     var view = template?.CreateContent() as View;
                     Action tap = collectionView.SelectionMode == SelectionMode.None ? null : (Action)(() => collectionView.SelectedItem = row);
+                    if (view != null)
+                        view.BindingContext = row;
+                    var rowText = view == null ? row?.ToString() : string.Join(" ", Texts(view));
+                    if (tap == null)
+                        Line("- " + rowText);
+                    else
+                        Numbered("- " + rowText, rowText, tap, null, inactive);
                     if (view == null)
-                    {
-                        Numbered("- " + row, row?.ToString(), tap, null, inactive || tap == null);
                         continue;
-                    }
-                    view.BindingContext = row;
-                    var rowText = string.Join(" ", Texts(view));
-                    Numbered("- " + rowText, rowText, tap, null, inactive || tap == null);
                     depth++;
                     View(view, inactive);
                     depth--;
