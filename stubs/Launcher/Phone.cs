@@ -2,13 +2,13 @@
 // does, shows the screen in front as text, and does what a user does on it, one command at a time.
 // All of it runs on the device's main thread (MainThreadLoop); the app's own logic stays in the app.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.App;
+using Pelravel.CustomForms;
 using SignaturePad.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -43,6 +43,8 @@ namespace Launcher
             var type = FindMainActivity();
             main.Invoke(() =>
             {
+                // A new run of the app: no window of an earlier one is left on the screen.
+                Android.App.Dialog.Showing.Clear();
                 activity = (Activity)Activator.CreateInstance(type);
                 Lifecycle("OnCreate", new object[] { null });
                 Lifecycle("OnStart", new object[0]);
@@ -108,7 +110,14 @@ namespace Launcher
         void Lifecycle(string name, object[] arguments)
         {
             var method = activity.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arguments.Length == 0 ? Type.EmptyTypes : new[] { typeof(Android.OS.Bundle) }, null);
-            method?.Invoke(activity, arguments);
+            try
+            {
+                method?.Invoke(activity, arguments);
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
         }
 
         /// <summary>Android's back button: an open dialog closes, else the activity handles it.</summary>
@@ -218,7 +227,7 @@ namespace Launcher
             public (Item Field, string Text) FindField(string command)
             {
                 var words = command.Split(' ');
-                for (var count = words.Length - 1; count >= 1; count--)
+                for (var count = words.Length; count >= 1; count--)
                 {
                     var name = string.Join(" ", words.Take(count));
                     var field = int.TryParse(name, out var number) && number >= 1 && number <= items.Count
@@ -260,7 +269,7 @@ namespace Launcher
                             Numbered($"tab {(tab == tabbedPage.CurrentPage ? "*" : "")}{tab.Title}", tab.Title, () => tabbedPage.CurrentPage = tab, null, inactive);
                 }
                 foreach (var item in pages.SelectMany(page => page.ToolbarItems))
-                    Numbered($"toolbar: {item.Text}{(item.IsEnabled ? "" : " (disabled)")}", item.Text, item.IsEnabled ? () => ((IMenuItemController)item).Activate() : null, null, inactive);
+                    Menu("toolbar: ", item, inactive);
                 Line("--");
             }
 
@@ -281,10 +290,11 @@ namespace Launcher
                             Line(labelText);
                         return;
                     case Button button:
-                        Numbered($"({button.Text}){(button.IsEnabled ? "" : " (disabled)")}", button.Text, button.IsEnabled ? button.SendClicked : (Action)null, null, inactive);
+                        var buttonName = NameOf(button, button.Text, button.ImageSource);
+                        Numbered($"({buttonName}){(button.IsEnabled ? "" : " (disabled)")}", buttonName, button.IsEnabled ? button.SendClicked : (Action)null, null, inactive);
                         return;
                     case ImageButton imageButton:
-                        var imageName = (imageButton.Source as FileImageSource)?.File ?? imageButton.AutomationId ?? "image";
+                        var imageName = NameOf(imageButton, null, imageButton.Source);
                         Numbered($"({imageName})", imageName, imageButton.IsEnabled ? imageButton.SendClicked : (Action)null, null, inactive);
                         return;
                     case Entry entry:
@@ -326,6 +336,12 @@ namespace Launcher
                         return;
                     case Stepper stepper:
                         Numbered($"{lastLabel}: <{stepper.Value}>", lastLabel, null, value => stepper.Value = double.Parse(value, CultureInfo.InvariantCulture), inactive || !stepper.IsEnabled);
+                        return;
+                    case PelravelCheckBox pelravelCheckBox:
+                        Numbered($"[{(pelravelCheckBox.IsChecked ? "x" : " ")}] {lastLabel}", lastLabel, () => pelravelCheckBox.IsChecked = !pelravelCheckBox.IsChecked, null, inactive || !pelravelCheckBox.IsEnabled);
+                        return;
+                    case PelravelDateTimePicker dateTimePicker:
+                        Numbered($"{lastLabel}: <{dateTimePicker.DateTime}>", lastLabel, null, value => dateTimePicker.DateTime = string.IsNullOrEmpty(value) ? (DateTime?)null : DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !dateTimePicker.IsEnabled);
                         return;
                     case ActivityIndicator indicator:
                         if (indicator.IsRunning)
@@ -383,28 +399,44 @@ namespace Launcher
                 }, inactive || !view.IsEnabled);
             }
 
+            /// <summary>What a user calls a button or menu item: its text, else its image's file, else its automation or style id.</summary>
+            static string NameOf(Element element, string text, ImageSource image)
+            {
+                var name = !string.IsNullOrEmpty(text) ? text : (image as FileImageSource)?.File ?? element.AutomationId ?? element.StyleId;
+                return name ?? "image";
+            }
+
+            void Menu(string kind, MenuItem item, bool inactive)
+            {
+                var name = NameOf(item, item.Text, item.IconImageSource);
+                Numbered($"{kind}{name}{(item.IsEnabled ? "" : " (disabled)")}", name, item.IsEnabled ? () => ((IMenuItemController)item).Activate() : (Action)null, null, inactive);
+            }
+
             static Action Tapped(View view)
             {
                 var recognizer = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                 return recognizer == null ? null : (Action)(() => recognizer.SendTapped(view));
             }
 
+            /// <summary>The texts of the visible labels in a view, the view included.</summary>
             static IEnumerable<string> Texts(Element element)
             {
+                if (element is VisualElement visual && !visual.IsVisible)
+                    yield break;
+                if (element is Label label && !string.IsNullOrEmpty(label.Text))
+                    yield return label.Text;
                 foreach (var child in ((IElementController)element).LogicalChildren)
-                {
-                    if (child is VisualElement visual && !visual.IsVisible)
-                        continue;
-                    if (child is Label label && !string.IsNullOrEmpty(label.Text))
-                        yield return label.Text;
                     foreach (var text in Texts(child))
                         yield return text;
-                }
             }
 
             void ListView(ListView listView, bool inactive)
             {
                 View(listView.Header as View, inactive);
+                if (listView.IsRefreshing)
+                    Line("(refreshing)");
+                else if (listView.IsPullToRefreshEnabled && listView.RefreshAllowed)
+                    Numbered("(pull to refresh)", "refresh", listView.BeginRefresh, null, inactive);
                 var cells = (ITemplatedItemsList<Cell>)listView.TemplatedItems;
                 if (listView.IsGroupingEnabled)
                 {
@@ -460,6 +492,8 @@ namespace Launcher
                     Line("- " + rowText);
                 else
                     Numbered("- " + rowText, rowText, tap, null, inactive);
+                foreach (var action in cell.HasContextActions ? cell.ContextActions : Enumerable.Empty<MenuItem>())
+                    Menu("  hold: ", action, inactive);
                 if (cell is ViewCell withView)
                 {
                     depth++;
@@ -478,14 +512,15 @@ namespace Launcher
                     var template = collectionView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(row, collectionView) : collectionView.ItemTemplate;
                     var view = template?.CreateContent() as View;
                     Action tap = collectionView.SelectionMode == SelectionMode.None ? null : (Action)(() => collectionView.SelectedItem = row);
+                    if (view != null)
+                        view.BindingContext = row;
+                    var rowText = view == null ? row?.ToString() : string.Join(" ", Texts(view));
+                    if (tap == null)
+                        Line("- " + rowText);
+                    else
+                        Numbered("- " + rowText, rowText, tap, null, inactive);
                     if (view == null)
-                    {
-                        Numbered("- " + row, row?.ToString(), tap, null, inactive || tap == null);
                         continue;
-                    }
-                    view.BindingContext = row;
-                    var rowText = string.Join(" ", Texts(view));
-                    Numbered("- " + rowText, rowText, tap, null, inactive || tap == null);
                     depth++;
                     View(view, inactive);
                     depth--;
