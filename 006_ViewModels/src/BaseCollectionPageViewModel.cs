@@ -14,7 +14,7 @@ namespace ViewModels
 	/// <summary>
 	/// Provides basic functionalities for ViewModels representing pages with tabular data <see cref="ICellViewModel"/>.
 	/// </summary>
-	public abstract class BaseCollectionPageViewModel<TCell, TInfo> : CollectionViewModel<TCell, TInfo>, IAsyncPageViewModel<TInfo>
+	public abstract class BaseCollectionPageViewModel<TCell, TInfo> : CollectionViewModel<TCell, TInfo>, IAsyncPageViewModel<TInfo>, Pelravel.MobileServices.Abstractions.IPage
 		where TCell : ICellViewModel
 		where TInfo : ICollectionPageInfo<TCell>
 	{

@@ -8,7 +8,7 @@ namespace ViewModels
 	/// <summary>
 	/// Provides base functionalities for ViewModels representing pages.
 	/// </summary>
-	public abstract class PageViewModel<TInfo> : ViewModel<TInfo>, IPageViewModel<TInfo>
+	public abstract class PageViewModel<TInfo> : ViewModel<TInfo>, IPageViewModel<TInfo>, Pelravel.MobileServices.Abstractions.IPage
 		where TInfo : IPageInfo
 	{
 		/// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials AppInfo, DeviceInfo and Connectivity: the served build throws on
 // this platform, so the device's values stand in here: the app's name and version from the running
-// program, the machine's OS, and a device that is online.
+// program, a light theme, the machine's OS, and a device that is online.
 using System;
 using System.Reflection;
 
@@ -13,6 +13,14 @@ namespace Xamarin.Essentials
         public static string Name => App.Name;
         public static Version Version => App.Version;
         public static string BuildString => App.Version.Build.ToString();
+        public static AppTheme RequestedTheme => AppTheme.Light;
+    }
+
+    public enum AppTheme
+    {
+        Unspecified,
+        Light,
+        Dark
     }
 
     public readonly struct DevicePlatform

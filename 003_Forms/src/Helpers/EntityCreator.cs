@@ -20,6 +20,7 @@ using SQLite;
 using Database = Common.Database;
 using Xamarin.Forms;
 using Forms.ViewModels;
+using Resource = Common.Models.Generated.Resource;
 
 
 namespace Forms.Helpers

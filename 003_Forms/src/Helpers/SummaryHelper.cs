@@ -17,6 +17,7 @@ using ViewModels;
 using ViewModels.Infos;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using PaymentStatus = Common.Models.Generated.PaymentStatus;
 
 namespace Forms.Helpers
 {

@@ -20,6 +20,8 @@ using ViewModels.Infos;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Pelravel.MobileServices;
+using Resource = Common.Models.Generated.Resource;
+using WidgetType = Forms.Helpers.WidgetType;
 
 namespace Forms.Providers
 {

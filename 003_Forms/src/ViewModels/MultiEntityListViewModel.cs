@@ -22,6 +22,7 @@ using SectionViewModel = ViewModels.SectionViewModel<ViewModels.ICellViewModel, 
 using SectionPageInfo = ViewModels.Infos.CollectionPageInfo<ViewModels.SectionViewModel<ViewModels.ICellViewModel, ViewModels.Infos.SectionInfo<ViewModels.ICellViewModel>>>;
 using ViewModels;
 using ViewModels.Infos;
+using Resource = Common.Models.Generated.Resource;
 
 namespace Forms.ViewModels
 {

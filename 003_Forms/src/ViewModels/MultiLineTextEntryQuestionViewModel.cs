@@ -12,6 +12,8 @@ namespace Forms.ViewModels
     using Pelravel.CustomForms.IViewModels;
     using System.Windows.Input;
     using Xamarin.Forms;
+    using CaseSensitivity = Pelravel.CustomForms.CaseSensitivity;
+    using Device = Xamarin.Forms.Device;
 
     /// <summary>
     /// The same view model serves as both the cell and the DescriptionPage that NoteCommand opens.

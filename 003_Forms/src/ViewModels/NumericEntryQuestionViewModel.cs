@@ -8,6 +8,7 @@ using Pelravel.CustomForms.IViewModels;
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;
+using CaseSensitivity = Pelravel.CustomForms.CaseSensitivity;
 
 namespace Forms.ViewModels
 {

@@ -46,7 +46,7 @@ namespace Forms.ViewModels
         }
         public List<TravelDistance<Appointment>> TravelDistances { get => _travelDistances; set => SetProperty(ref _travelDistances, value); }
         public TravelDistance<Appointment> SelectedItem { get => _selectedItem; set => SetProperty(ref _selectedItem, value, onChanged: OnTravelDistanceSelected); }
-        public ObservableRangeCollection<TravelDistanceCollection> Contents { get => _contents; set => SetProperty(ref _contents, value); }
+        public global::ViewModels.ObservableRangeCollection<TravelDistanceCollection> Contents { get => _contents; set => SetProperty(ref _contents, value); }
         public bool DisplayOrderHeader { get => _displayOrderHeader; set => SetProperty(ref _displayOrderHeader, value); }
         public bool SearchEnabled { get => _searchEnabled; set => SetProperty(ref _searchEnabled, value); }
         //not used in this widget but required by IEntityPageViewModel interface
@@ -67,7 +67,7 @@ namespace Forms.ViewModels
         double _estimatedTravelDistance;
         List<TravelDistance<Appointment>> _travelDistances;
         TravelDistance<Appointment> _selectedItem;
-        ObservableRangeCollection<TravelDistanceCollection> _contents;
+        global::ViewModels.ObservableRangeCollection<TravelDistanceCollection> _contents;
         bool _displayOrderHeader;
         bool _searchEnabled;
 
@@ -124,7 +124,7 @@ namespace Forms.ViewModels
             var unspecified = from a in Appointments.Except(TravelDistances.Select(x => x.Model))
                               select new TravelDistance<Appointment>(a, null, a.AppointmentName, GetAppointmentSiteInfo(a), null, true, true);
 
-            Contents = new ObservableRangeCollection<TravelDistanceCollection>(new List<TravelDistanceCollection>() { new TravelDistanceCollection(TravelDistances, LLR.Instance.MyAppointments) });
+            Contents = new global::ViewModels.ObservableRangeCollection<TravelDistanceCollection>(new List<TravelDistanceCollection>() { new TravelDistanceCollection(TravelDistances, LLR.Instance.MyAppointments) });
 
             if (unspecified.Any())
             {

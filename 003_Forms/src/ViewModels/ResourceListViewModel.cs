@@ -13,6 +13,7 @@ using Common.Models.Generated;
 using Forms.Views;
 using Common.Models;
 using Pelravel.MobileServices;
+using Resource = Common.Models.Generated.Resource;
 
 
 namespace Forms.ViewModels

@@ -26,6 +26,7 @@ using ViewModels.Infos;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Forms.Views;
+using PaymentStatus = Common.Models.Generated.PaymentStatus;
 
 namespace Forms.ViewModels
 {

@@ -8,6 +8,7 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Pelravel.CustomForms.IViewModels;
 using Xamarin.Forms;
+using CaseSensitivity = Pelravel.CustomForms.CaseSensitivity;
 
 namespace Forms.ViewModels
 {

@@ -55,7 +55,7 @@ namespace Forms.Views
             {
                 return true;
             }
-            (BindingContext as IPage)?.OnBackButtonPressed(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnBackButtonPressed(this, EventArgs.Empty);
             return base.OnBackButtonPressed();
         }
 
@@ -70,7 +70,7 @@ namespace Forms.Views
                 return;
             }
             base.OnAppearing();
-            (BindingContext as IPage)?.OnViewAppearing(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnViewAppearing(this, EventArgs.Empty);
         }
 
         protected override void OnDisappearing()
@@ -81,7 +81,7 @@ namespace Forms.Views
             {
                 return;
             }
-            (BindingContext as IPage)?.OnViewDisappearing(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnViewDisappearing(this, EventArgs.Empty);
             base.OnDisappearing();
         }
 

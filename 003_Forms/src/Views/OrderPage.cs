@@ -5,6 +5,7 @@ using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.PlatformConfiguration;
+using Picker = Xamarin.Forms.Picker;
 
 namespace Forms.Views
 {

@@ -9,6 +9,8 @@ using Forms.Views;
 using Common.Helpers;
 using Forms.Helpers;
 using Xamarin.Forms.PlatformConfiguration;
+using Picker = Xamarin.Forms.Picker;
+using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {

@@ -56,7 +56,7 @@ namespace Forms.Views
         protected override void OnBindingContextChanged()
         {
             // Remove the subscriptions of the prevous BindingContext
-            var oldVm = BaseViewModel as IPage;
+            var oldVm = BaseViewModel as Pelravel.MobileServices.Abstractions.IPage;
             // The old view model is found through BaseViewModel, so it is only unsubscribed if it
             // implements both IPageViewModel and IPage.
             if (oldVm != null)
@@ -69,7 +69,7 @@ namespace Forms.Views
             }
 
             // Add the subscriptions of the new BindingContext
-            var newVm = BindingContext as IPage;
+            var newVm = BindingContext as Pelravel.MobileServices.Abstractions.IPage;
             if (newVm != null)
             {
                 Appearing += newVm.OnViewAppearing;

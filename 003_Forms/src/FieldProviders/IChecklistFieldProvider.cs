@@ -1,0 +1,15 @@
+using Common.Models.Generated;
+using ViewModels;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Forms.FieldProviders
+{
+    /// <summary>
+    /// Builds the property rows for a checklist held on an order line.
+    /// </summary>
+    public interface IChecklistFieldProvider
+    {
+        Task<IEnumerable<IPropertyCellViewModel>> GetCellViewModels(OrderLine obj, int orderId, List<FieldVisibilitySettings> visibilitySettings, bool allowEditWithRights = false);
+    }
+}

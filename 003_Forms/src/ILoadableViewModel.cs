@@ -1,0 +1,10 @@
+namespace Forms
+{
+    /// <summary>
+    /// A view model that shows a status line while it loads.
+    /// </summary>
+    public interface ILoadableViewModel
+    {
+        string StatusText { get; set; }
+    }
+}
