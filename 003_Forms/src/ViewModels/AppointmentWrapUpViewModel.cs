@@ -21,7 +21,7 @@ using TaskModel = Common.Models.Generated.Task;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(AppointmentWrapUpPage), requiresData: true)]
+    [ViewType(typeof(AppointmentWrapUpPage))]
     public class AppointmentWrapUpViewModel : MultiEntityListViewModel
     {
         private IEnumerable<EntitySignatureCellViewModel> _orderSignatureCells;

@@ -17,7 +17,7 @@ namespace Forms.ViewModels
     /// Screen listing an order's contacts in named sections; search, grouping, filter and add are
     /// switched on for the list page.
     /// </summary>
-    [Common.Attributes.ViewType(typeof(EntityListPage), typeof(ContactCell), enableFilter: true, enableAdd: true, enableGroups: true, enableSearch: true)]
+    [Common.Attributes.ViewType(typeof(EntityListPage), typeof(ContactCell))]
     public class CustomerContactListViewModel
         : GroupedListViewModel<global::ViewModels.SectionViewModel<global::ViewModels.ICellViewModel, global::ViewModels.Infos.SectionInfo<global::ViewModels.ICellViewModel>>, global::ViewModels.Infos.SectionInfo<global::ViewModels.ICellViewModel>, global::ViewModels.ICellViewModel, global::ViewModels.Infos.CollectionPageInfo<global::ViewModels.SectionViewModel<global::ViewModels.ICellViewModel, global::ViewModels.Infos.SectionInfo<global::ViewModels.ICellViewModel>>>>
     {

@@ -14,7 +14,7 @@ using ViewModels;
 
 namespace Forms.ViewModels
 {
-    [Common.Attributes.ViewType(typeof(IncompleteActionItemListPage), null, headerType: typeof(HeaderCellWithExtraText), useMapPage: true)]
+    [Common.Attributes.ViewType(typeof(IncompleteActionItemListPage), null, headerType: typeof(HeaderCellWithExtraText))]
     class IncompleteActionItemListViewModel : MultiEntityListViewModel
     {
         private string ServicableItemType;

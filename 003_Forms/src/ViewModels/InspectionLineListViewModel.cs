@@ -24,7 +24,7 @@ using Forms.Providers;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(EntityListPage), LoginRequired = true, ShowActivitySummary = true)]
+    [ViewType(typeof(EntityListPage))]
     public class InspectionLineListViewModel : ListViewModel<ICellViewModel>
     {
         public InspectionLineListViewModel(int orderId) : base(DependencyManager.GetInfo((IInfoFactory x) => x.CreateCollectionPage<ICellViewModel>()))

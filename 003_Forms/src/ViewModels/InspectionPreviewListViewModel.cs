@@ -16,7 +16,7 @@ using ViewModels.Infos;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(EntityListPage), hasNavBar: false, hasFab: false)]
+    [ViewType(typeof(EntityListPage))]
     public class InspectionPreviewListViewModel : ListViewModel<ICellViewModel>
     {
         public InspectionPreviewListViewModel() : base(DependencyManager.GetInfo<CollectionPageInfo<ICellViewModel>>(x => x.CreateCollectionPage<ICellViewModel>()))

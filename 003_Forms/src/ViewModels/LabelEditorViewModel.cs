@@ -20,7 +20,7 @@ using ViewModels;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(LabelEditorPage), isGenericViewModel: false)]
+    [ViewType(typeof(LabelEditorPage))]
     public class LabelEditorViewModel : EditorListViewModel
     {
         private const string _englishCultureCode = "en-us";

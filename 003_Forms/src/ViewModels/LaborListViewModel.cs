@@ -24,7 +24,7 @@ namespace Forms.ViewModels
   [ViewType(typeof(LaborListPage),
     typeof(LaborCell),
     null,
-    DefaultItemDisplayType.SingleLine,
+    1,
     true,
     null,
     true,

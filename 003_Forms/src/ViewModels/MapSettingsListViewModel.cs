@@ -22,7 +22,7 @@ namespace Forms.ViewModels
     /// Settings page showing grouped checkbox and slider cells. Each cell's SortOrder decides which
     /// section it lands in.
     /// </summary>
-    [ViewType(typeof(EntityListPage), typeof(MapSettingDataTemplateSelector), shouldPreserveNavigation: true)]
+    [ViewType(typeof(EntityListPage), typeof(MapSettingDataTemplateSelector))]
     public class MapSettingsListViewModel :
 		GroupedListViewModel<SectionViewModel<ICellViewModel, SectionInfo<ICellViewModel>>,
 			SectionInfo<ICellViewModel>, ICellViewModel, CollectionPageInfo<SectionViewModel<ICellViewModel, SectionInfo<ICellViewModel>>>>

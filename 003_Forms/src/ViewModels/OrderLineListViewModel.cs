@@ -16,8 +16,7 @@ using ViewModels;
 
 namespace Forms.ViewModels
 {
-	[Common.Attributes.ViewType(typeof(EntityListPage), typeof(EntityCell), pageType: Common.Attributes.BaseViewType.EntityListPage, mobileCellLayout: Common.Attributes.MobileCellLayoutType.SingleColumn,
-				searchEnabled: true)]
+	[Common.Attributes.ViewType(typeof(EntityListPage), typeof(EntityCell))]
 	public class OrderLineListViewModel : PickListViewModel<int, ICellViewModel>
 	{
 		#region Fields

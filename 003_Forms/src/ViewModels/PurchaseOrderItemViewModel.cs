@@ -21,7 +21,7 @@ using ViewModels.Infos;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(EntityListPage), isFullWidth: true)]
+    [ViewType(typeof(EntityListPage))]
     public class PurchaseOrderItemViewModel : ListViewModel<ICellViewModel>
     {
         #region Private Variables

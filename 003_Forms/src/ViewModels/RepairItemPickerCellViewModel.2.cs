@@ -9,7 +9,6 @@ using Common.Models.Generated;
 using Common.Database;
 using Forms.Helpers;
 using Pelravel.Common.Models;
-using static Common.Models.Constants;
 using System.Linq;
 using Common.Helpers;
 

@@ -6,7 +6,6 @@ using Forms.Helpers;
 using ViewModels.Infos;
 using Models = Common.Models;
 using Pelravel.Common.Models;
-using ModelHelpers = Common.Helpers.ModelHelper<Common.Models.Generated.RepairItem>;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ namespace Forms.ViewModels
     /// Serial number picker for one item in one warehouse; shows at most the configured display
     /// limit of cells while the full loaded set stays in Source.
     /// </summary>
-    [ViewType(typeof(Views.EntityListPage), typeof(Views.EntityAddCell), PageIndex = 1)]
+    [ViewType(typeof(Views.EntityListPage), typeof(Views.EntityAddCell))]
     public class SerialNumberListViewModel : PickListViewModel<IEnumerable<int>, int, ICellViewModel, SerialNumber>
     {
         private int _inventoryId;

@@ -21,7 +21,7 @@ namespace Forms.ViewModels {
     /// Lists the technicians linked to the signed-in user and, on selection, may wipe the local
     /// database before logging in as that technician.
     /// </summary>
-    [ViewType(typeof(EntityListPage), defaultToCurrent: true)]
+    [ViewType(typeof(EntityListPage))]
     public class ServiceTechListViewModel : ListViewModel<ICellViewModel> {
         int _userId;
         int _companyId;

@@ -10,7 +10,6 @@ using System;
 using System.Threading.Tasks;
 using ViewModels;
 using ViewModels.Infos;
-using static ViewModels.Constants;
 
 namespace Forms.ViewModels
 {
