@@ -6,6 +6,7 @@ using ViewModels.Infos;
 using Common.Helpers;
 using static Common.Database.DM;
 using Common.Sync;
+using Forms.FieldProviders;
 using Forms.Providers;
 using Forms.Views;
 using Forms.Extensions;
@@ -45,6 +46,32 @@ namespace Forms.ViewModels
             _orderLineId = orderLineId;
             SearchEnabled = false;
             RefreshEnabled = AppSettings.UseNewSync;
+        }
+
+        /// <summary>
+        /// Loads the line with its segment and resource and shows the resource fields; they are
+        /// editable while the segment takes changes.
+        /// </summary>
+        public override async Task LoadData()
+        {
+            OrderLine = await CDB.GetByIdAsync<OrderLine>(_orderLineId);
+            if (OrderLine == null)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileDataLoadFailedHeader, LLR.Instance.MobileDataLoadFailedError, LLR.Instance.Ok);
+                return;
+            }
+
+            _orderSegment = await CDB.GetByIdAsync<OrderSegment>(OrderLine.OrderSegmentId);
+            if (_orderSegment != null)
+            {
+                _orderSegment.OrderSegmentStatus = await CDB.GetByIdAsync<OrderSegmentStatus>(_orderSegment.OrderSegmentStatusId);
+            }
+            _order = await CDB.GetByIdAsync<Common.Models.Generated.Order>(ViewModelCache.Instance.OrderId);
+            _resource = await CDB.GetByIdAsync<Resource>(OrderLine.ResourceId);
+
+            var visibilitySettings = await OrderLine.GetFieldVisibilitySettingsForModel();
+            var cells = await OrderLine.ResourceLineCellViewModels(ViewModelCache.Instance.OrderId, _resource, visibilitySettings, _orderSegment?.CanEditAndAddOrderLines() ?? false);
+            Reset(cells);
         }
 
         public override IAsyncCommand RefreshCommand => new AsyncRelayCommand(PullToRefresh);
