@@ -377,7 +377,7 @@ namespace Forms.Providers
         public virtual EntityCellViewModel GetBulkInspectionCellViewModel(Equipment si, IEnumerable<CellButton> entityCellHolders, CellButton activeCellButton, double quantity)
             => new ServiceableItemCellViewModel(si, entityCellHolders, activeCellButton, quantity, AppSettings);
 
-        public virtual EntityCellViewModel GetChecklistCellViewModel(OrderLine ol, bool isRequired, bool displayingOnDetailPage)
+        public virtual EntityCellViewModel GetChecklistCellViewModel(OrderLine ol, bool isRequired = false, bool displayingOnDetailPage = false)
         {
             var ilcvm = new InspectionLineCellViewModel(ol, isRequired, displayingOnDetailPage, AppSettings)
             {

@@ -41,7 +41,7 @@ namespace Forms.Providers
 
         ViewModels.EntityCellViewModel GetSiteCellViewModel(Site s);
 
-        ViewModels.EntityCellViewModel GetChecklistCellViewModel(OrderLine ol, bool isRequired, bool displayingOnDetailPage);
+        ViewModels.EntityCellViewModel GetChecklistCellViewModel(OrderLine ol, bool isRequired = false, bool displayingOnDetailPage = false);
 
         ViewModels.SerialNumberCellViewModel GetSerialNumberCellViewModel(SerialNumber sn);
 

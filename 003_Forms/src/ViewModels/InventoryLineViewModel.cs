@@ -5,12 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Common.Attributes;
+using Common.Database;
 using Common.Enums;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.Services;
 using Common.Sync;
+using Forms.FieldProviders;
 using Forms.Helpers;
 using Forms.Providers;
 using Forms.Views;
@@ -165,6 +167,74 @@ namespace Forms.ViewModels
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Loads the line with its segment and item and shows the part fields (editable while the
+        /// segment takes changes), the line's checklist, the serial numbers of a serialized item
+        /// on the line and the item's attachments.
+        /// </summary>
+        protected override async Task LoadDataAction()
+        {
+            OrderLineItem = await DM.CDB.GetByIdAsync<OrderLine>(_orderLineId);
+            if (OrderLineItem == null)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileDataLoadFailedHeader, LLR.Instance.MobileDataLoadFailedError, LLR.Instance.Ok);
+                return;
+            }
+
+            _orderSegment = await DM.CDB.GetByIdAsync<OrderSegment>(OrderLineItem.OrderSegmentId);
+            if (_orderSegment != null)
+            {
+                _orderSegment.OrderSegmentStatus = await DM.CDB.GetByIdAsync<OrderSegmentStatus>(_orderSegment.OrderSegmentStatusId);
+            }
+            _order = await DM.CDB.GetByIdAsync<Order>(ViewModelCache.Instance.OrderId);
+            var inventory = await DM.CDB.GetByIdAsync<Inventory>(OrderLineItem.InventoryId);
+
+            var visibilitySettings = await OrderLineItem.GetFieldVisibilitySettingsForModel();
+            var cells = (await OrderLineItem.InventoryLineCellViewModels(ViewModelCache.Instance.OrderId, visibilitySettings, _orderSegment?.CanEditAndAddOrderLines() ?? false))
+                .Cast<ICellViewModel>().ToList();
+
+            if (_quantityCell != null)
+            {
+                _quantityCell.ValueChanged -= QuantityChanged;
+            }
+            _quantityCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.Quantity));
+            if (_quantityCell != null)
+            {
+                _quantityCell.ValueChanged += QuantityChanged;
+            }
+            _unitPriceCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitPrice));
+            _unitCostCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitCost));
+            foreach (var riPicker in cells.OfType<RepairItemPickerCellViewModel<Equipment>>())
+            {
+                riPicker.SelectedIndexChanged -= RiPicker_OnSelectedIndexChange;
+                riPicker.SelectedIndexChanged += RiPicker_OnSelectedIndexChange;
+            }
+
+            if (inventory?.DefaultChecklistInspectionId != null || OrderLineItem.InspectionResultId != null)
+            {
+                cells.Add(CellProvider.Instance.GetChecklistCellViewModel(OrderLineItem, inventory?.IsChecklistInspectionRequired ?? false, true));
+            }
+
+            _displaySerialNumberSection = inventory?.Serialized == true;
+            if (_displaySerialNumberSection)
+            {
+                var serialNumbers = await DM.CDB.QueryAsync<SerialNumber>("SELECT * FROM SerialNumber WHERE OrderLineId = ? AND IsDeleted = 0", _orderLineId);
+                cells.AddRange(serialNumbers.Select(x => CellProvider.Instance.GetSerialNumberCellViewModel(x)));
+            }
+
+            _inventoryAttachments = inventory == null ? new List<Attachment>() : await DM.CDB.QueryAsync<Attachment>(
+                "SELECT a.* FROM Attachment AS a INNER JOIN InventoryAttachment AS ia ON a.Id = ia.AttachmentId " +
+                "WHERE ia.InventoryId = ? AND ia.IsDeleted = 0 AND a.IsDeleted = 0", inventory.Id);
+            foreach (var attachment in _inventoryAttachments)
+            {
+                var cell = CellProvider.Instance.GetAttachmentCellViewModel(attachment, "inventory attachment", null, false, this);
+                cell.GroupID = "inventory attachment";
+                cells.Add(cell);
+            }
+
+            await PerformGrouping(cells);
+        }
 
         protected override Task PerformGrouping(IEnumerable<ICellViewModel> cells)
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using Forms.FieldProviders;
 using Forms.Helpers;
 using Forms.Providers;
 using Common.Attributes;
@@ -46,6 +47,48 @@ namespace Forms.ViewModels
             _orderLineId = orderLineId;
             SearchEnabled = false;
             RefreshEnabled = AppSettings.UseNewSync;
+        }
+
+        /// <summary>
+        /// Loads the line with its segment and task and shows the task fields, editable while the
+        /// segment takes changes, with the line's checklist when the task has one.
+        /// </summary>
+        protected override async System.Threading.Tasks.Task LoadDataAction()
+        {
+            OrderLineData = await DM.CDB.GetByIdAsync<OrderLine>(_orderLineId);
+            if (OrderLineData == null)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileDataLoadFailedHeader, LLR.Instance.MobileDataLoadFailedError, LLR.Instance.Ok);
+                return;
+            }
+
+            _orderSegment = await DM.CDB.GetByIdAsync<OrderSegment>(OrderLineData.OrderSegmentId);
+            if (_orderSegment != null)
+            {
+                _orderSegment.OrderSegmentStatus = await DM.CDB.GetByIdAsync<OrderSegmentStatus>(_orderSegment.OrderSegmentStatusId);
+            }
+            _order = await DM.CDB.GetByIdAsync<Order>(ViewModelCache.Instance.OrderId);
+            _task = await DM.CDB.GetByIdAsync<Common.Models.Generated.Task>(OrderLineData.TaskId);
+
+            var visibilitySettings = await OrderLineData.GetFieldVisibilitySettingsForModel();
+            var cells = (await OrderLineData.TaskLineCellViewModels(ViewModelCache.Instance.OrderId, _task, visibilitySettings, _orderSegment?.CanEditAndAddOrderLines() ?? false))
+                .Cast<ICellViewModel>().ToList();
+
+            _unitPriceCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitPrice));
+            _unitCostCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitCost));
+            _quantityCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.Quantity));
+            foreach (var riPicker in cells.OfType<RepairItemPickerCellViewModel<Equipment>>())
+            {
+                riPicker.SelectedIndexChanged -= RiPicker_OnSelectedIndexChange;
+                riPicker.SelectedIndexChanged += RiPicker_OnSelectedIndexChange;
+            }
+
+            if (_task?.DefaultChecklistInspectionId != null || OrderLineData.InspectionResultId != null)
+            {
+                cells.Add(CellProvider.Instance.GetChecklistCellViewModel(OrderLineData, _task?.IsChecklistInspectionRequired ?? false, true));
+            }
+
+            await PerformGrouping(cells);
         }
 
 		protected override async System.Threading.Tasks.Task PerformGrouping(IEnumerable<ICellViewModel> cells)
