@@ -9,6 +9,7 @@ using Common.Sync;
 using Common.Helpers;
 using Common.Database;
 using Common.Extensions;
+using Forms.FieldProviders;
 using Forms.Helpers;
 using Forms.Views;
 using SQLite;
@@ -43,6 +44,57 @@ namespace Forms.ViewModels
             _allowManyAts = SettingsAbstraction.Instance.AllowManyActualTimesPerTechLine;
             // Pull-to-refresh is offered only with the new sync.
             RefreshEnabled = AppSettings.UseNewSync;
+        }
+
+        /// <summary>
+        /// Loads the labour entry and its technician line: the entry's fields first, then the
+        /// line's, each editable while the segment takes changes and the rights allow it (a new
+        /// entry also with the create right).
+        /// </summary>
+        public override async Task LoadData()
+        {
+            Time = await DM.CDB.GetByIdAsync<ActualTime>(_actualTimeId);
+            if (Time == null)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileDataLoadFailedHeader, LLR.Instance.MobileDataLoadFailedError, LLR.Instance.Ok);
+                return;
+            }
+
+            _orderId = ViewModelCache.Instance.OrderId;
+            Line = await DM.CDB.GetByIdAsync<OrderLine>(Time.ActualOrderLineId);
+            var segment = Line == null ? null : await DM.CDB.GetByIdAsync<OrderSegment>(Line.OrderSegmentId);
+            if (segment != null)
+            {
+                segment.OrderSegmentStatus = await DM.CDB.GetByIdAsync<OrderSegmentStatus>(segment.OrderSegmentStatusId);
+            }
+            var editable = segment?.CanEditAndAddOrderLines() ?? false;
+            var baseEditRight = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit);
+            var visibilitySettings = await Time.GetFieldVisibilitySettingsForModel(otherTypesForFVSQuery: new[] { nameof(OrderLine) });
+
+            var timeCells = (await Time.CellViewModels(_orderId, visibilitySettings, AllowEditNewForId(editable, baseEditRight, Time.Id))).Cast<ICellViewModel>().ToList();
+            timeCells.ForEach(x => x.GroupID = LLR.Instance.ActualTimeHeaderKey);
+            foreach (var techPicker in timeCells.OfType<EntityPickerViewModel<ServiceTech>>())
+            {
+                CurrentTechIndex = techPicker.SelectedIndex;
+                techPicker.SelectedIndexChanged -= TPicker_OnSelectedIndexChanged;
+                techPicker.SelectedIndexChanged += TPicker_OnSelectedIndexChanged;
+            }
+
+            var lineCells = new List<ICellViewModel>();
+            if (Line != null)
+            {
+                lineCells.AddRange(await Line.GetTechLineCellViewModels(_orderId, visibilitySettings, AllowEditNewForId(editable, baseEditRight, Line.Id)));
+                lineCells.ForEach(x => x.GroupID = SecondarySectionCell);
+                _unitPriceCell = lineCells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitPrice));
+                _unitCostCell = lineCells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitCost));
+                foreach (var riPicker in lineCells.OfType<RepairItemPickerCellViewModel<Equipment>>())
+                {
+                    riPicker.SelectedIndexChanged -= RiPicker_OnSelectedIndexChange;
+                    riPicker.SelectedIndexChanged += RiPicker_OnSelectedIndexChange;
+                }
+            }
+
+            await PerformGrouping(timeCells.Concat(lineCells));
         }
 
         protected override async Task PerformGrouping(IEnumerable<ICellViewModel> cells)

@@ -185,7 +185,7 @@ namespace Forms.ViewModels
 			return await SetupPropertyCellViewModelAsync(model, field, value, locked, visibilitySetting);
 		}
 
-		public static async Task<List<FieldVisibilitySettings>> GetFieldVisibilitySettingsForModel(this ModelEntity modelEntity, string screenName = "", bool screenSpecificOnly = false, IEnumerable<string> otherTypes = null)
+		public static async Task<List<FieldVisibilitySettings>> GetFieldVisibilitySettingsForModel(this ModelEntity modelEntity, string screenName = "", bool screenSpecificOnly = false, IEnumerable<string> otherTypesForFVSQuery = null)
 		{
 			var visibilitySettings = new List<FieldVisibilitySettings>();
 
@@ -221,11 +221,11 @@ namespace Forms.ViewModels
 						.QueryAsync<FieldVisibilitySettings>(query));
 				}
 
-				if (otherTypes != null)
+				if (otherTypesForFVSQuery != null)
 				{
 					// Settings for the other entity types are appended with no screen filter. They
 					// may repeat field names already in the list.
-					var query = $"SELECT * FROM '{nameof(FieldVisibilitySettings)}' WHERE {nameof(FieldVisibilitySettings.EntityType)} IN ({string.Join(",", otherTypes.Select(x => $"'{EscapeSql(x)}'"))}) AND {nameof(FieldVisibilitySettings.IsDeleted)} = 0";
+					var query = $"SELECT * FROM '{nameof(FieldVisibilitySettings)}' WHERE {nameof(FieldVisibilitySettings.EntityType)} IN ({string.Join(",", otherTypesForFVSQuery.Select(x => $"'{EscapeSql(x)}'"))}) AND {nameof(FieldVisibilitySettings.IsDeleted)} = 0";
 					visibilitySettings?.AddRange(await (DM.CDB as SQLite.SQLiteAsyncConnection)
 						.QueryAsync<FieldVisibilitySettings>(query));
 				}
