@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Pelravel.MobileServices;
 using Pelravel.MobileServices.Abstractions;
 using SQLite;
+using Forms.FieldProviders;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Common;
@@ -105,6 +106,55 @@ namespace Forms.ViewModels
         #endregion
 
         #region Public Methods
+
+        /// <summary>
+        /// Loads the inspection line, its inspection and its result: a completed result locks the
+        /// line (view only), a started one is continued, and a result whose upload was refused
+        /// offers the fix. The line's fields are editable while the segment takes changes and the
+        /// line is not locked.
+        /// </summary>
+        public override async Task LoadData()
+        {
+            _orderLine = await DM.CDB.GetByIdAsync<OrderLine>(_orderLineId);
+            if (_orderLine == null)
+            {
+                await DisplayLoadError(nameof(OrderLine));
+                return;
+            }
+
+            _orderSegment = await DM.CDB.GetByIdAsync<OrderSegment>(_orderLine.OrderSegmentId);
+            if (_orderSegment != null)
+            {
+                _orderSegment.OrderSegmentStatus = await DM.CDB.GetByIdAsync<OrderSegmentStatus>(_orderSegment.OrderSegmentStatusId);
+            }
+            _order = await DM.CDB.GetByIdAsync<Order>(ViewModelCache.Instance.OrderId);
+
+            _inspectionId = _inspectionId ?? _orderLine.InspectionId;
+            _inspectionResultId = _inspectionResultId ?? _orderLine.InspectionResultId;
+            _inspectionResult = _inspectionResultId.HasValue ? await DM.CDB.GetByIdAsync<InspectionResult>(_inspectionResultId) : null;
+            var inspection = await DM.CDB.GetByIdAsync<Inspection>(_inspectionId);
+
+            IsLocked = _inspectionResult?.CompletedDateTime != null;
+            IsCustomerSurvey = inspection?.IsCustomerSurvey ?? false;
+            SetTitle(inspection?.InspectionName ?? _orderLine.ItemNumber);
+            InspectionText = IsLocked ? ViewInspection : _inspectionResult != null ? ContinueInspection : BeginInspection;
+            IsCompleteVisible = _allowDisplayComplete && !IsLocked;
+            FixVisible = _inspectionResultId.HasValue &&
+                await DM.CDB.Table<InvalidInspectionPostAttempt>().Where(x => x.ResultId == _inspectionResultId).CountAsync() > 0;
+
+            var visibilitySettings = await _orderLine.GetFieldVisibilitySettingsForModel(otherTypesForFVSQuery: otherTypes);
+            var cells = (await _orderLine.InspectionLineCellViewModels(ViewModelCache.Instance.OrderId, visibilitySettings, (_orderSegment?.CanEditAndAddOrderLines() ?? false) && !IsLocked))
+                .Cast<ICellViewModel>().ToList();
+            _unitPriceCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitPrice));
+            _unitCostCell = cells.OfType<EntityDecimalCellViewModel>().FirstOrDefault(x => x.PropertyName == nameof(OrderLine.UnitCost));
+            foreach (var riPicker in cells.OfType<RepairItemPickerCellViewModel<Equipment>>())
+            {
+                riPicker.SelectedIndexChanged -= RiPicker_OnSelectedIndexChange;
+                riPicker.SelectedIndexChanged += RiPicker_OnSelectedIndexChange;
+            }
+
+            Reset(cells);
+        }
 
         private Task DisplayLoadError(string variableName)
         {
