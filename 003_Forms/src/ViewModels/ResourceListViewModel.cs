@@ -48,7 +48,7 @@ namespace Forms.ViewModels
 
             // The EM company must be read before CreateQuery, because the where section puts it
             // into the SQL.
-            await ResetAsync(newEnumerable: (await CDB.QueryAsync<Resource>(CreateQuery())).Select(x => CellProvider.Instance.GetResourceCellViewModel(x)));
+            await ResetAsync((await CDB.QueryAsync<Resource>(CreateQuery())).Select(x => CellProvider.Instance.GetResourceCellViewModel(x)));
         }
 
         public override string CreateWhereSection()

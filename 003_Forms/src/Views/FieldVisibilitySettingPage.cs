@@ -25,7 +25,7 @@ namespace Forms.Views
                 Style = (Style)MobileApp.CurrentApp.Resources["InnerButtonLayoutStyle"],
                 FontSize = GetDefaultNamedSizeForButton()
             };
-            DismissButton.SetBinding(Button.CommandProperty, nameof(ViewModels.FieldVisibilityViewModel.DismissCommand));
+            DismissButton.SetBinding(Button.CommandProperty, nameof(ViewModels.FieldVisibilitySettingsDetailViewModel.DismissCommand));
             ButtonLayout.Children.Add(DismissButton);
 
             // When the page is shown modally the dismiss button row is not attached, so only a

@@ -22,12 +22,12 @@ namespace Forms.Views
         protected override StackLayout GetSearchLayout()
         {
             StackLayout layout = base.GetSearchLayout();
-            // The placeholder and results label bind by MeterTypeViewModel property names, so the
+            // The placeholder and results label bind by NewEquipmentMeterSelectViewModel property names, so the
             // binding context has to expose those names.
-            SearchBar.SetBinding(SearchBar.PlaceholderProperty, nameof(MeterTypeViewModel.PlaceHolderText), BindingMode.Default);
+            SearchBar.SetBinding(SearchBar.PlaceholderProperty, nameof(NewEquipmentMeterSelectViewModel.PlaceHolderText), BindingMode.Default);
             Label Results = new Label();
-            Results.SetBinding(Label.TextProperty, nameof(MeterTypeViewModel.ResultsLabel), BindingMode.Default);
-            Results.SetBinding(Label.IsVisibleProperty, nameof(MeterTypeViewModel.ResultsLabelVisible), BindingMode.Default);
+            Results.SetBinding(Label.TextProperty, nameof(NewEquipmentMeterSelectViewModel.ResultsLabel), BindingMode.Default);
+            Results.SetBinding(Label.IsVisibleProperty, nameof(NewEquipmentMeterSelectViewModel.ResultsLabelVisible), BindingMode.Default);
             // The results label is added after the base layout's children, so it appears under the
             // search bar.
             layout.Children.Add(Results);
