@@ -30,6 +30,13 @@ namespace Xamarin.Essentials
         DevicePlatform(string name) => this.name = name;
 
         public static DevicePlatform Android { get; } = new DevicePlatform("Android");
+        public static DevicePlatform iOS { get; } = new DevicePlatform("iOS");
+        public static DevicePlatform UWP { get; } = new DevicePlatform("UWP");
+
+        public static bool operator ==(DevicePlatform left, DevicePlatform right) => left.name == right.name;
+        public static bool operator !=(DevicePlatform left, DevicePlatform right) => left.name != right.name;
+        public override bool Equals(object obj) => obj is DevicePlatform other && this == other;
+        public override int GetHashCode() => name?.GetHashCode() ?? 0;
 
         public override string ToString() => name ?? string.Empty;
     }
@@ -54,5 +61,13 @@ namespace Xamarin.Essentials
     public static class Connectivity
     {
         public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+
+        // The device stays online, so the network never changes.
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
+    }
+
+    public class ConnectivityChangedEventArgs : EventArgs
+    {
+        public NetworkAccess NetworkAccess => Connectivity.NetworkAccess;
     }
 }

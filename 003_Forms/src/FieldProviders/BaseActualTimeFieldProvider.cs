@@ -44,12 +44,12 @@ namespace Forms.FieldProviders
 			var vistaSMCo = SettingsAbstraction.Instance.IsVista ? vistaCompanyFinder.GetSMCo() : (byte?)null;
 			var list = new List<IPropertyCellViewModel>();
 
-			if (PermissionManager.Instance.HasRight<ActualTime>(RightActions.Access_module, RightStates.FormOrderTime) && obj != null)
+			if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.Any) && obj != null)
 			{
 				// With only the create right, editing is allowed for unsaved entries, which have a
 				// negative Id.
-				var canEditTab = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, RightStates.FormOrderTime) ||
-					(PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, RightStates.FormOrderTimeCreate) && obj.Id < 0));
+				var canEditTab = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, RightState.Any) ||
+					(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, RightState.New) && obj.Id < 0));
 
 				CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(ActualTime));
 				var line = await DM.CDB.GetByIdAsync<OrderLine>(obj.ActualOrderLineId);
@@ -75,7 +75,7 @@ namespace Forms.FieldProviders
 							false, false, false, LLR.Instance.ServiceTech),
 						70,
 						allowEditableToChange: true,
-						canEdit: canEditTab && PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "SERVICE_TECH", RightStates.FormOrderTime) && obj.Id < 0
+						canEdit: canEditTab && PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "SERVICE_TECH", RightState.Any) && obj.Id < 0
 					);
 
 					// The starting tech selection is recorded when the form is built.
@@ -107,7 +107,7 @@ namespace Forms.FieldProviders
 
 				var interval = SettingsAbstraction.Instance.MobilePunchClockRoundingInterval;
 
-				var canEditRepairTime = PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "ACTUAL_TIME", RightStates.FormOrderTime);
+				var canEditRepairTime = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "ACTUAL_TIME", RightState.Any);
 
 				var startDateTimeFVS = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(ActualTime) && x.FieldName == nameof(ActualTime.StartDateTime));
 				_startTimeCell = (EntityDateTimeCellViewModel)CellBuilder.Build(startDateTimeFVS, () => CellProvider.Instance.GetDateTimeWithInterval(nameof(ActualTime.StartDateTime), obj.StartDateTime, LLR.Instance.StartTimeKey, interval), 10, null, true, true, canEdit: canEditTab && canEditRepairTime);
@@ -158,18 +158,18 @@ namespace Forms.FieldProviders
 			var vistaSMCo = SettingsAbstraction.Instance.IsVista ? vistaCompanyFinder.GetSMCo() : (byte?)null;
 			var list = new List<IPropertyCellViewModel>();
 
-			if (!PermissionManager.Instance.HasRight<ActualTime>(RightActions.Access_module, RightStates.FormOrderTime) || line == null)
+			if (!PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.Any) || line == null)
 				return list;
 
 			CellProvider.Instance.InitalizeForPropertySession(line.Id, nameof(OrderLine));
 
-			var canEditTab = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, RightStates.FormOrderTime) ||
-				(PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, RightStates.FormOrderTimeCreate) && line.Id < 0));
+			var canEditTab = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, RightState.Any) ||
+				(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, RightState.New) && line.Id < 0));
 
-			if (PermissionManager.Instance.HasRight<ActualTime>(RightActions.Access_module, "PRICING", RightStates.FormOrderTime))
+			if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "PRICING", RightState.Any))
 			{
-				var canEditPricing = PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "PRICING", RightStates.FormOrderTime) ||
-					(PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "PRICING", RightStates.FormOrderTimeCreate) && line.Id < 0);
+				var canEditPricing = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.Any) ||
+					(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.New) && line.Id < 0);
 
 				list.Add(await CreateUnitPriceField(visibilitySettings, 1, canEditPricing, line.UnitPrice, null, true));
 				list.Add(await CreateUnitCostField(visibilitySettings, 5, canEditPricing, line.UnitCost, null, true));
@@ -187,10 +187,10 @@ namespace Forms.FieldProviders
 			list.Add(promiseDateCell);
 			_promiseDateCell = promiseDateCell as EntityDateCellViewModel;
 
-			if (SettingsAbstraction.Instance.IsVista && PermissionManager.Instance.HasRight<ActualTime>(RightActions.Access_module, "CRAFT_AND_LABOR_CLASS", RightStates.FormOrderTime))
+			if (SettingsAbstraction.Instance.IsVista && PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "CRAFT_AND_LABOR_CLASS", RightState.Any))
 			{
-				var canEditCraftAndLaborClass = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "CRAFT_AND_LABOR_CLASS", RightStates.FormOrderTime) ||
-					(PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "CRAFT_AND_LABOR_CLASS", RightStates.FormOrderTimeCreate) && line.Id < 0));
+				var canEditCraftAndLaborClass = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "CRAFT_AND_LABOR_CLASS", RightState.Any) ||
+					(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "CRAFT_AND_LABOR_CLASS", RightState.New) && line.Id < 0));
 
 				// The tech is taken from the time-entry form when it has been built. Otherwise it
 				// is the line's stored tech. Crafts are filtered by that tech's PRCo, which
@@ -432,7 +432,7 @@ namespace Forms.FieldProviders
 			_endTimeChangedLock = true;
 
 			// If the user does not have edit rights, confirm the end time before it is locked
-			var canEditActualTime = PermissionManager.Instance.HasRight<ActualTime>(RightActions.Update_module, "ACTUAL_TIME", RightStates.FormOrderTime);
+			var canEditActualTime = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "ACTUAL_TIME", RightState.Any);
 			// Without the ACTUAL_TIME right, the end time is checked against the cell's start
 			// value and confirmed before it is locked. The overlap check further down is then
 			// skipped, because it also requires that right.

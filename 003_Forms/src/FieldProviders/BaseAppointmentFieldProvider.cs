@@ -48,7 +48,7 @@ namespace Forms.FieldProviders
             _appointmentId = obj.Id;
             var cells = (await GetCellViewModelsWithoutOrder(obj, visibilitySettings)).ToList();
 
-            if (PermissionManager.Instance.HasRight<ShipTo>(RightAction.Read) || PermissionManager.Instance.HasRight<Site>(RightAction.Read))
+            if (PermissionManager.Instance.HasRight<ShipTo>(RightAction.View) || PermissionManager.Instance.HasRight<Site>(RightAction.View))
             {
                 var apptSync = SettingsAbstraction.Instance.MobileIsEldetia;
 
@@ -60,19 +60,19 @@ namespace Forms.FieldProviders
                 orderSite = await DM.CDB.FindWithQueryAsync<Site>($"SELECT Id, SiteNumber, SiteName, Notes, ShipToId " +
                     $"FROM Site WHERE Id IN (SELECT SiteId FROM `Order` " +
                     $"WHERE {nameof(Order.Id)} = {obj.OrderId})");
-                if (orderSite?.ShipToId != null && PermissionManager.Instance.HasRight<ShipTo>(RightAction.Read))
+                if (orderSite?.ShipToId != null && PermissionManager.Instance.HasRight<ShipTo>(RightAction.View))
                 {
                     shipTo = await ((SQLiteAsyncConnection)DM.CDB).FindAsync<ShipTo>(orderSite.ShipToId);
                 }
 
-                if (shipTo != null && PermissionManager.Instance.HasRight<ShipTo>(RightAction.Read))
+                if (shipTo != null && PermissionManager.Instance.HasRight<ShipTo>(RightAction.View))
                 {
                     CellProvider.Instance.InitalizeForPropertySession(shipTo.Id, nameof(ShipTo));
 
                     // Own-level update right covers only records with a negative id, the same rule
                     // used for appointments below.
-                    var editable = PermissionManager.Instance.HasRight<ShipTo>(RightAction.Update)
-                        || (PermissionManager.Instance.HasRight<ShipTo>(RightAction.Update, RightState.Own) && shipTo.Id < 0);
+                    var editable = PermissionManager.Instance.HasRight<ShipTo>(RightAction.Edit)
+                        || (PermissionManager.Instance.HasRight<ShipTo>(RightAction.Edit, RightState.Any) && shipTo.Id < 0);
 
                     FieldVisibilitySettings setting = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(ShipTo) && x.FieldName == nameof(ShipTo.Attention));
                     if (setting.GetShowOnMobile(false))
@@ -95,12 +95,12 @@ namespace Forms.FieldProviders
                     CellProvider.Instance.ResetPropertySession();
                 }
 
-                if (orderSite != null && PermissionManager.Instance.HasRight<Site>(RightAction.Read))
+                if (orderSite != null && PermissionManager.Instance.HasRight<Site>(RightAction.View))
                 {
                     CellProvider.Instance.InitalizeForPropertySession(orderSite.Id, nameof(Site));
 
-                    var editable = PermissionManager.Instance.HasRight<Site>(RightAction.Update)
-                        || (PermissionManager.Instance.HasRight<Site>(RightAction.Update, RightState.Own) && orderSite.Id < 0);
+                    var editable = PermissionManager.Instance.HasRight<Site>(RightAction.Edit)
+                        || (PermissionManager.Instance.HasRight<Site>(RightAction.Edit, RightState.Any) && orderSite.Id < 0);
 
                     FieldVisibilitySettings setting = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(Site) && x.FieldName == nameof(Site.SiteNumber));
                     if (setting.GetShowOnMobile(false))
@@ -141,7 +141,7 @@ namespace Forms.FieldProviders
                 // A negative id or the created-on-mobile flag counts as created on this device,
                 // which is what own-level update right allows.
                 var editableWhenCreated = obj.Id < 0 || obj.IsCreatedOnMobile;
-                var appointmentIsEditable = PermissionManager.Instance.HasRight<Appointment>(RightAction.Update) || (PermissionManager.Instance.HasRight<Appointment>(RightAction.Update, RightState.Own) && editableWhenCreated);
+                var appointmentIsEditable = PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit) || (PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, RightState.Any) && editableWhenCreated);
 
                 CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(Appointment));
                 var apptSync = SettingsAbstraction.Instance.MobileIsEldetia;

@@ -23,12 +23,12 @@ namespace Forms.FieldProviders
         {
             var retval = new List<IPropertyCellViewModel>();
 
-            if (PermissionManager.Instance.HasRight<Call>(RightAction.Read) && obj != null)
+            if (PermissionManager.Instance.HasRight<Call>(RightAction.View) && obj != null)
             {
                 // Update rights, or update-on-new rights when the call is unsaved (negative Id),
                 // make every cell editable.
-                var hasRightToEdit = PermissionManager.Instance.HasRight<Call>(RightAction.Update) ||
-                         (PermissionManager.Instance.HasRight<Call>(RightAction.Update, RightState.New) && obj.Id < 0);
+                var hasRightToEdit = PermissionManager.Instance.HasRight<Call>(RightAction.Edit) ||
+                         (PermissionManager.Instance.HasRight<Call>(RightAction.Edit, RightState.New) && obj.Id < 0);
 
                 // The session must be open before any cell is built and reset after, so cells get
                 // this call's Id and entity name.

@@ -41,7 +41,7 @@ namespace Forms.FieldProviders
         {
             var retval = new List<IPropertyCellViewModel>();
 
-            if (!PermissionManager.Instance.HasRight(RightAction.Read, "Checklist"))
+            if (!PermissionManager.Instance.HasRight(RightAction.View, "Checklist"))
                 return retval;
 
             // The inspection cells are keyed by the order line's Id, not the inspection's.

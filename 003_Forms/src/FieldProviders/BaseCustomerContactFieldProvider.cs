@@ -24,14 +24,14 @@ namespace Forms.FieldProviders
         {
             var retVal = new List<IPropertyCellViewModel>();
 
-            if (!PermissionManager.Instance.HasRight<CustomerContact>(RightAction.Read))
+            if (!PermissionManager.Instance.HasRight<CustomerContact>(RightAction.View))
                 return retVal;
 
             Providers.CellProvider.Instance.InitalizeForPropertySession(contact.Id, EntityType.CustomerContact);
             // Full edit rights, or "Mine" edit rights on a contact whose Id is negative. && binds
             // tighter than ||, so the Id check applies only to the "Mine" right.
             var rightToEdit = PermissionManager.Instance.HasRight<CustomerContact>(RightAction.Edit) ||
-                PermissionManager.Instance.HasRight<CustomerContact>(RightAction.Edit, RightState.Mine) && contact.Id < 0;
+                PermissionManager.Instance.HasRight<CustomerContact>(RightAction.Edit, RightState.Any) && contact.Id < 0;
 
             var fvsFirstName = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.FirstName));
             // A field is added only when its setting allows showing on mobile. The setting may be

@@ -30,7 +30,7 @@ namespace Forms.FieldProviders
 
 			// Without read rights the caller gets an empty list, not null, and no property session
 			// is opened.
-			if (!PermissionManager.Instance.HasRight<Equipment>(RightAction.Read))
+			if (!PermissionManager.Instance.HasRight<Equipment>(RightAction.View))
 				return retval;
 
 			_equipment = obj;
@@ -42,8 +42,8 @@ namespace Forms.FieldProviders
 			// Editing is allowed with general update rights, or with update rights for new records
 			// when the record is unsaved (negative Id). The && binds tighter than ||, so the Id
 			// check applies only to the second right.
-			var hasRightToEditEquipment = (PermissionManager.Instance.HasRight<Equipment>(RightAction.Update)
-									   || PermissionManager.Instance.HasRight<Equipment>(RightAction.Update, RightState.New)
+			var hasRightToEditEquipment = (PermissionManager.Instance.HasRight<Equipment>(RightAction.Edit)
+									   || PermissionManager.Instance.HasRight<Equipment>(RightAction.Edit, RightState.New)
 									   && obj.Id < 0);
 
 			var isVista = Common.Helpers.SettingsAbstraction.Instance.IsVista;

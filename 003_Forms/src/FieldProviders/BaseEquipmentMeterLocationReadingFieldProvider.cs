@@ -20,7 +20,7 @@ namespace Forms.FieldProviders
             var retval = new List<IPropertyCellViewModel>();
 		    // Access is checked against EquipmentMeterReading rights rather than a separate right
 		    // for location readings.
-		    if (!PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Read))
+		    if (!PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.View))
 			    return retval;
 
             // initialize property binding session
@@ -28,8 +28,8 @@ namespace Forms.FieldProviders
 
 			// The unsaved-record check (negative Id) applies only to update rights for new
 			// records, because && binds before ||.
-			var hasRightToEditEquipmentMeterReading = PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Update) ||
-									   PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Update, RightState.New) &&
+			var hasRightToEditEquipmentMeterReading = PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Edit) ||
+									   PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Edit, RightState.New) &&
 									   obj.Id < 0;
 
             var dateMeterReadFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeterLocationReading) && x.FieldName == nameof(EquipmentMeterLocationReading.DateMeterRead));

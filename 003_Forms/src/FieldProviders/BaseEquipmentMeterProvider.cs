@@ -25,15 +25,15 @@ namespace Forms.FieldProviders
         {
             var retval = new List<IPropertyCellViewModel>();
             // Without read rights the caller gets an empty list and no property session is opened.
-            if (!PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Read))
+            if (!PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.View))
                 return retval;
 
             CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(EquipmentMeter));
 
             // The && binds before ||, so the unsaved-record check (negative Id) applies only to
             // update rights for new records.
-            var hasRightToEditEquipmentMeter = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Update) ||
-									   PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Update, RightState.New) &&
+            var hasRightToEditEquipmentMeter = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Edit) ||
+									   PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Edit, RightState.New) &&
 									   obj.Id < 0;
 
             // A null settings list gives a null setting here, and each field then falls back to

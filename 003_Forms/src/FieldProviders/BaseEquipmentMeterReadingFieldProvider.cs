@@ -26,13 +26,13 @@ namespace Forms.FieldProviders
 
             // Without view rights no cells are built and an empty list is returned; the property
             // session is not opened in that case.
-            if (!PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.View, RightState.All))
+            if (!PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.View, RightState.Any))
                 return list;
             CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(EquipmentMeterReading));
             // Editing is allowed with full edit rights, or with edit-new rights only while the
             // record is unsaved (negative Id).
             var hasRightToEditInspection =
-                PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Edit, RightState.All) ||
+                PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Edit, RightState.Any) ||
                 PermissionManager.Instance.HasRight<EquipmentMeterReading>(RightAction.Edit, RightState.New) &&
                 obj.Id < 0;
 

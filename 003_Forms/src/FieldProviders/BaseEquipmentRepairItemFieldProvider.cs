@@ -65,7 +65,7 @@ namespace Forms.FieldProviders
 			IPropertyCellViewModel serialField = null;
 			// The serial field needs Equipment read rights on mobile as well as a visible FVS.
 			// Otherwise null is returned and no query is run.
-			if (PermissionManager.Instance.HasRight<Equipment>(RightAction.Read, RightState.Mobile)
+			if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.Any)
 			&& serialFVS.GetShowOnMobile(defaultFVSShow))
 			{
 				// Get the serial number model
@@ -152,7 +152,7 @@ namespace Forms.FieldProviders
 			, string key = null, Action providerInitalize = null, Action providerReset = null, bool defaultFVSShow = true)
 		{
 			IPropertyCellViewModel slaField = null;
-			if (PermissionManager.Instance.HasRight<Equipment>(RightAction.Read, RightState.Mobile)
+			if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.Any)
 			&& slaFVS.GetShowOnMobile(defaultFVSShow))
 			{
 				// providerInitalize and providerReset run only when the field is shown, and they

@@ -58,7 +58,7 @@ namespace Forms.FieldProviders
 
             // Without inspection view rights an empty list is returned before any session is
             // opened.
-            if (!PermissionManager.Instance.HasRight<Inspection>(RightAction.View, RightState.All))
+            if (!PermissionManager.Instance.HasRight<Inspection>(RightAction.View, RightState.Any))
                 return retval;
             CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderLine));
 
@@ -85,7 +85,7 @@ namespace Forms.FieldProviders
             _currentStatus = lineStatuses?.FirstOrDefault(x => x.Id == obj.OrderLineStatusId);
 
             var hasRightToEditInspection = allowEditWithRights &&
-                (PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, RightState.All) ||
+                (PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, RightState.Any) ||
                  PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, RightState.New) && obj.Id < 0);
 
             // InspectionName
@@ -159,10 +159,10 @@ namespace Forms.FieldProviders
 
             // Price and cost cells appear only with the separate PRICING view right; editing
             // follows the same all/new rule.
-            if (PermissionManager.Instance.HasRight<Inspection>(RightAction.View, "PRICING", RightState.All))
+            if (PermissionManager.Instance.HasRight<Inspection>(RightAction.View, "PRICING", RightState.Any))
             {
                 var hasRightToEditInspectionUnitPriceCost =
-                    PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.All) ||
+                    PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.Any) ||
                     PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.New) &&
                     obj.Id < 0;
                 retval.Add(await base.CreateUnitPriceField(visibilitySettings, 50, hasRightToEditInspectionUnitPriceCost,

@@ -24,7 +24,7 @@ namespace Forms.FieldProviders
       List<IPropertyCellViewModel> retval = new List<IPropertyCellViewModel>();
 
       // Without inventory read rights no cells are returned at all, not even the description.
-      if(!PermissionManager.Instance.HasRight<Inventory>(RightAction.Read))
+      if(!PermissionManager.Instance.HasRight<Inventory>(RightAction.View))
         return retval;
 
       // The property session is opened here and reset before returning, so the early return above
@@ -32,7 +32,7 @@ namespace Forms.FieldProviders
       CellProvider.Instance.InitalizeForPropertySession(obj.Id, "OrderLine");
 
       // Custom edit rights apply only to lines with a negative Id, treated here as not yet saved.
-      bool hasRightToEditInventory = allowEditWithRights && (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit) || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, RightState.Custom) && obj.Id < 0));
+      bool hasRightToEditInventory = allowEditWithRights && (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit) || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, RightState.Any) && obj.Id < 0));
 
       retval.Add(await CreateDescriptionField(visibilitySettings, 10, hasRightToEditInventory, obj.Description, null, LLR.Instance.MobileOrderLineInventoryDescriptionKey, true));
 
@@ -59,9 +59,9 @@ namespace Forms.FieldProviders
 
       // Price and cost cells appear only with the PRICING read right, and their edit check ignores
       // allowEditWithRights.
-      if(PermissionManager.Instance.HasRight<Inventory>(RightAction.Read, "PRICING"))
+      if(PermissionManager.Instance.HasRight<Inventory>(RightAction.View, "PRICING"))
       {
-        bool hasRightToEditInventoryUnitPriceCost = PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING") || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING", RightState.Custom) && obj.Id < 0);
+        bool hasRightToEditInventoryUnitPriceCost = PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING") || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING", RightState.Any) && obj.Id < 0);
 
         retval.Add(await CreateUnitPriceField(visibilitySettings, 91, hasRightToEditInventoryUnitPriceCost, obj.UnitPrice));
 

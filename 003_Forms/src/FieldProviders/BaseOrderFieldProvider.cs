@@ -24,8 +24,8 @@ namespace Forms.FieldProviders
 
 			// Without view rights on both closed and non-closed orders, or with no order, the
 			// result is an empty list rather than null.
-			if (!PermissionManager.Instance.HasRight<Order>(RightAction.View, RightState.NonClosed
-				| RightState.Closed) || obj == null)
+			if (!PermissionManager.Instance.HasRight<Order>(RightAction.View, (RightState.New | RightState.InProgress)
+				| RightState.Completed) || obj == null)
 			{
 				return retval;
 			}
@@ -36,9 +36,9 @@ namespace Forms.FieldProviders
 			var isNewOrder = obj.Id < 0;
 			// Open-state update rights only count for a new order; existing orders need update
 			// rights on both closed and non-closed states.
-			var hasRightToEditOrder = PermissionManager.Instance.HasRight<Order>(RightAction.Update,
-					RightState.NonClosed | RightState.Closed)
-				|| (PermissionManager.Instance.HasRight<Order>(RightAction.Update, RightState.Open) && isNewOrder);
+			var hasRightToEditOrder = PermissionManager.Instance.HasRight<Order>(RightAction.Edit,
+					(RightState.New | RightState.InProgress) | RightState.Completed)
+				|| (PermissionManager.Instance.HasRight<Order>(RightAction.Edit, (RightState.New | RightState.InProgress)) && isNewOrder);
 
 			if (obj.Customer != null)
 			{

@@ -146,8 +146,8 @@ namespace Forms.FieldProviders
         {
             // Editing is allowed with the All right on any line, or with the New right only on
             // unsaved lines, which carry negative ids; preEditConditional false always denies.
-            return preEditConditional && (PermissionManager.Instance.HasRight<TModel>(RightAction.EditControl, "ORDER_LINE_STATUS", RightState.All)
-                        || PermissionManager.Instance.HasRight<TModel>(RightAction.EditControl, "ORDER_LINE_STATUS", RightState.New) && orderLineId < 0);
+            return preEditConditional && (PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "ORDER_LINE_STATUS", RightState.Any)
+                        || PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "ORDER_LINE_STATUS", RightState.New) && orderLineId < 0);
         }
 
         protected Task<IPropertyCellViewModel> CreateStatusField<T>(FieldVisibilitySettings orderLineStatusFVS, int sortOrder, bool hasRightToEdit, int? statusId,
@@ -174,7 +174,7 @@ namespace Forms.FieldProviders
         {
             // Returns null when the user cannot read statuses or the field is hidden; callers must
             // skip null cells.
-            if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.DisplayRead, RightState.All) && orderLineStatusFVS.GetShowOnMobile(defaultFVSShow))
+            if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.View, RightState.Any) && orderLineStatusFVS.GetShowOnMobile(defaultFVSShow))
             {
                 var lineStatuses = await GetLineStatuses(lineType);
 
@@ -212,8 +212,8 @@ namespace Forms.FieldProviders
             // Unlike status, both the All and New rights require a negative id here, so the
             // segment can only ever be picked on an unsaved line.
             return preEditConditional && 
-                        (PermissionManager.Instance.HasRight<TModel>(RightAction.EditControl, "ORDER_SEGMENT", RightState.All) && orderLineId < 0
-                        || PermissionManager.Instance.HasRight<TModel>(RightAction.EditControl, "ORDER_SEGMENT", RightState.New) && orderLineId < 0);
+                        (PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "ORDER_SEGMENT", RightState.Any) && orderLineId < 0
+                        || PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "ORDER_SEGMENT", RightState.New) && orderLineId < 0);
         }
 
         protected Task<IPropertyCellViewModel> CreateSegmentField(IEnumerable<FieldVisibilitySettings> visibilitySettings, int sortOrder, bool hasRightToEdit,
@@ -225,7 +225,7 @@ namespace Forms.FieldProviders
         protected async Task<IPropertyCellViewModel> CreateSegmentField(FieldVisibilitySettings segmentFVS, int sortOrder, bool hasRightToEdit,
             int orderId, int? orderSegmentId, bool defaultFVSShow = true)
         {
-            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.DisplayRead, RightState.All) && segmentFVS.GetShowOnMobile(defaultFVSShow))
+            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Any) && segmentFVS.GetShowOnMobile(defaultFVSShow))
             {
                 if (hasRightToEdit && segmentFVS.GetEditableOnMobile())
                 {

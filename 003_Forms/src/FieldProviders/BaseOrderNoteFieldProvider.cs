@@ -20,7 +20,7 @@ namespace Forms.FieldProviders
             var viewmodels = new List<IPropertyCellViewModel>();
             // Returns an empty list when the user lacks the view-all right or the note is null;
             // nothing is initialised or reset then.
-            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.View, RightState.All) && obj != null)
+            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.View, RightState.Any) && obj != null)
             {
                 CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderNote));
                 bool canEdit;
@@ -29,7 +29,7 @@ namespace Forms.FieldProviders
                 if (!isRichTextNoteType
                     && createdUser != null
                     && RENTADEXService.Instance.LoggedInUserId == createdUser.UserId
-                    && (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.All) || (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.Self) && obj.Id < 0)))
+                    && (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Edit, RightState.Any) && obj.Id < 0)))
                     canEdit = true;
                 else
                     canEdit = false;

@@ -44,8 +44,8 @@ namespace Forms.FieldProviders
 
         protected bool CanEditRepairItemPicker<TModel>(int orderLineId, bool preEditConditional = true) where TModel : class, ISQLiteModel
         {
-            return preEditConditional && (PermissionManager.Instance.HasRight<TModel>(RightAction.Modify, "REPAIR_ITEM", RightState.Edit | RightState.Create | RightState.View) ||
-               (PermissionManager.Instance.HasRight<TModel>(RightAction.Modify, "REPAIR_ITEM", RightState.Create) && orderLineId < 0));
+            return preEditConditional && (PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "REPAIR_ITEM", RightState.InProgress | RightState.New | RightState.Any) ||
+               (PermissionManager.Instance.HasRight<TModel>(RightAction.Edit, "REPAIR_ITEM", RightState.New) && orderLineId < 0));
         }
 
         protected Task<IPropertyCellViewModel> CreateRepairItemField<TModel>(System.Collections.Generic.IEnumerable<FieldVisibilitySettings> visibilitySettings, int sortOrder, bool hasRightToEdit, int orderId, int parentReferenceId, int? repairItemId, Action<IPropertyCellViewModel> initalizeFunction = null, bool defaultFVSShow = true, bool forSegment = false) where TModel : class, ISQLiteModel
@@ -66,7 +66,7 @@ namespace Forms.FieldProviders
                 return string.Empty;
             }
 
-            if (PermissionManager.Instance.HasRight<RepairItem>(RightAction.View, RightState.Edit | RightState.Create | RightState.View) && repairItemFVS.GetShowOnMobile(defaultFVSShow))
+            if (PermissionManager.Instance.HasRight<RepairItem>(RightAction.View, RightState.InProgress | RightState.New | RightState.Any) && repairItemFVS.GetShowOnMobile(defaultFVSShow))
             {
                 var additionalWhereForVm = GetRepairItemPickerItemsResult();
                 int? equipmentId = null;

@@ -45,7 +45,7 @@ namespace Forms.FieldProviders
 			var cellViewModels = new List<IPropertyCellViewModel>();
 
 			// Without the read right, an empty list is returned and no field is built.
-			if (!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Read))
+			if (!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View))
 				return cellViewModels;
 
 			Coms.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderSegment));
@@ -57,7 +57,7 @@ namespace Forms.FieldProviders
 
 			// Editing needs allowEditWithRights and either the general update right, or the update
 			// right for new records when the segment has no positive Id yet.
-			var canEdit = allowEditWithRights && (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Update) || (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Update, RightState.New) && isOrderSegmentNew));
+			var canEdit = allowEditWithRights && (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Edit) || (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Edit, RightState.New) && isOrderSegmentNew));
 
 			var segmentNumber = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(OrderSegment) && x.FieldName == nameof(OrderSegment.SegmentNumber));
 			if (segmentNumber.GetShowOnMobile(true))

@@ -39,7 +39,7 @@ namespace Forms.FieldProviders
 
             // Without mobile view rights on segment tasks, the caller gets an empty list rather
             // than null.
-            if (!PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.View, RightState.Mobile))
+            if (!PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.View, RightState.Any))
             {
                 return retVal;
             }
@@ -53,7 +53,7 @@ namespace Forms.FieldProviders
             // new-item edit rights on an unsaved task (negative Id).
             bool hasRightToEdit = statusAllowsEditing &&
                 (
-                   PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Edit, RightState.Mobile)
+                   PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Edit, RightState.Any)
                    ||
                    (
                       PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Edit, RightState.New)
@@ -99,7 +99,7 @@ namespace Forms.FieldProviders
         )
         {
             // The default decides visibility when no settings row exists.
-            if (!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Mobile) || !segmentFVS.GetShowOnMobile(defaultFVSShow))
+            if (!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Any) || !segmentFVS.GetShowOnMobile(defaultFVSShow))
                 return null;
 
             // The picker lists open segments of the order, and warns when the current segment is

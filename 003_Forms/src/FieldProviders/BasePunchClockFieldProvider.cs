@@ -32,7 +32,7 @@ namespace Forms.FieldProviders
 
             // Without the Get right the form is empty, and no property session is opened, so there
             // is nothing to reset.
-            if (!PermissionManager.Instance.HasRight<PunchClock>(RightAction.Get))
+            if (!PermissionManager.Instance.HasRight<PunchClock>(RightAction.View))
             {
                 return retval;
             }
@@ -147,7 +147,7 @@ namespace Forms.FieldProviders
 
             // The craft and labor class fields exist only for the ERP variant, and only when the
             // user can see them.
-            if (SettingsAbstraction.Instance.IsVista && PermissionManager.Instance.HasRight<PunchClock>(RightAction.Get, "CRAFT_AND_LABOR_CLASS"))
+            if (SettingsAbstraction.Instance.IsVista && PermissionManager.Instance.HasRight<PunchClock>(RightAction.View, "CRAFT_AND_LABOR_CLASS"))
             {
                 var hasRightToEditCraftAndLaborClass = allowEditWithRights && (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, "CRAFT_AND_LABOR_CLASS") || (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, "CRAFT_AND_LABOR_CLASS", RightState.New) && !pc.TimerStopped));
                 var craftFVS = GetCraftIdFVS(visibilitySettings);

@@ -24,7 +24,7 @@ namespace Forms.FieldProviders
         public virtual async Task<IEnumerable<IPropertyCellViewModel>> GetCellViewModels(PurchaseOrderItem obj, int orderId, List<FieldVisibilitySettings> fieldVisibilitySettings, bool allowEditWithRights)
         {
             var retval = new List<IPropertyCellViewModel>();
-            if (!PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Read, RightState.Normal | RightState.Mobile))
+            if (!PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.View, RightState.Any))
                 return retval;
 
             // Opens a property session for this item that stays open while every cell is built. It
@@ -36,8 +36,8 @@ namespace Forms.FieldProviders
             var hasRightToEditPurchaseOrderItem =
             obj.PurchaseOrder.Completed != true
             && (
-                PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Update, RightState.Normal | RightState.Mobile) ||
-                PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Update, RightState.Open)
+                PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, RightState.Any) ||
+                PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, (RightState.New | RightState.InProgress))
                     && obj.Id < 0
                 );
 
@@ -139,7 +139,7 @@ namespace Forms.FieldProviders
         {
             // The segment appears only with read rights on segments. When no visibility setting
             // exists, defaultFVSShow decides whether it shows.
-            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Read, RightState.Normal | RightState.Mobile) && segmentFVS.GetShowOnMobile(defaultFVSShow))
+            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Any) && segmentFVS.GetShowOnMobile(defaultFVSShow))
             {
                 // Only an editable cell loads the open segments for the order, and the current
                 // segment is passed in as well.

@@ -33,7 +33,7 @@ namespace Forms.FieldProviders
 
 			// Without read rights on repair items, an empty list is returned and no property
 			// session is started.
-			if (!PermissionManager.Instance.HasRight<RepairItem>(RightAction.Read, RightState.All))
+			if (!PermissionManager.Instance.HasRight<RepairItem>(RightAction.View, RightState.Any))
 				return retval;
 
 			// Cells built with no initializer or reset bind to the repair item, so the session has
@@ -54,8 +54,8 @@ namespace Forms.FieldProviders
 			// Full update rights allow editing any record. Mobile-only rights allow it only for a
 			// record created on the device, which has a negative Id (the repair item's Id here,
 			// even for equipment rights).
-			var hasRightToEditEquipment = PermissionManager.Instance.HasRight<Equipment>(RightAction.Update, RightState.All) || (PermissionManager.Instance.HasRight<Equipment>(RightAction.Update, RightState.Mobile) && obj.Id < 0);
-			var hasRightToEditRepairItem = PermissionManager.Instance.HasRight<RepairItem>(RightAction.Update, RightState.All) || (PermissionManager.Instance.HasRight<RepairItem>(RightAction.Update, RightState.Mobile) && obj.Id < 0);
+			var hasRightToEditEquipment = PermissionManager.Instance.HasRight<Equipment>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<Equipment>(RightAction.Edit, RightState.Any) && obj.Id < 0);
+			var hasRightToEditRepairItem = PermissionManager.Instance.HasRight<RepairItem>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<RepairItem>(RightAction.Edit, RightState.Any) && obj.Id < 0);
 			// A negative EquipmentId means the equipment was created on the device and has not
 			// synced yet. Such equipment gets its own warranty and extended-period fields below.
 			var isNewEquipment = obj.EquipmentId < 0;

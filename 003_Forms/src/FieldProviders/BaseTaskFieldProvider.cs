@@ -30,7 +30,7 @@ namespace Forms.FieldProviders
 
             // Without read rights on tasks the list comes back empty and no property session is
             // opened.
-            if (!PermissionManager.Instance.HasRight<Task>(RightAction.Read))
+            if (!PermissionManager.Instance.HasRight<Task>(RightAction.View))
             {
                 return retval;
             }
@@ -42,8 +42,8 @@ namespace Forms.FieldProviders
             // A negative id marks a line not yet saved, which the "new" update right also covers.
             bool hasRightToEditTask =
                 allowEditWithRights &&
-                (PermissionManager.Instance.HasRight<Task>(RightAction.Update) ||
-                    (PermissionManager.Instance.HasRight<Task>(RightAction.Update, RightState.New) && obj.Id < 0));
+                (PermissionManager.Instance.HasRight<Task>(RightAction.Edit) ||
+                    (PermissionManager.Instance.HasRight<Task>(RightAction.Edit, RightState.New) && obj.Id < 0));
 
             retval.Add(await CreateDescriptionField(visibilitySettings, 10, hasRightToEditTask, obj.Description, 1000));
 
@@ -55,11 +55,11 @@ namespace Forms.FieldProviders
 
             // Price and cost appear only with the pricing read right, and they have their own edit
             // rule, apart from the general task edit right.
-            if (PermissionManager.Instance.HasRight<Task>(RightAction.Read, "PRICING"))
+            if (PermissionManager.Instance.HasRight<Task>(RightAction.View, "PRICING"))
             {
                 bool hasRightToEditTaskUnitPriceCost =
-                    PermissionManager.Instance.HasRight<Task>(RightAction.Update, "PRICING") ||
-                    (PermissionManager.Instance.HasRight<Task>(RightAction.Update, "PRICING", RightState.New) && obj.Id < 0);
+                    PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING") ||
+                    (PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING", RightState.New) && obj.Id < 0);
 
                 retval.Add(await CreateUnitPriceField(visibilitySettings, 51, hasRightToEditTaskUnitPriceCost, obj.UnitPrice));
                 retval.Add(await CreateUnitCostField(visibilitySettings, 52, hasRightToEditTaskUnitPriceCost, obj.UnitCost));

@@ -41,12 +41,12 @@ namespace Forms.FieldProviders
         {
             var retval = new List<IPropertyCellViewModel>();
 
-            if (!PermissionManager.Instance.HasRight<CallNote>(RightAction.Read))
+            if (!PermissionManager.Instance.HasRight<CallNote>(RightAction.View))
                 return retval;
 
             // A negative Id marks an unsaved note, where update-on-new rights are enough.
-            var hasRightToEditCallNote = PermissionManager.Instance.HasRight<CallNote>(RightAction.Update) ||
-                                         (PermissionManager.Instance.HasRight<CallNote>(RightAction.Update, RightState.New) && obj.Id < 0);
+            var hasRightToEditCallNote = PermissionManager.Instance.HasRight<CallNote>(RightAction.Edit) ||
+                                         (PermissionManager.Instance.HasRight<CallNote>(RightAction.Edit, RightState.New) && obj.Id < 0);
 
 
             var noteTypes = await CDB.GetAllCodesForListAsync<NoteType>();

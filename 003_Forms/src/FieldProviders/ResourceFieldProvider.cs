@@ -44,14 +44,14 @@ namespace Forms.FieldProviders
 		{
 			var retval = new List<IPropertyCellViewModel>();
 
-			if (!PermissionManager.Instance.HasRight<Resource>(RightAction.Read, RightState.All))
+			if (!PermissionManager.Instance.HasRight<Resource>(RightAction.View, RightState.Any))
 				return retval;
 
 			CellProvider.Instance.InitalizeForPropertySession(obj.Id, typeof(OrderLine).Name);
 
 			// Every edit right here also depends on allowEditWithRights from the caller.
 			// Mobile-only update rights apply only to lines created on the device (negative Id).
-			var hasRightToEditResource = allowEditWithRights && (PermissionManager.Instance.HasRight<Resource>(RightAction.Update, RightState.All) || (PermissionManager.Instance.HasRight<Resource>(RightAction.Update, RightState.Mobile) && obj.Id < 0));
+			var hasRightToEditResource = allowEditWithRights && (PermissionManager.Instance.HasRight<Resource>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<Resource>(RightAction.Edit, RightState.Any) && obj.Id < 0));
 
 			
 			retval.Add(await CreateDescriptionField(visibilitySettings, 10, false, obj.Description, 250, default(string), true));

@@ -650,7 +650,7 @@ namespace Forms.Helpers
 		/// </summary>
 		private static async Task DisplayChecklists(List<OrderLine> lines)
 		{
-			if (!PermissionManager.Instance.HasRight(RightAction.View, nameof(Checklist), RightState.Update)) return;
+			if (!PermissionManager.Instance.HasRight(RightAction.View, nameof(Checklist), RightState.InProgress)) return;
 
 			var useableLines = lines.Count(ol => ol.InspectionId != null);
 			if (useableLines == 1)
@@ -1325,7 +1325,7 @@ namespace Forms.Helpers
 				var equipment = await CreateEquipment(orderId, inventoryId, parentEqipmentId).ConfigureAwait(false);
 				await Database.DM.CDB.InsertAsync(equipment).ConfigureAwait(false);
 
-				if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.Update))
+				if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.InProgress))
 				{
 					await FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(new EquipmentViewModel(equipment.Id, showSave: true, showMakeRepairItemButton: showMakeRepairItemButton))).ConfigureAwait(false);
 				}
@@ -1854,7 +1854,7 @@ namespace Forms.Helpers
 			await Database.DM.CDB.InsertAsync(po).ConfigureAwait(false);
 
 
-			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.Update))
+			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.InProgress))
 			{
 				await
 						FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(new PurchaseOrderViewModel(po.Id)))
@@ -2037,7 +2037,7 @@ namespace Forms.Helpers
 			{
 				// On VISTA, prompts for a modifier and call type unless this is the default new
 				// segment and the user lacks segment manage rights.
-				if(!defaultNewOrderSegment || PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Manage, RightState.Update))
+				if(!defaultNewOrderSegment || PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Edit, RightState.InProgress))
 				{
 					var vci = DependencyManager.GetService<IVistaCompanyFinder>();
 					var smCo = vci.GetSMCo();

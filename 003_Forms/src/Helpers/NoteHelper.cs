@@ -250,7 +250,7 @@ namespace Forms.Helpers
         public async Task OpenOrderNoteViewModelAsync(int id)
         {
             // Without the read right, nothing opens and no message is shown.
-            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Read))
+            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.View))
             {
                 var ovm = new OrderNoteViewModel(id, _repository);
                 await FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(ovm));

@@ -327,7 +327,7 @@ namespace Forms.Helpers
                 // PingForOrderTotal later copies it onto the payment.
                 ServiceProHttpClient.GroupCorrelationId = guid.ToString();
                 AttachmentNewEntitySendingComponent.ContinueBackgroundSync = false;
-                PricingRequestOrderSyncChain pricingRequestOrderSyncChain = new PricingRequestOrderSyncChain(orderId ?? ViewModelCache.Instance.OrderId, SyncChainIdentifier.CalculateOrder);
+                PricingRequestOrderSyncChain pricingRequestOrderSyncChain = new PricingRequestOrderSyncChain(orderId ?? ViewModelCache.Instance.OrderId, SyncChainIdentifier.PricingRequestOrder);
                 // Orders with an id of zero or less go through SyncNewOrder first. Its id replaces
                 // orderId before the pricing components run and before the endpoint is built
                 // below.

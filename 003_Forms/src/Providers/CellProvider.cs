@@ -201,7 +201,7 @@ namespace Forms.Providers
         private string GetPricingString(double price, string target = null)
         {
             var returnString = string.Empty;
-            if (AllowPricingInfoToBeDisplayed && Permissions.HasRight(RightAction.None, target: target) && price > 0)
+            if (AllowPricingInfoToBeDisplayed && Permissions.HasRight(RightAction.All, target: target) && price > 0)
             {
                 // This uses the current culture's currency format; for example, 200 renders as
                 // "$200.00" under en-US.
@@ -258,7 +258,7 @@ namespace Forms.Providers
             // Inventory and serial numbers are joined with ": ", and blanks are skipped. Without
             // the repair-item right, or with the serial display setting off, the result is empty.
             var repairItemInfo = new List<string> { line?.RepairItem?.InventoryNumber, line?.RepairItem?.SerialNumber };
-            if (!Permissions.HasRight<RepairItem>(RightAction.None) || !SettingsAbstraction.Instance.MobileDisplayRepairItemSerialNumberOnOrderlineCell)
+            if (!Permissions.HasRight<RepairItem>(RightAction.All) || !SettingsAbstraction.Instance.MobileDisplayRepairItemSerialNumberOnOrderlineCell)
             {
                 return string.Empty;
             }
@@ -429,7 +429,7 @@ namespace Forms.Providers
             // Deleting requires that the line's segment still allows edits. A full Delete right is
             // then enough. The Insert-state right only covers order lines with negative ids, which
             // the rights checks throughout this class treat as not yet saved.
-            cell.CanDelete = actualTime?.OrderLine?.OrderSegment?.CanEditAndAddOrderLines() == true && (Permissions.HasRight<ActualTime>(RightAction.Delete) || (Permissions.HasRight<ActualTime>(RightAction.Delete, RightState.Insert) && actualTime?.OrderLine?.Id < 0));
+            cell.CanDelete = actualTime?.OrderLine?.OrderSegment?.CanEditAndAddOrderLines() == true && (Permissions.HasRight<ActualTime>(RightAction.Delete) || (Permissions.HasRight<ActualTime>(RightAction.Delete, RightState.New) && actualTime?.OrderLine?.Id < 0));
             // The setting for many actual times per tech line decides whether deleting removes the
             // whole labour order line or just this one entry.
             cell.DeleteTask = !Config.AllowManyActualTimesPerTechLine ? new Func<ICellViewModel, Task>(ItemDeletionHelper.Instance.DeleteActualTimeOrderLine) : new Func<ICellViewModel, Task>(ItemDeletionHelper.Instance.DeleteSingleActualTimeOrderLine);
@@ -554,7 +554,7 @@ namespace Forms.Providers
             // This reassignment overrides the true set above. Deleting an item depends on the
             // purchase order not being completed and on the Update right, not a Delete right.
             // Completed must have a value here.
-            ecvm.CanDelete = !POItem.PurchaseOrder.Completed.Value && Common.Helpers.PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Update);
+            ecvm.CanDelete = !POItem.PurchaseOrder.Completed.Value && Common.Helpers.PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit);
             ecvm.DeleteTask = ItemDeletionHelper.Instance.DeletePurchaseOrderItem;
 
             if (await IsRequiredPurchaseOrderItemDataMissing(POItem.InventoryId, POItem.UnitOfMeasureId, POItem.OrderSegmentId))
@@ -604,7 +604,7 @@ namespace Forms.Providers
         public async Task<EntityCellViewModel> GetGeneralLaborCellViewModel(ActualTime actualTime, bool shouldDisplayAssociatedItem, bool shouldDisplayInTitle, bool displayOrderLineQuantity, bool useMultiDelete, bool displayActualTimeServiceTechName = false, string target = null)
         {
             LaborCellViewModel cell = new LaborCellViewModel(actualTime, AppSettings, false, shouldDisplayAssociatedItem, shouldDisplayInTitle, displayOrderLineQuantity, displayActualTimeServiceTechName);
-            cell.CanDelete = actualTime?.OrderLine?.OrderSegment?.CanEditAndAddOrderLines() == true && (Permissions.HasRight<ActualTime>(RightAction.Delete, target: target) || (Permissions.HasRight<ActualTime>(RightAction.Delete, target, RightState.Insert) && actualTime?.OrderLine?.Id < 0));
+            cell.CanDelete = actualTime?.OrderLine?.OrderSegment?.CanEditAndAddOrderLines() == true && (Permissions.HasRight<ActualTime>(RightAction.Delete, target: target) || (Permissions.HasRight<ActualTime>(RightAction.Delete, target, RightState.New) && actualTime?.OrderLine?.Id < 0));
             // When required data is missing, the cell returns early. It then has no delete task,
             // pricing line, status text or summary colouring.
             if (await IsRequiredLaborOrderLineDataMissing(actualTime))
@@ -638,7 +638,7 @@ namespace Forms.Providers
                 cell.LineThree = GetActualTimeOrderLinePricing(actualTime, target);
             }
 
-            if (Permissions.HasRight<OrderLineStatus>(RightAction.None))
+            if (Permissions.HasRight<OrderLineStatus>(RightAction.All))
             {
                 AppendToLastLine(cell, actualTime.OrderLine.OrderLineStatus?.Value);
             }
@@ -660,7 +660,7 @@ namespace Forms.Providers
         public EntityCellViewModel GetPaymentPreviewServiceTechLineCellViewModel(OrderLine orderLine)
         {
             var retStringArr = new List<string>();
-            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.None))
+            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.All))
             {
                 var segNumberString = SettingsAbstraction.Instance.IsVista && orderLine?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : orderLine?.OrderSegment?.SegmentNumber;
                 if (!string.IsNullOrEmpty(segNumberString))
@@ -695,7 +695,7 @@ namespace Forms.Providers
                 if (orderLine.OrderSegment.CanEditAndAddOrderLines() && ilcvm.CanDelete)
                 {
                     if (PermissionManager.Instance.HasRight<Inspection>(RightAction.Delete, target, checkAnyTarget) ||
-                        PermissionManager.Instance.HasRight<Inspection>(RightAction.Delete, target, checkAnyTarget, RightState.Insert) && orderLine.Id < 0) // only rights-free new insections should have the ability to delete rights-free orderlines
+                        PermissionManager.Instance.HasRight<Inspection>(RightAction.Delete, target, checkAnyTarget, RightState.New) && orderLine.Id < 0) // only rights-free new insections should have the ability to delete rights-free orderlines
                     {
                         ilcvm.DeleteTask = ItemDeletionHelper.Instance.DeleteInspectionOrderLine;
                         ilcvm.CanDelete = true;
@@ -717,7 +717,7 @@ namespace Forms.Providers
                     ilcvm.LineFive = GetOrderLinePricing(orderLine, target);
                 }
 
-                if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.None))
+                if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.All))
                 {
                     AppendToLastLine(ilcvm, orderLine.OrderLineStatus?.Value);
                 }
@@ -1009,7 +1009,7 @@ namespace Forms.Providers
                 line2.Add(orderLine.CreatedDateTime.ToString("MMM dd"));
             }
 
-            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.None) && orderLine.OrderSegment != null)
+            if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.All) && orderLine.OrderSegment != null)
             {
                 // The segment reference reads "segment.line". A line without a number shows "NEW".
                 line2.Add($"{Common.Helpers.LLR.Instance.Segment}{": "}{(SettingsAbstraction.Instance.IsVista && orderLine?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : orderLine.OrderSegment.SegmentNumber)}" + "." + $"{orderLine.LineNumber?.ToString() ?? "NEW"}");
@@ -1032,7 +1032,7 @@ namespace Forms.Providers
             // right the colour is blue. Otherwise the status colour is used, falling back to blue.
             var strippedDownColor = !orderLine.ArePropertiesValid()
                                         ? SettingsAbstraction.Instance.MobileIncompleteCellColor
-                                        : !PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.None)
+                                        : !PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.All)
                                             ? ((Color)MobileApp.CurrentApp.Resources["ServiceProBlue"]).ToHex()
                                             : orderLine?.OrderLineStatus?.Color ?? ((Color)MobileApp.CurrentApp.Resources["ServiceProBlue"]).ToHex();
 
@@ -1064,7 +1064,7 @@ namespace Forms.Providers
             };
             cell.SetTitle(item1);
 
-            if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.None))
+            if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.All))
             {
                 AppendToLastLine(cell, orderLine.OrderLineStatus?.Value);
             }
@@ -1079,7 +1079,7 @@ namespace Forms.Providers
             // it, and nothing has shipped yet. Any shipped quantity blocks deletion.
             cell.CanDelete = orderLine.OrderSegment.CanEditAndAddOrderLines() && // status must allow edit
                 (PermissionManager.Instance.HasRight<Inventory>(RightAction.Delete, target) ||
-                    (PermissionManager.Instance.HasRight<Inventory>(RightAction.Delete, target, RightState.Insert) && orderLine.Id < 0)) &&
+                    (PermissionManager.Instance.HasRight<Inventory>(RightAction.Delete, target, RightState.New) && orderLine.Id < 0)) &&
                 orderLine.QuantityShipped.GetValueOrDefault() == 0;
             if (cell.CanDelete)
             {
@@ -1146,13 +1146,13 @@ namespace Forms.Providers
                  // A stopped clock is deletable only while its segment still allows edits. A
                  // running or unstarted clock skips that segment check. The Insert-state right
                  // alone only permits deleting a clock that is not stopped.
-                 pccvm.CanDelete = ((pc.TimerStopped && pc.OrderSegment.CanEditAndAddOrderLines()) || !pc.TimerStopped) && (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Delete) || (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Delete, RightState.Insert) && !pc.TimerStopped));
+                 pccvm.CanDelete = ((pc.TimerStopped && pc.OrderSegment.CanEditAndAddOrderLines()) || !pc.TimerStopped) && (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Delete) || (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Delete, RightState.New) && !pc.TimerStopped));
                  if (pccvm.CanDelete)
                  {
                      pccvm.DeleteTask = ItemDeletionHelper.Instance.DeletePunchClock;
                  }
 
-                 pccvm.SetTitle($"{pc.Description}{(!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.None) ? string.Empty : $" - {Common.Helpers.LLR.Instance.Segment}{": "}{(SettingsAbstraction.Instance.IsVista && pc?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : pc?.OrderSegment?.SegmentNumber)}")}");
+                 pccvm.SetTitle($"{pc.Description}{(!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.All) ? string.Empty : $" - {Common.Helpers.LLR.Instance.Segment}{": "}{(SettingsAbstraction.Instance.IsVista && pc?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : pc?.OrderSegment?.SegmentNumber)}")}");
                  pccvm.ButtonAction = PunchClockViewModel.ToggleTimerRunning;
              });
         }
@@ -1181,13 +1181,13 @@ namespace Forms.Providers
             pccvm.Icon = pc.TimerStopped ? ImagesHelper.Instance.ClockActive : ImagesHelper.Instance.Timer;
             pccvm.ItemTypeString = "punch clock";
             // The Insert-state delete right only covers clocks that are still open (not stopped).
-            pccvm.CanDelete = !pc.StartedByStatusChange && (PermissionManager.Instance.HasRightAnyTarget<PunchClock>(RightAction.Delete) || (PermissionManager.Instance.HasRightAnyTarget<PunchClock>(RightAction.Delete, RightState.Insert) && !pc.TimerStopped));
+            pccvm.CanDelete = !pc.StartedByStatusChange && (PermissionManager.Instance.HasRightAnyTarget<PunchClock>(RightAction.Delete) || (PermissionManager.Instance.HasRightAnyTarget<PunchClock>(RightAction.Delete, RightState.New) && !pc.TimerStopped));
             if (pccvm.CanDelete)
             {
                 pccvm.DeleteTask = ItemDeletionHelper.Instance.DeletePunchClock;
             }
 
-            pccvm.SetTitle($"{pc.Description}{(!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.None) ? string.Empty : $" - {Common.Helpers.LLR.Instance.Segment}{": "}{(SettingsAbstraction.Instance.IsVista && pc?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : pc?.OrderSegment?.SegmentNumber)}")}");
+            pccvm.SetTitle($"{pc.Description}{(!PermissionManager.Instance.HasRight<OrderSegment>(RightAction.All) ? string.Empty : $" - {Common.Helpers.LLR.Instance.Segment}{": "}{(SettingsAbstraction.Instance.IsVista && pc?.OrderSegment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : pc?.OrderSegment?.SegmentNumber)}")}");
             pccvm.ButtonAction = PunchClockViewModel.ToggleTimerRunning;
         });
 
@@ -1217,7 +1217,7 @@ namespace Forms.Providers
             {
                 // Readings with a negative id can be removed with only the Insert-state delete
                 // right. Any other reading needs the full Delete right.
-                ecvm.CanDelete = Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete) || (Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete, RightState.Insert) && e.Id < 0);
+                ecvm.CanDelete = Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete) || (Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete, RightState.New) && e.Id < 0);
                 ecvm.IsMultiEntity = true;
                 ecvm.ItemTypeString = "reading";
                 ecvm.DeletePromptString = string.Format(Common.Helpers.LLR.Instance.MobileConfirmDeleteReading, title);
@@ -1323,7 +1323,7 @@ namespace Forms.Providers
                 : string.Empty;
             return GetEntityCellViewModel(e.Id, title, subTitle, ImagesHelper.Instance.Reading, ecvm =>
             {
-                ecvm.CanDelete = Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete) || (Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete, RightState.Insert) && e.Id < 0);
+                ecvm.CanDelete = Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete) || (Permissions.HasRight<EquipmentMeterReading>(RightAction.Delete, RightState.New) && e.Id < 0);
                 ecvm.IsMultiEntity = true;
                 ecvm.ItemTypeString = "location reading";
                 ecvm.LineThree = lineThree;
@@ -1432,7 +1432,7 @@ namespace Forms.Providers
 
             var cell = GetEntityCellViewModel(line.Id, title, lineOne, ImagesHelper.Instance.PartMenu);
 
-            cell.CanDelete = line.OrderSegment.CanEditAndAddOrderLines() && (Permissions.HasRight<Resource>(RightAction.Delete, target) || (Permissions.HasRight<Resource>(RightAction.Delete, target, RightState.Insert) && line.Id < 0));
+            cell.CanDelete = line.OrderSegment.CanEditAndAddOrderLines() && (Permissions.HasRight<Resource>(RightAction.Delete, target) || (Permissions.HasRight<Resource>(RightAction.Delete, target, RightState.New) && line.Id < 0));
             cell.DeleteTask = ItemDeletionHelper.Instance.DeleteResource;
             cell.LineThree = lineTwo;
             cell.ItemTypeString = nameof(Common.Models.Generated.Resource).ToLower();
@@ -1524,7 +1524,7 @@ namespace Forms.Providers
             var segmentNumber = SettingsAbstraction.Instance.IsVista && segment?.LastIntegratedDateTime == null ? Common.Helpers.LLR.Instance.MobileNewSegment : segment?.SegmentNumber ?? "";
             var itemNumber = orderLine.ItemNumber;
             var subtitleParts = new List<string>();
-            if (Permissions.HasRight<OrderSegment>(RightAction.None) && !string.IsNullOrEmpty(segmentNumber))
+            if (Permissions.HasRight<OrderSegment>(RightAction.All) && !string.IsNullOrEmpty(segmentNumber))
             {
                 subtitleParts.Add($"{Common.Helpers.LLR.Instance.Segment}: {segmentNumber}");
             }
@@ -1538,7 +1538,7 @@ namespace Forms.Providers
 
             var strippedDownColor = !orderLine.ArePropertiesValid()
                                         ? Config.MobileIncompleteCellColor
-                                        : !Permissions.HasRight<OrderLineStatus>(RightAction.None)
+                                        : !Permissions.HasRight<OrderLineStatus>(RightAction.All)
                                             ? ((Color)MobileApp.CurrentApp.Resources["ServiceProBlue"]).ToHex()
                                             : orderLine?.OrderLineStatus?.Color ?? ((Color)MobileApp.CurrentApp.Resources["ServiceProBlue"]).ToHex();
 
@@ -1564,7 +1564,7 @@ namespace Forms.Providers
                     tccvm.Subtitle = subtitle;
 
                     tccvm.CanDelete = PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target) ||
-                        (PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target, RightState.Insert) && orderLine.Id < 0);
+                        (PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target, RightState.New) && orderLine.Id < 0);
                     if (tccvm.CanDelete)
                     {
                         tccvm.DeleteTask = ItemDeletionHelper.Instance.Delete<OrderLine, Common.Models.Generated.Task, ICellViewModel>;
@@ -1605,7 +1605,7 @@ namespace Forms.Providers
                     cell.OriginalOrderLineStatusId = userFields.Item7;
                 }
 
-                var canChangeStatus = PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.None);
+                var canChangeStatus = PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.All);
                 if (canChangeStatus)
                 {
                     // The checkbox appears only when both a completed status id and an original
@@ -1640,7 +1640,7 @@ namespace Forms.Providers
                 tcvm.LineFour = lineOneLineTwoOrderLineLastLine.Item2;
                 tcvm.EntityId = orderLine.Id;
                 tcvm.TaskOrderline = orderLine;
-                if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.None))
+                if (PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.All))
                 {
                     AppendToLastLine(tcvm, orderLine.OrderLineStatus?.Value);
                 }
@@ -1650,7 +1650,7 @@ namespace Forms.Providers
                 tcvm.OrderLinePrice = CalculateOrderLinePrice(orderLine);
                 tcvm.CanDelete = orderLine.OrderSegment.CanEditAndAddOrderLines() && // status must allow edit
                     (PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target) ||
-                        (PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target, RightState.Insert) && orderLine.Id < 0));
+                        (PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Delete, target, RightState.New) && orderLine.Id < 0));
                 if (tcvm.CanDelete)
                 {
                     tcvm.DeleteTask = ItemDeletionHelper.Instance.DeleteTask;
@@ -1708,8 +1708,8 @@ namespace Forms.Providers
             {
                 // Editing is allowed when there is no segment or the segment allows edits.
                 // Insert-state rights only cover tasks with negative ids.
-                cvm.IsEnabled = osTask.OrderSegment?.CanEditAndAddOrderLines() != false && (PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Update) ||
-                 (PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Update, RightState.Insert) && cvm.SegmentTask.Id < 0));
+                cvm.IsEnabled = osTask.OrderSegment?.CanEditAndAddOrderLines() != false && (PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Edit) ||
+                 (PermissionManager.Instance.HasRight<OrderSegmentTask>(RightAction.Edit, RightState.New) && cvm.SegmentTask.Id < 0));
                 cvm.IsTitleEditable = false;
                 if (showSegmentNumber)
                 {

@@ -71,7 +71,7 @@ namespace Forms.ViewModels
                 tmpList.AddRange(await orderLine.UserDefinedCellViewModels(
                     entityType: orderLine.LineType,
                     showCustomerInfo: false,
-                    canEditFields: PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, RightState.DataEntry) && await orderLine.IsLocked(),
+                    canEditFields: PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, RightState.Any) && await orderLine.IsLocked(),
                     visibilitySettings: visibilitySettings
                         .Where(x => x.EntityType == nameof(OrderLine))
                         .ToList()

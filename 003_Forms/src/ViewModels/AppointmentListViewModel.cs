@@ -90,12 +90,12 @@ namespace Forms.ViewModels
                     return;
                 }
 
-                var syncChains = new List<SyncChainIdentifier> { SyncChainIdentifier.NotTypeSpecific, SyncChainIdentifier.Appointment, SyncChainIdentifier.OrderStatus };
+                var syncChains = new List<SyncChainIdentifier> { SyncChainIdentifier.Codes, SyncChainIdentifier.AppointmentAndOrder, SyncChainIdentifier.AppointmentStatus };
 
                 // Notes are synced unless the setting says to skip them on pull-to-refresh.
                 if (!SettingsAbstraction.Instance.MobileSkipNotesOnPullToRefresh)
                 {
-                    syncChains.Add(SyncChainIdentifier.Note);
+                    syncChains.Add(SyncChainIdentifier.OrderNote);
                 }
 
                 await new SyncChainExecutor().UserRequestedSync(syncChains.ToArray());

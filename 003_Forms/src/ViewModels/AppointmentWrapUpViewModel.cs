@@ -111,8 +111,8 @@ namespace Forms.ViewModels
             // Bypass rights are checked against the transition being made: closing a visit uses
             // the closed right state, anything else the completed one.
             _byPassState = _newStatus.Closed == true
-                ? RightState.Closed_Status_Updated
-                : RightState.Completed_Status_Updated;
+                ? RightState.Completed
+                : RightState.Completed;
 
             // Sections are collected here, then nulls are dropped and the rest sorted by SortOrder
             // at the end, so the add order below does not decide display order.
@@ -120,7 +120,7 @@ namespace Forms.ViewModels
 
             // ORDER SEGMENTS            
             if (SettingsAbstraction.Instance.IsVista && SettingsAbstraction.Instance.OrderSegmentStatusEnabled
-                && PermissionManager.Instance.CheckRightForWrapUp<OrderSegment>(RightAction.Read, "ORDER_SEGMENT"))
+                && PermissionManager.Instance.CheckRightForWrapUp<OrderSegment>(RightAction.View, "ORDER_SEGMENT"))
             {
                 // The left join with IFNULL keeps segments that have no status, or a status
                 // missing locally, and counts them as incomplete.
@@ -145,7 +145,7 @@ namespace Forms.ViewModels
 
                     // Any Update right on segments, in any mode, decides whether cells get the
                     // complete button wired to CompleteOrderSegment.
-                    var rows = await CellProvider.Instance.GetOrderSegmentCellViewModels(orderSegments, PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Update, RightState.All_Modes), CompleteOrderSegment);
+                    var rows = await CellProvider.Instance.GetOrderSegmentCellViewModels(orderSegments, PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Edit, RightState.Any), CompleteOrderSegment);
 
                     // _isDataMissing only ever goes from false to true during a load; once any
                     // section reports missing data, confirmation stays blocked until the next
@@ -162,15 +162,15 @@ namespace Forms.ViewModels
             }
 
             // INCOMPLETE INSPECTIONS
-            if (PermissionManager.Instance.CheckRightForWrapUp<Inspection>(RightAction.Read, "INSPECTION"))
+            if (PermissionManager.Instance.CheckRightForWrapUp<Inspection>(RightAction.View, "INSPECTION"))
             {
                 var inspectionLines = await DM.CDB.GetInspectionOrderLines(ViewModelCache.Instance.OrderId, closed: false);
                 if (inspectionLines != null && inspectionLines.Any())
                 {
                     // A user who cannot read inspections at all is never blocked by them, since
                     // they could not finish them on this screen.
-                    _canByPassInspections = PermissionManager.Instance.HasRight<Inspection>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState)
-                    || !PermissionManager.Instance.HasRight<Inspection>(RightAction.Read, RightState.All_Modes);
+                    _canByPassInspections = PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "WRAP_UP", _byPassState)
+                    || !PermissionManager.Instance.HasRight<Inspection>(RightAction.View, RightState.Any);
 
                     List<EntityCellViewModel> cellViewModels = new List<EntityCellViewModel>();
                     foreach (var line in inspectionLines.OrderByDescending(x => x.CreatedDateTime)) cellViewModels.Add(await CellProvider.Instance.GetMultiInspectionLineCellViewModel(line, null, true));
@@ -190,7 +190,7 @@ namespace Forms.ViewModels
 
             // Inventory and task checklists are merged into one section, each group sorted newest
             // first; the count and bypass rule apply to the combined list.
-            if (PermissionManager.Instance.CheckRightForWrapUp<Inventory>(RightAction.Read, "INVENTORY"))
+            if (PermissionManager.Instance.CheckRightForWrapUp<Inventory>(RightAction.View, "INVENTORY"))
             {
                 var inventoryLines = await DM.CDB.GetInventoryOrderLinesWithIncompleteChecklists(ViewModelCache.Instance.OrderId, false);
 
@@ -203,7 +203,7 @@ namespace Forms.ViewModels
                 }
             }
 
-            if (PermissionManager.Instance.CheckRightForWrapUp<TaskModel>(RightAction.Read, "TASK"))
+            if (PermissionManager.Instance.CheckRightForWrapUp<TaskModel>(RightAction.View, "TASK"))
             {
                 var taskLines = await DM.CDB.GetTaskOrderLinesWithIncompleteChecklists(ViewModelCache.Instance.OrderId, false);
 
@@ -222,14 +222,14 @@ namespace Forms.ViewModels
 
                 // Checklist rights are looked up by the string target "Checklist" rather than a
                 // model type.
-                _canByPassChecklists = PermissionManager.Instance.HasRight(RightAction.UpdateOverTransitionalMode, "Checklist", "WRAP_UP", _byPassState)
-                    || !PermissionManager.Instance.HasRight(RightAction.Read, "Checklist", RightState.All_Modes);
+                _canByPassChecklists = PermissionManager.Instance.HasRight(RightAction.Edit, "Checklist", "WRAP_UP", _byPassState)
+                    || !PermissionManager.Instance.HasRight(RightAction.View, "Checklist", RightState.Any);
 
                 sectionList.Add(CreateSection(LLR.Instance.IncompleteChecklistsHeader, _canByPassChecklists ? string.Empty : FontIconHelper.Instance.Warning, _canByPassChecklists ? 1 : 0, checklistCellViewModels, RequiredSectionCommand));
             }
 
             // PUNCH CLOCKS
-            if (PermissionManager.Instance.CheckRightForWrapUp<PunchClock>(RightAction.Read, "PUNCHCLOCK"))
+            if (PermissionManager.Instance.CheckRightForWrapUp<PunchClock>(RightAction.View, "PUNCHCLOCK"))
             {
                 var punchClocks = await DM.CDB.QueryAsync<PunchClock>($@"SELECT * FROM {nameof(PunchClock)} WHERE {nameof(PunchClock.OrderId)} = {ViewModelCache.Instance.OrderId}
                 AND {nameof(PunchClock.TimerRunning)} = 1 AND {nameof(PunchClock.IsDeleted)} = 0");
@@ -284,14 +284,14 @@ namespace Forms.ViewModels
             }
 
             // INCOMPLETE PURCHASE ORDERS
-            if (PermissionManager.Instance.CheckRightForWrapUp<PurchaseOrder>(RightAction.Read, "PURCHASE_ORDER"))
+            if (PermissionManager.Instance.CheckRightForWrapUp<PurchaseOrder>(RightAction.View, "PURCHASE_ORDER"))
             {
                 var purchaseOrders = await Common.Database.DM.CDB.GetPurchaseOrders(ViewModelCache.Instance.OrderId, AppSettings.LastLoggedInUserId, getInprogress: true);
 
                 if (purchaseOrders != null && purchaseOrders.Any())
                 {
-                    _canBypassPurchaseOrders = PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState)
-                    || !PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Read, RightState.All_Modes);
+                    _canBypassPurchaseOrders = PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, "WRAP_UP", _byPassState)
+                    || !PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.Any);
 
                     var cellViewModels = new List<EntityCellViewModel>();
                     foreach (var p in purchaseOrders.OrderByDescending(x => x.CreatedDateTime)) cellViewModels.Add(await CellProvider.Instance.GetPurchaseOrderViewModels(p: p, addBorder: true));
@@ -416,7 +416,7 @@ namespace Forms.ViewModels
             }
 
             IsLoading = true;
-            if (PermissionManager.Instance.HasRight<Appointment>(RightAction.Create, "WRAP_UP"))
+            if (PermissionManager.Instance.HasRight<Appointment>(RightAction.Add, "WRAP_UP"))
             {
                 // Running totals of still-open work. Example: 2 segments, 1 manual clock and 1
                 // unsigned order signature gives 4, so the follow-up prompt is shown. Appointment
@@ -564,7 +564,7 @@ namespace Forms.ViewModels
             // Any signature cell still without an attachment blocks confirmation, unless the user
             // holds the wrap-up bypass right for this transition.
             _canByPassOrderSignatures = (_orderSignatureCells?.Count(x => x.Attachment == null) ?? 0) == 0
-                || PermissionManager.Instance.HasRight<Order>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState);
+                || PermissionManager.Instance.HasRight<Order>(RightAction.Edit, "WRAP_UP", _byPassState);
 
             SetCanConfirm();
         }
@@ -572,14 +572,14 @@ namespace Forms.ViewModels
         private void SetCanByPassAppointmentSignatures()
         {
             _canByPassAppointmentSignatures = (_appointmentSignatureCells?.Count(x => x.Attachment == null) ?? 0) == 0
-                || PermissionManager.Instance.HasRight<Appointment>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState);
+                || PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, "WRAP_UP", _byPassState);
 
             SetCanConfirm();
         }
 
         private void SetCanByPassPunchClocks()
         {
-            _canByPassPunchClocks = _numManualPunchClocks == 0 || PermissionManager.Instance.HasRight<PunchClock>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState);
+            _canByPassPunchClocks = _numManualPunchClocks == 0 || PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, "WRAP_UP", _byPassState);
 
             SetCanConfirm();
         }
@@ -588,8 +588,8 @@ namespace Forms.ViewModels
         {
             // A user with no segment Update right in any mode cannot complete segments here, so
             // segments never block them.
-            _canByPassOrderSegments = _numOrderSegments == 0 || PermissionManager.Instance.HasRight<OrderSegment>(RightAction.UpdateOverTransitionalMode, "WRAP_UP", _byPassState)
-                || !PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Update, RightState.All_Modes);
+            _canByPassOrderSegments = _numOrderSegments == 0 || PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Edit, "WRAP_UP", _byPassState)
+                || !PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Edit, RightState.Any);
 
             SetCanConfirm();
         }

@@ -409,7 +409,7 @@ namespace Forms.ViewModels
 			return Task.FromResult(entities);
 		}
 
-        public virtual bool SupportsAnnotation => PermissionManager.Instance.HasRight<Inspection>(RightAction.ProcessInspection, RightState.Whole);
+        public virtual bool SupportsAnnotation => PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, RightState.Any);
 
 
         ICommand _vac;

@@ -59,7 +59,7 @@ namespace Forms.ViewModels
             }
 
             // Cells are editable only when the user holds the create right for customers.
-            CellViewModels = await CustomerCellViewModels.CustCellViewModels(_customer, PermissionManager.Instance.HasRight<Customer>(RightAction.CREATE, Common.Helpers.RightState.EDITABLE), fields);
+            CellViewModels = await CustomerCellViewModels.CustCellViewModels(_customer, PermissionManager.Instance.HasRight<Customer>(RightAction.Add, Common.Helpers.RightState.InProgress), fields);
 
             Reset(CellViewModels);
         }

@@ -106,6 +106,19 @@ namespace Forms.ViewModels
             => FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(new OrderViewModel(ViewModelCache.Instance.OrderId, true)));
 
         /// <summary>
+        /// Subscribes the page to a message with the action given, or unsubscribes it without one.
+        /// </summary>
+        public Task Subscribe<TSender, TPage>(TPage page, string message, Action<TSender> action) where TSender : class where TPage : class
+        {
+            if (_subscribed.Remove(message))
+            {
+                MessagingCenter.Unsubscribe<TSender>(page, message);
+            }
+
+            return Toggle(page, message, action);
+        }
+
+        /// <summary>
         /// Subscribes the page to a message when it is not subscribed, else unsubscribes it, so a
         /// page turns a message on when it appears and off when it disappears.
         /// </summary>

@@ -45,7 +45,7 @@ namespace Forms.ViewModels
             DisplayOrderHeader = false;
             LocalizationKey = LLR.Instance.MobilePunchClocksKey;
             Icon = ImagesHelper.Instance.Timer;
-            AddEnabled = PermissionManager.Instance.HasRight<PunchClock>(RightAction.Add, RightState.Mobile);
+            AddEnabled = PermissionManager.Instance.HasRight<PunchClock>(RightAction.Add, RightState.Any);
 
             // Clears the cached view models so the list and detail views start from fresh data.
             ViewModelCache.Instance.Dispose();
@@ -269,7 +269,7 @@ namespace Forms.ViewModels
 
                 //if they don't have right to view punch clock detail, we don't want to navigate when the punch clock is created
                 bool hasRightToViewDetail =
-                    PermissionManager.Instance.HasRight<PunchClock>(RightAction.View, RightState.Mobile);
+                    PermissionManager.Instance.HasRight<PunchClock>(RightAction.View, RightState.Any);
 
                 //the cache will find the order and reset data as needed
                 await ViewModelCache.Instance.UpdateOrder(selectedOrderId);

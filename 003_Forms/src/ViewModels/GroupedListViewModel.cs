@@ -55,6 +55,12 @@ namespace Forms.ViewModels
         public bool SearchEnabled { get => _state.SearchEnabled; set => _state.SearchEnabled = value; }
         public bool BarCodeScanEnabled { get => _state.BarCodeScanEnabled; set => _state.BarCodeScanEnabled = value; }
         public bool BarcodeScannerActive { get; set; }
+        System.Collections.IEnumerable IEntityListViewModel.Contents => Contents;
+
+        /// <summary>
+        /// True while the page is appearing.
+        /// </summary>
+        protected bool IsPageActive => IsViewAppearing;
 
         public IAsyncCommand AddCommand => _state.Command(ref _state.AddCommand, ExecuteAddCommand);
         public IAsyncCommand DeleteCommand => _state.Command(ref _state.DeleteCommand, ExecuteDeleteCommand);
@@ -187,6 +193,13 @@ namespace Forms.ViewModels
         /// </summary>
         protected Task ToggleDeleteMessage<TPage>(TPage page, string message, Action<ItemDeletionHelper> onDeleted = null) where TPage : class
             => ToggleMessagingCenter(page, message, onDeleted ?? (idh => Reload().ConfigureAwait(false)));
+
+        /// <summary>
+        /// Subscribes the page to an item-deleted message (the page reloads) while it is active,
+        /// else unsubscribes it.
+        /// </summary>
+        protected Task ToggleDeleteMessage<TPage>(TPage page, string message, bool isPageActive) where TPage : class
+            => _state.Subscribe<ItemDeletionHelper, TPage>(page, message, isPageActive ? idh => Reload().ConfigureAwait(false) : (Action<ItemDeletionHelper>)null);
 
         protected Task ToggleMenuMessage<TPage>(TPage page, string message, Action<MenuListViewModel> action = null) where TPage : class
             => ToggleMessagingCenter(page, message, action ?? (m => Reload().ConfigureAwait(false)));

@@ -45,5 +45,11 @@ namespace Forms.ViewModels
 
         bool BarCodeScanEnabled { get; set; }
         IAsyncCommand ScanCommand { get; }
+
+        /// <summary>
+        /// The rows the list shows and the one tapped.
+        /// </summary>
+        System.Collections.IEnumerable Contents { get; }
+        ICellViewModel SelectedItem { get; set; }
     }
 }

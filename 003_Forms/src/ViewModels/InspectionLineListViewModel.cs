@@ -32,7 +32,7 @@ namespace Forms.ViewModels
             LocalizationKey = LLR.Instance.InspectionsKey;
             BarCodeScanEnabled = SettingsAbstraction.Instance.LaunchInspectionOnBarcodeScan && CrossHardwareInfo.Current.HasRearCamera;
             Icon = ImagesHelper.Instance.InspectionMenu;
-            AddEnabled = PermissionManager.Instance.HasRight<Inspection>(RightAction.Add, RightState.RepairItem);
+            AddEnabled = PermissionManager.Instance.HasRight<Inspection>(RightAction.Add, RightState.Any);
             RefreshEnabled = AppSettings.UseNewSync;
         }
 

@@ -31,7 +31,7 @@ namespace Forms.ViewModels
             Icon = ImagesHelper.Instance.PartMenu;
 
             AddEnabled = PermissionManager.Instance
-                                          .HasRight<Inventory>(RightAction.Add, RightState.Open);
+                                          .HasRight<Inventory>(RightAction.Add, (RightState.New | RightState.InProgress));
 
             _orderId = remoteOrderId;
             RefreshEnabled = AppSettings.UseNewSync;

@@ -76,7 +76,7 @@ namespace Forms.ViewModels
         }
         else
         {
-          if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Incomplete) &&
+          if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, (RightState.New | RightState.InProgress)) &&
               orderLine?.LineType == StandardCodes.OrderLineType.ServiceTech)
           {
             // A segment never integrated shows the localized new-segment text instead of its
@@ -147,7 +147,7 @@ namespace Forms.ViewModels
             : orderSegment
               ?.SegmentNumber;
 
-          if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Incomplete) &&
+          if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, (RightState.New | RightState.InProgress)) &&
               !string.IsNullOrEmpty(segmentNumber))
             lineTwo.Add(LLR.Instance.Segment + @": " + segmentNumber);
         }
@@ -188,7 +188,7 @@ namespace Forms.ViewModels
         // view right the default blue; then the status colour, or blue when it has none.
         var hex = !actualTime.AreAllRequestedRequiredPropertiesValid(true, RequiredPropertiesDictionary.Instance[nameof(ActualTime)])
             ? SettingsAbstraction.Instance.MobileIncompleteCellColor
-            : !PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.View, RightState.Incomplete)
+            : !PermissionManager.Instance.HasRight<OrderLineStatus>(RightAction.View, (RightState.New | RightState.InProgress))
               ? ((Color)MobileApp.CurrentApp.Resources[@"ServiceProBlue"]).ToHex()
               : orderLine?.OrderLineStatus?.Color ?? ((Color)MobileApp.CurrentApp.Resources[@"ServiceProBlue"]).ToHex();
         // Only exact black is swapped; near-black colours pass through unchanged.

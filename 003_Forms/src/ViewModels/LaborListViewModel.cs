@@ -47,11 +47,11 @@ namespace Forms.ViewModels
       LocalizationKey = LLR.Instance.ActualTimeHeaderKey;
       Icon = ImagesHelper.Instance.HourMenu;
       SearchEnabled = false;
-      AddEnabled = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Create, RightState.Incomplete);
+      AddEnabled = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, (RightState.New | RightState.InProgress));
 
       // Only users allowed to view other technicians' labor get the filter, starting at all labor.
       // Everyone else keeps the default filter value.
-      if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, @"SERVICE_TECH", RightState.Incomplete))
+      if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, @"SERVICE_TECH", (RightState.New | RightState.InProgress)))
       {
         IsFilterVisible = true;
         _laborFilter = LaborFilter.AllLabor;
@@ -79,7 +79,7 @@ namespace Forms.ViewModels
       IsFilterVisible = false;
 
       if (!PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, @"SERVICE_TECH",
-        RightState.Incomplete))
+        (RightState.New | RightState.InProgress)))
       {
         // Without the right to view other technicians' labor, the order-line list shows only the
         // current technician's entries.
@@ -342,7 +342,7 @@ namespace Forms.ViewModels
         return;
 
       // Without view right the entry is still created but not opened.
-      if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.Incomplete))
+      if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, (RightState.New | RightState.InProgress)))
       {
         var laborVM = new LaborViewModel(actualTime.Id);
         await FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(laborVM)).ConfigureAwait(false);

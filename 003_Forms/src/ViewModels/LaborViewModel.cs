@@ -81,7 +81,7 @@ namespace Forms.ViewModels
         private bool AllowEditNewForId(bool allowEditWithRights, bool baseEditRight, int recordId)
         {
             return allowEditWithRights &&
-                   (baseEditRight || PermissionManager.Instance.HasRight<ActualTime>(RightAction.Create, RightState.Edit) &&
+                   (baseEditRight || PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, RightState.InProgress) &&
                     recordId < 0);
         }
 

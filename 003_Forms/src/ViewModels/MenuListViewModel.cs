@@ -670,8 +670,8 @@ namespace Forms.ViewModels
 
             List<MenuCellViewModel> tempCells = new List<MenuCellViewModel>();
 
-            var hasAppointmentsPermission = PermissionManager.Instance.HasRight<Appointment>(RightAction.List, "MAIN_MENU");
-            var hasOrdersPermission = PermissionManager.Instance.HasRight<Order>(RightAction.List, "MAIN_MENU");
+            var hasAppointmentsPermission = PermissionManager.Instance.HasRight<Appointment>(RightAction.View, "MAIN_MENU");
+            var hasOrdersPermission = PermissionManager.Instance.HasRight<Order>(RightAction.View, "MAIN_MENU");
 
             // The appointments list is shown even without any list right, so the menu is never
             // left without a work list.
@@ -708,14 +708,14 @@ namespace Forms.ViewModels
 
             #endregion
 
-            if (!PermissionManager.Instance.ShouldUseOptions && PermissionManager.Instance.HasRight<Inspection>(RightAction.List, "MAIN_MENU"))
+            if (!PermissionManager.Instance.ShouldUseOptions && PermissionManager.Instance.HasRight<Inspection>(RightAction.View, "MAIN_MENU"))
             {
                 tempCells.Add(CreateCell(ImagesHelper.Instance.InspectionTab, LLR.Instance.PreviewInspections, () => new InspectionPreviewListViewModel()));
             }
 
             #region PunchClock
 
-            if (PermissionManager.Instance.HasRight<PunchClock>(RightAction.List))
+            if (PermissionManager.Instance.HasRight<PunchClock>(RightAction.View))
             {
                 tempCells.Add(CreateCell(ImagesHelper.Instance.Timer, LLR.Instance.MobilePunchClocksKey, () => new GlobalPunchClockListViewModel()));
             }
@@ -736,7 +736,7 @@ namespace Forms.ViewModels
             #endregion
 
             // The map entry is left out on UWP.
-            if (Device.RuntimePlatform != "UWP" && PermissionManager.Instance.HasRight(RightAction.List, permission: "MAP"))
+            if (Device.RuntimePlatform != "UWP" && PermissionManager.Instance.HasRight(RightAction.View, permission: "MAP"))
             {
                 tempCells.Add(CreateCell(ImagesHelper.Instance.Location, LLR.Instance.MyMap, () => new TechLocationListViewModel(_currentTechId)));
             }

@@ -52,7 +52,7 @@ namespace Forms.ViewModels
 				// Per-field permissions are skipped if the user may edit this table. They are also
 				// skipped if the user may add to it and the record is new: either checkNewState
 				// says so, or, when that is absent, the Id is negative.
-				var canBypassIndividualPermissionSetting = shouldBypassPermissionCheck || PermissionManager.Instance.HasRight(RightAction.Edit, tableName, RightState.ViewEdit) || (PermissionManager.Instance.HasRight(RightAction.Add, tableName, RightState.ViewEdit) && (checkNewState?.Invoke() ?? modelEntity.Id < 0));
+				var canBypassIndividualPermissionSetting = shouldBypassPermissionCheck || PermissionManager.Instance.HasRight(RightAction.Edit, tableName, RightState.Any) || (PermissionManager.Instance.HasRight(RightAction.Add, tableName, RightState.Any) && (checkNewState?.Invoke() ?? modelEntity.Id < 0));
 
 				// Punch clock fields are taken from both the OrderLine and ActualTime definitions.
 				var tableWhere = isPunch ? "(TableName = 'OrderLine' OR TableName = 'ActualTime')" : $"TableName = '{modelType}'";
@@ -115,7 +115,7 @@ namespace Forms.ViewModels
 					// general edit permission.
 					var allowEditingForWrapUpScreen = 
 						modelType == nameof(Order) && userDefinedField?.Type == "SIGNATURE" 
-							? PermissionManager.Instance.HasRight<Order>(RightAction.ViewSummary)
+							? PermissionManager.Instance.HasRight<Order>(RightAction.View)
 							: canBypassIndividualPermissionSetting;
 
 					// On the wrap-up screen only required, editable fields that still lack a value

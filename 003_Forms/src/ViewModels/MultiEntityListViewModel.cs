@@ -253,7 +253,7 @@ namespace Forms.ViewModels
         /// When the user cannot view actual times, the reload after creation is skipped and the new
         /// labour page is allowed to open instead; CreateNew receives the inverse of this flag.
         /// </summary>
-        protected Task AddLabor(CancellationToken token = default) { return AddLineItemAsync("ServiceTech", !PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.All)); }
+        protected Task AddLabor(CancellationToken token = default) { return AddLineItemAsync("ServiceTech", !PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.Any)); }
         protected Task AddResourceLine(CancellationToken token = default) { return AddLineItemAsync("Resource"); }
 
         /// <summary>
@@ -739,7 +739,7 @@ namespace Forms.ViewModels
             var laborCells = (await NoteHelper.Instance.LoadNotes()).Select(CellProvider.Instance.GetNoteCellViewModel);
 
             var section = CreateSection(LLR.Instance.MobileOrderNotes, laborCells, null);
-            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.All))
+            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.Any))
             {
                 section.Icon = FontIconHelper.Instance.Add;
                 section.PrimaryCommand = new AsyncRelayCommand(NoteHelper.Instance.AddOrderNoteAsync);
@@ -770,7 +770,7 @@ namespace Forms.ViewModels
             }
 
             var section = CreateSection(LLR.Instance.PurchaseOrder, vms, null);
-            if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Add, RightState.All))
+            if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Add, RightState.Any))
             {
                 section.Icon = FontIconHelper.Instance.Add;
                 section.PrimaryCommand = new AsyncRelayCommand(AddPurchaseOrder);                
@@ -819,7 +819,7 @@ namespace Forms.ViewModels
                 var mvms = modelList.Select(GetMeterCellViewModel);
 
                 var section = CreateSection(LLR.Instance.Meters, mvms, null);
-                if (PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Add, RightState.All))
+                if (PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Add, RightState.Any))
                 {
                     section.Icon = FontIconHelper.Instance.Add;
                     section.PrimaryCommand = new AsyncRelayCommand(token => EntityCreator.PickMeterType(equipmentId));
@@ -855,7 +855,7 @@ namespace Forms.ViewModels
                 BackgroundColor = "#FFE9E9E9",
                 Icon = ImagesHelper.Instance.MeterBlue,
                 ItemTypeString = "equipment meter",
-                CanDelete = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.All) || PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.NewOffline) && e.Id < 0,
+                CanDelete = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.Any) || PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.New) && e.Id < 0,
                 DeletePromptString = deleteMessage,
                 DeleteInactiveString = $"{LLR.Instance.MobileMeterUnableToDelete} {fullTitle}",
                 IsMultiEntity = true
@@ -1114,29 +1114,29 @@ namespace Forms.ViewModels
             return PermissionManager.Instance.HasRight(action, null, option, state);
         }
 
-        protected bool GetHasRightToPricing<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToPricing<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Pricing, typeof(TModel).Name, state);
         }
 
-        protected bool GetHasRightToPricing(string entityType = null, RightState state = RightState.All)
+        protected bool GetHasRightToPricing(string entityType = null, RightState state = RightState.Any)
         {
             return CheckRight(RightAction.Pricing, entityType, state);
         }
-        protected bool GetHasRightToView<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToView<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.View, typeof(TModel).Name, state);
         }
-        protected bool GetHasRightToView(string entityType = null, RightState state = RightState.All)
+        protected bool GetHasRightToView(string entityType = null, RightState state = RightState.Any)
         {
             return CheckRight(RightAction.View, entityType, state);
         }
-        protected bool GetHasRightToAdd<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToAdd<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Add, typeof(TModel).Name, state);
         }
 
-        protected bool GetHasRightToDelete<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToDelete<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Delete, typeof(TModel).Name, state);
         }

@@ -170,8 +170,8 @@ namespace Forms.ViewModels {
             // that is not itself a sketch note.
             ShouldEnableAnnotationFunctionality = _isImageAttachment
                 && PermissionManager.Instance.HasRight(
-                        Common.Helpers.RightAction.New, type,
-                        Common.Helpers.RightState.ReadWrite | Common.Helpers.RightState.ReadOnly
+                        Common.Helpers.RightAction.Add, type,
+                        Common.Helpers.RightState.Any | Common.Helpers.RightState.Any
                     )
                 && attachment.AttachmentType != LLR.Instance.MobileSketchNote;
             // An attachment with a base attachment is an annotated copy, so the revert option is

@@ -207,7 +207,7 @@ namespace Forms.ViewModels
                     // Users allowed to create Vista work orders are asked to confirm; declining
                     // stops the selection. Other users are told they cannot proceed, and the
                     // selection is blocked.
-                    if (PermissionManager.Instance.HasRight<Order>(RightAction.Create, RightState.VistaWork))
+                    if (PermissionManager.Instance.HasRight<Order>(RightAction.Add, RightState.Any))
                     {
                         if (!await FormsDialoger.Instance.DisplayAlert(LLR.Instance.Confirm, customerMessage, LLR.Instance.Yes, LLR.Instance.No))
                         {

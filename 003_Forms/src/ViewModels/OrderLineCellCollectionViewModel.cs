@@ -53,7 +53,7 @@ namespace Forms.ViewModels
         {
             string suffix;
             if (line.LineType == "ServiceTech" &&
-                PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Editable))
+                PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.InProgress))
             {
 
                 // The real segment number shows unless the Vista setting is on and the segment has
@@ -139,7 +139,7 @@ namespace Forms.ViewModels
                     if (PermissionManager.Instance.HasRight(
                         RightAction.Edit,
                         _lineType == "ServiceTech" ? "ActualTime" : _lineType,
-                        RightState.ReadOnly))
+                        RightState.Any))
                     {
                         // The flag must be reset on every early return, or later taps would be
                         // ignored for the life of this view model.

@@ -28,7 +28,7 @@ namespace Forms.ViewModels
                 top.Add(repairItem.InventoryNumber);
                 middle.Add(repairItem.Description);
             }
-            else if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.Editable) && line.LineType == "ServiceTech")
+            else if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, RightState.InProgress) && line.LineType == "ServiceTech")
             {
                 var o = line.OrderSegment;
                 // Same rule as the section title: an unintegrated segment under the Vista setting

@@ -83,14 +83,14 @@ namespace Forms.ViewModels
 			Segments = await CDB.GetOpenOrderSegments(ViewModelCache.Instance.OrderId, 0);
 			var lines = await CDB.GetAllOrderLines(ViewModelCache.Instance.OrderId, null, null);
 
-			if (!PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "ACTUAL_TIME", RightState.CreateFromMobile | RightState.CreateFromDevice))
+			if (!PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "ACTUAL_TIME", RightState.New | RightState.New))
 			{
 				// Without the edit right, inspection lines are hidden, except the line currently
 				// selected.
 				lines = lines.Where(x => x.LineType != "Inspection" || x.Id == _currentOrderLineId).ToList();
 			}
 
-			if (!PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Edit, "ACTUAL_TIME", RightState.CreateFromMobile | RightState.CreateFromDevice))
+			if (!PermissionManager.Instance.HasRight<Common.Models.Generated.Task>(RightAction.Edit, "ACTUAL_TIME", RightState.New | RightState.New))
 			{
 				lines = lines.Where(x => x.LineType != "Task" || x.Id == _currentOrderLineId).ToList();
 			}

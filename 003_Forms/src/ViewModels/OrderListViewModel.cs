@@ -87,16 +87,16 @@ namespace Forms.ViewModels
 
 				var syncChains = new List<SyncChainIdentifier>
 				{
-					SyncChainIdentifier.Technician,
-					SyncChainIdentifier.NoteType,
-					SyncChainIdentifier.OrderList
+					SyncChainIdentifier.ServiceTech,
+					SyncChainIdentifier.Codes,
+					SyncChainIdentifier.AppointmentAndOrder
 				};
 
 				// Notes can be left out of a refresh by setting, since they are only appended when
 				// the flag is off.
 				if (!SettingsAbstraction.Instance.MobileSkipNotesOnPullToRefresh)
 				{
-					syncChains.Add(SyncChainIdentifier.Note);
+					syncChains.Add(SyncChainIdentifier.OrderNote);
 				}
 
 				await new SyncChainExecutor().UserRequestedSync(syncChains.ToArray());
@@ -249,61 +249,61 @@ namespace Forms.ViewModels
 			await ViewModelCache.Instance.Initialize(orderId, appointmentId);
 
 			// Stored on the cache so other views can tell whether the info tab is present.
-			ViewModelCache.Instance.IsOrderInfoTapPageDisplayed = PermissionManager.Instance.HasRight(RightAction.Read, null, "ORDER_INFO", RightState.All);
+			ViewModelCache.Instance.IsOrderInfoTapPageDisplayed = PermissionManager.Instance.HasRight(RightAction.View, null, "ORDER_INFO", RightState.Any);
 
 			if (ViewModelCache.Instance.IsOrderInfoTapPageDisplayed)
 			{
 				pagesToDisplay.Add(CreateOrderInfoPage(orderId, allowCancel));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "ORDER_NOTE", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "ORDER_NOTE", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<OrderNoteListViewModel>(new OrderNoteListViewModel(orderId, null)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "ORDER_SEGMENT_TASK", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "ORDER_SEGMENT_TASK", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<OrderSegmentTaskListViewModel>(new OrderSegmentTaskListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "INSPECTION", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "INSPECTION", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<InspectionLineListViewModel>(new InspectionLineListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "ACTUAL_TIME", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "ACTUAL_TIME", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<LaborListViewModel>(new LaborListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "RESOURCE", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "RESOURCE", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<ResourceLineListViewModel>(new ResourceLineListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "ATTACHMENT", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "ATTACHMENT", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<AttachmentListViewModel>(new AttachmentListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "INVENTORY", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "INVENTORY", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<InventoryLineListViewModel>(new InventoryLineListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "TASK", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "TASK", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<TaskLineListViewModel>(new TaskLineListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "REPAIR_ITEM", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "REPAIR_ITEM", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<RepairItemListViewModel>(new RepairItemListViewModel(orderId)));
 			}
 
 			// Bulk inspection is only offered when options are not in use. Its tab gets an error
 			// icon when its required data is missing.
-			if (!PermissionManager.Instance.ShouldUseOptions && PermissionManager.Instance.HasRight(RightAction.Read, null, "BULK_INSPECT", RightState.All))
+			if (!PermissionManager.Instance.ShouldUseOptions && PermissionManager.Instance.HasRight(RightAction.View, null, "BULK_INSPECT", RightState.Any))
 			{
 				var bivm = new BulkInspectionListViewModel(orderId);
 
@@ -315,27 +315,27 @@ namespace Forms.ViewModels
 				pagesToDisplay.Add(ViewFactory.CreatePage<BulkInspectionListViewModel>(bivm));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "PURCHASE_ORDER", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "PURCHASE_ORDER", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<PurchaseOrderListViewModel>(new PurchaseOrderListViewModel(orderId, ViewModelCache.Instance.CurrentOrder.IsJobTypeWorkOrder ?? false)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "PUNCHCLOCK", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "PUNCHCLOCK", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<PunchClockListViewModel>(new PunchClockListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "HISTORY", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "HISTORY", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<OrderHistoryListViewModel>(new OrderHistoryListViewModel(orderId)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "CUSTOMER_CONTACT", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "CUSTOMER_CONTACT", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<CustomerContactListViewModel>(new CustomerContactListViewModel(orderId, null)));
 			}
 
-			if (PermissionManager.Instance.HasRight(RightAction.Read, null, "SUMMARY", RightState.All))
+			if (PermissionManager.Instance.HasRight(RightAction.View, null, "SUMMARY", RightState.Any))
 			{
 				pagesToDisplay.Add(ViewFactory.CreatePage<SummaryViewModel>(new SummaryViewModel(orderId)));
 			}

@@ -47,9 +47,9 @@ namespace Forms.ViewModels {
             // Deleting is allowed with a read-write or local Delete right, or a local-only Delete
             // right when the note has not synced yet (negative id).
             this.CanDelete = PermissionManager.Instance.HasRight<OrderNote>(
-                RightAction.Delete, RightState.ReadWrite | RightState.Local) ||
+                RightAction.Delete, RightState.Any) ||
                 PermissionManager.Instance.HasRight<OrderNote>(
-                RightAction.Delete, RightState.Local) && note.Id < 0;
+                RightAction.Delete, RightState.Any) && note.Id < 0;
             this.TitleColor = ((Color)MobileApp.CurrentApp.Resources["DefaultTextColor"]).ToHex();
             // Incomplete notes are coloured in the configured colour across the icon, title and
             // subtitle.

@@ -187,7 +187,7 @@ namespace Forms.ViewModels
 
 			// The add icon and command are attached only when the user has the add right for order
 			// notes.
-			if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.OtherAppointments))
+			if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.Any))
 			{
 				section.Icon = FontIconHelper.Instance.Add;
 				section.PrimaryCommand = new AsyncRelayCommand(NoteHelper.Instance.AddOrderNoteAsync);

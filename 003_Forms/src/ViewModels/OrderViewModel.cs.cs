@@ -497,7 +497,7 @@ namespace Forms.ViewModels
 
                 // Adding segments needs the insert right. On Vista, it is allowed only when the
                 // current order is explicitly marked as not a work-order job type.
-                if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Insert, "ORDER_INFO")
+                if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.Add, "ORDER_INFO")
                     && (!SettingsAbstraction.Instance.IsVista || ViewModelCache.Instance.CurrentOrder.IsJobTypeWorkOrder == false))
                 {
                     orderSegmentCard.Icon = Forms.Helpers.FontIconHelper.Instance.Add;

@@ -38,7 +38,7 @@ namespace Forms.ViewModels
 		{
 			LocalizationKey = LLR.Instance.MobilePunchClocksKey;
 			Icon = ImagesHelper.Instance.Timer;
-            AddEnabled = PermissionManager.Instance.HasRight<PunchClock>(RightAction.Register, RightState.Open);
+            AddEnabled = PermissionManager.Instance.HasRight<PunchClock>(RightAction.Add, (RightState.New | RightState.InProgress));
 			_orderId = orderId;
 		}
 
@@ -153,7 +153,7 @@ namespace Forms.ViewModels
 		{
 			return OperationOccuredHandlerAsync(async () =>
 			{
-				bool hasRightToViewDetail = PermissionManager.Instance.HasRight<PunchClock>(RightAction.ViewDetails, RightState.Open);
+				bool hasRightToViewDetail = PermissionManager.Instance.HasRight<PunchClock>(RightAction.View, (RightState.New | RightState.InProgress));
 				await Helpers.EntityCreator.AddPunchClock(_orderId, hasRightToViewDetail);
 
 				// Reloads the list only when no detail page is opened for the new clock.

@@ -291,7 +291,7 @@ namespace Forms.ViewModels
             // the clock has not stopped, on top of the editing allowed above.
             var allowEditUserDefinedFields = allowEditWithRights && (
                     PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit)
-                    || PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, RightState.TimerIsRunning) && !_punchClock.TimerStopped);
+                    || PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, RightState.InProgress) && !_punchClock.TimerStopped);
 
             pcProperties.AddRange(_udfCells = (await _punchClock.UserDefinedCellViewModels("ServiceTech", "", !allowEditUserDefinedFields, _visibilitySettings, () => !_punchClock.TimerStopped)).ToList());
 

@@ -70,7 +70,7 @@ namespace Forms.ViewModels
                 return;
             }
             await RefreshPoItem();
-            hasEditRights = PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(Common.Helpers.RightAction.Edit, RightState.Incomplete) && !PoItem.PurchaseOrder.Completed.Value;
+            hasEditRights = PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(Common.Helpers.RightAction.Edit, (RightState.New | RightState.InProgress)) && !PoItem.PurchaseOrder.Completed.Value;
             SetTitle(PoItem.Description);
             var fieldVisibilitySettings = await PoItem.GetFieldVisibilitySettingsForModel();
             totalCostFVS = fieldVisibilitySettings.FirstOrDefault(x => x.FieldName == "TotalCost");

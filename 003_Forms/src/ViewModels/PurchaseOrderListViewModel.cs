@@ -34,8 +34,8 @@ namespace Forms.ViewModels
             // purchase order creation on job orders. Otherwise only the add right is needed.
             AddEnabled = SettingsAbstraction.Instance.IsVista & isJobTypeWorkOrder
                              ? SettingsAbstraction.Instance.AllowPoCreateOnJobOrders &&
-                               PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.RealmOrg)
-                             : PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.RealmOrg);
+                               PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.Any)
+                             : PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.Any);
 
             RefreshEnabled = AppSettings.UseNewSync;
         }
@@ -119,7 +119,7 @@ namespace Forms.ViewModels
         {
             // The add right is checked again at tap time because permissions may have changed
             // since construction.
-            if (PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.RealmOrg))
+            if (PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.Any))
             {
                 await EntityCreator.AddPurchaseOrder(orderId);
             }

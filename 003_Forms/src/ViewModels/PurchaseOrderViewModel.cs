@@ -68,7 +68,7 @@ namespace Forms.ViewModels
 			// Read only after RefreshPurchaseOrder, so the flag reflects the row just loaded. A
 			// completed order hides the complete button whatever the user's rights.
 			POComplete = _PurchaseOrder.Completed.Value;
-			var hasEditRights = !POComplete && PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Edit, RightState.Open | RightState.Closed);
+			var hasEditRights = !POComplete && PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Edit, (RightState.New | RightState.InProgress) | RightState.Completed);
 			ShouldShowCompleteButton = hasEditRights;
 			SetTitle(_PurchaseOrder.Description);
 
@@ -216,7 +216,7 @@ namespace Forms.ViewModels
 			var section = CreateSection(LLR.Instance.PurchaseOrderItems, pOItemCells);
 
 
-			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, RightState.Open | RightState.Closed))
+			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, (RightState.New | RightState.InProgress) | RightState.Completed))
 			{
 				// Completed == !true matches only when Completed is false. A null Completed does
 				// not match, so no add command is attached.
@@ -238,7 +238,7 @@ namespace Forms.ViewModels
 
 			var attachmentSection = CreateSection(LLR.Instance.MobileAttachment, attachmentCells);
 
-			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, RightState.Open | RightState.Closed))
+			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Edit, (RightState.New | RightState.InProgress) | RightState.Completed))
 			{
 				// Delete and add attachment commands appear only for edit rights on an order whose
 				// Completed is exactly false.
@@ -257,7 +257,7 @@ namespace Forms.ViewModels
 		async Task AddPurchaseOrderItem(CancellationToken token = default)
 		{
 
-			if (!PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, RightState.Open | RightState.Closed))
+			if (!PermissionManager.Instance.HasRightAnyTarget<PurchaseOrder>(RightAction.Add, (RightState.New | RightState.InProgress) | RightState.Completed))
 			{
 				return;
 			}

@@ -149,7 +149,7 @@ namespace Forms.ViewModels
                         var displayShowOnMobileWarning = actualTimeVisibility.GetShouldDisplayShowOnMobileWarning(displayAdditionalSettingsOptions: AppSettings.DisplayAdditionalSettingsOptions);
                         // Users with edit rights on service tech see every tech's labour time;
                         // otherwise only rows of the current tech are loaded.
-                        var techIdSql = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.Edit) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
+                        var techIdSql = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.InProgress) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
                         var atCells = await GetActualTimeCells(ols, await DM.CDB.GetActualTimesOnOrderLines(ViewModelCache.Instance.OrderId, ols, techIdSql, research: true), displayShowOnMobileWarning, research: true);
                         // Unlike the other sections, labour is added without a null check once it
                         // is allowed to show.

@@ -31,7 +31,7 @@ namespace Forms.ViewModels
             _orderId = orderId;
             LocalizationKey = LLR.Instance.Resources;
             Icon = ImagesHelper.Instance.PartMenu;
-            AddEnabled = PermissionManager.Instance.HasRight<Common.Models.Generated.Resource>(RightAction.Add, RightState.OpenShared | RightState.OpenAssigned | RightState.Closed);
+            AddEnabled = PermissionManager.Instance.HasRight<Common.Models.Generated.Resource>(RightAction.Add, (RightState.New | RightState.InProgress) | (RightState.New | RightState.InProgress) | RightState.Completed);
             RefreshEnabled = AppSettings.UseNewSync;
         }
 

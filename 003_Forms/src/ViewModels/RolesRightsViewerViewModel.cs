@@ -74,7 +74,7 @@ namespace Forms.ViewModels
 					ecvm.LineThree = $"Action: {def.Action}";
 
 					// All is left out, so only rights restricted to a state show a state line.
-					if (def.State != RightState.All)
+					if (def.State != RightState.Any)
 					{
 						ecvm.LineFour = $"State Target: {def.State}";
 					}

@@ -214,7 +214,7 @@ namespace Forms.ViewModels
                 }
                 case "CLONE":
                 {
-                    if (PermissionManager.Instance.HasRight(RightAction.Update, null, "BULK_INSPECT", RightState.NotVoided))
+                    if (PermissionManager.Instance.HasRight(RightAction.Edit, null, "BULK_INSPECT", (RightState.New | RightState.InProgress | RightState.Completed)))
                     {
                         await HandleCloneItem();
                     }
@@ -366,7 +366,7 @@ namespace Forms.ViewModels
             await DM.CDB.InsertAsync(duplicatedEquipment);
 
             // Without the create right the clone is still saved, but its edit page is not opened.
-            if (PermissionManager.Instance.HasRight<Equipment>(RightAction.Create, RightState.NotVoided))
+            if (PermissionManager.Instance.HasRight<Equipment>(RightAction.Add, (RightState.New | RightState.InProgress | RightState.Completed)))
             {
                 var vm = new EquipmentViewModel(duplicatedEquipment.Id);
                 await FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(vm));
@@ -442,7 +442,7 @@ namespace Forms.ViewModels
             // the Deselect right. Without the right the press does nothing beyond the alert.
             if (primaryReading != null)
             {
-                if (PermissionManager.Instance.HasRight(RightAction.Deselect, null, "BULK_INSPECT", RightState.NotVoided))
+                if (PermissionManager.Instance.HasRight(RightAction.Edit, null, "BULK_INSPECT", (RightState.New | RightState.InProgress | RightState.Completed)))
                 {
                     //Undo Action
                     undoPressed = await FormsDialoger.Instance.DisplayAlert(LLR.Instance.UndoStatusTitle, LLR.Instance.UndoStatusBody,

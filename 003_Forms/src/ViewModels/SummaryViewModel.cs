@@ -77,13 +77,13 @@ namespace Forms.ViewModels
 
         public SummaryViewModel(int orderId)
         {
-            bool hasRightToPricing = GetHasRightToPricing<Order>(RightState.Sales);
+            bool hasRightToPricing = GetHasRightToPricing<Order>(RightState.Any);
             LocalizationKey = LLR.Instance.OrderSummary;
             Icon = ImagesHelper.Instance.SummaryMenu;
             SearchEnabled = false;
             DisplayPricingInfo =  PermissionManager.Instance.ShouldUseOptions 
-                ? PermissionManager.Instance.HasRight(RightAction.ShowPricing, null,"SUMMARY", RightState.Sales)
-                : GetHasRightToPricing((string)null,RightState.Sales) || hasRightToPricing;
+                ? PermissionManager.Instance.HasRight(RightAction.Pricing, null,"SUMMARY", RightState.Any)
+                : GetHasRightToPricing((string)null,RightState.Any) || hasRightToPricing;
             // The payment section needs a configured payment partner that is not the literal text
             // "null" (compared case-insensitively) and the order pricing right; without either,
             // the price disclaimer and computed total are shown instead.
@@ -104,7 +104,7 @@ namespace Forms.ViewModels
                 // Add Appointment Info
                 await AddOrderAndAppointmentInfo(sections);
                 
-                if(GetHasRightToView<OrderSegmentTask>(RightState.Sales))
+                if(GetHasRightToView<OrderSegmentTask>(RightState.Any))
                 {
                     List<OrderSegmentTask> tasks = await CDB.GetOrderSegmentTasks(ViewModelCache.Instance.OrderId);
                     SectionViewModel<ICellViewModel, SectionInfo<ICellViewModel>> taskCellsSection = GetSegmentTaskCells(tasks, true, true);
@@ -113,7 +113,7 @@ namespace Forms.ViewModels
                         sections.Add(taskCellsSection);
                     }
                 }
-                if(GetHasRightToView<RepairItem>(RightState.Sales))
+                if(GetHasRightToView<RepairItem>(RightState.Any))
                 {
                     List<RepairItem> repairItems = await CDB.GetRepairItems(ViewModelCache.Instance.OrderId);
                     sections.Add(await GetRepairItemCellsAsync(repairItems));
@@ -139,11 +139,11 @@ namespace Forms.ViewModels
                 // Add Orderline Info (This is same section in OrderLinePage)
                 await AddOrderLines(sections);
 
-                if(GetHasRightToView<PurchaseOrder>(RightState.Sales)) {
+                if(GetHasRightToView<PurchaseOrder>(RightState.Any)) {
                     sections.Add(await GetPurchaseOrdersSectionAsync());
                 }
 
-                if(GetHasRightToView<OrderNote>(RightState.Sales)) {
+                if(GetHasRightToView<OrderNote>(RightState.Any)) {
                     sections.Add(await GetOrderNoteSectionAsync());
                 }
 
@@ -379,13 +379,13 @@ namespace Forms.ViewModels
             await ViewModelCache.Instance.UpdateAppointment(ViewModelCache.Instance.CurrentAppointment?.Id);
             await ViewModelCache.Instance.UpdateOrder(ViewModelCache.Instance.CurrentOrder?.Id);
 
-            if(GetHasRightToView<Appointment>(RightState.Sales)) {
+            if(GetHasRightToView<Appointment>(RightState.Any)) {
                 CellProvider.Instance.InitalizeForPropertySession(ViewModelCache.Instance.CurrentAppointment.Id, "Appointment");
 
                 // An appointment counts as created on mobile when it has a non-negative id with
                 // IsCreatedOnMobile set, or when the id is negative or missing.
                 bool isCurrentWithMobileGuid = ((ViewModelCache.Instance.CurrentAppointment?.Id ?? -1) >= 0) ? ViewModelCache.Instance.CurrentAppointment?.IsCreatedOnMobile ?? true : true;
-                bool hasRightToEdit = PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, RightState.Sales) || (PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, RightState.Schedule) && isCurrentWithMobileGuid);
+                bool hasRightToEdit = PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<Appointment>(RightAction.Edit, RightState.Any) && isCurrentWithMobileGuid);
                 
                 var appointments = await ViewModelCache.Instance.CurrentAppointment?.GetFieldVisibilitySettingsForModel(string.Empty);              
 
@@ -404,13 +404,13 @@ namespace Forms.ViewModels
                 }
             }
 
-            if(GetHasRightToView<Order>(RightState.Sales)) {
+            if(GetHasRightToView<Order>(RightState.Any)) {
                 CellProvider.Instance.InitalizeForPropertySession(ViewModelCache.Instance.CurrentOrder.Id, "Order");
 
                 // For orders, only a negative id counts as created on mobile, which enables
                 // editing with the schedule right alone.
                 bool isCurrentWithMobileGuid = (ViewModelCache.Instance.CurrentOrder?.Id ?? -1) < 0;
-                bool hasRightToEdit = PermissionManager.Instance.HasRight<Order>(RightAction.Edit, RightState.Sales) || (PermissionManager.Instance.HasRight<Order>(RightAction.Edit, RightState.Schedule) && isCurrentWithMobileGuid);
+                bool hasRightToEdit = PermissionManager.Instance.HasRight<Order>(RightAction.Edit, RightState.Any) || (PermissionManager.Instance.HasRight<Order>(RightAction.Edit, RightState.Any) && isCurrentWithMobileGuid);
 
                 var orders = await ViewModelCache.Instance.CurrentOrder?.GetFieldVisibilitySettingsForModel(string.Empty, false, new List<string> {"Customer"});                
 
@@ -432,7 +432,7 @@ namespace Forms.ViewModels
             // With option-based permissions, lacking the "SUMMARY" order-line view right hides
             // every order-line section, including labor.
             if (PermissionManager.Instance.ShouldUseOptions
-                && !PermissionManager.Instance.HasRight<OrderLine>(RightAction.View, "SUMMARY", RightState.Sales))
+                && !PermissionManager.Instance.HasRight<OrderLine>(RightAction.View, "SUMMARY", RightState.Any))
             {
                 return;
             }
@@ -451,7 +451,7 @@ namespace Forms.ViewModels
                 var showOnMobileWarning = LaborSettings.GetShouldDisplayShowOnMobileWarning(AppSettings.DisplayAdditionalSettingsOptions);
                 // Without the "SERVICE_TECH" view right, the extra filter limits actual times to
                 // the current tech; a null filter returns times for all techs.
-                var onlyCurrentTech = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.Sales) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
+                var onlyCurrentTech = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.Any) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
                 SectionViewModel<ICellViewModel, SectionInfo<ICellViewModel>> laborItemCells =
                     await GetActualTimeCells(ols, await CDB.GetActualTimesOnOrder(ViewModelCache.Instance.OrderId, onlyCurrentTech, true),showOnMobileWarning, true);
                 AddPricingInfoToSection(laborItemCells);
