@@ -147,7 +147,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.Site, new StaticSyncChain<Site>(SyncChainIdentifier.Site, true));
             Add(SyncChainIdentifier.ShipTo, new StaticSyncChain<ShipTo>(SyncChainIdentifier.ShipTo, false));
             Add(SyncChainIdentifier.SiteDetails, new StaticSyncChain<SiteDetails>(SyncChainIdentifier.SiteDetails, false));
-            Add(SyncChainIdentifier.Resource, new StaticSyncChain<Resource>(SyncChainIdentifier.Resource, false));
+            Add(SyncChainIdentifier.Resource, new StaticSyncChain<Models.Generated.Resource>(SyncChainIdentifier.Resource, false));
             Add(SyncChainIdentifier.Vendor, new StaticSyncChain<Vendor>(SyncChainIdentifier.Vendor, false));
             Add(SyncChainIdentifier.EquipmentPricing, new StaticSyncChain<EquipmentPricing>(SyncChainIdentifier.EquipmentPricing, false));
             Add(SyncChainIdentifier.Contracts, new StaticSyncChain<EquipmentContract>(SyncChainIdentifier.Contracts, false));
@@ -268,7 +268,7 @@ namespace Common.Sync
                 lst.Add(this[SyncChainIdentifier.StaticEquipmentRetrieval]);
             }
 
-            if (PermissionManager.Instance.HasRightAnyTarget<Resource>(RightAction.View, RightState.Any))
+            if (PermissionManager.Instance.HasRightAnyTarget<Models.Generated.Resource>(RightAction.View, RightState.Any))
             {
                 lst.Add(this[SyncChainIdentifier.Resource]);
             }

@@ -109,7 +109,7 @@ namespace Common.WebService
                 { typeof(Site), _vistaSMCoText },
                 { typeof(Common.Models.Generated.Task), _vistaSMCoText },
                 { typeof(Vendor), _vistaVendorGroupText },
-                { typeof(Resource), _vistaEMCoText },
+                { typeof(Common.Models.Generated.Resource), _vistaEMCoText },
                 { typeof(Inventory), _vistaMatlGroupText },
                 { typeof(EquipmentClass), _vistaSMCoText },
                 { typeof(LaborCode), _vistaSMCoText },

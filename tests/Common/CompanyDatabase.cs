@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Autofac;
+using Common;
+using Common.Database;
+using Common.Helpers;
+using Xunit;
+
+namespace ServicePro.Tests.Common
+{
+    /// <summary>
+    /// Opens a company database file through DM as the app does, in a folder of its own. DM.CDB is
+    /// one static connection, so the tests that use it run one after another.
+    /// </summary>
+    public static class CompanyDatabase
+    {
+        static readonly string Folder = Path.Combine(Path.GetTempPath(), "servicepro-tests-" + Guid.NewGuid().ToString("N"));
+
+        public static async Task<CompanyConnection> Open(string name)
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", Folder);
+            var connections = new SQLiteConnectionService();
+            connections.Initialize(Folder);
+            DependencyManager.Initalize(b => b.RegisterInstance(connections).As<ISQLiteConnectionService>());
+            DM.Instance.CloseCompanyConnection();
+            await DM.Instance.OpenCompanyConnectionAsync(name);
+            return DM.CDB;
+        }
+    }
+
+    [CollectionDefinition(nameof(CompanyDatabase), DisableParallelization = true)]
+    public class CompanyDatabaseCollection
+    {
+    }
+}
