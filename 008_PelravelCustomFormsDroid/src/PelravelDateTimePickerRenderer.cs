@@ -14,6 +14,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelDateTimePicker), typeof(Pelravel.CustomForms.Droid.PelravelDateTimePickerRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>
@@ -118,7 +119,7 @@ namespace Pelravel.CustomForms.Droid
             // DateAndTime begins with the date dialog, and its positive handler then opens the
             // time dialog.
             if (Element.PickerMode == DateTimePickerMode.Date ||
-                Element.PickerMode == DateTimePickerMode.DateAndTime)
+                Element.PickerMode == DateTimePickerMode.DateTime)
             {
                 ShowDatePicker(date);
             }

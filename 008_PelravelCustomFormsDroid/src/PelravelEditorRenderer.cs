@@ -12,6 +12,7 @@ using AColor = Android.Graphics.Color;
 using AView = Android.Views.View;
 using Size = Xamarin.Forms.Size;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelEditor), typeof(Pelravel.CustomForms.Droid.PelravelEditorRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>
@@ -93,7 +94,7 @@ namespace Pelravel.CustomForms.Droid
                 {
                     // Suggestions are turned off for any non-default case mode, so the keyboard
                     // cannot insert text the case filter would then alter.
-                    if (Element.CaseSensitivity != CaseSensitivity.Default)
+                    if (Element.CaseSensitivity != CaseSensitivity.Normal)
                         Control.InputType = Android.Text.InputTypes.TextFlagNoSuggestions;
 
                     Control.SetInputFilters(Element.CaseSensitivity, Element.ShouldMonitorCaseSensitivity);

@@ -8,6 +8,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(Pelravel.CustomForms.PelravelEntry), typeof(Pelravel.CustomForms.Droid.PelravelEntryRenderer))]
 namespace Pelravel.CustomForms.Droid
 {
     /// <summary>
@@ -60,7 +61,7 @@ namespace Pelravel.CustomForms.Droid
 
                 // Suggestions are disabled for non-default case modes so predictive text cannot
                 // bypass the case filter.
-                if (Element.CaseSensitivity != CaseSensitivity.Default)
+                if (Element.CaseSensitivity != CaseSensitivity.Normal)
                     Control.InputType = Android.Text.InputTypes.TextFlagNoSuggestions;
 
                 Control.SetTextColor(Element.TextColor.ToAndroid());

@@ -5,33 +5,40 @@ using Autofac;
 using Common;
 using Common.Database;
 using Common.Helpers;
-using Xunit;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
     /// <summary>
-    /// Opens a company database file through DM as the app does, in a folder of its own. DM.CDB is
-    /// one static connection, so the tests that use it run one after another.
+    /// Opens company database files through DM as the app does, in a folder of its own. DM.CDB and
+    /// DependencyManager's container are shared by the whole process, so the tests that use this
+    /// run in the DependencyManager collection, and the container they replace is put back after.
     /// </summary>
-    public static class CompanyDatabase
+    public sealed class CompanyDatabase : IDisposable
     {
-        static readonly string Folder = Path.Combine(Path.GetTempPath(), "servicepro-tests-" + Guid.NewGuid().ToString("N"));
+        readonly string _folder = Path.Combine(Path.GetTempPath(), "company-tests-" + Guid.NewGuid().ToString("N"));
+        readonly IContainer _previousContainer = DependencyManager.Container;
 
-        public static async Task<CompanyConnection> Open(string name)
+        public CompanyDatabase()
         {
-            Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", Folder);
+            Directory.CreateDirectory(_folder);
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
             var connections = new SQLiteConnectionService();
-            connections.Initialize(Folder);
+            connections.Initialize(_folder);
+            DependencyManager.Container = null;
             DependencyManager.Initalize(b => b.RegisterInstance(connections).As<ISQLiteConnectionService>());
+        }
+
+        public async Task<CompanyConnection> Open(string name)
+        {
             DM.Instance.CloseCompanyConnection();
             await DM.Instance.OpenCompanyConnectionAsync(name);
             return DM.CDB;
         }
-    }
 
-    [CollectionDefinition(nameof(CompanyDatabase), DisableParallelization = true)]
-    public class CompanyDatabaseCollection
-    {
+        public void Dispose()
+        {
+            DM.Instance.CloseCompanyConnection();
+            DependencyManager.Container = _previousContainer;
+        }
     }
 }

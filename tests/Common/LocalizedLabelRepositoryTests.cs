@@ -1,20 +1,24 @@
 using System.Threading.Tasks;
-using Task = System.Threading.Tasks.Task;
 using Common.Helpers;
 using Common.Models.Generated;
 using Microsoft.Extensions.Caching.Memory;
 using Pelravel.MobileServices;
 using Xunit;
+using Task = System.Threading.Tasks.Task;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
-    [Collection(nameof(CompanyDatabase))]
-    public class LocalizedLabelRepositoryTests
+    [Collection(nameof(DependencyManager))]
+    public class LocalizedLabelRepositoryTests : IClassFixture<CompanyDatabase>
     {
+        readonly CompanyDatabase _databases;
+
+        public LocalizedLabelRepositoryTests(CompanyDatabase databases) => _databases = databases;
+
         [Fact]
         public async Task ATranslationInTheDatabaseWinsElseTheDefaultTextElseTheKeyInWords()
         {
-            var db = await CompanyDatabase.Open("labels");
+            var db = await _databases.Open("labels");
             await db.InsertAsync(new LocalizedLanguage { Id = 1, Name = "MobileMyLabor", Culture = CrossGlobalization.Current.SystemLanguage.ToLower(), Value = "Mes heures" });
             var labels = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
 

@@ -1,7 +1,7 @@
 using Common.WebService;
 using Xunit;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
     public class RENTADEXRequestTests
     {

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using static Common.Database.DM;
 using DependencyManager = Common.Helpers.DependencyManager;
+using Resource = Common.Models.Generated.Resource;
 
 namespace Common.WebService
 {
@@ -109,7 +110,7 @@ namespace Common.WebService
                 { typeof(Site), _vistaSMCoText },
                 { typeof(Common.Models.Generated.Task), _vistaSMCoText },
                 { typeof(Vendor), _vistaVendorGroupText },
-                { typeof(Common.Models.Generated.Resource), _vistaEMCoText },
+                { typeof(Resource), _vistaEMCoText },
                 { typeof(Inventory), _vistaMatlGroupText },
                 { typeof(EquipmentClass), _vistaSMCoText },
                 { typeof(LaborCode), _vistaSMCoText },

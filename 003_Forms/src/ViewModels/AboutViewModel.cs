@@ -5,18 +5,14 @@ using System.Threading.Tasks;
 using Forms.Helpers;
 using Forms.Views;
 using Microsoft.AppCenter.Crashes;
-using Pelravel.Forms.EntityManagers;
 using Common.Attributes;
 using Common.Helpers;
-using Common.Library;
 using Common.Services;
 using Common.Factory;
 using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using AuthService = Pelravel.MobileServices.Abstractions.AuthService;
-using Dialogs = Forms.Helpers.Dialogs;
 
 namespace Forms.ViewModels
 {

@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using CustomForms.ViewModels;
-using Pelravel.Forms.Extensions;
-using Forms.Resources;
 using Forms.Helpers;
-using Pelravel.Forms;
-using Pelravel.Forms.Controls;
-using Pelravel.Forms.Models;
 using Common.Attributes;
 using Common.Database;
 using Common.Extensions;
@@ -18,10 +12,8 @@ using Common.Models;
 using Common.Models.Generated;
 using ViewModels;
 using Forms.Views;
-using CustomForms.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using AuthService = Pelravel.MobileServices.Abstractions.AuthService;
 using Pelravel.MobileServices;
 
 namespace Forms.ViewModels

@@ -4,7 +4,6 @@ using Common.Helpers;
 using Common.Models.Generated;
 using Forms.Helpers;
 using Pelravel.CustomForms;
-using Pelravel.CustomForms.Forms;
 using Pelravel.CustomForms.IViewModels;
 using System;
 using System.Windows.Input;
@@ -40,7 +39,7 @@ namespace Forms.ViewModels
         public string TextFontFamily => FontIconHelper.Instance.SolidFont;
         public bool DisplayCellButton => true;
         public ICommand CellButtonCommand => NoteCommand;
-        public CaseSensitivity TextCaseSensitivity => CaseSensitivity.Upper;
+        public CaseSensitivity TextCaseSensitivity => CaseSensitivity.Uppercase;
         public string ValueAsNullable { get => ValueAsString; set => ValueAsString = value; }
         public bool AllowNegativeValue { get; private set; }
         public double Max { get; private set; }

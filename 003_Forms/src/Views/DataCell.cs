@@ -1,7 +1,7 @@
 using Common.Helpers;
-using SettingsForms.Forms.ViewCells.Base;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.DataCellViewModel;
 
 namespace Forms.Views
 {

@@ -1,7 +1,7 @@
-using SettingsForms.Forms.ViewCells.Base;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.DeveloperModeCellViewModel;
 
 namespace Forms.Views
 {

@@ -1,6 +1,6 @@
-using SettingsForms.Forms.ViewCells.Base;
 using Xamarin.Forms;
-using Pelravel.ForMobile.Forms.Base.Cells;
+using static Xamarin.Forms.VisualElement;
+using SettingsDataItem = Forms.ViewModels.GlobalizationCellViewModel;
 
 namespace Forms.Views
 {
