@@ -1264,7 +1264,7 @@ namespace Forms.Helpers
 
 			// The equipment is not inserted here. It is handed unsaved to the requirements page.
 			await FormsNavigator.Instance.PushPageAsync(
-					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, showMakeRepairItemButton: showMakeRepairItemButton)),
+					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, shouldShowMakeRepairItemButton: showMakeRepairItemButton)),
 					false,
 					false,
 					true)

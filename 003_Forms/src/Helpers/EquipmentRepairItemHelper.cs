@@ -162,7 +162,7 @@ namespace Forms.Helpers
             await CDB.InsertAsync(equipment);
 
             await FormsNavigator.Instance.PopPageAsync(false);
-            await FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(new EquipmentViewModel(equipment.Id, shouldShowMakeRepairItemButton, true)), false);
+            await FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(new EquipmentViewModel(equipment.Id, true, shouldShowMakeRepairItemButton)), false);
         }
 
         /// <summary>

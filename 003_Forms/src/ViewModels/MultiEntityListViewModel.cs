@@ -194,7 +194,7 @@ namespace Forms.ViewModels
 
                 case "equipment" when await this.CheckHasTapRight<Equipment>():
                     var equipmentViewModel =
-                        new EquipmentViewModel(ecvm.EntityId, scanCode: false, deleteOnEmptyCharge: true);
+                        new EquipmentViewModel(ecvm.EntityId, scanCode: false);
                    await FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(equipmentViewModel), false);
                     break;
 
