@@ -1975,7 +1975,7 @@ namespace Forms.Helpers
 
 			await
 					FormsNavigator.Instance.PushAsync(
-							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id, isNew: true))).ConfigureAwait(false);
+							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id))).ConfigureAwait(false);
 		}
 
 		/// <summary>
