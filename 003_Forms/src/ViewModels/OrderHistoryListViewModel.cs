@@ -78,7 +78,7 @@ namespace Forms.ViewModels
             if (!(o is OrderHistoryCellViewModel vm))
                 return;
 
-            OrderHistoryAttachmentListViewModel viewModel = new OrderHistoryAttachmentListViewModel(vm._order);
+            OrderHistoryViewModel viewModel = new OrderHistoryViewModel(vm._order);
 
             await FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(viewModel));
         }
