@@ -9,7 +9,6 @@ using Common.Models.Generated;
 using ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using PLocation = Common.Extensions.PLocation;
 using ViewModels.Infos;
 
 

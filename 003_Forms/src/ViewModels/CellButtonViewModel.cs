@@ -1,7 +1,6 @@
 using Common.Models.Generated;
 using ViewModels;
 using ViewModels.Infos;
-using Common.Enums;
 using Common.Helpers;
 
 namespace Forms.ViewModels

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Common.Attributes;
 using Common.Database;
-using Common.Enums;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Common;
 using Common.Database;
-using Common.Enums;
 using Common.Factory;
 using Common.Helpers;
 using Common.Models;

@@ -5,7 +5,6 @@ using Common.Models.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using Common.Enums;
 using Common.Helpers;
 using Pelravel.MobileServices;
 using System.Threading;

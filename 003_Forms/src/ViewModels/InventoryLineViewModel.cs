@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Common.Attributes;
 using Common.Database;
-using Common.Enums;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;

@@ -1,7 +1,6 @@
 using Common;
 using Common.Attributes;
 using Common.Database;
-using Common.Enums;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models;

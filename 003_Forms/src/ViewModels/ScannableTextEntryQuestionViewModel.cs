@@ -9,7 +9,6 @@ using Common.Helpers;
 using Forms.Helpers;
 using Pelravel.MobileServices;
 using ViewModels;
-using EntryPoint = Common.Models.Generated.EntryPoint;
 
 namespace Forms.ViewModels
 {
