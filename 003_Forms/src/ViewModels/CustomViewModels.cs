@@ -497,6 +497,34 @@ namespace Forms.ViewModels
 			return tmp;
 		}
 
+		/// <summary>
+		/// A settings cell (check box, slider) placed by its sort order; the cell keeps its own
+		/// editing and title.
+		/// </summary>
+		public static TCell Build<TCell>(int sortOrder, Func<TCell> geCheckBoxCell) where TCell : ICellViewModel
+		{
+			var cell = geCheckBoxCell();
+			cell.SortOrder = sortOrder;
+			return cell;
+		}
+
+		/// <summary>
+		/// A cell of an editor page: never required, editable when canEdit, its text at most
+		/// additionalEmpty characters, its field visibility editable only when allowFVSEdit.
+		/// </summary>
+		public static IPropertyCellViewModel Build(
+			int sortOrder,
+			Func<IPropertyCellViewModel> getPropertyCellViewModel,
+			int additionalEmpty = 50,
+			bool allowFVSEdit = true,
+			bool canEdit = true)
+		{
+			var tmp = getPropertyCellViewModel();
+			Build(sortOrder, tmp, false, canEdit, additionalEmpty, true);
+			tmp.AllowFVSEditing = allowFVSEdit;
+			return tmp;
+		}
+
 		public static async Task<IPropertyCellViewModel> Build(FieldVisibilitySettings fvs,
 			Func<Task<IPropertyCellViewModel>> f,
 			int defaultSortOrder = 100,

@@ -141,41 +141,41 @@ namespace Forms.ViewModels
             {
                 
                 CellBuilder.Build(-20, geCheckBoxCell: () => GetCheckBoxCell(nameof(MapSettings.isStreetMapMode), mapFilterSettings.isStreetMapMode,
-                    LLR.Instance.MapSettingsStreetKey, ModeChanged), shouldSpanFullColumn:true),
+                    LLR.Instance.MapSettingsStreetKey, ModeChanged)),
                 CellBuilder.Build(-10, geCheckBoxCell: () => GetCheckBoxCell(nameof(MapSettings.isSatelliteMapMode), mapFilterSettings.isSatelliteMapMode,
-                    LLR.Instance.MapSettingsSatelliteKey, ModeChanged), shouldSpanFullColumn:true),
+                    LLR.Instance.MapSettingsSatelliteKey, ModeChanged)),
                 CellBuilder.Build(0, geCheckBoxCell: () => GetCheckBoxCell(nameof(MapSettings.isHybridMapMode), mapFilterSettings.isHybridMapMode,
-                    LLR.Instance.MapSettingsHybridKey, ModeChanged),shouldSpanFullColumn:true)
+                    LLR.Instance.MapSettingsHybridKey, ModeChanged))
             });
 
             cells.AddRange(new List<ICellViewModel>
             {
                 CellBuilder.Build(10, geCheckBoxCell:() => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isTodaysAppointmentsVisible),
-                    mapFilterSettings.isTodaysAppointmentsVisible, ImagesHelper.Instance.TimerGps,key:LLR.Instance.MapSettingsTodayKey), shouldSpanFullColumn:true),
+                    mapFilterSettings.isTodaysAppointmentsVisible, ImagesHelper.Instance.TimerGps,key:LLR.Instance.MapSettingsTodayKey)),
                 CellBuilder.Build(20,geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isTommorrowsAppointmentsVisible),
-                    mapFilterSettings.isTommorrowsAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FFF89406", key: LLR.Instance.MapSettingsTomorrowKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isTommorrowsAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FFF89406", key: LLR.Instance.MapSettingsTomorrowKey)),
                 CellBuilder.Build(30, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isUnfinishedAppointmentsVisible),
-                    mapFilterSettings.isUnfinishedAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FFFF4747", key: LLR.Instance.MapSettingsUnfinishedKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isUnfinishedAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FFFF4747", key: LLR.Instance.MapSettingsUnfinishedKey)),
                 CellBuilder.Build(40, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isUnscheduledAppointmentsVisible),
-                    mapFilterSettings.isUnscheduledAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FF000000", key: LLR.Instance.MapSettingsUnscheduledKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isUnscheduledAppointmentsVisible, ImagesHelper.Instance.TimerGps,"#FF000000", key: LLR.Instance.MapSettingsUnscheduledKey)),
                 CellBuilder.Build(50, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isAppointmentStatusChangesVisible),
-                    mapFilterSettings.isAppointmentStatusChangesVisible, ImagesHelper.Instance.TimerGps, key: LLR.Instance.MapSettingStatusChangesKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isAppointmentStatusChangesVisible, ImagesHelper.Instance.TimerGps, key: LLR.Instance.MapSettingStatusChangesKey)),
             });
 
             cells.AddRange(new List<ICellViewModel>
             {
                 CellBuilder.Build(60, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isStartedPunchClocksVisible),
-                    mapFilterSettings.isStartedPunchClocksVisible, ImagesHelper.Instance.TimerGps,"#FF00BB00", key: LLR.Instance.MapSettingsStartedKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isStartedPunchClocksVisible, ImagesHelper.Instance.TimerGps,"#FF00BB00", key: LLR.Instance.MapSettingsStartedKey)),
                 CellBuilder.Build(70, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isStoppedPunchClocksVisible),
-                    mapFilterSettings.isStoppedPunchClocksVisible, ImagesHelper.Instance.TimerGps,"#FFFF4747", key: LLR.Instance.MapSettingsStoppedKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isStoppedPunchClocksVisible, ImagesHelper.Instance.TimerGps,"#FFFF4747", key: LLR.Instance.MapSettingsStoppedKey)),
             });
 
             cells.AddRange(new List<ICellViewModel>
             {
                 CellBuilder.Build(80, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isCompletedInspectionsVisible),
-                    mapFilterSettings.isCompletedInspectionsVisible, ImagesHelper.Instance.CompleteInspectionGps, key: LLR.Instance.MapSettingsCompletedKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isCompletedInspectionsVisible, ImagesHelper.Instance.CompleteInspectionGps, key: LLR.Instance.MapSettingsCompletedKey)),
                 CellBuilder.Build(90, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isCompletedInspectionSignatureVisible), mapFilterSettings.isCompletedInspectionSignatureVisible,
-                    ImagesHelper.Instance.SignGps, key: LLR.Instance.MapSettingsCompletedSignaturesKey), shouldSpanFullColumn: true)
+                    ImagesHelper.Instance.SignGps, key: LLR.Instance.MapSettingsCompletedSignaturesKey))
             });
 
             // These two cells also use ModeChanged. Orders 100 and 110 put them in the next button
@@ -183,19 +183,19 @@ namespace Forms.ViewModels
             cells.AddRange(new List<ICellViewModel>
             {
                 CellBuilder.Build(100, geCheckBoxCell: () => GetCheckBoxCell(nameof(MapSettings.isSingleAppointmentSelect), mapFilterSettings.isSingleAppointmentSelect,
-                    LLR.Instance.MapSettingsDisplayNextAppointmentKey,ModeChanged), shouldSpanFullColumn: true),
+                    LLR.Instance.MapSettingsDisplayNextAppointmentKey,ModeChanged)),
                 CellBuilder.Build(110, geCheckBoxCell: () => GetCheckBoxCell(nameof(MapSettings.IsCycleAppointmentSelect), mapFilterSettings.IsCycleAppointmentSelect,
-                    LLR.Instance.MapSettingsCycleThroughAppointmentsKey,ModeChanged), shouldSpanFullColumn: true)
+                    LLR.Instance.MapSettingsCycleThroughAppointmentsKey,ModeChanged))
             });
 
             cells.AddRange(new List<ICellViewModel>
             {
                 CellBuilder.Build(130, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isTechLocationsFromServerVisible),
-                    mapFilterSettings.isTechLocationsFromServerVisible, ImagesHelper.Instance.ServerTechGps,key: LLR.Instance.MapSettingsOtherTechsKey), shouldSpanFullColumn: true),
+                    mapFilterSettings.isTechLocationsFromServerVisible, ImagesHelper.Instance.ServerTechGps,key: LLR.Instance.MapSettingsOtherTechsKey)),
                 CellBuilder.Build(140, geCheckBoxCell: () => CellProvider.Instance.GetCheckBox(nameof(MapSettings.isLocationHistoryVisible),
-                    mapFilterSettings.isLocationHistoryVisible,ImagesHelper.Instance.TraceRoute,mapFilterSettings.LocationHistoryTraceColor, key: LLR.Instance.MapSettingsBreadcrumbKey), shouldSpanFullColumn:true),
+                    mapFilterSettings.isLocationHistoryVisible,ImagesHelper.Instance.TraceRoute,mapFilterSettings.LocationHistoryTraceColor, key: LLR.Instance.MapSettingsBreadcrumbKey)),
                 CellBuilder.Build(150, geCheckBoxCell: () => CellProvider.Instance.GetSlider(nameof(MapSettings.amountOfHoursToDisplay), mapFilterSettings.amountOfHoursToDisplay,
-                    24, 2, key: LLR.Instance.MapSettingsHoursToDisplayKey), shouldSpanFullColumn:true)
+                    24, 2, key: LLR.Instance.MapSettingsHoursToDisplayKey))
             });
 
             // This awaits the grouping before the session is reset, so every cell is created while
