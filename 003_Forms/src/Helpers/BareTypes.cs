@@ -47,4 +47,12 @@ namespace Forms
     {
         Checklist
     }
+
+    /// <summary>
+    /// Order line types other than parts (OrderLine.LineType holds the name).
+    /// </summary>
+    public enum NonPartLineType
+    {
+        ServiceTech
+    }
 }

@@ -92,7 +92,7 @@ namespace Forms.ViewModels
                 CellBuilder.Build(sortOrder: 10, getPropertyCellViewModel: () =>
                 {
                     return CellProvider.Instance.GetString(propertyName: nameof(Code.Value), value: _currentStatus.Value,
-                                                            nativePropertyName: LLR.Instance.Description);
+                                                            key: LLR.Instance.Description);
                 }, canEdit: _canEdit, additionalEmpty: 250),
                 //Sort Order
                 CellBuilder.Build(sortOrder: 20, getPropertyCellViewModel: () =>
@@ -111,34 +111,34 @@ namespace Forms.ViewModels
                 {
                     return CellProvider.Instance.GetString(propertyName: nameof(Code.Comments), value: _currentStatus.Comments);
                 }, canEdit: _canEdit, additionalEmpty: 250),
-                _showBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 50, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                (_showBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 50, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.ShowOnMobile, propertyName: nameof(AppointmentStatus.ShowOnMobile), displayTitle: nameof(AppointmentStatus.ShowOnMobile), subtitle: "This is the visibility of the appointments from the \"My Appointments\" page");
-                }, canEdit: _canEdit, additionalEmpty: 50),
-                _syncBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 54, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.ShowOnMobile, propertyName: nameof(AppointmentStatus.ShowOnMobile), key: nameof(AppointmentStatus.ShowOnMobile), subtitle: "This is the visibility of the appointments from the \"My Appointments\" page");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
+                (_syncBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 54, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
                     // With showCheckMarkIfNull, a status whose flag has never been set still shows
                     // a check mark. This applies to the sync cell and to each of the punch clock
                     // cells below.
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusTriggerSync(), displayTitle: "Trigger Sync", subtitle: "This is to ensure that when an appointment is changed to this status it will perform a mobile sync", showCheckMarkIfNull: true);
-                }, canEdit: _canEdit, additionalEmpty: 50),
-                _selectBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 55, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusTriggerSync(), key: "Trigger Sync", subtitle: "This is to ensure that when an appointment is changed to this status it will perform a mobile sync");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
+                (_selectBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 55, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusBeSelected(), displayTitle: "Status Is Selectable", subtitle: "This is to ensure that when an appointment is changed to this status a punch clock will be created and started automatically", showCheckMarkIfNull: true);
-                }, canEdit: _canEdit, additionalEmpty: 50),
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusBeSelected(), key: "Status Is Selectable", subtitle: "This is to ensure that when an appointment is changed to this status a punch clock will be created and started automatically");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
 
-                _startBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 57, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                (_startBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 57, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusStartPunchClock(), displayTitle: "Start Punch Clock", subtitle: "This is to ensure that when an appointment is changed to this status a punch clock will be created and started automatically", showCheckMarkIfNull: true);
-                }, canEdit: _canEdit, additionalEmpty: 50),
-                _stopBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 58, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusStartPunchClock(), key: "Start Punch Clock", subtitle: "This is to ensure that when an appointment is changed to this status a punch clock will be created and started automatically");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
+                (_stopBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 58, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusStopPunchClock(), displayTitle: "Stop Punch Clock", subtitle: "This is to ensure that when an appointment is changed to this status a corresponding punch clock will be stopped automatically", showCheckMarkIfNull: true);
-                }, canEdit: _canEdit, additionalEmpty: 50),
-                _holdBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 59, allowFVSEdit: false, getPropertyCellViewModel: () =>
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusStopPunchClock(), key: "Stop Punch Clock", subtitle: "This is to ensure that when an appointment is changed to this status a corresponding punch clock will be stopped automatically");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
+                (_holdBoolCell = (EntityBoolCellViewModel)CellBuilder.Build(sortOrder: 59, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
-                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusHoldPunchClock(), displayTitle: "Hold Punch Clock", showCheckMarkIfNull: true);
-                }, canEdit: _canEdit, additionalEmpty: 50),
+                    return CellProvider.Instance.GetBoolWithSubtitle(value: _currentStatus.CanStatusHoldPunchClock(), key: "Hold Punch Clock");
+                }, canEdit: _canEdit, additionalEmpty: 50)),
 
                 CellBuilder.Build(sortOrder: 60, allowFVSEdit: false, getPropertyCellViewModel: () =>
                 {
@@ -184,16 +184,16 @@ namespace Forms.ViewModels
             // Initial enabled states use the same rules as the change handlers. A dependent cell
             // is editable only when Selectable is on and the screen is editable; a punch clock
             // cell also needs the other two punch clock cells off.
-            _syncBoolCell.IsEnabled = _selectBoolCell.GetValueOrDefault() && _canEdit;
+            _syncBoolCell.IsEnabled = _selectBoolCell.Value.GetValueOrDefault() && _canEdit;
             _selectBoolCell.ValueChanged += SelectBool_ValueChanged;
 
             _holdBoolCell.ValueChanged += HoldBool_ValueChanged;
-            _holdBoolCell.IsEnabled = _selectBoolCell.GetValueOrDefault() && ShouldHoldBeEnabled && _canEdit;
+            _holdBoolCell.IsEnabled = _selectBoolCell.Value.GetValueOrDefault() && ShouldHoldBeEnabled && _canEdit;
 
             _startBoolCell.ValueChanged += StartBool_ValueChanged;
-            _startBoolCell.IsEnabled = _selectBoolCell.GetValueOrDefault() && ShouldStartBeEnabled && _canEdit;
+            _startBoolCell.IsEnabled = _selectBoolCell.Value.GetValueOrDefault() && ShouldStartBeEnabled && _canEdit;
             _stopBoolCell.ValueChanged += StopBool_ValueChanged;
-            _stopBoolCell.IsEnabled = _selectBoolCell.GetValueOrDefault() && ShouldStopBeEnabled && _canEdit;
+            _stopBoolCell.IsEnabled = _selectBoolCell.Value.GetValueOrDefault() && ShouldStopBeEnabled && _canEdit;
 
             // AllowFVSEditing is forced off for every cell, including the Value and Sort Order
             // cells built without allowFVSEdit: false and the notice cell.
@@ -221,7 +221,7 @@ namespace Forms.ViewModels
         /// </summary>
         async void HoldBool_ValueChanged(object sender, EventArgs e)
         {
-            var boolValue = _holdBoolCell.GetValueOrDefault();
+            var boolValue = _holdBoolCell.Value.GetValueOrDefault();
 
             await _currentStatus.SetCanHoldPunchClock(boolValue);
             _startBoolCell.IsEnabled = !boolValue;
@@ -230,11 +230,11 @@ namespace Forms.ViewModels
 
         void ShowBool_ValueChanged(object sender, EventArgs e)
         {
-            var boolValue = _showBoolCell.GetValueOrDefault();
+            var boolValue = _showBoolCell.Value.GetValueOrDefault();
         }
         async void StopBool_ValueChanged(object sender, EventArgs e)
         {
-            var boolValue = _stopBoolCell.GetValueOrDefault();
+            var boolValue = _stopBoolCell.Value.GetValueOrDefault();
 
             await _currentStatus.SetCanStopPunchClock(boolValue);
             _startBoolCell.IsEnabled = !boolValue;
@@ -243,7 +243,7 @@ namespace Forms.ViewModels
 
         async void StartBool_ValueChanged(object sender, EventArgs e)
         {
-            var boolValue = _startBoolCell.GetValueOrDefault();
+            var boolValue = _startBoolCell.Value.GetValueOrDefault();
 
             await _currentStatus.SetCanStartPunchClock(boolValue);
             _stopBoolCell.IsEnabled = !boolValue;
@@ -252,7 +252,7 @@ namespace Forms.ViewModels
 
         async void SyncBool_ValueChanged(object sender, EventArgs e)
         {
-            var boolValue = _syncBoolCell.GetValueOrDefault();
+            var boolValue = _syncBoolCell.Value.GetValueOrDefault();
 
             await _currentStatus.SetCanTriggerSync(boolValue);
         }
@@ -264,7 +264,7 @@ namespace Forms.ViewModels
         /// </summary>
         async void SelectBool_ValueChanged(object sender, EventArgs e)
         {
-            var enabled = _selectBoolCell.GetValueOrDefault();
+            var enabled = _selectBoolCell.Value.GetValueOrDefault();
 
             _syncBoolCell.IsEnabled = enabled;
             _startBoolCell.IsEnabled = ShouldStartBeEnabled && enabled;

@@ -13,6 +13,7 @@ using Forms.FieldProviders;
 using Forms.Helpers;
 using Forms.Providers;
 using Forms.Views;
+using Forms.Views.Equipment;
 
 using Pelravel.MobileServices;
 

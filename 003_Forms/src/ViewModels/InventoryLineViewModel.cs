@@ -24,6 +24,17 @@ namespace Forms.ViewModels
     [ViewType(typeof(EntityListPage))]
     public class InventoryLineViewModel : MultiEntityListViewModel
     {
+        /// <summary>
+        /// The order of the page's sections.
+        /// </summary>
+        private enum GroupSortOrder
+        {
+            Details,
+            Checklists,
+            SerialNumbers,
+            Photos
+        }
+
         #region Fields
 
         private bool _serialNumberButtonEnabled = false;
