@@ -55,4 +55,19 @@ namespace Forms
     {
         ServiceTech
     }
+
+    /// <summary>
+    /// Entity type names as tables and rights name them.
+    /// </summary>
+    public static class ModelsFullName
+    {
+        public const string Checklist = nameof(Checklist);
+        public const string Equipment = nameof(Common.Models.Generated.Equipment);
+        public const string EquipmentAttachment = nameof(Common.Models.Generated.EquipmentAttachment);
+        public const string EquipmentMeter = nameof(Common.Models.Generated.EquipmentMeter);
+        public const string EquipmentMeterReading = nameof(Common.Models.Generated.EquipmentMeterReading);
+        public const string MeterType = nameof(Common.Models.Generated.MeterType);
+        public const string OrderLine = nameof(Common.Models.Generated.OrderLine);
+        public const string PurchaseOrderAttachment = nameof(Common.Models.Generated.PurchaseOrderAttachment);
+    }
 }

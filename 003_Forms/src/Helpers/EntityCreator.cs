@@ -650,7 +650,7 @@ namespace Forms.Helpers
 		/// </summary>
 		private static async Task DisplayChecklists(List<OrderLine> lines)
 		{
-			if (!PermissionManager.Instance.HasRight(RightAction.View, nameof(Checklist), RightState.InProgress)) return;
+			if (!PermissionManager.Instance.HasRight(RightAction.View, ModelsFullName.Checklist, RightState.InProgress)) return;
 
 			var useableLines = lines.Count(ol => ol.InspectionId != null);
 			if (useableLines == 1)

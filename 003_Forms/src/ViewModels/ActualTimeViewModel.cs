@@ -22,6 +22,17 @@ namespace Forms.ViewModels
     public class ActualTimeViewModel : ListViewModel<ICellViewModel>
     {
         private int _orderLineId;
+
+        /// <summary>
+        /// The labour entries of a technician's order line.
+        /// </summary>
+        public ActualTimeViewModel(int orderLineId)
+            : base(DependencyManager.GetInfo<global::ViewModels.Infos.CollectionPageInfo<ICellViewModel>>(x => x.CreateCollectionPage<ICellViewModel>()))
+        {
+            _orderLineId = orderLineId;
+            LocalizationKey = LLR.Instance.ActualTimeHeaderKey;
+            SearchEnabled = false;
+        }
         
         /// <summary>
         /// Deletes the order line first, then all of its labor entries, then pops the page without

@@ -151,7 +151,7 @@ namespace Forms.ViewModels
                     await LoadInspectionLine(ecvm);
                     break;
 
-                case "checklist" when await CheckHasTapRight(ModelsFullName.Checklist):
+                case "checklist" when await PermissionManager.Instance.CheckHasTapRight(ModelsFullName.Checklist, () => FormsDialoger.Instance.DisplayAlert(LLR.Instance.PermissionDeniedTitle, LLR.Instance.PermissionDeniedBody, LLR.Instance.Ok)):
                     await LoadInspectionLine(ecvm);
                     break;
                 case "task" when await this.CheckHasTapRight<Common.Models.Generated.Task>():
@@ -387,6 +387,12 @@ namespace Forms.ViewModels
 
             return defaultField;
         }
+
+        /// <summary>
+        /// Equipment misses required data when its serial number is not on the device.
+        /// </summary>
+        protected async Task<bool> IsRequiredEquipmentDataMissing(int? serialNumberId) =>
+            serialNumberId.HasValue && await DM.CDB.ExecuteScalarAsync<int>("SELECT COUNT(1) FROM SerialNumber WHERE Id = ?", serialNumberId.Value) == 0;
 
         protected async Task<SectionViewModel> GetRepairItemCellsAsync(List<RepairItem> repairItems)
         {

@@ -9,6 +9,7 @@ using Pelravel.Common.Models;
 using SQLite;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ViewModels;
 using Forms.ViewModels;
 
@@ -16,6 +17,14 @@ namespace Forms.ViewModels
 {
     public partial class RepairItemPickerCellViewModel<T> where T : class, ISQLiteModel
     {
+        /// <summary>
+        /// Starts on the item whose id is value (none when null or not among the items).
+        /// </summary>
+        public RepairItemPickerCellViewModel(int? value, IEnumerable<T> items, bool clearable)
+            : base(value.HasValue ? items?.FirstOrDefault(x => x.Id == value) : null, items, clearable)
+        {
+        }
+
         /// <summary>
         /// Builds a picker cell bound to one property of one entity row; entityId, propertyName and
         /// entityType together name the column that a later save writes.
