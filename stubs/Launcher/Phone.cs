@@ -270,6 +270,8 @@ namespace Launcher
                 }
                 foreach (var item in pages.SelectMany(page => page.ToolbarItems))
                     Menu("toolbar: ", item, inactive);
+                if (pages.Any(page => page.IsBusy))
+                    Line("(busy)");
                 Line("--");
             }
 
