@@ -19,6 +19,9 @@ namespace Xamarin.Forms.Platform.Android
         readonly Thread thread;
         bool busy;
 
+        /// <summary>Work that threw on the main thread and that no caller has been told of yet.</summary>
+        Exception crashed;
+
         MainThreadLoop()
         {
             thread = new Thread(Run) { IsBackground = true, Name = "main" };
@@ -35,8 +38,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public bool IsMainThread => Thread.CurrentThread == thread;
 
-        /// <summary>Work that threw on the main thread and that no caller has been told of yet.</summary>
-        Exception crashed;
+        /// <summary>There is one main thread: a copy of its context is the context itself.</summary>
+        public override SynchronizationContext CreateCopy() => this;
 
         public override void Post(SendOrPostCallback d, object state)
         {
