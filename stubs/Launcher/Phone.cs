@@ -86,22 +86,22 @@ namespace Launcher
                     case "tap":
                         var target = screen.Find(rest);
                         if (target.Tap == null)
-                            throw new InvalidOperationException($"'{target.Name}' can't be tapped.");
+                            throw new CommandException($"'{target.Name}' can't be tapped.");
                         target.Tap();
                         break;
                     case "type":
                         var (field, text) = screen.FindField(rest);
-                        field.Type(text);
+                        Parse(() => field.Type(text));
                         break;
                     case "back":
                         Back();
                         break;
                     case "draw":
-                        var canvas = screen.Canvas ?? throw new InvalidOperationException("There is no canvas on the screen.");
-                        canvas.AddStroke(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(ParsePoint).ToList());
+                        var canvas = screen.Canvas ?? throw new CommandException("There is no canvas on the screen.");
+                        Parse(() => canvas.AddStroke(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(ParsePoint).ToList()));
                         break;
                     default:
-                        throw new ArgumentException($"Unknown command '{verb}': tap, type, back, draw or quit.");
+                        throw new CommandException($"Unknown command '{verb}': tap, type, back, draw or quit.");
                 }
             });
             main.WaitUntilIdle(Quiet, Patience);
@@ -149,6 +149,19 @@ namespace Launcher
                     return;
             }
             Lifecycle("OnBackPressed", new object[0]);
+        }
+
+        /// <summary>Runs what the user's text is read into; text that doesn't read is the user's mistake.</summary>
+        static void Parse(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException)
+            {
+                throw new CommandException("That can't be read: " + e.Message);
+            }
         }
 
         static Point ParsePoint(string text)
@@ -220,7 +233,7 @@ namespace Launcher
                     return items[number - 1];
                 return items.FirstOrDefault(item => string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
                     ?? items.FirstOrDefault(item => item.Name?.Contains(name, StringComparison.OrdinalIgnoreCase) == true)
-                    ?? throw new ArgumentException($"Nothing on the screen is called '{name}'.");
+                    ?? throw new CommandException($"Nothing on the screen is called '{name}'.");
             }
 
             /// <summary>The field a type command names (its number, or the longest name its first words make) and the text.</summary>
@@ -236,7 +249,7 @@ namespace Launcher
                     if (field?.Type != null)
                         return (field, string.Join(" ", words.Skip(count)));
                 }
-                throw new ArgumentException("No field on the screen matches: type <field> <text>.");
+                throw new CommandException("No field on the screen matches: type <field> <text>.");
             }
 
             void Line(string line)
@@ -325,7 +338,8 @@ namespace Launcher
                         {
                             Focus(picker);
                             phone.openPicker = picker;
-                        }, value => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.First(item => string.Equals(item, value, StringComparison.OrdinalIgnoreCase))), inactive || !picker.IsEnabled);
+                        }, value => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(item => string.Equals(item, value, StringComparison.OrdinalIgnoreCase))
+                            ?? throw new CommandException($"'{value}' is not among the choices.")), inactive || !picker.IsEnabled);
                         return;
                     case DatePicker datePicker:
                         Numbered($"{lastLabel}: <{datePicker.Date.ToString(datePicker.Format)}>", lastLabel, null, value => datePicker.Date = DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !datePicker.IsEnabled);
@@ -635,6 +649,14 @@ namespace Launcher
                         foreach (var text in AndroidTexts(group.GetChildAt(index)))
                             yield return text;
             }
+        }
+    }
+
+    /// <summary>A command the phone can't carry out, such as a name that nothing on the screen has.</summary>
+    public class CommandException : Exception
+    {
+        public CommandException(string message) : base(message)
+        {
         }
     }
 }

@@ -14,13 +14,13 @@ namespace Launcher
             string line;
             while (!phone.Closed && (line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
-                if (line.Trim().Length == 0)
-                    continue;
                 try
                 {
-                    phone.Do(line);
+                    // An empty line shows the screen again, as it is now.
+                    if (line.Trim().Length > 0)
+                        phone.Do(line);
                 }
-                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException && !e.Message.StartsWith("The app stopped"))
+                catch (CommandException e)
                 {
                     Console.WriteLine("! " + e.Message);
                 }
