@@ -25,6 +25,7 @@ namespace Launcher
         readonly Dictionary<PromptArguments, string> promptTexts = new Dictionary<PromptArguments, string>();
         Activity activity;
         Picker openPicker;
+        int urisOpenedBefore;
 
         /// <summary>The app head's activity marked as Android's main launcher.</summary>
         public static Type FindMainActivity()
@@ -45,6 +46,7 @@ namespace Launcher
             {
                 // A new run of the app: no window of an earlier one is left on the screen.
                 Android.App.Dialog.Showing.Clear();
+                urisOpenedBefore = FormsWindow.OpenedUris.Count;
                 activity = (Activity)Activator.CreateInstance(type);
                 Lifecycle("OnCreate", new object[] { null });
                 Lifecycle("OnStart", new object[0]);
@@ -81,6 +83,7 @@ namespace Launcher
             main.Invoke(() =>
             {
                 var screen = new Screen(this);
+                urisOpenedBefore = FormsWindow.OpenedUris.Count;
                 switch (verb)
                 {
                     case "tap":
@@ -219,6 +222,8 @@ namespace Launcher
                     Dialog(dialog, androidDialogs.Count == 0 && dialog == dialogs[dialogs.Count - 1]);
                 foreach (var dialog in androidDialogs)
                     AndroidDialog(dialog, dialog == androidDialogs[androidDialogs.Count - 1]);
+                foreach (var uri in FormsWindow.OpenedUris.Skip(phone.urisOpenedBefore))
+                    Line($"(opened in the browser: {uri})");
             }
 
             MainThreadLoop main => phone.main;

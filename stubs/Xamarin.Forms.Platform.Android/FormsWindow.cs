@@ -21,6 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         static readonly List<object> dialogs = new List<object>();
         static readonly ConditionalWeakTable<WebView, WebPage> webPages = new ConditionalWeakTable<WebView, WebPage>();
         static readonly HttpClient browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+        static readonly List<Uri> openedUris = new List<Uri>();
         static List<Page> appeared = new List<Page>();
 
         public static FormsAppCompatActivity Activity { get; private set; }
@@ -39,6 +40,22 @@ namespace Xamarin.Forms.Platform.Android
                     return dialogs.ToList();
                 }
             }
+        }
+
+        /// <summary>The addresses the app handed to the phone's browser, oldest first.</summary>
+        public static IReadOnlyList<Uri> OpenedUris
+        {
+            get
+            {
+                lock (openedUris)
+                    return openedUris.ToList();
+            }
+        }
+
+        internal static void OpenInBrowser(Uri uri)
+        {
+            lock (openedUris)
+                openedUris.Add(uri);
         }
 
         internal static void Open()

@@ -76,8 +76,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage();
 
-        /// <summary>The phone hands the address to its browser, which is not part of the stand-in.</summary>
-        public void OpenUriAction(Uri uri) => Console.WriteLine("Opens in the browser: " + uri);
+        /// <summary>The phone hands the address to its browser (FormsWindow.OpenedUris), which is not part of the stand-in.</summary>
+        public void OpenUriAction(Uri uri) => FormsWindow.OpenInBrowser(uri);
 
         /// <summary>Runs the callback on the main thread at each interval while it answers true.</summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
