@@ -388,6 +388,8 @@ namespace Launcher
                 if (element is View tappable && Tapped(tappable) is Action tap)
                 {
                     var name = string.Join(" ", Texts(tappable));
+                    if (name.Length == 0)
+                        name = tappable is BoxView box ? "colour " + box.Color.ToHex() : NameOf(tappable, null, null);
                     Numbered("(tap: " + name + ")", name, tap, null, inactive);
                     depth++;
                     Children(element, true);

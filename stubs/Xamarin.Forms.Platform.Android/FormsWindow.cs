@@ -1,6 +1,7 @@
 // Stand-in for the window of Xamarin.Forms' Android platform, the part a device draws: it holds the
-// application that FormsAppCompatActivity.LoadApplication shows, the pages on screen, and the alerts,
-// action sheets and prompts the pages ask for (kept open until answered). After each batch of main-thread
+// application that FormsAppCompatActivity.LoadApplication shows, the pages on screen, the alerts,
+// action sheets and prompts the pages ask for (kept open until answered), and the addresses handed to the
+// phone's browser, which is not part of the stand-in. After each batch of main-thread
 // work it does what a frame does: pages that come on screen appear and those that leave disappear, and a
 // web view whose address changed loads it, fetched over HTTP one redirect at a time with its Navigating
 // (cancellable) and Navigated events. Nothing is drawn.
