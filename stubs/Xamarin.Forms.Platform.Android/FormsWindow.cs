@@ -186,16 +186,18 @@ namespace Xamarin.Forms.Platform.Android
         {
             var page = webPages.GetOrCreateValue(view);
             var url = (view.Source as UrlWebViewSource)?.Url;
-            if (url == page.Requested)
+            if (view.Source == page.Source && url == page.Requested)
                 return;
+            page.Source = view.Source;
             page.Requested = url;
+            page.Loads++;
             if (!string.IsNullOrEmpty(url))
                 Load(view, page, url);
         }
 
         static async void Load(WebView view, WebPage page, string url)
         {
-            var requested = page.Requested;
+            var load = page.Loads;
             var source = view.Source;
             while (true)
             {
@@ -208,10 +210,11 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     response = await browser.GetAsync(url);
                 }
-                catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException || e is InvalidOperationException)
+                catch (Exception)
                 {
+                    // A page that can't be fetched (no server, a scheme the browser doesn't load) fails to load.
                 }
-                if (page.Requested != requested)
+                if (page.Loads != load)
                     return;
                 var status = (int?)response?.StatusCode;
                 if (status >= 300 && status < 400 && response.Headers.Location != null)
@@ -228,8 +231,10 @@ namespace Xamarin.Forms.Platform.Android
 
         class WebPage
         {
+            public WebViewSource Source;
             public string Requested;
             public string Address;
+            public int Loads;
         }
     }
 }
