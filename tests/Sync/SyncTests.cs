@@ -163,9 +163,76 @@ namespace ServicePro.Tests.Sync
             // Open appointments shown on mobile only: 4 is closed, 5 is hidden.
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Order>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<OrderSegment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal(new[] { 1, 2, 3, 4 }, (await DM.CDB.Table<OrderLine>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal("Customer reports warm air since Monday.", (await DM.CDB.Table<OrderNote>().ToListAsync()).Single().Contents);
+            // Segments and lines of those orders, not those of order 4 (segment 4, line 5); the
+            // other test may have added a segment of its own.
+            var segments = (await DM.CDB.Table<OrderSegment>().ToListAsync()).Select(x => x.Id).ToList();
+            Assert.Subset(segments.ToHashSet(), new HashSet<int> { 1, 2, 3 });
+            Assert.DoesNotContain(4, segments);
+            var lines = (await DM.CDB.Table<OrderLine>().ToListAsync()).Select(x => x.Id).ToList();
+            Assert.Subset(lines.ToHashSet(), new HashSet<int> { 1, 2, 3, 4 });
+            Assert.DoesNotContain(5, lines);
+            Assert.Contains(await DM.CDB.Table<OrderNote>().ToListAsync(), x => x.Id == 1 && x.Contents == "Customer reports warm air since Monday.");
+        }
+    
+
+        static async Task<T> OnServer<T>(int id) where T : class, ISQLiteModel =>
+            (await RENTADEXService.Instance.GetAllFilteredFromServer<T>($"Id eq {id}")).SingleOrDefault();
+
+        static LocalChange Change(string entityType, int entityId, string field, string newValue) =>
+            new LocalChange(entityId, entityType, field, null, newValue) { ValueType = EntityHelpers.GetValueType(entityType, field) };
+
+        [Fact]
+        public async Task AnEditAndANewSegmentGoUpAndTheSegmentTakesTheServersId()
+        {
+            var order = await OnServer<Order>(2);
+            await DM.CDB.InsertOrReplaceAsync(order);
+            await DM.CDB.SaveLocalChangeAsync(Change(nameof(Order), 2, nameof(Order.Description), "Freezer alarm, door seal torn"));
+            var segment = new OrderSegment { Id = -7, OrderId = 2, Description = "Replace door seal", LastUpdatedDateTime = DateTime.UtcNow };
+            await DM.CDB.InsertAsync(segment);
+            await DM.CDB.InsertAsync(new OrderLine { Id = -8, OrderSegmentId = -7, LineType = "Inventory", InventoryId = 1 });
+
+            var subscriber = new Subscriber();
+            SyncDataController.Instance.Subscribe(subscriber);
+            try
+            {
+                await SyncDataController.Instance.RunTransactionalDataSync(_client.TechId);
+            }
+            finally
+            {
+                SyncDataController.Instance.Unsubscribe(subscriber);
+            }
+
+            Assert.Equal(new[] { nameof(ISyncSubscriber.StartedSync), nameof(ISyncSubscriber.EndedSync) }, subscriber.Events);
+            Assert.Equal("Freezer alarm, door seal torn", (await OnServer<Order>(2)).Description);
+            Assert.Empty(await DM.CDB.Table<LocalChange>().Where(x => x.EntityType == nameof(Order) && x.EntityId == 2).ToListAsync());
+
+            var local = (await DM.CDB.Table<OrderSegment>().Where(x => x.Description == "Replace door seal").ToListAsync()).Single();
+            Assert.True(local.Id > 0);
+            Assert.Equal(2, (await OnServer<OrderSegment>(local.Id)).OrderId);
+            Assert.Equal(local.Id, (await DM.CDB.Table<OrderLine>().Where(x => x.InventoryId == 1 && x.OrderSegmentId != 1).ToListAsync()).Single().OrderSegmentId);
+        }
+
+        [Fact]
+        public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
+        {
+            var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");
+            await DM.CDB.SaveLocalChangeAsync(change);
+
+            var subscriber = new Subscriber();
+            MainSync.Instance.Subscribe(subscriber);
+            try
+            {
+                await MainSync.Instance.UploadChange(change);
+            }
+            finally
+            {
+                MainSync.Instance.Unsubscribe(subscriber);
+            }
+
+            var error = (await DM.CDB.Table<SyncError>().Where(x => x.EntityId == 999).ToListAsync()).Single();
+            Assert.Equal(nameof(Order), error.EntityType);
+            Assert.Equal("PATCH", error.RequestMethod);
+            Assert.Equal(999, ((SyncError)subscriber.FailedRequests.Single().RequestAttempt).EntityId);
         }
     }
 }
