@@ -72,5 +72,13 @@ namespace Common.Sync
 		PricingRequestOrder = 536,
 		EmployeeRegion = 537,
 		ContractStatus = 538,
+		CalculateOrder = 539,
+		NotTypeSpecific = 540,
+		Appointment = 541,
+		OrderStatus = 542,
+		Note = 543,
+		Technician = 544,
+		NoteType = 545,
+		OrderList = 546,
 	}
 }

@@ -8,7 +8,6 @@ using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
 using Common.WebService;
-using Newtonsoft.Json;
 using ViewModels;
 using static Common.Database.DM;
 
@@ -150,7 +149,7 @@ namespace Common.Sync
 
             var key = HistoryHelper.GetKey(siteId);
             var entry = await CDB.Table<KeyValueStore>().Where(x => x.Key == key).FirstOrDefaultAsync().ConfigureAwait(false) ?? new KeyValueStore { Key = key, CreatedDateTime = DateTime.UtcNow };
-            entry.Value = JsonConvert.SerializeObject(orders);
+            entry.Value = await RENTADEXService.Instance.Serializer.GetBodyStringAsync(orders).ConfigureAwait(false);
             entry.LastUpdatedDateTime = DateTime.UtcNow;
             await CDB.InsertOrReplaceAsync(entry).ConfigureAwait(false);
         }
@@ -169,8 +168,11 @@ namespace Common.Sync
         public Task AppointmentListScreenPullToRefresh(List<int> appointmentIds) =>
             PullToRefresh(true, () => Refresh<Appointment>(appointmentIds));
 
-        public Task OrderListScreenPullToRefresh(List<int> orderIds, int? techId) =>
-            PullToRefresh(true, () => Refresh<Order>(orderIds));
+        public Task OrderListScreenPullToRefresh(List<int> orderIds, int? techId)
+        {
+            SetTech(techId);
+            return PullToRefresh(true, () => Refresh<Order>(orderIds));
+        }
 
         public Task OrderDetailScreenPullToRefresh(int? reasonId, int? priorityId, List<int> orderSegmentIds) =>
             PullToRefresh(true, () => Refresh<Reason>(reasonId), () => Refresh<CallPriority>(priorityId), () => Refresh<OrderSegment>(orderSegmentIds));
