@@ -1,11 +1,4 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
-using Common.Extensions;
-using Common.Models;
 using Common.Models.Generated;
-using Common.WebService;
-using static Common.Database.DM;
 
 namespace Common.Sync
 {
@@ -22,17 +15,7 @@ namespace Common.Sync
             Add(new OrderNoteNewEntitySendingComponent(usePostDelay));
             Add(new UpdateSendingComponent(typeof(OrderNote)));
             Add(new DeletedItemRemovingComponent(typeof(OrderNote)));
-            Add(new RetrieveDataComponent<OrderNote>(GetOrderNotes, x => CDB.InsertOrReplaceAllAsync(x), null));
-        }
-
-        private static async Task<IEnumerable<OrderNote>> GetOrderNotes()
-        {
-            var orders = await CDB.QueryAsync<SingleColumnSelector<int>>("SELECT Id AS Result FROM `Order` WHERE Id > 0 AND IsDeleted = 0").ConfigureAwait(false);
-            var orderIds = orders.SelectDistinct(x => x.Result).ToArray();
-
-            return orderIds.Any()
-                ? await RENTADEXService.Instance.GetItems<OrderNote>(orderIds, nameof(OrderNote.OrderId)).ConfigureAwait(false)
-                : Enumerable.Empty<OrderNote>();
+            Add(RetrieveByReference<OrderNote>(nameof(Order), nameof(OrderNote.OrderId)));
         }
     }
 }

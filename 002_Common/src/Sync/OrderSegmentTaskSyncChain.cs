@@ -1,11 +1,4 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
-using Common.Extensions;
-using Common.Models;
 using Common.Models.Generated;
-using Common.WebService;
-using static Common.Database.DM;
 
 namespace Common.Sync
 {
@@ -19,17 +12,7 @@ namespace Common.Sync
         public OrderSegmentTaskSyncChain(SyncChainIdentifier id = SyncChainIdentifier.OrderSegmentTask) : base(id)
         {
             Add(new UpdateSendingComponent(typeof(OrderSegmentTask)));
-            Add(new RetrieveDataComponent<OrderSegmentTask>(GetSegmentTasks, x => CDB.InsertOrReplaceAllAsync(x), null));
-        }
-
-        private static async Task<IEnumerable<OrderSegmentTask>> GetSegmentTasks()
-        {
-            var segments = await CDB.QueryAsync<SingleColumnSelector<int>>("SELECT Id AS Result FROM OrderSegment WHERE Id > 0 AND IsDeleted = 0").ConfigureAwait(false);
-            var segmentIds = segments.SelectDistinct(x => x.Result).ToArray();
-
-            return segmentIds.Any()
-                ? await RENTADEXService.Instance.GetItems<OrderSegmentTask>(segmentIds, nameof(OrderSegmentTask.OrderSegmentId)).ConfigureAwait(false)
-                : Enumerable.Empty<OrderSegmentTask>();
+            Add(RetrieveByReference<OrderSegmentTask>(nameof(OrderSegment), nameof(OrderSegmentTask.OrderSegmentId)));
         }
     }
 }

@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Common.Extensions;
+using Common.Models;
+using Common.WebService;
+using static Common.Database.DM;
 
 namespace Common.Sync
 {
@@ -55,6 +60,26 @@ namespace Common.Sync
                     ExceptionHandler.Instance.HandleSyncComponentException(e, Id.ToString());
                 }
             }
+        }
+
+        /// <summary>
+        /// Downloads the T rows whose referenceProperty points at a row of parentTable that the
+        /// server knows (positive id, not deleted on the device), overwriting local rows.
+        /// </summary>
+        protected static RetrieveDataComponent<T> RetrieveByReference<T>(string parentTable, string referenceProperty) where T : class, ISQLiteModel
+        {
+            return new RetrieveDataComponent<T>(
+                async () =>
+                {
+                    var parents = await CDB.QueryAsync<SingleColumnSelector<int>>($"SELECT Id AS Result FROM `{parentTable}` WHERE Id > 0 AND IsDeleted = 0").ConfigureAwait(false);
+                    var parentIds = parents.SelectDistinct(x => x.Result).ToArray();
+
+                    return parentIds.Any()
+                        ? await RENTADEXService.Instance.GetItems<T>(parentIds, referenceProperty).ConfigureAwait(false)
+                        : Enumerable.Empty<T>();
+                },
+                x => CDB.InsertOrReplaceAllAsync(x),
+                null);
         }
 
         public void Dispose()
