@@ -15,6 +15,7 @@ using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;
 using Common.WebService;
+using ServicePro.Tests.Common;
 using Microsoft.AspNetCore.Builder;
 using Server;
 using Xunit;
@@ -35,30 +36,25 @@ namespace ServicePro.Tests.Sync
         public string Url { get; private set; }
         public int TechId { get; private set; }
         public int UserId { get; private set; }
-        readonly string _folder = Path.Combine(Path.GetTempPath(), "sync-tests-" + Guid.NewGuid().ToString("N"));
+        string _hostUrl;
 
-        sealed class MessageHandler : IPelravelMessageHandler
+        /// <summary>
+        /// The company database is one static connection that other tests reopen on their files.
+        /// </summary>
+        public async Task UseDatabase()
         {
-            public HttpMessageHandler GetHandler() => new HttpClientHandler();
-            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) => new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
-            public WebProxy GetProxyInfo() => null;
+            if (DM.CDB?.DatabasePath.Contains(_hostUrl) != true)
+            {
+                DM.Instance.CloseCompanyConnection();
+                await DM.Instance.OpenCompanyConnectionAsync(_hostUrl);
+            }
         }
 
         public async Task InitializeAsync()
         {
-            Directory.CreateDirectory(_folder);
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
+            CompanyDatabase.Initialize();
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
-
-            var databases = new SQLiteConnectionService();
-            databases.Initialize(_folder);
-            DependencyManager.Initalize(b =>
-            {
-                b.RegisterInstance<IPelravelMessageHandler>(new MessageHandler());
-                b.RegisterInstance<ISQLiteConnectionService>(databases);
-                b.Register<IAppUrlIdentifier>(x => new AppUrlIdentifier { DefaultURL = Url });
-            });
 
             // The sign-in page's redirect carries the tokens, as the app's web view reads them.
             using var web = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Url + "/") };
@@ -71,6 +67,7 @@ namespace ServicePro.Tests.Sync
             var companyId = (int)identity["cid"];
 
             var appSettings = DependencyManager.GetService<IAppSettings>();
+            appSettings.Url = Url;
             appSettings.AccessToken = "Bearer " + fragment["access_token"];
             appSettings.LastLoggedInCompanyId = companyId;
             appSettings.LastLoggedInUserId = UserId;
@@ -83,8 +80,8 @@ namespace ServicePro.Tests.Sync
             RENTADEXService.Instance.CompanyId = companyId;
             RENTADEXService.Instance.CreateClient(true);
 
-            var hostUrl = appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty);
-            await DM.Instance.OpenCompanyConnectionAsync(hostUrl);
+            _hostUrl = appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty);
+            await UseDatabase();
             var company = (await RENTADEXService.Instance.GetAllFilteredFromServer<Company>($"Id eq {companyId}")).Single();
             var companyUser = (await RENTADEXService.Instance.GetAllFilteredFromServer<CompanyUser>($"CompanyId eq {companyId} and UserId eq {UserId}")).Single();
             var tech = (await RENTADEXService.Instance.GetAllFilteredFromServer<ServiceTech>($"EmployeeId eq {UserId} and IsActive eq true")).Single();
@@ -116,13 +113,12 @@ namespace ServicePro.Tests.Sync
 
         public async Task DisposeAsync()
         {
-            DM.Instance.CloseCompanyConnection();
             await Server.StopAsync();
             await Server.DisposeAsync();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
     }
 
+    [Collection(nameof(CompanyDatabase))]
     public class SyncTests : IClassFixture<SignedInClient>
     {
         readonly SignedInClient _client;
@@ -146,6 +142,7 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AFullSyncFillsTheTechniciansAppointmentsOrdersSegmentsAndLines()
         {
+            await _client.UseDatabase();
             var subscriber = new Subscriber();
             MainSync.Instance.Subscribe(subscriber);
             try
@@ -184,6 +181,7 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AnEditAndANewSegmentGoUpAndTheSegmentTakesTheServersId()
         {
+            await _client.UseDatabase();
             var order = await OnServer<Order>(2);
             await DM.CDB.InsertOrReplaceAsync(order);
             await DM.CDB.SaveLocalChangeAsync(Change(nameof(Order), 2, nameof(Order.Description), "Freezer alarm, door seal torn"));
@@ -215,6 +213,7 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
         {
+            await _client.UseDatabase();
             var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");
             await DM.CDB.SaveLocalChangeAsync(change);
 
