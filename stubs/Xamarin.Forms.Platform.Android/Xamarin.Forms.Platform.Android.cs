@@ -221,10 +221,13 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override global::Android.Webkit.WebView CreateNativeControl() => new global::Android.Webkit.WebView(Context);
 
+        /// <summary>No page is loaded, so a script the element runs gives an empty result.</summary>
         protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
         {
             base.OnElementChanged(e);
             CreateControlIfNeeded(e);
+            if (e.NewElement != null)
+                ((IWebViewController)e.NewElement).EvaluateJavaScriptRequested += script => System.Threading.Tasks.Task.FromResult(string.Empty);
         }
     }
 
@@ -304,6 +307,28 @@ namespace Xamarin.Forms.Platform.Android
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
+        }
+
+        /// <summary>Makes the application the current one and shows its main page.</summary>
+        protected void LoadApplication(Application application)
+        {
+            if (application == null)
+                throw new ArgumentNullException(nameof(application));
+            Application.SetCurrentApplication(application);
+            FormsWindow.Show(this, application);
+        }
+
+        /// <summary>The activity comes on screen: the application starts.</summary>
+        protected virtual void OnStart()
+        {
+            FormsWindow.Application?.SendStart();
+        }
+
+        /// <summary>Android's back button: the app's pages handle it, else the activity finishes.</summary>
+        public virtual void OnBackPressed()
+        {
+            if (!FormsWindow.SendBackButtonPressed())
+                Finish();
         }
     }
 

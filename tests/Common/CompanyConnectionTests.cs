@@ -1,20 +1,25 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Task = System.Threading.Tasks.Task;
 using Common.Database;
+using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
 using Xunit;
+using Task = System.Threading.Tasks.Task;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
-    [Collection(nameof(CompanyDatabase))]
-    public class CompanyConnectionTests
+    [Collection(nameof(DependencyManager))]
+    public class CompanyConnectionTests : IClassFixture<CompanyDatabase>
     {
+        readonly CompanyDatabase _databases;
+
+        public CompanyConnectionTests(CompanyDatabase databases) => _databases = databases;
+
         [Fact]
         public async Task SavesAndReadsModelsAndKeepsOneChangePerEditedField()
         {
-            var db = await CompanyDatabase.Open("saves");
+            var db = await _databases.Open("saves");
             await db.InsertAsync(new Order { Id = 5, OrderNumber = "WO-5", Description = "Leak" });
 
             var order = await db.GetByIdAsync<Order>(5);
@@ -26,7 +31,7 @@ namespace ServicePro.Tests.Common
             await db.SaveLocalChangeAsync(new LocalChange(order, nameof(Order.Description), "Leak fixed", "Leak fixed twice"));
 
             // The file is reopened, so what follows was read back from disk.
-            db = await CompanyDatabase.Open("saves");
+            db = await _databases.Open("saves");
             Assert.Equal("Leak fixed", (await db.GetByIdAsync<Order>(5)).Description);
             var change = Assert.Single(await db.GetAllWhereAsync<LocalChange>(x => x.EntityType == nameof(Order) && x.EntityId == 5));
             Assert.Equal(nameof(Order.Description), change.EntityField);
@@ -39,7 +44,7 @@ namespace ServicePro.Tests.Common
         [Fact]
         public async Task DeletingAModelDropsItsChangesAndRecordsTheDeletionOfServerRecordsOnly()
         {
-            var db = await CompanyDatabase.Open("deletes");
+            var db = await _databases.Open("deletes");
             var served = new Order { Id = 7, OrderNumber = "WO-7" };
             var local = new Order { Id = -1, OrderNumber = "NEW" };
             await db.InsertAsync(served);

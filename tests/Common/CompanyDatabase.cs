@@ -1,60 +1,53 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Http;
 using System.Threading.Tasks;
 using Autofac;
 using Common;
 using Common.Database;
 using Common.Helpers;
-using Common.WebService;
-using Xunit;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
     /// <summary>
-    /// Opens a company database file through DM as the app does, in a folder of its own. DM.CDB is
-    /// one static connection, so the tests that use it run one after another.
+    /// Opens company database files through DM as the app does, in a folder of its own. DM.CDB and
+    /// DependencyManager's container are shared by the whole process, so the tests that use this
+    /// run in the DependencyManager collection, and the container they replace is put back after.
     /// </summary>
-    public static class CompanyDatabase
+    public sealed class CompanyDatabase : IDisposable
     {
-        static readonly string Folder = Path.Combine(Path.GetTempPath(), "servicepro-tests-" + Guid.NewGuid().ToString("N"));
+        readonly string _folder = Path.Combine(Path.GetTempPath(), "company-tests-" + Guid.NewGuid().ToString("N"));
+        readonly IContainer _previousContainer = DependencyManager.Container;
 
-        /// <summary>
-        /// The platform's services, registered once for every test of 002: the database folder and
-        /// an HTTP handler for the web service.
-        /// </summary>
-        public static void Initialize()
+        public CompanyDatabase() : this(null)
         {
-            Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", Folder);
+        }
+
+        /// <param name="register">Further platform services a test needs, such as the HTTP handler.</param>
+        internal CompanyDatabase(Action<ContainerBuilder> register)
+        {
+            Directory.CreateDirectory(_folder);
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
             var connections = new SQLiteConnectionService();
-            connections.Initialize(Folder);
+            connections.Initialize(_folder);
+            DependencyManager.Container = null;
             DependencyManager.Initalize(b =>
             {
                 b.RegisterInstance(connections).As<ISQLiteConnectionService>();
-                b.RegisterInstance(new MessageHandler()).As<IPelravelMessageHandler>();
+                register?.Invoke(b);
             });
         }
 
-        sealed class MessageHandler : IPelravelMessageHandler
+        public async Task<CompanyConnection> Open(string name)
         {
-            public HttpMessageHandler GetHandler() => new HttpClientHandler();
-            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) => new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
-            public WebProxy GetProxyInfo() => null;
-        }
-
-        public static async Task<CompanyConnection> Open(string name)
-        {
-            Initialize();
             DM.Instance.CloseCompanyConnection();
             await DM.Instance.OpenCompanyConnectionAsync(name);
             return DM.CDB;
         }
-    }
 
-    [CollectionDefinition(nameof(CompanyDatabase), DisableParallelization = true)]
-    public class CompanyDatabaseCollection
-    {
+        public void Dispose()
+        {
+            DM.Instance.CloseCompanyConnection();
+            DependencyManager.Container = _previousContainer;
+        }
     }
 }

@@ -6,7 +6,7 @@ using Common.Models;
 using Common.Models.Generated;
 using Xunit;
 
-namespace ServicePro.Tests.Common
+namespace ServicePro.Tests.CommonData
 {
     public class JsonConverterTests
     {

@@ -1,9 +1,8 @@
 using System.Globalization;
-using System.Linq;
 using Android.Text;
 using Android.Widget;
 using Pelravel.CustomForms;
-using Pelravel.CustomForms.Droid.Extensions;
+using Pelravel.CustomForms.Droid;
 using Xunit;
 
 namespace ServicePro.Tests.CustomForms
@@ -25,11 +24,12 @@ namespace ServicePro.Tests.CustomForms
             return current + source.ToString();
         }
 
+        /// <summary>The native field of a number entry, as its renderer sets it up.</summary>
         static EditText NumberField(int? decimalPrecision, double? max, double? min, bool allowNegative)
         {
-            var field = new EditText(new Android.App.Activity());
-            field.SetInputFilters(decimalPrecision, max, min, allowNegative);
-            return field;
+            var renderer = new PelravelNumberEntryRenderer(new Android.App.Activity());
+            renderer.SetElement(new PelravelNumberEntry { DecimalPrecision = decimalPrecision, Max = max, Min = min, AllowNegativeValue = allowNegative });
+            return renderer.Control;
         }
 
         [Fact]
@@ -53,6 +53,13 @@ namespace ServicePro.Tests.CustomForms
             Assert.Equal("100", Type(NumberField(null, 100, null, true), "10", "0"));
             Assert.Equal("-", Type(NumberField(null, 100, null, true), "", "-"));
             Assert.Equal("0", Type(NumberField(null, 100, null, false), "", "-5"));
+
+            var renderer = new PelravelNumberEntryRenderer(new Android.App.Activity());
+            var entry = new PelravelNumberEntry();
+            renderer.SetElement(entry);
+            Assert.Equal("999", Type(renderer.Control, "99", "9"));
+            entry.Max = 100;
+            Assert.Equal("99", Type(renderer.Control, "99", "9"));
         }
 
         [Fact]
@@ -65,17 +72,19 @@ namespace ServicePro.Tests.CustomForms
         }
 
         [Fact]
-        public void LowercaseCasingLowersTypedAndSetTextAndReplacesAnUppercaseFilter()
+        public void LowercaseCasingLowersTypedAndSetTextAndReplacesTheUppercaseFilter()
         {
-            var field = new EditText(new Android.App.Activity());
-            field.SetInputFilters(10, CaseSensitivity.Uppercase, true);
-            field.SetInputFilters(CaseSensitivity.Lowercase, true);
+            var renderer = new PelravelEntryRenderer(new Android.App.Activity());
+            var entry = new PelravelEntry { CaseSensitivity = CaseSensitivity.Uppercase };
+            renderer.SetElement(entry);
+            Assert.Equal("AB C", Type(renderer.Control, "AB", " c"));
 
-            Assert.Equal("ab c", Type(field, "ab", " C"));
-            field.Text = "Hello World, Again";
-            Assert.Equal("hello world, again".Substring(0, 10), field.Text);
-            Assert.Contains(field.GetFilters(), f => f is InputFilterLengthFilter);
-            Assert.DoesNotContain(field.GetFilters(), f => f is InputFilterAllCaps);
+            entry.CaseSensitivity = CaseSensitivity.Lowercase;
+
+            Assert.Equal("ab c", Type(renderer.Control, "ab", " C"));
+            renderer.Control.Text = "Hello World";
+            Assert.Equal("hello world", renderer.Control.Text);
+            Assert.DoesNotContain(renderer.Control.GetFilters(), f => f is InputFilterAllCaps);
         }
     }
 }

@@ -15,7 +15,7 @@ using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;
 using Common.WebService;
-using ServicePro.Tests.Common;
+using ServicePro.Tests.CommonData;
 using Microsoft.AspNetCore.Builder;
 using Server;
 using Xunit;
@@ -36,23 +36,11 @@ namespace ServicePro.Tests.Sync
         public string Url { get; private set; }
         public int TechId { get; private set; }
         public int UserId { get; private set; }
-        string _hostUrl;
-
-        /// <summary>
-        /// The company database is one static connection that other tests reopen on their files.
-        /// </summary>
-        public async Task UseDatabase()
-        {
-            if (DM.CDB?.DatabasePath.Contains(_hostUrl) != true)
-            {
-                DM.Instance.CloseCompanyConnection();
-                await DM.Instance.OpenCompanyConnectionAsync(_hostUrl);
-            }
-        }
+        CompanyDatabase _database;
 
         public async Task InitializeAsync()
         {
-            CompanyDatabase.Initialize();
+            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new ServicePro.Tests.Server.ServerTests.LoopbackMessageHandler()));
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
 
@@ -80,8 +68,7 @@ namespace ServicePro.Tests.Sync
             RENTADEXService.Instance.CompanyId = companyId;
             RENTADEXService.Instance.CreateClient(true);
 
-            _hostUrl = appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty);
-            await UseDatabase();
+            await _database.Open(appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty));
             var company = (await RENTADEXService.Instance.GetAllFilteredFromServer<Company>($"Id eq {companyId}")).Single();
             var companyUser = (await RENTADEXService.Instance.GetAllFilteredFromServer<CompanyUser>($"CompanyId eq {companyId} and UserId eq {UserId}")).Single();
             var tech = (await RENTADEXService.Instance.GetAllFilteredFromServer<ServiceTech>($"EmployeeId eq {UserId} and IsActive eq true")).Single();
@@ -113,12 +100,13 @@ namespace ServicePro.Tests.Sync
 
         public async Task DisposeAsync()
         {
+            _database.Dispose();
             await Server.StopAsync();
             await Server.DisposeAsync();
         }
     }
 
-    [Collection(nameof(CompanyDatabase))]
+    [Collection(nameof(DependencyManager))]
     public class SyncTests : IClassFixture<SignedInClient>
     {
         readonly SignedInClient _client;
@@ -142,7 +130,6 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AFullSyncFillsTheTechniciansAppointmentsOrdersSegmentsAndLines()
         {
-            await _client.UseDatabase();
             var subscriber = new Subscriber();
             MainSync.Instance.Subscribe(subscriber);
             try
@@ -181,7 +168,6 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AnEditAndANewSegmentGoUpAndTheSegmentTakesTheServersId()
         {
-            await _client.UseDatabase();
             var order = await OnServer<Order>(2);
             await DM.CDB.InsertOrReplaceAsync(order);
             await DM.CDB.SaveLocalChangeAsync(Change(nameof(Order), 2, nameof(Order.Description), "Freezer alarm, door seal torn"));
@@ -213,7 +199,6 @@ namespace ServicePro.Tests.Sync
         [Fact]
         public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
         {
-            await _client.UseDatabase();
             var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");
             await DM.CDB.SaveLocalChangeAsync(change);
 
