@@ -18,14 +18,23 @@ namespace ServicePro.Tests.CommonData
         readonly string _folder = Path.Combine(Path.GetTempPath(), "company-tests-" + Guid.NewGuid().ToString("N"));
         readonly IContainer _previousContainer = DependencyManager.Container;
 
-        public CompanyDatabase()
+        public CompanyDatabase() : this(null)
+        {
+        }
+
+        /// <param name="register">Further platform services a test needs, such as the HTTP handler.</param>
+        internal CompanyDatabase(Action<ContainerBuilder> register)
         {
             Directory.CreateDirectory(_folder);
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
             var connections = new SQLiteConnectionService();
             connections.Initialize(_folder);
             DependencyManager.Container = null;
-            DependencyManager.Initalize(b => b.RegisterInstance(connections).As<ISQLiteConnectionService>());
+            DependencyManager.Initalize(b =>
+            {
+                b.RegisterInstance(connections).As<ISQLiteConnectionService>();
+                register?.Invoke(b);
+            });
         }
 
         public async Task<CompanyConnection> Open(string name)

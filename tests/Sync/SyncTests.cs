@@ -15,6 +15,7 @@ using Common.Models;
 using Common.Models.Generated;
 using Common.Sync;
 using Common.WebService;
+using ServicePro.Tests.CommonData;
 using Microsoft.AspNetCore.Builder;
 using Server;
 using Xunit;
@@ -35,30 +36,13 @@ namespace ServicePro.Tests.Sync
         public string Url { get; private set; }
         public int TechId { get; private set; }
         public int UserId { get; private set; }
-        readonly string _folder = Path.Combine(Path.GetTempPath(), "sync-tests-" + Guid.NewGuid().ToString("N"));
-
-        sealed class MessageHandler : IPelravelMessageHandler
-        {
-            public HttpMessageHandler GetHandler() => new HttpClientHandler();
-            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) => new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
-            public WebProxy GetProxyInfo() => null;
-        }
+        CompanyDatabase _database;
 
         public async Task InitializeAsync()
         {
-            Directory.CreateDirectory(_folder);
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
+            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new ServicePro.Tests.Server.ServerTests.LoopbackMessageHandler()));
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
-
-            var databases = new SQLiteConnectionService();
-            databases.Initialize(_folder);
-            DependencyManager.Initalize(b =>
-            {
-                b.RegisterInstance<IPelravelMessageHandler>(new MessageHandler());
-                b.RegisterInstance<ISQLiteConnectionService>(databases);
-                b.Register<IAppUrlIdentifier>(x => new AppUrlIdentifier { DefaultURL = Url });
-            });
 
             // The sign-in page's redirect carries the tokens, as the app's web view reads them.
             using var web = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Url + "/") };
@@ -71,6 +55,7 @@ namespace ServicePro.Tests.Sync
             var companyId = (int)identity["cid"];
 
             var appSettings = DependencyManager.GetService<IAppSettings>();
+            appSettings.Url = Url;
             appSettings.AccessToken = "Bearer " + fragment["access_token"];
             appSettings.LastLoggedInCompanyId = companyId;
             appSettings.LastLoggedInUserId = UserId;
@@ -83,8 +68,7 @@ namespace ServicePro.Tests.Sync
             RENTADEXService.Instance.CompanyId = companyId;
             RENTADEXService.Instance.CreateClient(true);
 
-            var hostUrl = appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty);
-            await DM.Instance.OpenCompanyConnectionAsync(hostUrl);
+            await _database.Open(appSettings.Url.ToLower().Replace("http://", string.Empty).Replace("https://", string.Empty));
             var company = (await RENTADEXService.Instance.GetAllFilteredFromServer<Company>($"Id eq {companyId}")).Single();
             var companyUser = (await RENTADEXService.Instance.GetAllFilteredFromServer<CompanyUser>($"CompanyId eq {companyId} and UserId eq {UserId}")).Single();
             var tech = (await RENTADEXService.Instance.GetAllFilteredFromServer<ServiceTech>($"EmployeeId eq {UserId} and IsActive eq true")).Single();
@@ -116,13 +100,13 @@ namespace ServicePro.Tests.Sync
 
         public async Task DisposeAsync()
         {
-            DM.Instance.CloseCompanyConnection();
+            _database.Dispose();
             await Server.StopAsync();
             await Server.DisposeAsync();
-            try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
     }
 
+    [Collection(nameof(DependencyManager))]
     public class SyncTests : IClassFixture<SignedInClient>
     {
         readonly SignedInClient _client;
@@ -163,9 +147,76 @@ namespace ServicePro.Tests.Sync
             // Open appointments shown on mobile only: 4 is closed, 5 is hidden.
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Order>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<OrderSegment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal(new[] { 1, 2, 3, 4 }, (await DM.CDB.Table<OrderLine>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
-            Assert.Equal("Customer reports warm air since Monday.", (await DM.CDB.Table<OrderNote>().ToListAsync()).Single().Contents);
+            // Segments and lines of those orders, not those of order 4 (segment 4, line 5); the
+            // other test may have added a segment of its own.
+            var segments = (await DM.CDB.Table<OrderSegment>().ToListAsync()).Select(x => x.Id).ToList();
+            Assert.Subset(segments.ToHashSet(), new HashSet<int> { 1, 2, 3 });
+            Assert.DoesNotContain(4, segments);
+            var lines = (await DM.CDB.Table<OrderLine>().ToListAsync()).Select(x => x.Id).ToList();
+            Assert.Subset(lines.ToHashSet(), new HashSet<int> { 1, 2, 3, 4 });
+            Assert.DoesNotContain(5, lines);
+            Assert.Contains(await DM.CDB.Table<OrderNote>().ToListAsync(), x => x.Id == 1 && x.Contents == "Customer reports warm air since Monday.");
+        }
+    
+
+        static async Task<T> OnServer<T>(int id) where T : class, ISQLiteModel =>
+            (await RENTADEXService.Instance.GetAllFilteredFromServer<T>($"Id eq {id}")).SingleOrDefault();
+
+        static LocalChange Change(string entityType, int entityId, string field, string newValue) =>
+            new LocalChange(entityId, entityType, field, null, newValue) { ValueType = EntityHelpers.GetValueType(entityType, field) };
+
+        [Fact]
+        public async Task AnEditAndANewSegmentGoUpAndTheSegmentTakesTheServersId()
+        {
+            var order = await OnServer<Order>(2);
+            await DM.CDB.InsertOrReplaceAsync(order);
+            await DM.CDB.SaveLocalChangeAsync(Change(nameof(Order), 2, nameof(Order.Description), "Freezer alarm, door seal torn"));
+            var segment = new OrderSegment { Id = -7, OrderId = 2, Description = "Replace door seal", LastUpdatedDateTime = DateTime.UtcNow };
+            await DM.CDB.InsertAsync(segment);
+            await DM.CDB.InsertAsync(new OrderLine { Id = -8, OrderSegmentId = -7, LineType = "Inventory", InventoryId = 1 });
+
+            var subscriber = new Subscriber();
+            SyncDataController.Instance.Subscribe(subscriber);
+            try
+            {
+                await SyncDataController.Instance.RunTransactionalDataSync(_client.TechId);
+            }
+            finally
+            {
+                SyncDataController.Instance.Unsubscribe(subscriber);
+            }
+
+            Assert.Equal(new[] { nameof(ISyncSubscriber.StartedSync), nameof(ISyncSubscriber.EndedSync) }, subscriber.Events);
+            Assert.Equal("Freezer alarm, door seal torn", (await OnServer<Order>(2)).Description);
+            Assert.Empty(await DM.CDB.Table<LocalChange>().Where(x => x.EntityType == nameof(Order) && x.EntityId == 2).ToListAsync());
+
+            var local = (await DM.CDB.Table<OrderSegment>().Where(x => x.Description == "Replace door seal").ToListAsync()).Single();
+            Assert.True(local.Id > 0);
+            Assert.Equal(2, (await OnServer<OrderSegment>(local.Id)).OrderId);
+            Assert.Equal(local.Id, (await DM.CDB.Table<OrderLine>().Where(x => x.InventoryId == 1 && x.OrderSegmentId != 1).ToListAsync()).Single().OrderSegmentId);
+        }
+
+        [Fact]
+        public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
+        {
+            var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");
+            await DM.CDB.SaveLocalChangeAsync(change);
+
+            var subscriber = new Subscriber();
+            MainSync.Instance.Subscribe(subscriber);
+            try
+            {
+                await MainSync.Instance.UploadChange(change);
+            }
+            finally
+            {
+                MainSync.Instance.Unsubscribe(subscriber);
+            }
+
+            var error = (await DM.CDB.Table<SyncError>().Where(x => x.EntityId == 999).ToListAsync()).Single();
+            Assert.Equal(nameof(Order), error.EntityType);
+            Assert.Equal("PATCH", error.RequestMethod);
+            Assert.Equal(999, ((SyncError)subscriber.FailedRequests.Single().RequestAttempt).EntityId);
         }
     }
 }
