@@ -650,7 +650,7 @@ namespace Forms.Helpers
 		/// </summary>
 		private static async Task DisplayChecklists(List<OrderLine> lines)
 		{
-			if (!PermissionManager.Instance.HasRight(RightAction.View, nameof(Checklist), RightState.InProgress)) return;
+			if (!PermissionManager.Instance.HasRight(RightAction.View, ModelsFullName.Checklist, RightState.InProgress)) return;
 
 			var useableLines = lines.Count(ol => ol.InspectionId != null);
 			if (useableLines == 1)
@@ -1264,7 +1264,7 @@ namespace Forms.Helpers
 
 			// The equipment is not inserted here. It is handed unsaved to the requirements page.
 			await FormsNavigator.Instance.PushPageAsync(
-					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, showMakeRepairItemButton: showMakeRepairItemButton)),
+					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, shouldShowMakeRepairItemButton: showMakeRepairItemButton)),
 					false,
 					false,
 					true)
@@ -1975,7 +1975,7 @@ namespace Forms.Helpers
 
 			await
 					FormsNavigator.Instance.PushAsync(
-							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id, isNew: true))).ConfigureAwait(false);
+							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id))).ConfigureAwait(false);
 		}
 
 		/// <summary>

@@ -5,7 +5,6 @@ using Common.Models.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using Common.Enums;
 using Common.Helpers;
 using Pelravel.MobileServices;
 using System.Threading;
@@ -24,7 +23,7 @@ using Forms.Providers;
 
 namespace Forms.ViewModels
 {
-    [ViewType(typeof(EntityListPage), LoginRequired = true, ShowActivitySummary = true)]
+    [ViewType(typeof(EntityListPage))]
     public class InspectionLineListViewModel : ListViewModel<ICellViewModel>
     {
         public InspectionLineListViewModel(int orderId) : base(DependencyManager.GetInfo((IInfoFactory x) => x.CreateCollectionPage<ICellViewModel>()))
