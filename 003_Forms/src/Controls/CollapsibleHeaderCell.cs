@@ -358,7 +358,7 @@ namespace Forms.Controls
       {
         // This unregisters the helper object, not the cell that owns it, and only for label
         // editing.
-        EditHelper.Instance.UnregisterEditing(this, allowLabelEditing: true, allowFieldVisibility: false);
+        EditHelper.Instance.UnregisterEditing(this, disableLabelEditing: true, disableFieldVisibilitySettingsEditing: false);
         DisplayName = null;
         DirtyImage = null;
         IsDisposed = true;

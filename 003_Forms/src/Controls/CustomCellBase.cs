@@ -166,7 +166,7 @@ namespace Forms.Controls
       {
         // Only unregisters; a later context with an editable title does not register again here.
         if (!ivm.IsTitleEditable)
-          EditHelper.Instance.UnregisterEditing(this, allowLabelEditing: true, allowFieldVisibility: false);
+          EditHelper.Instance.UnregisterEditing(this, disableLabelEditing: true, disableFieldVisibilitySettingsEditing: false);
       }
     }
 

@@ -33,7 +33,7 @@ namespace Forms.Controls
 
         protected override void ImplementedCollapsibleTapGestures()
         {
-            SetBinding(CollapsedProperty, "IsCollapsed");
+            this.SetBinding(CollapsedProperty, "IsCollapsed");
             // The tapped view is passed as the parameter for CollapseCommand.
             SectionTap = new TapGestureRecognizer() { CommandParameter = View };
             View.GestureRecognizers.Add(SectionTap);

@@ -92,7 +92,7 @@ namespace Forms.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Center,
                 Text = LLR.Instance.MobileChangeStatus,
-                FontSize = this.GetDefaultNamedSizeForButton(),
+                FontSize = GetDefaultNamedSizeForButton(),
                 Style = (Style)MobileApp.CurrentApp.Resources["InnerButtonLayoutStyle"]
             };
 

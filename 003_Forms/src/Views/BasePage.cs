@@ -85,7 +85,7 @@ namespace Forms.Views
             base.OnDisappearing();
         }
 
-        public double GetDefaultNamedSizeForButton()
+        public static double GetDefaultNamedSizeForButton()
         {
             // Buttons use Medium text on the first two platforms and Micro on the third.
             return Device.GetNamedSize(DeviceHelper.OnPlatform(NamedSize.Medium, NamedSize.Medium, NamedSize.Micro), typeof(Button));

@@ -36,7 +36,7 @@ namespace Forms.Views
             };
 
             // Create Value and Description Labels
-            var val1 = new StackLayout() { Orientation = StackOrientation.Vertical, Children = { this.ValueLabel = new Label() { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = 14 }, this.DescriptionLabel = new Label() { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = 12 } } };
+            var val1 = new StackLayout() { Orientation = StackOrientation.Vertical, Children = { (this.ValueLabel = new Label() { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = 14 }), (this.DescriptionLabel = new Label() { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = 12 }) } };
             // No left padding because the grid's column spacing of 10 already separates the text
             // from the selection mark.
             val1.Padding = new Thickness(0, 10, 10, 10);

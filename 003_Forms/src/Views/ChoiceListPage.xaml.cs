@@ -5,8 +5,6 @@ using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
-using static MobileViewModels.FormQuestionCellViewModel;
-using static MobileViewModels.ChoiceListPageViewModel;
 using Forms.Helpers;
 using Forms.Controls;
 
@@ -33,7 +31,7 @@ namespace Forms.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 FontSize = 17,
                 FontAttributes = FontAttributes.Bold, 
-                GestureRecognizers = { labelTap = new TapGestureRecognizer() }
+                GestureRecognizers = { (labelTap = new TapGestureRecognizer()) }
             };
 
             // WordWrap passes through the converter to pick the title's line break mode, and

@@ -16,8 +16,8 @@ namespace Forms.Views
         {
             DateTimePicker = new PelravelDateTimePicker(DateTimePickerMode.Date)
             {
-                DateFormatStyle = AbstractFormatStyle.WestenDataExtended,
-                TimeFormatStyle = AbstractFormatStyle.NoFormatStyle
+                DateFormatStyle = AbstractFormatStyle.Long,
+                TimeFormatStyle = AbstractFormatStyle.None
             };
 
             // Fixed height on iOS only; other platforms use the picker's own height.

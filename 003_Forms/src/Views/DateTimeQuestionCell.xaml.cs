@@ -18,8 +18,8 @@ namespace Forms.Views
         {
             DateTimePicker = new PelravelDateTimePicker(DateTimePickerMode.DateTime)
             {
-                DateFormatStyle = AbstractFormatStyle.WestenDataExtended,
-                TimeFormatStyle = AbstractFormatStyle.WestenTime
+                DateFormatStyle = AbstractFormatStyle.Long,
+                TimeFormatStyle = AbstractFormatStyle.Short
             };
 
             // Fixed height on iOS only, as in the date cell.

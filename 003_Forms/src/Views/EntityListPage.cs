@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common.Enums;
 using Common.Helpers;
 using Forms.Controls;
 using Forms.Helpers;
@@ -225,8 +224,8 @@ namespace Forms.Views
 
             #region Bindings
 
-            SetBinding(TitleProperty, nameof(IViewModel.Title));
-            SetBinding(IconProperty, nameof(IViewModel.Icon));
+            this.SetBinding(TitleProperty, nameof(IViewModel.Title));
+            this.SetBinding(IconProperty, nameof(IViewModel.Icon));
             searchLayout.SetBinding(IsVisibleProperty, nameof(IEntityListViewModel.SearchEnabled));
             SearchBar.SetBinding(SearchBar.TextProperty, nameof(IEntityListViewModel.SearchText));
             SearchBar.SetBinding(SearchBar.SearchCommandProperty, nameof(IEntityListViewModel.SearchCommand));
@@ -712,7 +711,7 @@ namespace Forms.Views
                 Icon = ImagesHelper.Instance.Exit,
                 Order = ToolbarItemOrder.Primary
             };
-            cancelToolbarItem.SetBinding(MenuItem.CommandProperty, nameof(IViewModel.CancelCommand));
+            cancelToolbarItem.SetBinding(MenuItem.CommandProperty, nameof(IPageViewModel.CancelCommand));
 
             // Cancel is inserted at the front, unlike add, delete and refresh, which are appended.
             ToolbarItems.Insert(0, cancelToolbarItem);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Common.Enums;
 using Common.Helpers;
 using Forms.Helpers;
 using Pelravel.CustomForms;

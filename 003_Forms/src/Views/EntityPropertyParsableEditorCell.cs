@@ -123,7 +123,7 @@ namespace Forms.Views
 			ParseButton = new PelravelButton
 			{
 				Text = LLR.Instance.MobileOrderNotePhoneIcon,
-				FontSize = DeviceHelper.OnPlatform(iOS: 36, Android: 20, UWP:36),
+				FontSize = DeviceHelper.OnPlatform(ios: 36, android: 20, windows: 36),
 				Margin = new Thickness(0,5,10,5)
 			};
 

@@ -61,7 +61,7 @@ namespace Forms.Views
            
             // Sets the caption once for the new context, since ValueChanged only fires when the
             // value actually changes. The old value of 0 is ignored.
-            OnSliderValueChanged(null, new ValueChangedEventArgs(0, bindingContext.GetValueOrDefault()));
+            OnSliderValueChanged(null, new ValueChangedEventArgs(0, bindingContext.GetValueOrDefault<double>(0)));
         }
 
         void OnSliderValueChanged(object sender, ValueChangedEventArgs e)

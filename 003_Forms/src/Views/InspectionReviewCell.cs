@@ -36,7 +36,7 @@ namespace Forms.Views
         public InspectionReviewCell() : base()
         {
             // Depth is bound to the view model's Depth property, which drives the indent width.
-            SetBinding(DepthProperty, nameof(Depth));
+            this.SetBinding(DepthProperty, nameof(Depth));
 
             QuestionOrLabel = new Label()
             {

@@ -221,27 +221,27 @@ namespace Forms.Views
         protected override void PlaceChildren(List<View> children)
         {
             // Batching the adds keeps the grid from laying out after each of the ten children.
-            CellGrid.BatchBegin();
+            Grd.BatchBegin();
             // The version number covers column 0 and rows 0 to 3, the whole cell height.
-            CellGrid.Children.Add(VersionNumberLabel, 0, 1, 0, 4);
+            Grd.Children.Add(VersionNumberLabel, 0, 1, 0, 4);
 
             // The title covers columns 1 to 4 and rows 0 and 1.
-            CellGrid.Children.Add(TitleLabel, 1, 5, 0, 2);
+            Grd.Children.Add(TitleLabel, 1, 5, 0, 2);
 
             // Row 2 holds the captions and row 3 the icons, one flag per column from 1 to 4.
-            CellGrid.Children.Add(IsMainLabel, 1, 2);
-            CellGrid.Children.Add(IsMainValue, 1, 3);
+            Grd.Children.Add(IsMainLabel, 1, 2);
+            Grd.Children.Add(IsMainValue, 1, 3);
 
-            CellGrid.Children.Add(IsSurveyLabel, 2, 2);
-            CellGrid.Children.Add(IsSurveyValue, 2, 3);
+            Grd.Children.Add(IsSurveyLabel, 2, 2);
+            Grd.Children.Add(IsSurveyValue, 2, 3);
 
-            CellGrid.Children.Add(ActiveLabel, 3, 2);
-            CellGrid.Children.Add(ActiveValue, 3, 3);
+            Grd.Children.Add(ActiveLabel, 3, 2);
+            Grd.Children.Add(ActiveValue, 3, 3);
 
-            CellGrid.Children.Add(PublishedLabel, 4, 2);
-            CellGrid.Children.Add(PublishedValue, 4, 3);
+            Grd.Children.Add(PublishedLabel, 4, 2);
+            Grd.Children.Add(PublishedValue, 4, 3);
 
-            CellGrid.BatchCommit();
+            Grd.BatchCommit();
         }
 
         /// <summary>

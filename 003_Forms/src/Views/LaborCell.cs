@@ -34,7 +34,7 @@ namespace Forms.Views
             }
 
 
-            GridLayout.Children.Add(MinorDisplayImage, 0, 1, 0, 5);
+            Grd.Children.Add(MinorDisplayImage, 0, 1, 0, 5);
         }
 
 

@@ -21,8 +21,8 @@ namespace Forms.Views
             };
             // The spinner's running state and its visibility are both bound to IsLoading, so it
             // shows only while loading and takes no space otherwise.
-            LoadingIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(ViewModel.IsLoading));
-            LoadingIndicator.SetBinding(IsVisibleProperty, nameof(ViewModel.IsLoading));
+            LoadingIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(IPageViewModel.IsLoading));
+            LoadingIndicator.SetBinding(IsVisibleProperty, nameof(IPageViewModel.IsLoading));
             // Row 3 of the content grid, column 0; the picker page puts its buttons in row 4.
             ContentLayout.Children.Add(LoadingIndicator, 0, 3);
         }

@@ -138,7 +138,7 @@ namespace Forms.Views
 			CellImage.SetBinding(Image.SourceProperty, "Icon");
 			// Bound after the other controls so that CanDelete follows the row's own CanDelete
 			// value.
-			SetBinding(CanDeleteProperty, "CanDelete");
+			this.SetBinding(CanDeleteProperty, "CanDelete");
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using Common.Helpers;
 using Forms.ViewModels;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Forms.Views
@@ -12,7 +13,7 @@ namespace Forms.Views
             InitializeComponent();
 
             // The page title comes from the view model, not from a localized string.
-            SetBinding(Xamarin.Forms.Page.TitleProperty, "Title");
+            this.SetBinding(Xamarin.Forms.Page.TitleProperty, "Title");
 
             SettingsItem.Text = LLR.Instance.Settings;
             SettingsItem.IconImageSource = (Xamarin.Forms.ImageSource)ImagesHelper.Instance.SettingTab;

@@ -223,7 +223,7 @@ namespace Forms.Views
             };
 			// This binding is set on the page itself, not on SyncImage, because IsAnimating is a
 			// property of the page.
-			SetBinding(IsAnimatingProperty, "IsSyncing");
+			this.SetBinding(IsAnimatingProperty, "IsSyncing");
 
             if (Device.RuntimePlatform == Device.UWP)
             {

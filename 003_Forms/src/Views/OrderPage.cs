@@ -4,6 +4,7 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Picker = Xamarin.Forms.Picker;
 using Xamarin.Forms.PlatformConfiguration;
 
 namespace Forms.Views
@@ -97,7 +98,7 @@ namespace Forms.Views
 			RightButton.SetBinding(Button.IsEnabledProperty, "AppointmentRightVisible");
             RightButton.SetBinding(Button.TextColorProperty, "AppointmentRightColor"); ;
 
-            SetBinding(ShowCancelProperty, "ShowCancel");
+            this.SetBinding(ShowCancelProperty, "ShowCancel");
 
 			// Row 1 of the base page's content grid, under whatever the base places in row 0.
 			ContentLayout.Children.Add(AppointmentSwitcherLayout, 0, 1);

@@ -4,6 +4,8 @@ using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Picker = Xamarin.Forms.Picker;
+using VisualElement = Xamarin.Forms.VisualElement;
 using System;
 using Forms.Views;
 using Common.Helpers;

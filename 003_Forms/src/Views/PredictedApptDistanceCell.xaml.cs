@@ -1,4 +1,3 @@
-using Common.Enums;
 using Forms.ViewModels;
 using Telerik.XamarinForms.Common;
 using Telerik.XamarinForms.Input;

@@ -158,7 +158,7 @@ namespace Forms.Views
             // The handler is attached after the Text binding, so it also sees values pushed from
             // the view model and can reject them.
             ReadingEntry.TextChanged += EntryItem_TextChanged;
-            SetBinding(CanDeleteProperty, nameof(CanDelete));
+            this.SetBinding(CanDeleteProperty, nameof(CanDelete));
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Forms.Views
             // The page title and every command and visibility flag below come from the binding
             // context by property name, so a renamed view-model property silently breaks its
             // binding.
-            SetBinding(TitleProperty, "Title");
+            this.SetBinding(TitleProperty, "Title");
 
             // Settings goes in the secondary toolbar group, which platforms may show in an
             // overflow menu rather than as an icon.

@@ -14,7 +14,7 @@ namespace Forms.Views
 		{
 			InitializeComponent();
             CellImage.Source = ImagesHelper.Instance.PartMenu;
-            CellImage.SetDynamicResource(BackgroundColorProperty, "DeaultSelectableColor");
+            CellImage.SetDynamicResource(BackgroundColorProperty, "DefaultSelectableColor");
 
             // Only iOS gets a fixed row height; other platforms size from the grid's content.
             if (Device.RuntimePlatform == Device.iOS)

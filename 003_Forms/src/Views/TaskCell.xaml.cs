@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.Xaml;
 using Common;
-using static Common.Enums.ViewModelEnums;
 using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Common.Helpers;

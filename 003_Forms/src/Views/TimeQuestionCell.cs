@@ -13,7 +13,7 @@ namespace Forms.Views
 
         public TimeQuestionCell ()
         {
-            TimePicker = new PelravelDateTimePicker (DateTimePickerMode.Time) { DateFormatStyle = AbstractFormatStyle.None, TimeFormatStyle = AbstractFormatStyle.LongDateTime };
+            TimePicker = new PelravelDateTimePicker (DateTimePickerMode.Time) { DateFormatStyle = AbstractFormatStyle.None, TimeFormatStyle = AbstractFormatStyle.Long };
 
             // Fixed height on iOS only; other platforms size the picker themselves.
             if (Device.RuntimePlatform == Device.iOS) {

@@ -10,7 +10,6 @@ using ViewModels;
 using ViewModels.Infos;
 using Xamarin.Forms;
 using AppointmentCellViewModel = Forms.ViewModels.AppointmentCellViewModel;
-using PLocation = Common.Extensions.PLocation;
 
 
 namespace Forms.Views.PurchaseOrder
