@@ -4,8 +4,8 @@ using Forms.Helpers;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Picker = Xamarin.Forms.Picker;
 using Xamarin.Forms.PlatformConfiguration;
+using Picker = Xamarin.Forms.Picker;
 
 namespace Forms.Views
 {

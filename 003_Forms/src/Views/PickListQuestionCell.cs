@@ -4,13 +4,13 @@ using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Picker = Xamarin.Forms.Picker;
-using VisualElement = Xamarin.Forms.VisualElement;
 using System;
 using Forms.Views;
 using Common.Helpers;
 using Forms.Helpers;
 using Xamarin.Forms.PlatformConfiguration;
+using Picker = Xamarin.Forms.Picker;
+using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace Forms.Views
 {
