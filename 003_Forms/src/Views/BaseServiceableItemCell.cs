@@ -10,7 +10,7 @@ namespace Forms.Views {
 				CellImage.WidthRequest = 30;
 				CellImage.AssetsFolder = global::Common.Helpers.ImagesHelper.StandardAssetsFolder;
 				// Throws if this resource key is missing or its value is not a Color.
-				CellImage.BackgroundColor = (global::Xamarin.Forms.Color)global::MobileApp.CurrentApp.Resources ["ServiceProTransparent"];
+				CellImage.BackgroundColor = (global::Xamarin.Forms.Color)global::Forms.MobileApp.CurrentApp.Resources ["ServiceProTransparent"];
 			}
 		}
 	}
