@@ -24,9 +24,6 @@ namespace Xamarin.Essentials
         public static DevicePlatform Android { get; } = new DevicePlatform("Android");
 
         public override string ToString() => name ?? string.Empty;
-
-        public static bool operator ==(DevicePlatform left, DevicePlatform right) => left.name == right.name;
-        public static bool operator !=(DevicePlatform left, DevicePlatform right) => left.name != right.name;
     }
 
     public static class DeviceInfo

@@ -6,8 +6,8 @@ namespace Forms.Views
         /// Names of view-model properties, kept as constants so bindings change if the properties
         /// are renamed.
         /// </summary>
-        public const string SelectedItem = nameof(ViewModels.ListViewModel<global::ViewModels.ICellViewModel>.SelectedItem);
-        public const string Contents = nameof(ViewModels.ListViewModel<global::ViewModels.ICellViewModel>.Contents);
+        public const string SelectedItem = nameof(ViewModels.IEntityListViewModel.SelectedItem);
+        public const string Contents = nameof(ViewModels.IEntityListViewModel.Contents);
 
         public BindingNameHelper()
         {

@@ -236,8 +236,8 @@ namespace Forms.Views
 
             EntityListView.SetBinding(ListView.RefreshCommandProperty, nameof(IEntityListViewModel.RefreshCommand));
             EntityListView.SetBinding(ListView.IsRefreshingProperty, nameof(IEntityListViewModel.IsRefreshing));
-            EntityListView.SetBinding(ListView.SelectedItemProperty, nameof(ListViewModel<ICellViewModel>.SelectedItem), BindingMode.TwoWay);
-            EntityListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, nameof(ListViewModel<ICellViewModel>.Contents));
+            EntityListView.SetBinding(ListView.SelectedItemProperty, nameof(IEntityListViewModel.SelectedItem), BindingMode.TwoWay);
+            EntityListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, nameof(IEntityListViewModel.Contents));
             EntityListView.SetBinding(ListView.IsPullToRefreshEnabledProperty, nameof(IEntityListViewModel.RefreshEnabled));
 
             #endregion EntityListView
