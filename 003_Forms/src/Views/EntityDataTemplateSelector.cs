@@ -121,15 +121,15 @@ namespace Forms.Views
             var readingQuickEntry = item as ReadingQuickEntryCellViewModel;
             if (readingQuickEntry != null)
             {
-                // Only Location meters get the location reading cell. NotGpsLocation, Expression
+                // Only Location meters get the location reading cell. Standard, Unknown
                 // and any other meter type share the plain reading cell.
                 switch (readingQuickEntry.MeterType)
                 {
-                    case EquipmentMeterType.NotGpsLocation:
+                    case EquipmentMeterType.Standard:
                         return _readingTemplate;
                     case EquipmentMeterType.Location:
                         return _readingLocationTemplate;
-                    case EquipmentMeterType.Expression:
+                    case EquipmentMeterType.Unknown:
                     default:
                         return _readingTemplate;
                 }
