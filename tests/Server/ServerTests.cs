@@ -36,7 +36,7 @@ namespace ServicePro.Tests.Server
         RENTADEXService _service;
 
         /// <summary>The platform's handler, which the app head registers; here a plain one.</summary>
-        sealed class LoopbackMessageHandler : IPelravelMessageHandler
+        internal sealed class LoopbackMessageHandler : IPelravelMessageHandler
         {
             public HttpMessageHandler GetHandler() => new HttpClientHandler();
 
