@@ -128,7 +128,7 @@ namespace Forms.ViewModels
     public LaborFilter LaborFilter
     {
       get { return _laborFilter; }
-      set { SetProperty(ref _laborFilter, value, changedAction: OnLaborFilterChanged); }
+      set { SetProperty(ref _laborFilter, value, onChanged: OnLaborFilterChanged); }
     }
 
     private void OnLaborFilterChanged(LaborFilter laborFilter)
@@ -263,7 +263,7 @@ namespace Forms.ViewModels
           // An order-line list shows each cell with the line's total hours rather than the entry's
           // own.
           if (OrderLineId != null)
-            cells.Add(await CellProvider.Instance.GetGeneralLaborCellViewModel(actualTime, displayOrderLineQuantity: true));
+            cells.Add(await CellProvider.Instance.GetGeneralLaborCellViewModel(actualTime, shouldDisplayAssociatedItem: false, shouldDisplayInTitle: false, displayOrderLineQuantity: true, useMultiDelete: false));
           else
             cells.Add(await CellProvider.Instance.GetLaborCellViewModel(actualTime));
         }

@@ -125,7 +125,7 @@ namespace Forms.ViewModels
                 tmpList.Add(CreateSection(LLR.Instance.MobileRepairItemHeaderKey, cvms));
 
                 var segmentTasks = await DM.CDB.GetOrderSegmentTasks(ViewModelCache.Instance.OrderId, null, _repairItem);
-                var segmentTaskCells = GetSegmentTaskCells(segmentTasks, research: true, reResolveSegmentTextToOn: true);
+                var segmentTaskCells = GetSegmentTaskCells(segmentTasks, allowAddWithRights: true, showSegmentNumber: true);
 
                 if (segmentTaskCells != null)
                     tmpList.Add(segmentTaskCells);
@@ -137,7 +137,7 @@ namespace Forms.ViewModels
 
                 if (DisplayOrderLines)
                 {
-                    var inspCells = await GetInspectionCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.InspectionSection), research: true);
+                    var inspCells = await GetInspectionCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.InspectionSection), allowAddWithRights: true);
 
                     if (inspCells != null)
                         tmpList.Add(inspCells);
@@ -146,27 +146,27 @@ namespace Forms.ViewModels
 
                     if (CanDisplayActualTimes(actualTimeVisibility))
                     {
-                        var displayShowOnMobileWarning = actualTimeVisibility.GetShouldDisplayShowOnMobileWarning(displayAdditionalSettingsOptions: AppSettings.DisplayAdditionalSettingsOptions);
+                        var displayShowOnMobileWarning = actualTimeVisibility.GetShouldDisplayShowOnMobileWarning(isDeveloperModeEnabled: AppSettings.DisplayAdditionalSettingsOptions);
                         // Users with edit rights on service tech see every tech's labour time;
                         // otherwise only rows of the current tech are loaded.
                         var techIdSql = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.InProgress) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
-                        var atCells = await GetActualTimeCells(ols, await DM.CDB.GetActualTimesOnOrderLines(ViewModelCache.Instance.OrderId, ols, techIdSql, research: true), displayShowOnMobileWarning, research: true);
+                        var atCells = await GetActualTimeCells(ols, await DM.CDB.GetActualTimesOnOrderLines(ViewModelCache.Instance.OrderId, ols, techIdSql, research: true), displayShowOnMobileWarning, allowAddWithRights: true);
                         // Unlike the other sections, labour is added without a null check once it
                         // is allowed to show.
                         tmpList.Add(atCells);
                     }
                     
-                    var partCells = await GetPartCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.InventorySection), research: true);
+                    var partCells = await GetPartCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.InventorySection), allowAddWithRights: true);
 
                     if (partCells != null)
                         tmpList.Add(partCells);
 
-                    var taskCells = await GetTaskCellsAsync(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.TaskSection), research: true);
+                    var taskCells = await GetTaskCellsAsync(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.TaskSection), allowAddWithRights: true);
 
                     if (taskCells != null)
                         tmpList.Add(taskCells);
 
-                    var resourceCells = await GetResourceCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.ResourceSection), research: true);
+                    var resourceCells = await GetResourceCells(ols, visibilitySettings.FirstOrDefault(x => x.FieldName == LLR.Instance.ResourceSection), allowAddWithRights: true);
 
                     if (resourceCells != null)
                         tmpList.Add(resourceCells);
