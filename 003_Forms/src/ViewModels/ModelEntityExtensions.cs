@@ -302,7 +302,7 @@ namespace Forms.ViewModels
 			{
 				if (x.DisplayAdditionalSettingsOptions)
 				{
-					model.ShouldDisplayShowOnMobileWarning = visibilitySetting.GetShouldDisplayShowOnMobileWarning();
+					model.ShouldDisplayShowOnMobileWarning = visibilitySetting.GetShouldDisplayShowOnMobileWarning(DependencyManager.GetSetting(x => x.DisplayAdditionalSettingsOptions));
 					model.ShouldDisplaySortOrder = !x.SalesMode;
 				}
 			});

@@ -874,7 +874,7 @@ namespace Forms.ViewModels
 					await EntityCreator.CheckCoverage(ol, Coverage.Labor);
 					if (!ol.RepairItemId.HasValue)
 					{
-						await EquipmentRepairItemHelper.Instance.UpdateCoveredOrderLinePrice(ol);
+						await EquipmentRepairItemHelper.Instance.UpdateCoveredOrderLinePrice(ol, false);
 					}
 				}
 

@@ -50,7 +50,7 @@ namespace Forms.ViewModels
             ItemTypeString = "repair item";
 
 
-            if (!repairItem.AreAllRequestedRequiredPropertiesValid(requiredProperties: RequiredPropertiesDictionary.Instance["RepairItem"]) || !equipment.AreAllRequestedRequiredPropertiesValid(requiredProperties: RequiredPropertiesDictionary.Instance["Equipment"]))
+            if (!repairItem.AreAllRequestedRequiredPropertiesValid(false, RequiredPropertiesDictionary.Instance["RepairItem"]) || !equipment.AreAllRequestedRequiredPropertiesValid(false, RequiredPropertiesDictionary.Instance["Equipment"]))
             {
                 var incompleteColor = SettingsAbstraction.Instance.MobileIncompleteCellColor;
                 // A black incomplete color would vanish on a dark theme, so the selectable color

@@ -136,7 +136,7 @@ namespace Forms.ViewModels
         /// </summary>
         private void OnBaseViewModelSelected(OrdersAndTimes newValue)
         {
-            ViewModelCache.Instance.Initialize(newValue.OrderId).ContinueWith(t =>
+            ViewModelCache.Instance.Initialize(newValue.OrderId, null).ContinueWith(t =>
             {
                 var laborViewModel = new LaborViewModel(newValue.ActualTimeId);
                 var page = ViewFactory.CreatePage<LaborViewModel>(laborViewModel);
