@@ -197,6 +197,19 @@ namespace ServicePro.Tests.Sync
         }
 
         [Fact]
+        public async Task APullToRefreshFetchesTheRecordsAListIsMissingAndEndsThePull()
+        {
+            await DM.CDB.ExecuteAsync("DELETE FROM Appointment WHERE Id = 2");
+            // As SyncHelper starts a pull: no other sync may run meanwhile.
+            SyncDataController.Instance.SyncRunning = true;
+
+            await SyncDataController.Instance.AppointmentListScreenPullToRefresh(new List<int> { 2 });
+
+            Assert.False(SyncDataController.Instance.SyncRunning);
+            Assert.Equal(2, (await DM.CDB.GetByIdAsync<Appointment>(2)).OrderId);
+        }
+
+        [Fact]
         public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
         {
             var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");

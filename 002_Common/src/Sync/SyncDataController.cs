@@ -8,7 +8,6 @@ using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
 using Common.WebService;
-using ViewModels;
 using static Common.Database.DM;
 
 namespace Common.Sync
@@ -60,7 +59,7 @@ namespace Common.Sync
             try
             {
                 SetTech(techId);
-                using (var chain = new PricingRequestOrderSyncChain(orderId))
+                using (var chain = new PricingRequestOrderSyncChain(orderId, SyncChainIdentifier.CalculateOrder))
                 {
                     if (orderId <= 0)
                         await chain.SyncNewOrder().ConfigureAwait(false);
