@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials AppInfo, DeviceInfo and Connectivity: the served build throws on
 // this platform, so the device's values stand in here: the app's name and version from the running
-// program, the machine's OS, and a device that is online.
+// program, a light theme, the machine's OS, and a device that is online.
 using System;
 using System.Reflection;
 
@@ -13,6 +13,14 @@ namespace Xamarin.Essentials
         public static string Name => App.Name;
         public static Version Version => App.Version;
         public static string BuildString => App.Version.Build.ToString();
+        public static AppTheme RequestedTheme => AppTheme.Light;
+    }
+
+    public enum AppTheme
+    {
+        Unspecified,
+        Light,
+        Dark
     }
 
     public readonly struct DevicePlatform
@@ -22,6 +30,13 @@ namespace Xamarin.Essentials
         DevicePlatform(string name) => this.name = name;
 
         public static DevicePlatform Android { get; } = new DevicePlatform("Android");
+        public static DevicePlatform iOS { get; } = new DevicePlatform("iOS");
+        public static DevicePlatform UWP { get; } = new DevicePlatform("UWP");
+
+        public static bool operator ==(DevicePlatform left, DevicePlatform right) => left.name == right.name;
+        public static bool operator !=(DevicePlatform left, DevicePlatform right) => left.name != right.name;
+        public override bool Equals(object obj) => obj is DevicePlatform other && this == other;
+        public override int GetHashCode() => name?.GetHashCode() ?? 0;
 
         public override string ToString() => name ?? string.Empty;
     }
@@ -46,5 +61,13 @@ namespace Xamarin.Essentials
     public static class Connectivity
     {
         public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+
+        // The device stays online, so the network never changes.
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
+    }
+
+    public class ConnectivityChangedEventArgs : EventArgs
+    {
+        public NetworkAccess NetworkAccess => Connectivity.NetworkAccess;
     }
 }

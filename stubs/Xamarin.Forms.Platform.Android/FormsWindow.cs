@@ -1,6 +1,7 @@
 // Stand-in for the window of Xamarin.Forms' Android platform, the part a device draws: it holds the
-// application that FormsAppCompatActivity.LoadApplication shows, the pages on screen, and the alerts,
-// action sheets and prompts the pages ask for (kept open until answered). After each batch of main-thread
+// application that FormsAppCompatActivity.LoadApplication shows, the pages on screen, the alerts,
+// action sheets and prompts the pages ask for (kept open until answered), and the addresses handed to the
+// phone's browser, which is not part of the stand-in. After each batch of main-thread
 // work it does what a frame does: pages that come on screen appear and those that leave disappear, and a
 // web view whose address changed loads it, fetched over HTTP one redirect at a time with its Navigating
 // (cancellable) and Navigated events. Nothing is drawn.
@@ -21,6 +22,7 @@ namespace Xamarin.Forms.Platform.Android
         static readonly List<object> dialogs = new List<object>();
         static readonly ConditionalWeakTable<WebView, WebPage> webPages = new ConditionalWeakTable<WebView, WebPage>();
         static readonly HttpClient browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
+        static readonly List<Uri> openedUris = new List<Uri>();
         static List<Page> appeared = new List<Page>();
 
         public static FormsAppCompatActivity Activity { get; private set; }
@@ -39,6 +41,22 @@ namespace Xamarin.Forms.Platform.Android
                     return dialogs.ToList();
                 }
             }
+        }
+
+        /// <summary>The addresses the app handed to the phone's browser, oldest first.</summary>
+        public static IReadOnlyList<Uri> OpenedUris
+        {
+            get
+            {
+                lock (openedUris)
+                    return openedUris.ToList();
+            }
+        }
+
+        internal static void OpenInBrowser(Uri uri)
+        {
+            lock (openedUris)
+                openedUris.Add(uri);
         }
 
         internal static void Open()
@@ -168,16 +186,18 @@ namespace Xamarin.Forms.Platform.Android
         {
             var page = webPages.GetOrCreateValue(view);
             var url = (view.Source as UrlWebViewSource)?.Url;
-            if (url == page.Requested)
+            if (view.Source == page.Source && url == page.Requested)
                 return;
+            page.Source = view.Source;
             page.Requested = url;
+            page.Loads++;
             if (!string.IsNullOrEmpty(url))
                 Load(view, page, url);
         }
 
         static async void Load(WebView view, WebPage page, string url)
         {
-            var requested = page.Requested;
+            var load = page.Loads;
             var source = view.Source;
             while (true)
             {
@@ -190,10 +210,11 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     response = await browser.GetAsync(url);
                 }
-                catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException || e is InvalidOperationException)
+                catch (Exception)
                 {
+                    // A page that can't be fetched (no server, a scheme the browser doesn't load) fails to load.
                 }
-                if (page.Requested != requested)
+                if (page.Loads != load)
                     return;
                 var status = (int?)response?.StatusCode;
                 if (status >= 300 && status < 400 && response.Headers.Location != null)
@@ -210,8 +231,10 @@ namespace Xamarin.Forms.Platform.Android
 
         class WebPage
         {
+            public WebViewSource Source;
             public string Requested;
             public string Address;
+            public int Loads;
         }
     }
 }

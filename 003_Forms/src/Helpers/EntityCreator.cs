@@ -20,6 +20,7 @@ using SQLite;
 using Database = Common.Database;
 using Xamarin.Forms;
 using Forms.ViewModels;
+using Resource = Common.Models.Generated.Resource;
 
 
 namespace Forms.Helpers
@@ -649,7 +650,7 @@ namespace Forms.Helpers
 		/// </summary>
 		private static async Task DisplayChecklists(List<OrderLine> lines)
 		{
-			if (!PermissionManager.Instance.HasRight(RightAction.View, nameof(Checklist), RightState.Update)) return;
+			if (!PermissionManager.Instance.HasRight(RightAction.View, ModelsFullName.Checklist, RightState.InProgress)) return;
 
 			var useableLines = lines.Count(ol => ol.InspectionId != null);
 			if (useableLines == 1)
@@ -1263,7 +1264,7 @@ namespace Forms.Helpers
 
 			// The equipment is not inserted here. It is handed unsaved to the requirements page.
 			await FormsNavigator.Instance.PushPageAsync(
-					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, showMakeRepairItemButton: showMakeRepairItemButton)),
+					ViewFactory.CreatePage(new ServiceableItemRequirementsViewModels(equipment, shouldShowMakeRepairItemButton: showMakeRepairItemButton)),
 					false,
 					false,
 					true)
@@ -1324,7 +1325,7 @@ namespace Forms.Helpers
 				var equipment = await CreateEquipment(orderId, inventoryId, parentEqipmentId).ConfigureAwait(false);
 				await Database.DM.CDB.InsertAsync(equipment).ConfigureAwait(false);
 
-				if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.Update))
+				if (PermissionManager.Instance.HasRight<Equipment>(RightAction.View, RightState.InProgress))
 				{
 					await FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(new EquipmentViewModel(equipment.Id, showSave: true, showMakeRepairItemButton: showMakeRepairItemButton))).ConfigureAwait(false);
 				}
@@ -1853,7 +1854,7 @@ namespace Forms.Helpers
 			await Database.DM.CDB.InsertAsync(po).ConfigureAwait(false);
 
 
-			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.Update))
+			if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.InProgress))
 			{
 				await
 						FormsNavigator.Instance.PushAsync(ViewFactory.CreatePage(new PurchaseOrderViewModel(po.Id)))
@@ -1974,7 +1975,7 @@ namespace Forms.Helpers
 
 			await
 					FormsNavigator.Instance.PushAsync(
-							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id, isNew: true))).ConfigureAwait(false);
+							ViewFactory.CreatePage(new EquipmentMeterViewModel<T>(meter.Id))).ConfigureAwait(false);
 		}
 
 		/// <summary>
@@ -2036,7 +2037,7 @@ namespace Forms.Helpers
 			{
 				// On VISTA, prompts for a modifier and call type unless this is the default new
 				// segment and the user lacks segment manage rights.
-				if(!defaultNewOrderSegment || PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Manage, RightState.Update))
+				if(!defaultNewOrderSegment || PermissionManager.Instance.HasRightAnyTarget<OrderSegment>(RightAction.Edit, RightState.InProgress))
 				{
 					var vci = DependencyManager.GetService<IVistaCompanyFinder>();
 					var smCo = vci.GetSMCo();

@@ -22,6 +22,7 @@ using SectionViewModel = ViewModels.SectionViewModel<ViewModels.ICellViewModel, 
 using SectionPageInfo = ViewModels.Infos.CollectionPageInfo<ViewModels.SectionViewModel<ViewModels.ICellViewModel, ViewModels.Infos.SectionInfo<ViewModels.ICellViewModel>>>;
 using ViewModels;
 using ViewModels.Infos;
+using Resource = Common.Models.Generated.Resource;
 
 namespace Forms.ViewModels
 {
@@ -150,7 +151,7 @@ namespace Forms.ViewModels
                     await LoadInspectionLine(ecvm);
                     break;
 
-                case "checklist" when await CheckHasTapRight(ModelsFullName.Checklist):
+                case "checklist" when await PermissionManager.Instance.CheckHasTapRight(ModelsFullName.Checklist, () => FormsDialoger.Instance.DisplayAlert(LLR.Instance.PermissionDeniedTitle, LLR.Instance.PermissionDeniedBody, LLR.Instance.Ok)):
                     await LoadInspectionLine(ecvm);
                     break;
                 case "task" when await this.CheckHasTapRight<Common.Models.Generated.Task>():
@@ -193,7 +194,7 @@ namespace Forms.ViewModels
 
                 case "equipment" when await this.CheckHasTapRight<Equipment>():
                     var equipmentViewModel =
-                        new EquipmentViewModel(ecvm.EntityId, scanCode: false, deleteOnEmptyCharge: true);
+                        new EquipmentViewModel(ecvm.EntityId, scanCode: false);
                    await FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage(equipmentViewModel), false);
                     break;
 
@@ -252,7 +253,7 @@ namespace Forms.ViewModels
         /// When the user cannot view actual times, the reload after creation is skipped and the new
         /// labour page is allowed to open instead; CreateNew receives the inverse of this flag.
         /// </summary>
-        protected Task AddLabor(CancellationToken token = default) { return AddLineItemAsync("ServiceTech", !PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.All)); }
+        protected Task AddLabor(CancellationToken token = default) { return AddLineItemAsync("ServiceTech", !PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, RightState.Any)); }
         protected Task AddResourceLine(CancellationToken token = default) { return AddLineItemAsync("Resource"); }
 
         /// <summary>
@@ -386,6 +387,12 @@ namespace Forms.ViewModels
 
             return defaultField;
         }
+
+        /// <summary>
+        /// Equipment misses required data when its serial number is not on the device.
+        /// </summary>
+        protected async Task<bool> IsRequiredEquipmentDataMissing(int? serialNumberId) =>
+            serialNumberId.HasValue && await DM.CDB.ExecuteScalarAsync<int>("SELECT COUNT(1) FROM SerialNumber WHERE Id = ?", serialNumberId.Value) == 0;
 
         protected async Task<SectionViewModel> GetRepairItemCellsAsync(List<RepairItem> repairItems)
         {
@@ -738,7 +745,7 @@ namespace Forms.ViewModels
             var laborCells = (await NoteHelper.Instance.LoadNotes()).Select(CellProvider.Instance.GetNoteCellViewModel);
 
             var section = CreateSection(LLR.Instance.MobileOrderNotes, laborCells, null);
-            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.All))
+            if (PermissionManager.Instance.HasRight<OrderNote>(RightAction.Add, RightState.Any))
             {
                 section.Icon = FontIconHelper.Instance.Add;
                 section.PrimaryCommand = new AsyncRelayCommand(NoteHelper.Instance.AddOrderNoteAsync);
@@ -769,7 +776,7 @@ namespace Forms.ViewModels
             }
 
             var section = CreateSection(LLR.Instance.PurchaseOrder, vms, null);
-            if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Add, RightState.All))
+            if (PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.Add, RightState.Any))
             {
                 section.Icon = FontIconHelper.Instance.Add;
                 section.PrimaryCommand = new AsyncRelayCommand(AddPurchaseOrder);                
@@ -818,7 +825,7 @@ namespace Forms.ViewModels
                 var mvms = modelList.Select(GetMeterCellViewModel);
 
                 var section = CreateSection(LLR.Instance.Meters, mvms, null);
-                if (PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Add, RightState.All))
+                if (PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Add, RightState.Any))
                 {
                     section.Icon = FontIconHelper.Instance.Add;
                     section.PrimaryCommand = new AsyncRelayCommand(token => EntityCreator.PickMeterType(equipmentId));
@@ -854,7 +861,7 @@ namespace Forms.ViewModels
                 BackgroundColor = "#FFE9E9E9",
                 Icon = ImagesHelper.Instance.MeterBlue,
                 ItemTypeString = "equipment meter",
-                CanDelete = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.All) || PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.NewOffline) && e.Id < 0,
+                CanDelete = PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.Any) || PermissionManager.Instance.HasRight<EquipmentMeter>(RightAction.Delete, RightState.New) && e.Id < 0,
                 DeletePromptString = deleteMessage,
                 DeleteInactiveString = $"{LLR.Instance.MobileMeterUnableToDelete} {fullTitle}",
                 IsMultiEntity = true
@@ -1113,29 +1120,29 @@ namespace Forms.ViewModels
             return PermissionManager.Instance.HasRight(action, null, option, state);
         }
 
-        protected bool GetHasRightToPricing<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToPricing<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Pricing, typeof(TModel).Name, state);
         }
 
-        protected bool GetHasRightToPricing(string entityType = null, RightState state = RightState.All)
+        protected bool GetHasRightToPricing(string entityType = null, RightState state = RightState.Any)
         {
             return CheckRight(RightAction.Pricing, entityType, state);
         }
-        protected bool GetHasRightToView<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToView<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.View, typeof(TModel).Name, state);
         }
-        protected bool GetHasRightToView(string entityType = null, RightState state = RightState.All)
+        protected bool GetHasRightToView(string entityType = null, RightState state = RightState.Any)
         {
             return CheckRight(RightAction.View, entityType, state);
         }
-        protected bool GetHasRightToAdd<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToAdd<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Add, typeof(TModel).Name, state);
         }
 
-        protected bool GetHasRightToDelete<TModel>(RightState state = RightState.All) where TModel : class, ISQLiteModel
+        protected bool GetHasRightToDelete<TModel>(RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return CheckRight(RightAction.Delete, typeof(TModel).Name, state);
         }

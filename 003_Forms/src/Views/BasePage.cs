@@ -55,7 +55,7 @@ namespace Forms.Views
             {
                 return true;
             }
-            (BindingContext as IPage)?.OnBackButtonPressed(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnBackButtonPressed(this, EventArgs.Empty);
             return base.OnBackButtonPressed();
         }
 
@@ -70,7 +70,7 @@ namespace Forms.Views
                 return;
             }
             base.OnAppearing();
-            (BindingContext as IPage)?.OnViewAppearing(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnViewAppearing(this, EventArgs.Empty);
         }
 
         protected override void OnDisappearing()
@@ -81,11 +81,11 @@ namespace Forms.Views
             {
                 return;
             }
-            (BindingContext as IPage)?.OnViewDisappearing(this, EventArgs.Empty);
+            (BindingContext as Pelravel.MobileServices.Abstractions.IPage)?.OnViewDisappearing(this, EventArgs.Empty);
             base.OnDisappearing();
         }
 
-        public double GetDefaultNamedSizeForButton()
+        public static double GetDefaultNamedSizeForButton()
         {
             // Buttons use Medium text on the first two platforms and Micro on the third.
             return Device.GetNamedSize(DeviceHelper.OnPlatform(NamedSize.Medium, NamedSize.Medium, NamedSize.Micro), typeof(Button));
