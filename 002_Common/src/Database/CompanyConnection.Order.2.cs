@@ -217,5 +217,42 @@ namespace Common.Database
             // Callers always get a list, never null.
             return inspectionOrderLines ?? new List<OrderLine>();
         }
+
+        /// <summary>
+        /// The order's segments whose status is neither completed nor closed (one with no status
+        /// counts as open), and the segment given even when it is not open.
+        /// </summary>
+        public Task<List<OrderSegment>> GetOpenOrderSegments(int orderId, int? includedSegmentId)
+        {
+            return QueryAsync<OrderSegment>($@"SELECT os.* FROM {nameof(OrderSegment)} os LEFT JOIN {nameof(OrderSegmentStatus)} oss ON os.{nameof(OrderSegment.OrderSegmentStatusId)} = oss.{nameof(OrderSegmentStatus.Id)}
+                WHERE os.{nameof(OrderSegment.OrderId)} = ? AND os.{nameof(OrderSegment.IsDeleted)} = 0
+                AND ((IFNULL(oss.{nameof(OrderSegmentStatus.IsCompletedStatus)}, 0) = 0 AND IFNULL(oss.{nameof(OrderSegmentStatus.IsClosedStatus)}, 0) = 0) OR os.{nameof(OrderSegment.Id)} = ?)
+                ORDER BY os.{nameof(OrderSegment.Id)}", orderId, includedSegmentId ?? 0);
+        }
+
+        /// <summary>
+        /// The segment tasks of the order's segments, of one segment or one repair item when given.
+        /// </summary>
+        public Task<List<OrderSegmentTask>> GetOrderSegmentTasks(int orderId, OrderSegment orderSegment = null, RepairItem repairItem = null)
+        {
+            var args = new List<object> { orderId };
+            var filter = string.Empty;
+
+            if (orderSegment != null)
+            {
+                filter += $" AND {nameof(OrderSegmentTask.OrderSegmentId)} = ?";
+                args.Add(orderSegment.Id);
+            }
+
+            if (repairItem != null)
+            {
+                filter += $" AND {nameof(OrderSegmentTask.RepairItemId)} = ?";
+                args.Add(repairItem.Id);
+            }
+
+            return QueryAsync<OrderSegmentTask>($@"SELECT * FROM {nameof(OrderSegmentTask)} WHERE {nameof(OrderSegmentTask.IsDeleted)} = 0
+                AND {nameof(OrderSegmentTask.OrderSegmentId)} IN (SELECT {nameof(OrderSegment.Id)} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = ? AND {nameof(OrderSegment.IsDeleted)} = 0){filter}
+                ORDER BY {nameof(OrderSegmentTask.TaskSort)}, {nameof(OrderSegmentTask.TaskNumber)}", args.ToArray());
+        }
     }
 }

@@ -15,5 +15,9 @@ namespace Common.Services
 		/// </summary>
 		void PerformReset<TResult>(System.Action<IEnumerable<TResult>> resetAction, IEnumerable<TResult> items = null);
 		void PerformAction(System.Action action);
+		/// <summary>
+		/// Takes a deleted item off the running punch clocks' ledger.
+		/// </summary>
+		void DeleteItemFromPunchClockLedger<TResult>(TResult item);
 	}
 }

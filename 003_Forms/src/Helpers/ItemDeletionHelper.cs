@@ -61,7 +61,7 @@ namespace Forms.Helpers
 					{
 						return;
 					}
-					gpvm.RemoveGroupedItem(itemToRemove);
+					gpvm.RemoveFromSection(itemToRemove);
 				});
 			}
 			else
@@ -168,16 +168,16 @@ namespace Forms.Helpers
 			ServiceTech tech = null;
 			//first, get orderline from id of ActualTime Entity
 
-			var actualTime = await DM.CDB.FindWithQueryAsync<ActualTime>($"SELECT {ActualTime.RowNames.ActualOrderLineId} FROM `{ActualTime.TableName}` WHERE {ActualTime.RowNames.Id} = {cvm.EntityId}");
+			var actualTime = await DM.CDB.FindWithQueryAsync<ActualTime>($"SELECT {nameof(ActualTime.ActualOrderLineId)} FROM `{nameof(ActualTime)}` WHERE {nameof(ActualTime.Id)} = {cvm.EntityId}");
 			if (actualTime != null)
 			{
-				var lineToUse = await DM.CDB.FindWithQueryAsync<OrderLine>($"SELECT {OrderLine.RowNames.Id}, {OrderLine.RowNames.ServiceTechId} FROM `{OrderLine.TableName}` WHERE {OrderLine.RowNames.Id} = {actualTime.ActualOrderLineId}");
+				var lineToUse = await DM.CDB.FindWithQueryAsync<OrderLine>($"SELECT {nameof(OrderLine.Id)}, {nameof(OrderLine.ServiceTechId)} FROM `{nameof(OrderLine)}` WHERE {nameof(OrderLine.Id)} = {actualTime.ActualOrderLineId}");
 				line = lineToUse;
 			}
 
 			if (line != null)
 			{
-				tech = await DM.CDB.FindWithQueryAsync<ServiceTech>($"SELECT {ServiceTech.RowNames.ServiceTechName} FROM {ServiceTech.TableName} WHERE {ServiceTech.RowNames.Id} = {line.ServiceTechId}");
+				tech = await DM.CDB.FindWithQueryAsync<ServiceTech>($"SELECT {nameof(ServiceTech.ServiceTechName)} FROM {nameof(ServiceTech)} WHERE {nameof(ServiceTech.Id)} = {line.ServiceTechId}");
 			}
 
 			// If any lookup found nothing, the prompt falls back to the unknown-technician text.
@@ -206,7 +206,7 @@ namespace Forms.Helpers
 						DM.CDB.DeleteModels<ActualTime>(conn, actualTimes);
 					}
 
-					conn.Execute($"DELETE FROM {PunchClockTechEntry.TableName} WHERE {PunchClockTechEntry.RowNames.OrderLineId} = {line.Id}", Array.Empty<object>());
+					conn.Execute($"DELETE FROM {nameof(PunchClockTechEntry)} WHERE {nameof(PunchClockTechEntry.OrderLineId)} = {line.Id}", Array.Empty<object>());
 				}).ConfigureAwait(false);
 			});
 			
@@ -405,7 +405,7 @@ namespace Forms.Helpers
 				{
 					// Only serial numbers that are not installed and still have a warehouse are
 					// detached. Installed ones keep their OrderLineId.
-					await DM.CDB.ExecuteAsync($"UPDATE `{SerialNumber.TableName}` SET {SerialNumber.RowNames.OrderLineId} = NULL WHERE {SerialNumber.RowNames.OrderLineId} = {line.Id} AND {SerialNumber.RowNames.InstallDateTime} IS NULL AND {SerialNumber.RowNames.WarehouseId} IS NOT NULL");
+					await DM.CDB.ExecuteAsync($"UPDATE `{nameof(SerialNumber)}` SET {nameof(SerialNumber.OrderLineId)} = NULL WHERE {nameof(SerialNumber.OrderLineId)} = {line.Id} AND {nameof(SerialNumber.InstallDateTime)} IS NULL AND {nameof(SerialNumber.WarehouseId)} IS NOT NULL");
 				});
 				MessagingCenter.Send(this,MessagingCenterHelper.GetDeleteMessageForHelper(cvm, nameof(Inventory)));
 			}
@@ -421,7 +421,7 @@ namespace Forms.Helpers
 			// This matches a repair item whose Id or EquipmentId equals the cell's entity id, and
 			// only the first match is deleted. The message below is sent even when nothing
 			// matched.
-			var itemToDelete = await DM.CDB.FindWithQueryAsync<RepairItem>($@"SELECT {RepairItem.RowNames.Id} FROM {RepairItem.TableName} " + $@"WHERE {OrderLine.RowNames.Id} = {cvm.EntityId} OR {OrderLine.RowNames.EquipmentId} = {cvm.EntityId}");
+			var itemToDelete = await DM.CDB.FindWithQueryAsync<RepairItem>($@"SELECT {nameof(RepairItem.Id)} FROM {nameof(RepairItem)} " + $@"WHERE {nameof(OrderLine.Id)} = {cvm.EntityId} OR {nameof(RepairItem.EquipmentId)} = {cvm.EntityId}");
 			if (itemToDelete != null)
 			{
 				await DM.CDB.RunInTransactionAsync(conn => DM.CDB.DeleteModel<RepairItem>(conn, itemToDelete.Id)).ContinueWith(t =>
@@ -440,7 +440,7 @@ namespace Forms.Helpers
 		{
 			// A repair item is removed only when its Id is negative and no OrderLine still points
 			// at it. The caller owns the transaction.
-			if (repairItem != null && repairItem.Id < 0 && conn.Query<OrderLine>($@"SELECT Id FROM {OrderLine.TableName} " + $@"WHERE {OrderLine.RowNames.RepairItemId} = {repairItem.Id}").Any() == false)
+			if (repairItem != null && repairItem.Id < 0 && conn.Query<OrderLine>($@"SELECT Id FROM {nameof(OrderLine)} " + $@"WHERE {nameof(OrderLine.RepairItemId)} = {repairItem.Id}").Any() == false)
 			{
 				DM.CDB.DeleteModel<RepairItem>(conn, repairItem.Id);
 			}
@@ -454,7 +454,7 @@ namespace Forms.Helpers
 				{
 					// Items are matched on the cell's entity id, which is the id the purchase
 					// order was loaded by.
-					var itemsToDelete = await DM.CDB.QueryAsync<PurchaseOrderItem>($"SELECT {PurchaseOrderItem.RowNames.Id} FROM {PurchaseOrderItem.TableName} WHERE {PurchaseOrderItem.RowNames.PurchaseOrderId} = {cvm.EntityId}");
+					var itemsToDelete = await DM.CDB.QueryAsync<PurchaseOrderItem>($"SELECT {nameof(PurchaseOrderItem.Id)} FROM {nameof(PurchaseOrderItem)} WHERE {nameof(PurchaseOrderItem.PurchaseOrderId)} = {cvm.EntityId}");
 					if (itemsToDelete?.Any() == true)
 					{
 						await DM.CDB.RunInTransactionAsync(conn =>
@@ -500,7 +500,7 @@ namespace Forms.Helpers
 					DM.CDB.DeleteModel<PunchClock>(conn, itemToDelete.Id);
 					// Only Id, OrderLineId and ActualTimeId are read. SQLite-net deletes by
 					// primary key, so Id is enough for conn.Delete below.
-					pctes = conn.Query<PunchClockTechEntry>("SELECT Id, OrderLineId, ActualTimeId " + $"FROM {PunchClockTechEntry.TableName} WHERE {PunchClockTechEntry.RowNames.PunchClockId} = {itemToDelete.Id}");
+					pctes = conn.Query<PunchClockTechEntry>("SELECT Id, OrderLineId, ActualTimeId " + $"FROM {nameof(PunchClockTechEntry)} WHERE {nameof(PunchClockTechEntry.PunchClockId)} = {itemToDelete.Id}");
 					if (shouldDeleteLabor)
 					{
 						//old pctes may not have orderlineId or actualtime since we didn't have this delete process linking back in the day
@@ -555,11 +555,11 @@ namespace Forms.Helpers
 				}
 				switch (relem.MeterType)
 				{
-					case EquipmentMeterType.Accumulative:
-						await DM.CDB.ExecuteAsync($"DELETE FROM {EquipmentMeterReading.TableName} WHERE {EquipmentMeterReading.RowNames.MeterId} = {cvm.EntityId}");
+					case EquipmentMeterType.Standard:
+						await DM.CDB.ExecuteAsync($"DELETE FROM {nameof(EquipmentMeterReading)} WHERE {nameof(EquipmentMeterReading.MeterId)} = {cvm.EntityId}");
 						break;
 					case EquipmentMeterType.Location:
-						await DM.CDB.ExecuteAsync($"DELETE FROM {EquipmentMeterLocationReading.TableName} WHERE {EquipmentMeterLocationReading.RowNames.MeterId} = {cvm.EntityId}");
+						await DM.CDB.ExecuteAsync($"DELETE FROM {nameof(EquipmentMeterLocationReading)} WHERE {nameof(EquipmentMeterLocationReading.MeterId)} = {cvm.EntityId}");
 						break;
 				}
 			});
@@ -625,7 +625,7 @@ namespace Forms.Helpers
 			DM.CDB.DeleteModel<EquipmentMeterReading>(conn, reading.Id);
 
 			// The meter is deleted only when this was its last reading.
-			if (conn.ExecuteScalar<int>($"SELECT COUNT(1) FROM {EquipmentMeterReading.TableName} WHERE {EquipmentMeterReading.RowNames.MeterId} = {meter.Id}") == 0)
+			if (conn.ExecuteScalar<int>($"SELECT COUNT(1) FROM {nameof(EquipmentMeterReading)} WHERE {nameof(EquipmentMeterReading.MeterId)} = {meter.Id}") == 0)
 			{
 				DM.CDB.DeleteModel<EquipmentMeter>(conn, meter.Id);
 			}
@@ -645,7 +645,7 @@ namespace Forms.Helpers
 			}
 
 			var paymentLines = await DM.CDB.QueryAsync<PaymentLine>
-				($"SELECT OrderLineId FROM {PaymentLine.TableName} WHERE OrderLineId = {orderLineId}");
+				($"SELECT OrderLineId FROM {nameof(PaymentLine)} WHERE OrderLineId = {orderLineId}");
 			if (!paymentLines.Any())
 			{
 				return true;

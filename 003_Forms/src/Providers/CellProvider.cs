@@ -388,7 +388,7 @@ namespace Forms.Providers
 
         public virtual SerialNumberCellViewModel GetSerialNumberCellViewModel(SerialNumber sn)
         {
-            var cell = GetCellViewModel<SerialNumberCellViewModel, SerialNumber>(Create, sn);
+            var cell = GetCellViewModel<SerialNumberCellViewModel, SerialNumber>(Create<SerialNumberCellViewModel, SerialNumber>, sn);
             cell.GroupID = Common.Helpers.LLR.Instance.SerialNumbers;
             if (!sn.InstallDateTime.HasValue)
             {
@@ -419,9 +419,9 @@ namespace Forms.Providers
         }
 
         public virtual InspectionReviewCellViewModel GetInspectionReviewCellViewModel(InspectionResultReview irr) =>
-          GetCellViewModel<InspectionReviewCellViewModel, InspectionResultReview>(Create, irr);
+          GetCellViewModel<InspectionReviewCellViewModel, InspectionResultReview>(Create<InspectionReviewCellViewModel, InspectionResultReview>, irr);
 
-        public virtual EntityCellViewModel GetInspectionVersionPreviewCellViewModel(Inspection i) => GetCellViewModel<InspectionVersionPreviewCellViewModel, Inspection>(Create, i);
+        public virtual EntityCellViewModel GetInspectionVersionPreviewCellViewModel(Inspection i) => GetCellViewModel<InspectionVersionPreviewCellViewModel, Inspection>(Create<InspectionVersionPreviewCellViewModel, Inspection>, i);
 
         public async Task<EntityCellViewModel> GetLaborCellViewModel(ActualTime actualTime)
         {
@@ -682,7 +682,7 @@ namespace Forms.Providers
 
         public virtual async Task<EntityCellViewModel> GetInspectionLineCellViewModel(OrderLine orderLine, string target = null, bool checkAnyTarget = false)
         {
-            var retval = GetCellViewModel<InspectionLineCellViewModel, OrderLine>(Create, orderLine, ilcvm =>
+            var retval = GetCellViewModel<InspectionLineCellViewModel, OrderLine>(Create<InspectionLineCellViewModel, OrderLine>, orderLine, ilcvm =>
             {
                 ilcvm.OriginalLinePrice = orderLine.OriginalPrice;
                 // The stored discount percent is divided by 100 to give a fraction.
@@ -797,7 +797,7 @@ namespace Forms.Providers
         }
 
         public virtual EntityCellViewModel GetHistoryCellViewModel(Order order) =>
-          GetCellViewModel<OrderHistoryCellViewModel, Order>(Create, order);
+          GetCellViewModel<OrderHistoryCellViewModel, Order>(Create<OrderHistoryCellViewModel, Order>, order);
 
         public virtual EntityCellViewModel GetOrderCellViewModel(OrderListCellData o, bool isMissingData)
         {
@@ -889,7 +889,7 @@ namespace Forms.Providers
                         // FirstOrDefault on key/value pairs yields a default pair when the key is
                         // absent. Its null Value then leads to no database lookup and no priority
                         // flag.
-                        var priority = os.UserDefinedValuesFromServer.FirstOrDefault(x => x.Key == nameof(OrderSegment.UDF_Priority));
+                        var priority = os.UserDefinedValuesFromServer.FirstOrDefault(x => x.Key == "UDF_Priority");
                         var priorityCodeNumber = !string.IsNullOrWhiteSpace(priority.Value?.ToString()) ?
                                     (await _cdb.FindWithQueryAsync<UserDefinedListValue>($@"SELECT {nameof(UserDefinedListValue.CodeNumber)} FROM {nameof(UserDefinedListValue)} WHERE {nameof(UserDefinedListValue.Id)} = ?", priority.Value).ConfigureAwait(false)).CodeNumber
                                     : (object)null;
@@ -1129,7 +1129,7 @@ namespace Forms.Providers
             // The setup is an async lambda passed as an Action. For a running or not-yet-started
             // clock, the caller receives the cell at the await on LineFour. Icon, delete rights,
             // title and button action are then filled in afterwards, possibly off the UI thread.
-            return GetCellViewModel<PunchClockCellViewModel, PunchClock>(Create, pc, async (pccvm) =>
+            return GetCellViewModel<PunchClockCellViewModel, PunchClock>(Create<PunchClockCellViewModel, PunchClock>, pc, async (pccvm) =>
              {
                  pccvm.ButtonImage = pc.TimerRunning ? ImagesHelper.Instance.Stop : ImagesHelper.Instance.Start;
                  pccvm.ShowButton = pc.TimerRunning || (!pc.TimerRunning && !pc.TimerStopped);
@@ -1165,7 +1165,7 @@ namespace Forms.Providers
         /// and can never be deleted here. Rights are checked for any target rather than a specific
         /// one.
         /// </summary>
-        public virtual PunchClockCellViewModel GetPunchClockCellViewModelForWrapUp(PunchClock pc, AppointmentStatus status) => GetCellViewModel<PunchClockCellViewModel, PunchClock>(Create, pc, async (pccvm) =>
+        public virtual PunchClockCellViewModel GetPunchClockCellViewModelForWrapUp(PunchClock pc, AppointmentStatus status) => GetCellViewModel<PunchClockCellViewModel, PunchClock>(Create<PunchClockCellViewModel, PunchClock>, pc, async (pccvm) =>
         {
             pccvm.ButtonImage = pc.TimerRunning ? ImagesHelper.Instance.Stop : ImagesHelper.Instance.Start;
             pccvm.ShowButton = !pc.StartedByStatusChange && (pc.TimerRunning || (!pc.TimerRunning && !pc.TimerStopped));
@@ -1204,7 +1204,7 @@ namespace Forms.Providers
 
         public EntityCellViewModel GetMeterTypesCellViewModel(MeterType mt) => GetEntityCellViewModel(mt.Id,
                    $"{Common.Helpers.LLR.Instance.MeterType}{": "}{mt.Value}", $"Unit Of Measure: {mt?.DefaultUnitOfMeasure?.Value}", ImagesHelper.Instance.AssetMenu,
-                   ecvm => ecvm.GroupID = mt.Location.Value ? Common.Models.EquipmentMeterType.Location.ToString() : Common.Models.EquipmentMeterType.Normal.ToString());
+                   ecvm => ecvm.GroupID = mt.Location.Value ? Common.Models.EquipmentMeterType.Location.ToString() : Common.Models.EquipmentMeterType.Standard.ToString());
 
         public virtual EntityCellViewModel GetReadingCellViewModel(EquipmentMeterReading e, string meterName, string codeNumber)
         {
@@ -1704,7 +1704,7 @@ namespace Forms.Providers
 
         public virtual EntityCellViewModel GetOrderSegmentTaskCellViewModel(OrderSegmentTask osTask, bool showSegmentNumber = false)
         {
-            var cell = GetCellViewModel<OrderSegmentTaskCellViewModel, OrderSegmentTask>(Create, osTask, (cvm) =>
+            var cell = GetCellViewModel<OrderSegmentTaskCellViewModel, OrderSegmentTask>(Create<OrderSegmentTaskCellViewModel, OrderSegmentTask>, osTask, (cvm) =>
             {
                 // Editing is allowed when there is no segment or the segment allows edits.
                 // Insert-state rights only cover tasks with negative ids.
@@ -1727,12 +1727,12 @@ namespace Forms.Providers
             return cell;
         }
 
-        public virtual EntityCellViewModel GetFieldVisibilitySettingsCellViewModel(FieldVisibilitySettings fvs) => GetCellViewModel<FieldVisibilitySettingsCellViewModel, FieldVisibilitySettings>(Create, fvs, cvm =>
+        public virtual EntityCellViewModel GetFieldVisibilitySettingsCellViewModel(FieldVisibilitySettings fvs) => GetCellViewModel<FieldVisibilitySettingsCellViewModel, FieldVisibilitySettings>(Create<FieldVisibilitySettingsCellViewModel, FieldVisibilitySettings>, fvs, cvm =>
         {
             cvm.PropertiesForComparison = new List<string> { cvm.Title, cvm.Subtitle, cvm.LineThree };
         });
 
-        public virtual LabelCellViewModel GetLabelCellViewModel(LocalizedLanguage ll) => GetCellViewModel<LabelCellViewModel, LocalizedLanguage>(Create, ll, lcvm =>
+        public virtual LabelCellViewModel GetLabelCellViewModel(LocalizedLanguage ll) => GetCellViewModel<LabelCellViewModel, LocalizedLanguage>(Create<LabelCellViewModel, LocalizedLanguage>, ll, lcvm =>
         {
             lcvm.CanDelete = ll.CanDelete;
             lcvm.DeleteTask = ItemDeletionHelper.Instance.Delete<LocalizedLanguage, ICellViewModel>;
@@ -1741,7 +1741,7 @@ namespace Forms.Providers
 
         public virtual EquipmentTransferCellViewModel GetEquipmentTransferCellViewModel(Equipment eq)
         {
-            var retVal = GetCellViewModel<EquipmentTransferCellViewModel, Equipment>(Create, eq);
+            var retVal = GetCellViewModel<EquipmentTransferCellViewModel, Equipment>(Create<EquipmentTransferCellViewModel, Equipment>, eq);
             retVal.CanDelete = false;
             return retVal;
         }

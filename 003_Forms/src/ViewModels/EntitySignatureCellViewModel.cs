@@ -228,7 +228,7 @@ namespace Forms.ViewModels
                 };
 
                 await DatabaseHelper.Instance.ExecuteAsync(
-                    $"UPDATE {Signature.Schema.TableName} SET {Signature.Schema.AttachmentId} = {attachment.Id} WHERE {Signature.Schema.Id} = {CurrentSignature.Id}");
+                    $"UPDATE {nameof(Signature)} SET {nameof(Signature.AttachmentId)} = {attachment.Id} WHERE {nameof(Signature.Id)} = {CurrentSignature.Id}");
                 await DatabaseHelper.Instance.SaveLocalChange(lc);
                 await SetAttachmentAsync(attachment);
             }
@@ -350,7 +350,7 @@ namespace Forms.ViewModels
             // The name is passed as a parameter, while the numeric id is placed directly in the
             // SQL text.
             await DatabaseHelper.Instance.ExecuteAsync(
-                $"UPDATE {Signature.Schema.TableName} SET {Signature.Schema.FullName} = ? WHERE {Signature.Schema.Id} = {CurrentSignature.Id}", newValue);
+                $"UPDATE {nameof(Signature)} SET {nameof(Signature.FullName)} = ? WHERE {nameof(Signature.Id)} = {CurrentSignature.Id}", newValue);
             // The in-memory value changes after the UPDATE, so the LocalChange above still holds
             // the old value.
             CurrentSignature.FullName = newValue;
@@ -405,7 +405,7 @@ namespace Forms.ViewModels
                 NewValue = newValue
             };
             await DatabaseHelper.Instance.ExecuteAsync(
-                $"UPDATE {Signature.Schema.TableName} SET {Signature.Schema.Email} = ? WHERE {Signature.Schema.Id} = {CurrentSignature.Id}", newValue);
+                $"UPDATE {nameof(Signature)} SET {nameof(Signature.Email)} = ? WHERE {nameof(Signature.Id)} = {CurrentSignature.Id}", newValue);
             CurrentSignature.Email = newValue;
             await DatabaseHelper.Instance.SaveLocalChange(lc);
         }
@@ -566,8 +566,8 @@ namespace Forms.ViewModels
                 NewValue = null
             };
             await DatabaseHelper.Instance.ExecuteAsync(
-                string.Format("UPDATE {0} SET {1} = NULL WHERE {2} = {3}", Signature.Schema.TableName,
-                    Signature.Schema.AttachmentId, Signature.Schema.Id, CurrentSignature.Id));
+                string.Format("UPDATE {0} SET {1} = NULL WHERE {2} = {3}", nameof(Signature),
+                    nameof(Signature.AttachmentId), nameof(Signature.Id), CurrentSignature.Id));
             await DatabaseHelper.Instance.SaveLocalChange(lc);
             // The in-memory value is cleared after the LocalChange has read the old value.
             CurrentSignature.AttachmentId = null;

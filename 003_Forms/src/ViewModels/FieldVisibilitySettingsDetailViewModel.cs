@@ -100,7 +100,7 @@ namespace Forms.ViewModels
             pCells.Add(CellBuilder.Build(15, () => Forms.Providers.CellProvider.Instance.GetDisplayString(null, _fvs.FieldName, Common.Helpers.LLR.Instance.FieldNameFVS), false, false, 50, true));
 
             // Every cell built after this point is tied to this record's id and table.
-            CellProvider.Instance.InitalizeForPropertySession(_fvs.Id, CDBTableName.FieldVisibilitySettings);
+            CellProvider.Instance.InitalizeForPropertySession(_fvs.Id, nameof(FieldVisibilitySettings));
 
             if (isOrderlineEntityType )
             {
@@ -210,7 +210,7 @@ namespace Forms.ViewModels
             }
             else
             {
-                await CDB.ExecuteAsync($"UPDATE {CDBTableName.FieldVisibilitySettings} SET LastUpdatedDateTime = ?", DateTime.UtcNow);
+                await CDB.ExecuteAsync($"UPDATE {nameof(FieldVisibilitySettings)} SET LastUpdatedDateTime = ?", DateTime.UtcNow);
             }
 
             if (shouldPopPage)
@@ -234,13 +234,13 @@ namespace Forms.ViewModels
 
             // There is at most one change entry per record and field. A later edit overwrites
             // OldValue and NewValue on that entry rather than adding another.
-            var localchange = await ((MobileSQLiteAsyncConnection)CDB).FindWithQueryAsync<LocalChange>($"SELECT * FROM '{CDBTableName.LocalChange}' WHERE {LocalChange.Field.EntityId} = {_fvs.Id} AND {LocalChange.Field.EntityType} = '{CDBTableName.FieldVisibilitySettings}' AND {LocalChange.Field.EntityField} = ?", fieldName);
+            var localchange = await ((MobileSQLiteAsyncConnection)CDB).FindWithQueryAsync<LocalChange>($"SELECT * FROM '{nameof(LocalChange)}' WHERE {nameof(LocalChange.EntityId)} = {_fvs.Id} AND {nameof(LocalChange.EntityType)} = '{nameof(FieldVisibilitySettings)}' AND {nameof(LocalChange.EntityField)} = ?", fieldName);
             if (localchange == null)
             {
                 localchange = new LocalChange
                 {
                     EntityId = _fvs.Id,
-                    EntityType = CDBTableName.FieldVisibilitySettings,
+                    EntityType = nameof(FieldVisibilitySettings),
                     EntityField = fieldName,
                     ValueType = valueType,
                     OldValue = oldValue,
@@ -271,8 +271,8 @@ namespace Forms.ViewModels
             // This looks up the existing non-web, non-deleted record for the same entity type and
             // field name. It takes the first screen name in the list, and the remaining names get
             // new records.
-            var fvsOrderLine = await ((MobileSQLiteAsyncConnection)CDB).FindWithQueryAsync<FieldVisibilitySettings>("SELECT * FROM '" + CDBTableName.FieldVisibilitySettings + "' WHERE " + FieldVisibilitySettings.Field.EntityType +
-                " = ? AND " + FieldVisibilitySettings.Field.FieldName + " = ? AND " + FieldVisibilitySettings.Field.Platform + " <> 'W' AND " +
+            var fvsOrderLine = await ((MobileSQLiteAsyncConnection)CDB).FindWithQueryAsync<FieldVisibilitySettings>("SELECT * FROM '" + nameof(FieldVisibilitySettings) + "' WHERE " + nameof(FieldVisibilitySettings.EntityType) +
+                " = ? AND " + nameof(FieldVisibilitySettings.FieldName) + " = ? AND " + nameof(FieldVisibilitySettings.Platform) + " <> 'W' AND " +
                 "IsDeleted = 0", _fvs.EntityType, _fvs.FieldName);
 
             if (fvsOrderLine != null)

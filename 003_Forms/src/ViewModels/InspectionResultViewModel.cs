@@ -1034,7 +1034,7 @@ namespace Forms.ViewModels
         public static async Task<List<InspectionPageResult>> LoadInspectionPageResults(IModelFactory factory, int inspectionResultId, List<int> inspectionPageIds)
         {
             List<InspectionPageResult> pageResults = await DM.CDB.QueryAsync<InspectionPageResult>(
-                $"SELECT * FROM {InspectionPageResult.TableName} WHERE {InspectionPageResult.InspectionResultIdColumnName} = {inspectionResultId} " +
+                $"SELECT * FROM {nameof(InspectionPageResult)} WHERE {nameof(InspectionPageResult.InspectionResultId)} = {inspectionResultId} " +
                 $"AND InspectionPageId IN ({string.Join(", ", inspectionPageIds)})");
 
             bool pageResultExists = pageResults.Any();
@@ -1056,8 +1056,8 @@ namespace Forms.ViewModels
         public static async Task<List<InspectionSectionResult>> LoadInspectionSectionResults(IModelFactory factory, List<InspectionPageResult> pageResults, List<InspectionSection> sections)
         {
             List<InspectionSectionResult> sectionResults = await DM.CDB.QueryAsync<InspectionSectionResult>(
-                $"SELECT * FROM {InspectionSectionResult.TableName} WHERE {InspectionSectionResult.InspectionPageResultIdColumnName} IN ({string.Join(", ", pageResults.Select(pr => pr.Id))}) " +
-                $"AND {InspectionSectionResult.InspectionSectionIdColumnName} IN ({string.Join(", ", sections.Select(s => s.Id))})");
+                $"SELECT * FROM {nameof(InspectionSectionResult)} WHERE {nameof(InspectionSectionResult.InspectionPageResultId)} IN ({string.Join(", ", pageResults.Select(pr => pr.Id))}) " +
+                $"AND {nameof(InspectionSectionResult.InspectionSectionId)} IN ({string.Join(", ", sections.Select(s => s.Id))})");
 
             bool sectionResultExists = sectionResults.Any();
             if (!sectionResultExists)
@@ -1082,8 +1082,8 @@ namespace Forms.ViewModels
         public static async Task<List<InspectionQuestionResult>> LoadInspectionQuestionResults(IModelFactory factory, int resultId, List<InspectionSectionResult> sectionResults, List<InspectionQuestion> questions)
         {
             List<InspectionQuestionResult> questionResults = await DM.CDB.QueryAsync<InspectionQuestionResult>(
-                $"SELECT * FROM {InspectionQuestionResult.TableName} WHERE {InspectionQuestionResult.InspectionSectionResultIdColumnName} IN ({string.Join(", ", sectionResults.Select(sr => sr.Id))}) " +
-                $"AND {InspectionQuestionResult.InspectionQuestionIdColumnName} IN ({string.Join(", ", questions.Select(q => q.Id))})");
+                $"SELECT * FROM {nameof(InspectionQuestionResult)} WHERE {nameof(InspectionQuestionResult.InspectionSectionResultId)} IN ({string.Join(", ", sectionResults.Select(sr => sr.Id))}) " +
+                $"AND {nameof(InspectionQuestionResult.InspectionQuestionId)} IN ({string.Join(", ", questions.Select(q => q.Id))})");
 
             bool questionResultExists = questionResults.Any();
             if (!questionResultExists)
@@ -1107,8 +1107,8 @@ namespace Forms.ViewModels
         public static async Task<List<InspectionQuestionChoiceResult>> LoadInspectionQuestionChoiceResults(IModelFactory factory, List<InspectionQuestionResult> questionResults, List<InspectionQuestion> questions, List<InspectionQuestionChoice> choices)
         {
             List<InspectionQuestionChoiceResult> choiceResults = await DM.CDB.QueryAsync<InspectionQuestionChoiceResult>(
-                $"SELECT * FROM {InspectionQuestionChoiceResult.TableName} WHERE {InspectionQuestionChoiceResult.InspectionQuestionResultIdColumnName} IN ({string.Join(", ", questionResults.Select(qr => qr.Id))}) " +
-                $"AND {InspectionQuestionChoiceResult.InspectionQuestionChoiceIdColumnName} IN ({string.Join(", ", choices.Select(c => c.Id))})");
+                $"SELECT * FROM {nameof(InspectionQuestionChoiceResult)} WHERE {nameof(InspectionQuestionChoiceResult.InspectionQuestionResultId)} IN ({string.Join(", ", questionResults.Select(qr => qr.Id))}) " +
+                $"AND {nameof(InspectionQuestionChoiceResult.InspectionQuestionChoiceId)} IN ({string.Join(", ", choices.Select(c => c.Id))})");
 
             // Unlike the other levels, this step always fills in any missing choice results,
             // whatever already exists.
@@ -1253,7 +1253,7 @@ namespace Forms.ViewModels
                 // QuestionTypes throws here.
                 if (ComboPickerQuestionTypes.Contains(question.QuestionType.CodeNumber))
                 {
-                    List<InspectionQuestionChoiceResult> selectedOptions = await DM.CDB.QueryAsync<InspectionQuestionChoiceResult>($"SELECT * FROM {InspectionQuestionChoiceResult.TableName} WHERE {InspectionQuestionChoiceResult.SelectedColumnName} = 1 AND {InspectionQuestionChoiceResult.InspectionQuestionResultIdColumnName} = {questionResult?.Id ?? 0}");
+                    List<InspectionQuestionChoiceResult> selectedOptions = await DM.CDB.QueryAsync<InspectionQuestionChoiceResult>($"SELECT * FROM {nameof(InspectionQuestionChoiceResult)} WHERE {nameof(InspectionQuestionChoiceResult.Selected)} = 1 AND {nameof(InspectionQuestionChoiceResult.InspectionQuestionResultId)} = {questionResult?.Id ?? 0}");
 
                     if (selectedOptions?.Count > 0)
                     {
@@ -1428,7 +1428,7 @@ namespace Forms.ViewModels
                 var attachmentQuestionTypeString = $"('{string.Join("', '", AttachmentQuestionTypes)}')";
 
             var selectedQuestionChoiceResults = await DM.CDB.QueryAsync<InspectionQuestionChoiceResult>($"SELECT qcr.* FROM InspectionQuestionChoiceResult AS qcr INNER JOIN InspectionQuestionResult AS qr ON qcr.InspectionQuestionResultId = qr.Id {inspectionJoinString}" +
-                           $"WHERE qcr.{InspectionQuestionChoiceResult.SelectedColumnName} = 1 AND qr.{InspectionQuestionResult.InspectionResultIdColumnName} = {inspectionResultId} {orderByString}");
+                           $"WHERE qcr.{nameof(InspectionQuestionChoiceResult.Selected)} = 1 AND qr.{nameof(InspectionQuestionResult.InspectionResultId)} = {inspectionResultId} {orderByString}");
 
             foreach (var questionChoiceResult in selectedQuestionChoiceResults)
             {
@@ -1439,7 +1439,7 @@ namespace Forms.ViewModels
                         "FROM InspectionQuestionResult AS qr " +
                         $"{inspectionJoinString}" +
                         $"INNER JOIN QuestionType AS qt ON q.QuestionTypeId = qt.Id " +
-                        $"WHERE qr.{InspectionQuestionResult.InspectionResultIdColumnName} = {subInspection.Id} AND q.{InspectionQuestion.RequiredColumnName} = 1 AND " +
+                        $"WHERE qr.{nameof(InspectionQuestionResult.InspectionResultId)} = {subInspection.Id} AND q.{nameof(InspectionQuestion.Required)} = 1 AND " +
                         $"((NOT qt.CodeNumber IN {attachmentQuestionTypeString} AND qr.Value IS NULL) OR (qt.CodeNumber IN {attachmentQuestionTypeString} AND qr.AttachmentId IS NULL)) " +
                         $"{orderByString}"));
 
@@ -1566,7 +1566,7 @@ namespace Forms.ViewModels
             // Only the Id column is selected, so other fields on these objects are left at their
             // defaults. The list includes the master itself, because CreateInspectionResult sets
             // MasterInspectionResultId to its own Id.
-            List<InspectionResult> subInspectionResults = await DM.CDB.QueryAsync<InspectionResult>($"SELECT {InspectionResult.IdColumnName} FROM {InspectionResult.TableName} WHERE {InspectionResult.MasterInspectionResultIdColumnName} = {_masterInspectionResultId}");
+            List<InspectionResult> subInspectionResults = await DM.CDB.QueryAsync<InspectionResult>($"SELECT {nameof(InspectionResult.Id)} FROM {nameof(InspectionResult)} WHERE {nameof(InspectionResult.MasterInspectionResultId)} = {_masterInspectionResultId}");
             string inspectionResultIdsToCompleteString = string.Join(",", subInspectionResults.Select(x => x.Id));
 
             foreach (InspectionResult subInsp in subInspectionResults)
@@ -1595,7 +1595,7 @@ namespace Forms.ViewModels
             // The timestamp is stored as raw ticks, and the tech id is written into the SQL
             // directly. If the list of ids is empty, "IN ()" is produced.
             await DM.CDB.ExecuteAsync(
-                $"UPDATE {InspectionResult.TableName} SET {InspectionResult.CompletedDateTimeColumnName} = {utcNow.Ticks}, {InspectionResult.CompletedTechIdColumnName} = {currentTechId} WHERE {InspectionResult.IdColumnName} IN ({inspectionResultIdsToCompleteString})");
+                $"UPDATE {nameof(InspectionResult)} SET {nameof(InspectionResult.CompletedDateTime)} = {utcNow.Ticks}, {nameof(InspectionResult.CompletedTechId)} = {currentTechId} WHERE {nameof(InspectionResult.Id)} IN ({inspectionResultIdsToCompleteString})");
 
             InspectionCompletedEventHandler handler = InspectionCompleted;
             if (handler != null)

@@ -31,6 +31,11 @@ namespace Forms.ViewModels
         protected IAppSettings AppSettings { get; }
 
         /// <summary>
+        /// Set by pages whose updates need not be moved to the UI thread on UWP.
+        /// </summary>
+        protected bool _shouldByPassUWPThreadingOverride;
+
+        /// <summary>
         /// The cells the list shows; a deleted item is taken out of it.
         /// </summary>
         public ObservableRangeCollection<T> ItemCells => Contents;

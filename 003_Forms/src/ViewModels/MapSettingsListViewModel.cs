@@ -228,7 +228,7 @@ namespace Forms.ViewModels
             }
             catch (Exception ex)
             {
-                CrossAnalytics.Current.Report(ex, nameof(ToggleOptionsForSingleCheck), ex.Message, ExceptionLevel.Caught);
+                CrossAnalytics.Current.Report(ex, nameof(ToggleOptionsForSingleCheck), ex.Message, ExceptionLevel.Handled);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Forms.ViewModels
 			}
 			catch (Exception ex)
 			{
-				CrossAnalytics.Current.Report(ex, nameof(HandleUncheck), ex.Message, ExceptionLevel.Caught);
+				CrossAnalytics.Current.Report(ex, nameof(HandleUncheck), ex.Message, ExceptionLevel.Handled);
 			}
 		}
 

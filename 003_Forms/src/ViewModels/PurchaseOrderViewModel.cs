@@ -78,7 +78,7 @@ namespace Forms.ViewModels
 			var purchaseOrderCells = await PurchaseOrderCellViewModels.GetPurchaseOrderCellViewModels(_PurchaseOrder, ViewModelCache.Instance.OrderId, fields, hasEditRights);
 
 			List<Attachment> purchaseOrderAttachmentItem = new List<Attachment>();
-			purchaseOrderAttachments = await CDB.QueryAsync<Attachment>($"SELECT a.* From {Attachment.TableName} AS a INNER JOIN {PurchaseOrderAttachment.TableName} AS poa ON a.{Attachment.TableName_Id} = poa.{PurchaseOrderAttachment.TableName_AttachmentId} WHERE {_PurchaseOrder.Id} = poa.{PurchaseOrderAttachment.TableName_PurchaseOrderId}");
+			purchaseOrderAttachments = await CDB.QueryAsync<Attachment>($"SELECT a.* From {nameof(Attachment)} AS a INNER JOIN {nameof(PurchaseOrderAttachment)} AS poa ON a.{nameof(Attachment.Id)} = poa.{nameof(PurchaseOrderAttachment.AttachmentId)} WHERE {_PurchaseOrder.Id} = poa.{nameof(PurchaseOrderAttachment.PurchaseOrderId)}");
 			purchaseOrderAttachmentItem.AddRange(purchaseOrderAttachments);
 			var purchaseOrderAttachmentCells = purchaseOrderAttachmentItem.Select(x => CellProvider.Instance.GetAttachmentCellViewModel(x, "purchase order attachment", null, false, this));
 
@@ -95,8 +95,8 @@ namespace Forms.ViewModels
 			// Map the stored id through TranslateId before querying, and keep the result in
 			// PurchaseOrderId. NewPurchaseOrderAttachment later links new photos using this
 			// translated value.
-			PurchaseOrderId = await CDB.TranslateId(PurchaseOrder.TableName, PurchaseOrderId);
-			_PurchaseOrder = await CDB.FindWithQueryAsync<PurchaseOrder>($"SELECT * FROM {PurchaseOrder.TableName} WHERE {PurchaseOrder.TableName_Id} = {PurchaseOrderId}");
+			PurchaseOrderId = await CDB.TranslateId(nameof(PurchaseOrder), PurchaseOrderId);
+			_PurchaseOrder = await CDB.FindWithQueryAsync<PurchaseOrder>($"SELECT * FROM {nameof(PurchaseOrder)} WHERE {nameof(PurchaseOrder.Id)} = {PurchaseOrderId}");
 
 			if (_PurchaseOrder.VendorId != null)
 			{
@@ -105,11 +105,11 @@ namespace Forms.ViewModels
             POPayTerms = await CDB.FindAsync<PurchaseOrderPayTerms>(x => x.Id == _PurchaseOrder.PurchaseOrderPayTermsId);
 			// Soft-deleted lines are excluded. Sorting by LineNumber fixes the display order and
 			// lets AddPurchaseOrderItem find the highest line number.
-			POItems = await CDB.QueryAsync<PurchaseOrderItem>($"SELECT * FROM {PurchaseOrderItem.TableName} WHERE {PurchaseOrderItem.TableName_PurchaseOrderId} = {_PurchaseOrder.Id} AND {PurchaseOrderItem.TableName_IsDeleted} = 0 ORDER BY {PurchaseOrderItem.TableName_LineNumber}");
+			POItems = await CDB.QueryAsync<PurchaseOrderItem>($"SELECT * FROM {nameof(PurchaseOrderItem)} WHERE {nameof(PurchaseOrderItem.PurchaseOrderId)} = {_PurchaseOrder.Id} AND {nameof(PurchaseOrderItem.IsDeleted)} = 0 ORDER BY {nameof(PurchaseOrderItem.LineNumber)}");
             // Only inventory and units of measure referenced by the loaded lines are fetched.
             // Lines with no InventoryId or UnitOfMeasureId are skipped when building the id list.
-            POItemInventory = await CDB.QueryAsync<Inventory>($"SELECT * FROM {Inventory.TableName} WHERE {Inventory.TableName_Id} IN ({string.Join(", ", POItems?.SelectWhere(x => x.InventoryId, x => x.HasValue))})");
-			UnitsOfMeasure = await CDB.QueryAsync<UnitOfMeasure>($"SELECT * FROM {UnitOfMeasure.TableName} WHERE {UnitOfMeasure.TableName_Id} IN ({string.Join(", ", POItems?.SelectWhere(x => x.UnitOfMeasureId, x => x.HasValue))})");
+            POItemInventory = await CDB.QueryAsync<Inventory>($"SELECT * FROM {nameof(Inventory)} WHERE {nameof(Inventory.Id)} IN ({string.Join(", ", POItems?.SelectWhere(x => x.InventoryId, x => x.HasValue))})");
+			UnitsOfMeasure = await CDB.QueryAsync<UnitOfMeasure>($"SELECT * FROM {nameof(UnitOfMeasure)} WHERE {nameof(UnitOfMeasure.Id)} IN ({string.Join(", ", POItems?.SelectWhere(x => x.UnitOfMeasureId, x => x.HasValue))})");
 
 			if (POItemInventory != null)
 			{
@@ -359,9 +359,9 @@ namespace Forms.ViewModels
 			LocalChange lc = new LocalChange
 			{
 				EntityId = _PurchaseOrder.Id,
-				EntityType = PurchaseOrder.TableName,
-				EntityField = PurchaseOrder.TableName_Completed,
-				ValueType = EntityHelpers.GetValueType(PurchaseOrder.TableName, PurchaseOrder.TableName_Completed),
+				EntityType = nameof(PurchaseOrder),
+				EntityField = nameof(PurchaseOrder.Completed),
+				ValueType = EntityHelpers.GetValueType(nameof(PurchaseOrder), nameof(PurchaseOrder.Completed)),
 				NewValue = "true"
 			};
 			await CDB.InsertAsync(lc);
@@ -370,9 +370,9 @@ namespace Forms.ViewModels
 			LocalChange lc2 = new LocalChange
 			{
 				EntityId = _PurchaseOrder.Id,
-				EntityType = PurchaseOrder.TableName,
-				EntityField = PurchaseOrder.TableName_LineCount,
-				ValueType = EntityHelpers.GetValueType(PurchaseOrder.TableName, PurchaseOrder.TableName_LineCount),
+				EntityType = nameof(PurchaseOrder),
+				EntityField = nameof(PurchaseOrder.LineCount),
+				ValueType = EntityHelpers.GetValueType(nameof(PurchaseOrder), nameof(PurchaseOrder.LineCount)),
 				NewValue = $"{_PurchaseOrder.LineCount}"
 			};
 			await CDB.InsertAsync(lc2);
@@ -384,7 +384,7 @@ namespace Forms.ViewModels
 			if (_PurchaseOrder.PurchaseOrderItem.Any())
 			{
 				var uomIds = _PurchaseOrder.PurchaseOrderItem.WhereSelect(x => x.UnitOfMeasureId.HasValue, x => x.UnitOfMeasureId);
-				var uoms = await CDB.QueryAsync<UnitOfMeasure>($"SELECT * FROM {UnitOfMeasure.TableName} WHERE {UnitOfMeasure.TableName_Id} IN ({string.Join(", ", uomIds)})");
+				var uoms = await CDB.QueryAsync<UnitOfMeasure>($"SELECT * FROM {nameof(UnitOfMeasure)} WHERE {nameof(UnitOfMeasure.Id)} IN ({string.Join(", ", uomIds)})");
 
 				// If none of the lines' units of measure are found, validation fails even when
 				// costs are set.
@@ -455,7 +455,7 @@ namespace Forms.ViewModels
 			{
 				// Only links with negative ids are removed. These are rows created locally by
 				// NewPurchaseOrderAttachment with -1. Linked server rows remain.
-				var purchaseOrderAttachments = await CDB.QueryAsync<PurchaseOrderAttachment>($"SELECT * FROM {PurchaseOrderAttachment.TableName} WHERE {PurchaseOrderAttachment.TableName_AttachmentId} IN ({string.Join(",", attachmentListToDelete.Select(a => a.Id))}) AND Id < 0 ");
+				var purchaseOrderAttachments = await CDB.QueryAsync<PurchaseOrderAttachment>($"SELECT * FROM {nameof(PurchaseOrderAttachment)} WHERE {nameof(PurchaseOrderAttachment.AttachmentId)} IN ({string.Join(",", attachmentListToDelete.Select(a => a.Id))}) AND Id < 0 ");
 				foreach (var purchaseOrderAttachmentEntry in purchaseOrderAttachments)
 				{
 					var Attachment = await CDB.GetByIdAsync<Attachment>(purchaseOrderAttachmentEntry.AttachmentId);

@@ -49,7 +49,7 @@ namespace Forms.ViewModels
             {
                 var vistaCompanyFinder = DependencyManager.GetService<IVistaCompanyFinder>();
 
-                whereClause += $" AND {Common.Models.Generated.ServiceTech.Neighborhoods.FieldName.IsActive} = 1 AND {Common.Models.Generated.ServiceTech.Neighborhoods.FieldName.VistaSMCo} = {vistaCompanyFinder.GetSMCo()}";
+                whereClause += $" AND {nameof(Common.Models.Generated.ServiceTech.IsActive)} = 1 AND {nameof(Common.Models.Generated.ServiceTech.VistaSMCo)} = {vistaCompanyFinder.GetSMCo()}";
             }
 
             return whereClause;
@@ -62,12 +62,12 @@ namespace Forms.ViewModels
                 var techs = await DM.CDB.QueryAsync<ServiceTech>(CreateQuery());
                 // Dropping techs that already have an entry on this clock means a tech can't be
                 // added to it twice.
-                var pcTechEntries = await DM.CDB.QueryAsync<PunchClockTechEntry>($"SELECT ll.* FROM {PunchClockTechEntry.Neighborhoods.TableName} ll LEFT JOIN {PunchClock.Neighborhoods.TableName} pc ON pc.{PunchClock.Neighborhoods.Id} = ll.{PunchClockTechEntry.Neighborhoods.FieldName.PunchClockId} WHERE {PunchClockTechEntry.Neighborhoods.FieldName.PunchClockId} = {_punchClockId}");
+                var pcTechEntries = await DM.CDB.QueryAsync<PunchClockTechEntry>($"SELECT ll.* FROM {nameof(PunchClockTechEntry)} ll LEFT JOIN {nameof(PunchClock)} pc ON pc.{nameof(PunchClock.Id)} = ll.{nameof(PunchClockTechEntry.PunchClockId)} WHERE {nameof(PunchClockTechEntry.PunchClockId)} = {_punchClockId}");
                 techs.RemoveAll(x => pcTechEntries.Any(y => y.ServiceTechId == x.Id));
 
                 // Entries on other punch clocks whose timer is running. A tech in this list is
                 // shown flagged rather than hidden.
-                var techLabors = await DM.CDB.QueryAsync<PunchClockTechEntry>($"SELECT ll.* FROM {PunchClockTechEntry.Neighborhoods.TableName} ll LEFT JOIN {PunchClock.Neighborhoods.TableName} pc ON pc.{PunchClock.Neighborhoods.Id} = ll.{PunchClockTechEntry.Neighborhoods.FieldName.PunchClockId} WHERE {PunchClockTechEntry.Neighborhoods.FieldName.PunchClockId} != {_punchClockId} AND pc.{PunchClock.Neighborhoods.FieldName.TimerRunning} = 1");
+                var techLabors = await DM.CDB.QueryAsync<PunchClockTechEntry>($"SELECT ll.* FROM {nameof(PunchClockTechEntry)} ll LEFT JOIN {nameof(PunchClock)} pc ON pc.{nameof(PunchClock.Id)} = ll.{nameof(PunchClockTechEntry.PunchClockId)} WHERE {nameof(PunchClockTechEntry.PunchClockId)} != {_punchClockId} AND pc.{nameof(PunchClock.TimerRunning)} = 1");
                 var preselected = techs.Select(x =>
                 {
                     // When the clock id is -1, no tech is flagged, even if they are on a running

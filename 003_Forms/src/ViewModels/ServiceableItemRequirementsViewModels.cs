@@ -78,7 +78,7 @@ namespace Forms.ViewModels
             // Only active classes for the current technician's company are offered; the list is
             // re-queried on every load so a refresh picks up synced changes.
             var itemClasses = await CDB.GetAllCodesForListAsync<EquipmentClass>(
-                $"{Equipment.Cols.VistaSMCo} = {MobileApp.CurrentApp.CurrentTechVistaSMCo} AND {EquipmentClass.Cols.IsActive} = 1");
+                $"{nameof(Equipment.VistaSMCo)} = {MobileApp.CurrentApp.CurrentTechVistaSMCo} AND {nameof(EquipmentClass.IsActive)} = 1");
 
             if (equipmentClassCell == null)
             {
@@ -198,8 +198,8 @@ namespace Forms.ViewModels
             }
 
             var equipmentItems = await CDB.QueryAsync<Equipment>(
-                $"SELECT {Equipment.Cols.InventoryNumber} FROM {Equipment.Table} WHERE {Equipment.Cols.InventoryNumber}" +
-                $" = ? AND {Equipment.Cols.SiteId} = ? AND {Equipment.Cols.IsDeleted} = 0",
+                $"SELECT {nameof(Equipment.InventoryNumber)} FROM {nameof(Equipment)} WHERE {nameof(Equipment.InventoryNumber)}" +
+                $" = ? AND {nameof(Equipment.SiteId)} = ? AND {nameof(Equipment.IsDeleted)} = 0",
                 newValue, ViewModelCache.Instance.CurrentOrder.SiteId
             );
 

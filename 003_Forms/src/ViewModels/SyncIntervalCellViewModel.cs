@@ -87,21 +87,21 @@ namespace Forms.ViewModels
             int secondsInAMinute = 60;
             switch (intervalSettingValue)
             {
-                case (int)Common.Helpers.SyncInterval.Ten_Minutes:
+                case (int)Common.Helpers.SyncInterval.Every_10_minutes:
                     return secondsInAMinute * 10;
-                case (int)Common.Helpers.SyncInterval.Fifteen_Minutes:
+                case (int)Common.Helpers.SyncInterval.Every_15_minutes:
                     return secondsInAMinute * 15;
-                case (int)Common.Helpers.SyncInterval.Thirty_Minutes:
+                case (int)Common.Helpers.SyncInterval.Every_30_minutes:
                     return secondsInAMinute * 30;
-                case (int)Common.Helpers.SyncInterval.One_Hour:
+                case (int)Common.Helpers.SyncInterval.Every_hour:
                     return secondsInAMinute * 60;
-                case (int)Common.Helpers.SyncInterval.Two_Hours:
+                case (int)Common.Helpers.SyncInterval.Every_2_hours:
                     return secondsInAMinute * 60 * 2;
-                case (int)Common.Helpers.SyncInterval.Eight_Hours:
+                case (int)Common.Helpers.SyncInterval.Every_8_hours:
                     return secondsInAMinute * 60 * 8;
-                case (int)Common.Helpers.SyncInterval.Twenty_Four_Hours:
+                case (int)Common.Helpers.SyncInterval.Every_24_hours:
                     return secondsInAMinute * 60 * 24;
-                case (int)Common.Helpers.SyncInterval.Run_Only_On_Open:
+                case (int)Common.Helpers.SyncInterval.Do_not_sync_automatically:
                     // -1 marks sync on open only; unknown values map to 0, which a configured
                     // value of 0 would match.
                     return -1;
