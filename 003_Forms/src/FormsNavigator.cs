@@ -85,7 +85,7 @@ namespace Forms
         /// You should use this only if you need to have control over whether to wrap the page or not
         /// Use the version of this method without the <paramref name="shouldWrapNavigation"/> parameter for all other cases
         /// </summary>
-        public Task PushPageAsync(Page page, bool shouldWrapNavigation, bool animated, bool forceModal)
+        public Task PushPageAsync(Page page, bool shouldWrapNavigation, bool animated, bool forceModal = false)
         {
             // While a modal is showing, every push goes modal as well, so the new page lands on
             // top of the modal rather than on the stack beneath it.

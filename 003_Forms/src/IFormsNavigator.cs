@@ -28,7 +28,7 @@ namespace Forms
         Task<Page> PopModalAsync();
         Task<Page> PopModalAsync(bool animated);
         Task PushPageAsync(Page page, bool animated = false);
-        Task PushPageAsync(Page page, bool shouldWrapNavigation, bool animated, bool forceModal);
+        Task PushPageAsync(Page page, bool shouldWrapNavigation, bool animated, bool forceModal = false);
         Task PushAsync<TViewModel>(TViewModel vm) where TViewModel : IPageViewModel;
         Task<Page> PopPageAsync(bool animated = false);
         Task PushModalAsync<TViewModel>(TViewModel vm) where TViewModel : IPageViewModel;

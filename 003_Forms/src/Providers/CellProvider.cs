@@ -97,7 +97,7 @@ namespace Forms.Providers
                 return cell;
             }, title, subtitle, icon);
 
-        public TCellViewModel GetCellViewModel<TCellViewModel>(Func<object[], TCellViewModel> createFunction, string title, string subtitle, string icon, params object[] createArgs)
+        public TCellViewModel GetCellViewModel<TCellViewModel>(Func<object[], TCellViewModel> createFunction, string title = null, string subtitle = null, string icon = null, params object[] createArgs)
             where TCellViewModel : ICellViewModel
         {
             var cell = createFunction(createArgs);
@@ -1927,10 +1927,21 @@ namespace Forms.Providers
 
         #region Prop County concrete implementations
 
-        public EntityBoolCellViewModel GetBool(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, ValueHandler<bool?> customHandler = null) =>
-            GetProperty<EntityBoolCellViewModel, bool?>(value, customHandler, propertyName, key, null, shouldSaveAsWord);
+        /// <summary>
+        /// A title given replaces the localized one.
+        /// </summary>
+        public EntityBoolCellViewModel GetBool(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, ValueHandler<bool?> customHandler = null, string title = null)
+        {
+            var cell = GetProperty<EntityBoolCellViewModel, bool?>(value, customHandler, propertyName, key, null, shouldSaveAsWord);
+            if (title != null)
+            {
+                cell.SetTitle(title);
+            }
 
-        public EntityBoolCellViewModel GetBoolWithSubtitle(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, string subtitle = null, bool shouldByPassEntityInfoSet = false, ValueHandler<bool?> customHandler = null)
+            return cell;
+        }
+
+        public EntityBoolCellViewModel GetBoolWithSubtitle(string propertyName = null, bool? value = null, bool shouldSaveAsWord = false, string key = null, string subtitle = null, bool shouldByPassEntityInfoSet = false, ValueHandler<bool?> customHandler = null)
         {
             //by passing this changes the entity type to noupdate, this causes the localization key to not be reset on the model
             var infoAction = GetInfoAction<bool?>(!shouldByPassEntityInfoSet, info =>

@@ -25,12 +25,12 @@ namespace Forms.Providers
 		/// shouldSaveAsWord selects how the value is saved; customHandler, if set, replaces the
 		/// default value handling.
 		/// </summary>
-		EntityBoolCellViewModel GetBool(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, ValueHandler<bool?> customHandler = null);
+		EntityBoolCellViewModel GetBool(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, ValueHandler<bool?> customHandler = null, string title = null);
 
 		/// <summary>
 		/// shouldByPassEntityInfoSet lets the row skip the entity info set up by the session.
 		/// </summary>
-		EntityBoolCellViewModel GetBoolWithSubtitle(string propertyName, bool? value, bool shouldSaveAsWord = false, string key = null, string subtitle = null, bool shouldByPassEntityInfoSet = false, ValueHandler<bool?> customHandler = null);    
+		EntityBoolCellViewModel GetBoolWithSubtitle(string propertyName = null, bool? value = null, bool shouldSaveAsWord = false, string key = null, string subtitle = null, bool shouldByPassEntityInfoSet = false, ValueHandler<bool?> customHandler = null);    
 
 		EntityCheckBoxSettingCellViewModel GetCheckBox(string propertyName, bool value, string source = null, string sourceColor = null, bool shouldCenterText = true, string key = null, ValueHandler<bool> customHandler = null);
 

@@ -18,5 +18,11 @@ namespace Pelravel.CustomForms.Extensions
             var format = (time.Days > 0) ? "d'd 'h'h 'mm'm'" : "h'h 'mm'm'";
             return time.ToString(format, CultureInfo.CurrentUICulture);
         }
+
+        /// <summary>
+        /// Hours as a time span; hours that no time span holds (not a number, too many) give zero.
+        /// </summary>
+        public static TimeSpan TryFromHours(this double hours)
+            => double.IsNaN(hours) || Math.Abs(hours) >= TimeSpan.MaxValue.TotalHours ? TimeSpan.Zero : TimeSpan.FromHours(hours);
     }
 }
