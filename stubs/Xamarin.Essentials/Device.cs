@@ -47,6 +47,7 @@ namespace Xamarin.Essentials
         public static string Model => Environment.MachineName;
         public static DevicePlatform Platform => DevicePlatform.Android;
         public static string VersionString => Environment.OSVersion.Version.ToString();
+        public static Version Version => Environment.OSVersion.Version;
     }
 
     public enum NetworkAccess

@@ -115,9 +115,13 @@ namespace Forms.ViewModels
                 return;
             }
 
+            // A search already running gives no result; the shown sections stay as they are.
             var sections = await SearchSections(text, (searchText, cell) => cell.InfoContainsString(searchText));
 
-            Contents.Reset(sections?.ToList() ?? new List<TSection>());
+            if (sections != null)
+            {
+                Contents.Reset(sections.ToList());
+            }
         }
 
         /// <summary>

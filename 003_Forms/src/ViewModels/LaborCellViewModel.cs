@@ -10,6 +10,7 @@ using System.Linq;
 using Xamarin.Essentials;
 using System;
 using Common.Extensions;
+using Pelravel.CustomForms.Extensions;
 using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 using DevicePlatform = Xamarin.Essentials.DevicePlatform;
 using Pelravel.MobileServices;
@@ -46,7 +47,7 @@ namespace Forms.ViewModels
         var orderLine = actualTime.OrderLine;
         var serviceTech = actualTime.ServiceTech;
         var orderSegment = orderLine?.OrderSegment;
-        var isAssetType = orderLine?.LineType == StandardCodes.OrderLineType.ServiceTech &&
+        var isAssetType = orderLine?.LineType == Common.Models.Generated.OrderLine.ServiceTechLineType &&
                           orderLine?.RepairItemId != null;
         // Zero stands for an entry with no actual order line.
         OrderLineId = actualTime.ActualOrderLineId ?? 0;
@@ -57,7 +58,7 @@ namespace Forms.ViewModels
 
         // Technician lines show the line description unless the technician name is asked for;
         // every other line type, or no order line at all, shows the technician name.
-        var lineOneDescription = orderLine?.LineType != StandardCodes.OrderLineType.ServiceTech || displayActualTimeServiceTechName ? serviceTech?.ServiceTechName : orderLine?.Description;
+        var lineOneDescription = orderLine?.LineType != Common.Models.Generated.OrderLine.ServiceTechLineType || displayActualTimeServiceTechName ? serviceTech?.ServiceTechName : orderLine?.Description;
 
         if (lineOneDescription != null)
           lineOne.Add(lineOneDescription);
@@ -77,7 +78,7 @@ namespace Forms.ViewModels
         else
         {
           if (PermissionManager.Instance.HasRight<OrderSegment>(RightAction.View, (RightState.New | RightState.InProgress)) &&
-              orderLine?.LineType == StandardCodes.OrderLineType.ServiceTech)
+              orderLine?.LineType == Common.Models.Generated.OrderLine.ServiceTechLineType)
           {
             // A segment never integrated shows the localized new-segment text instead of its
             // number, but only when IsVista is set.
@@ -136,7 +137,7 @@ namespace Forms.ViewModels
 
         // Technician lines already carry the segment in the third line, so the subtitle adds it
         // only for other lines and for asset lines.
-        if (orderLine?.LineType != StandardCodes.OrderLineType.ServiceTech || isAssetType)
+        if (orderLine?.LineType != Common.Models.Generated.OrderLine.ServiceTechLineType || isAssetType)
         {
           var segmentNumber = orderSegment?.LastIntegratedDateTime == null &&
                               SettingsAbstraction.Instance
@@ -164,23 +165,23 @@ namespace Forms.ViewModels
         Icon = ImagesHelper.Instance.HourMenu;
 
         //For tablait view there will be a minor icon indicating what kind of actual time exists
-        if (orderLine?.LineType == StandardCodes.OrderLineType.Inspection)
+        if (orderLine?.LineType == Common.Models.Generated.OrderLine.InspectionLineType)
         {
           MinorIcon = ImagesHelper.Instance.InspectionTab;
         }
-        else if (orderLine?.LineType == StandardCodes.OrderLineType.Task)
+        else if (orderLine?.LineType == Common.Models.Generated.OrderLine.TaskLineType)
         {
           MinorIcon = ImagesHelper.Instance.TaskMenu;
         }
-        else if (orderLine?.LineType == StandardCodes.OrderLineType.ServiceTech && isAssetType)
+        else if (orderLine?.LineType == Common.Models.Generated.OrderLine.ServiceTechLineType && isAssetType)
         {
           MinorIcon = ImagesHelper.Instance.AssetMenu;
         }
-        else if (orderLine?.LineType == StandardCodes.OrderLineType.ServiceTech)
+        else if (orderLine?.LineType == Common.Models.Generated.OrderLine.ServiceTechLineType)
         {
           MinorIcon = ImagesHelper.Instance.Segment;
         }
-        else if (orderLine?.LineType == StandardCodes.OrderLineType.Inventory)
+        else if (orderLine?.LineType == Common.Models.Generated.OrderLine.InventoryLineType)
         {
           MinorIcon = ImagesHelper.Instance.PartMenu;
         }

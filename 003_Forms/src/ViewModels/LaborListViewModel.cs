@@ -2,6 +2,7 @@ using Common;
 using Common.Attributes;
 using Common.Database;
 using Common.Extensions;
+using Pelravel.CustomForms.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
 using Common.Sync;
@@ -106,7 +107,7 @@ namespace Forms.ViewModels
       }
 
       // Reloads the list whenever an actual time is deleted while this screen is shown.
-      this.ToggleDeleteMessage(this, Common.Helpers.StandardCodes.ServiceProCacheKeys.ActualTimeDelete, (idh) =>
+      this.ToggleDeleteMessage(this, Forms.Helpers.MessagingCenterHelper.ActualTimeDelete, (idh) =>
       {
         LoadActualTimes().ConfigureAwait(false);
       });
@@ -119,7 +120,7 @@ namespace Forms.ViewModels
       if (MobileApp.CurrentApp.IsPickerScreenShowing)
         return Task.CompletedTask;
 
-      this.ToggleDeleteMessage(this, Common.Helpers.StandardCodes.ServiceProCacheKeys.ActualTimeDelete);
+      this.ToggleDeleteMessage(this, Forms.Helpers.MessagingCenterHelper.ActualTimeDelete);
       return base.OnViewDisappearing();
     }
 
