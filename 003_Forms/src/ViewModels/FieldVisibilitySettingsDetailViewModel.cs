@@ -138,7 +138,7 @@ namespace Forms.ViewModels
 
             pCells.Add(CellBuilder.Build(25, () => Forms.Providers.CellProvider.Instance.GetPicker("Platform", selectedPlatformIndex, healthPlatformItems, false, false, false, LLR.Instance.PlatformFVS, null, null), false, !isOrderlineEntityType, 50, true));
 
-            pCells.Add(CellBuilder.Build(35, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.ShowOnMobile), _fvs.ShowOnMobile, key: LLR.Instance.ShowOnMobileFVS),
+            pCells.Add(CellBuilder.Build(35, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.ShowOnMobile), _fvs.ShowOnMobile, title: LLR.Instance.ShowOnMobileFVS),
             false, this.FVS_AllowShowOnMobileToggle, 50, true));
             #endregion
             #region Mobile specific
@@ -147,9 +147,9 @@ namespace Forms.ViewModels
             if (!this._isSectionFVS)
             {
                 pCells.Add(CellBuilder.Build(30, () => Forms.Providers.CellProvider.Instance.GetInteger(nameof(FieldVisibilitySettings.MobileSortOrder), _fvs.MobileSortOrder, key: LLR.Instance.MobileSortOrderFVS), true, true, 50, true));
-                pCells.Add(CellBuilder.Build(40, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.Required), _fvs.Required, key: LLR.Instance.RequirvedFVS),
+                pCells.Add(CellBuilder.Build(40, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.Required), _fvs.Required, title: LLR.Instance.RequirvedFVS),
                     false, this.FVS_AllowRequiredToggle, 50, true));
-                pCells.Add(CellBuilder.Build(45, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.EditableOnMobile), _fvs.EditableOnMobile, key: LLR.Instance.EditableOnMobileFVS),
+                pCells.Add(CellBuilder.Build(45, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.EditableOnMobile), _fvs.EditableOnMobile, title: LLR.Instance.EditableOnMobileFVS),
                     false, this.FVS_AllowEditableToggle, 50, true));
             }
             #endregion
