@@ -27,7 +27,7 @@ namespace Forms.Helpers
         public static double DistanceBetween(Location from, Location to) =>
             Haversine(from.Latitude, from.Longitude, to.Latitude, to.Longitude, LocalizedEarthRadius);
 
-        public static double ConvertMilesToMeter(double miles) => miles * MetersPerMile;
+        public static int ConvertMilesToMeter(double miles) => (int)Math.Round(miles * MetersPerMile);
 
         private static double Haversine(double latitude1, double longitude1, double latitude2, double longitude2, double radius)
         {

@@ -154,7 +154,7 @@ namespace Forms.ViewModels
                 return;
             }
 
-            await EntityCreator.AddInventoryOptions(orderSegment.Id, title: "");
+            await EntityCreator.AddInventoryOptions(orderSegment.Id);
         }
 
         private async Task PullToRefresh(CancellationToken token = default(CancellationToken))

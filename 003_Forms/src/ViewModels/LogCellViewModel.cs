@@ -97,10 +97,10 @@ namespace Forms.ViewModels
 				return;
 			}
 
-			_ = AsyncHelper.RunAsync(SyncFailureListViewModel.SendLogs);
+			AsyncHelper.RunAsync(SyncFailureListViewModel.SendLogs);
 			// Reload runs alongside the send instead of after it, so the count shown may not yet
 			// reflect the sent logs.
-			_ = AsyncHelper.RunAsync(Reload);
+			AsyncHelper.RunAsync(Reload);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using Autofac;
 using Common;
 using Common.Attributes;
+using Common.Database;
 using static Common.Database.DM;
 using Common.Extensions;
 using Common.Helpers;
