@@ -60,17 +60,17 @@ namespace Forms.ViewModels
             {
                 // The property session is initialised with -1 because these cells are not bound to
                 // an existing entity.
-                Providers.CellProvider.Instance.InitalizeForPropertySession(-1);
+                Providers.CellProvider.Instance.InitalizeForPropertySession(-1, "NOUPDATE");
                 var inventory = await DM.CDB.GetAllWhereAsync<Inventory>(x => !x.IsDeleted);
 
                 var cells = new List<IPropertyCellViewModel>
                 {
-                    _inventoryCell = (EntityPickerViewModel<Inventory>)CellBuilder.Build(10,
+                    (_inventoryCell = (EntityPickerViewModel<Inventory>)CellBuilder.Build(10,
                         () => CellProvider.Instance.GetPicker<Inventory>(
                             nameof(Inventory.Id), null, inventory, true, false,
                             false, LLR.Instance.InventoryKey),
-                        false, true, 50, true),
-                    _serialNumberCell = (EntitySerialNumberCellViewModel)CellBuilder.Build(20, () =>
+                        false, true, 50, true)),
+                    (_serialNumberCell = (EntitySerialNumberCellViewModel)CellBuilder.Build(20, () =>
                     {
                         // Null entity and id -1 mark a serial cell with no owning record yet; the
                         // lookup button is hidden and the title fixed.
@@ -83,7 +83,7 @@ namespace Forms.ViewModels
                         serialNumberCell.SetTitle(LLR.Instance.MobileSerialNumber);
                         serialNumberCell.CellButtonVisible = false;
                         return serialNumberCell;
-                    }, false, true, 50, true)
+                    }, false, true, 50, true))
                 };
 
                 var sections = CreateSectionCollection().ToList();

@@ -3,7 +3,7 @@ using Common.Helpers;
 using Common.Models.Generated;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static Common.Extensions.DateTimeExtensions;
+using Common.Extensions;
 
 namespace Forms.ViewModels {
     public class OrderNoteCellViewModel : NoteCellViewModel {
@@ -25,8 +25,8 @@ namespace Forms.ViewModels {
             // The mobile creation time is preferred when set, so notes made on the device show
             // their local creation time.
             string dateString = note.MobileCreatedDateTime.HasValue ?
-                GetFullDateString(UtcToLocal(note.MobileCreatedDateTime)) :
-                GetFullDateString(UtcToLocal(note.CreatedDateTime));
+                note.MobileCreatedDateTime.UtcToLocal().GetFullDateString() :
+                note.CreatedDateTime.UtcToLocal().GetFullDateString();
             string itemUserDateString = $"{userString}{dateString}";
 
             string noteTypeString = noteType == null ?

@@ -28,7 +28,7 @@ namespace Forms.ViewModels {
         bool _isSelectingTech;
 
         public ServiceTechListViewModel(int userId, int companyId)
-            : base(DependencyManager.GetInfo<CollectionPageInfo<ICellViewModel>>(x => x.CreateCollectionPage())) {
+            : base(DependencyManager.GetInfo<CollectionPageInfo<ICellViewModel>>(x => x.CreateCollectionPage<ICellViewModel>())) {
             _userId = userId;
             _companyId = companyId;
             DisplayOrderHeader = false;
