@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Common.Attributes;
 using Common.Database;
+using Common.Enums;
 using Common.Extensions;
 using Common.Helpers;
 using Common.Models.Generated;
@@ -24,17 +25,6 @@ namespace Forms.ViewModels
     [ViewType(typeof(EntityListPage))]
     public class InventoryLineViewModel : MultiEntityListViewModel
     {
-        /// <summary>
-        /// The order of the page's sections.
-        /// </summary>
-        private enum GroupSortOrder
-        {
-            Details,
-            Checklists,
-            SerialNumbers,
-            Photos
-        }
-
         #region Fields
 
         private bool _serialNumberButtonEnabled = false;
