@@ -723,6 +723,13 @@ namespace Forms.ViewModels
 
 		protected abstract IDataFormatProvider<TInput, TAppend, string> CreateProvider();
 
+		/// <summary>
+		/// The default parse functions, given by each preview.
+		/// </summary>
+		protected abstract TAppend Parse(TInput input);
+
+		protected abstract IDataInput<TAppend> ParseInput(TInput input);
+
 		public PreviewViewModel() : base(DependencyManager.GetInfo<CollectionPageInfo<ICellViewModel>>(x =>
 			x.CreateCollectionPage<ICellViewModel>()))
 		{
