@@ -164,7 +164,7 @@ namespace Forms.ViewModels
             // INCOMPLETE INSPECTIONS
             if (PermissionManager.Instance.CheckRightForWrapUp<Inspection>(RightAction.View, "INSPECTION"))
             {
-                var inspectionLines = await DM.CDB.GetInspectionOrderLines(ViewModelCache.Instance.OrderId, closed: false);
+                var inspectionLines = await DM.CDB.GetInspectionOrderLines(ViewModelCache.Instance.OrderId, showAll: false);
                 if (inspectionLines != null && inspectionLines.Any())
                 {
                     // A user who cannot read inspections at all is never blocked by them, since
@@ -319,7 +319,7 @@ namespace Forms.ViewModels
                             FROM FieldVisibilitySettings
                             WHERE IsDeleted = 0 AND EntityType == '{nameof(Order)}'");
 
-                var rows = await ModelEntityExtensions.UserDefinedCellViewModels(ViewModelCache.Instance.CurrentOrder, screenName: "", excludeFieldFromScreenName: "SIGNATURE", checkPermissions: false, t, multiPageCheck: false, showOnWrapUp: true);
+                var rows = await ModelEntityExtensions.UserDefinedCellViewModels(ViewModelCache.Instance.CurrentOrder, subType: "", typeFilter: "SIGNATURE", locked: false, visibilitySettings: t, forWrapUpScreen: true);
 
                 // The cast assumes every returned row is a signature cell; any other cell type
                 // would throw here and abort the load.
@@ -348,7 +348,7 @@ namespace Forms.ViewModels
                             FROM FieldVisibilitySettings
                             WHERE IsDeleted = 0 AND EntityType == '{nameof(Appointment)}'");
 
-                var rows = await ModelEntityExtensions.UserDefinedCellViewModels(ViewModelCache.Instance.CurrentAppointment, screenName: "", excludeFieldFromScreenName: "SIGNATURE", checkPermissions: false, appV, multiPageCheck: false, showOnWrapUp: true);
+                var rows = await ModelEntityExtensions.UserDefinedCellViewModels(ViewModelCache.Instance.CurrentAppointment, subType: "", typeFilter: "SIGNATURE", locked: false, visibilitySettings: appV, forWrapUpScreen: true);
 
                 _appointmentSignatureCells = rows.Cast<EntitySignatureCellViewModel>().ToList();
 
