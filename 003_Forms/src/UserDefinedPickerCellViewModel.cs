@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Common.Factory;
 using Common.Helpers;
@@ -15,6 +16,24 @@ namespace Forms
     {
         private ModelEntity _model;
         private string _bindName;
+
+        /// <summary>
+        /// The field's list values, the current one chosen; a choice is saved into the record's
+        /// user-defined values.
+        /// </summary>
+        public UserDefinedPickerCellViewModel(UserDefinedField field, ModelEntity modelEntity, UserDefinedListValue value, List<UserDefinedListValue> items)
+            : base(value, items, new UserDefinedPickerValueHandler<UserDefinedListValue>(), DependencyManager.GetInfo(x => x.CreatePickerProperty<UserDefinedListValue>()), true)
+        {
+            _model = modelEntity;
+            _bindName = field.BindName;
+            PropertyName = field.BindName;
+            Info.UserDefinedTable = field.TableName;
+            Info.UserDefinedType = field.Type;
+            Info.UserDefinedFieldId = field.Id;
+
+            EntityType = modelEntity.GetType().Name;
+            ValueHandler = new UserDefinedPickerValueHandler<UserDefinedListValue>(SaveEntityProperty);
+        }
 
         /// <summary>
         /// Drops references to the record and field name so the released cell no longer holds the

@@ -91,7 +91,7 @@ namespace Forms.FieldProviders
 
 					list.Add(CellBuilder.Build(laborTypeFVS, () => CellProvider.Instance.GetPicker<LaborType>(nameof(ActualTime.LaborTypeId), obj.LaborTypeId, laborTypes,
 						false, false, true, LLR.Instance.LaborType,
-						disabledPredicate: () => obj.LaborTypeId.HasValue && !laborTypes.Any(lt => lt.Id == obj.LaborTypeId)), 50, null, true, true, canEdit: canEditTab));
+						isMissingDataCheck: () => obj.LaborTypeId.HasValue && !laborTypes.Any(lt => lt.Id == obj.LaborTypeId)), 50, null, true, true, canEdit: canEditTab));
 				}
 
 				var laborCodeFVS = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(ActualTime) && x.FieldName == nameof(ActualTime.LaborCodeId));
@@ -102,7 +102,7 @@ namespace Forms.FieldProviders
 
 					list.Add(CellBuilder.Build(laborCodeFVS, () => CellProvider.Instance.GetPicker<LaborCode>(nameof(ActualTime.LaborCodeId), obj.LaborCodeId, laborCodes,
 						true, false, false, LLR.Instance.LaborCode,
-						disabledPredicate: () => obj.LaborCodeId.HasValue && !laborCodes.Any(lc => lc.Id == obj.LaborCodeId)), 51, canEdit: canEditTab));
+						isMissingDataCheck: () => obj.LaborCodeId.HasValue && !laborCodes.Any(lc => lc.Id == obj.LaborCodeId)), 51, canEdit: canEditTab));
 				}
 
 				var interval = SettingsAbstraction.Instance.MobilePunchClockRoundingInterval;
@@ -203,7 +203,7 @@ namespace Forms.FieldProviders
 
 				_craftCell = (EntityPickerViewModel<Craft>)CellBuilder.Build(GetCraftIdFVS(visibilitySettings), () => CellProvider.Instance.GetPicker<Craft>(nameof(OrderLine.CraftId), line.CraftId, craftList,
 					true, false, false, LLR.Instance.Craft,
-					disabledPredicate: () => line.CraftId.HasValue && !craftList.Any(c => c.Id == line.CraftId)), 85, canEdit: canEditCraftAndLaborClass);
+					isMissingDataCheck: () => line.CraftId.HasValue && !craftList.Any(c => c.Id == line.CraftId)), 85, canEdit: canEditCraftAndLaborClass);
 				_craftCell.ValueChanged += CraftCellOnValueChanged;
 				// Craft and labor class visibility and editability come from rights here, not from
 				// the field visibility settings.
@@ -218,7 +218,7 @@ namespace Forms.FieldProviders
 
 				_laborClassCell = (EntityPickerViewModel<LaborClass>)CellBuilder.Build(GetLaborClassIdFVS(visibilitySettings), () => CellProvider.Instance.GetPicker<LaborClass>(nameof(OrderLine.LaborClassId), line.LaborClassId, laborClassList,
 					false, false, false, LLR.Instance.LaborClass,
-					disabledPredicate: () => line.LaborClassId.HasValue && !laborClassList.Any(lc => lc.Id == line.LaborClassId)), 86, canEdit: canEditCraftAndLaborClass);
+					isMissingDataCheck: () => line.LaborClassId.HasValue && !laborClassList.Any(lc => lc.Id == line.LaborClassId)), 86, canEdit: canEditCraftAndLaborClass);
 				_laborClassCell.AllowEditableToChange = false;
 				_laborClassCell.AllowShowOnMobileToChange = false;
 				list.Add(_laborClassCell);

@@ -168,7 +168,7 @@ namespace Forms.FieldProviders
 					slaField = CellBuilder.Build(slaFVS,
 						() => CellProvider.Instance.GetPicker(nameof(Equipment.ServiceLevelAgreementId), slaId, slas,
 						addBlank: false, isMultiSelect: false, isEditable: false, key: key,
-						showPickerWhen: () => slaId.HasValue && !slas.Any(sla => sla.Id == slaId)), sortOrder, false);
+						isMissingDataCheck: () => slaId.HasValue && !slas.Any(sla => sla.Id == slaId)), sortOrder, false);
 				}
 				else
 				{
@@ -401,7 +401,7 @@ namespace Forms.FieldProviders
                 // loaded list. Editing is controlled by hasRightToEdit through the editable
                 // argument.
                 statusField = CellBuilder.Build(statusFVS, () => CellProvider.Instance.GetPicker(nameof(Equipment.EquipmentStatusId),
-                    equipmentStatusId, statuses, isEditable: false, addBlank: false, key: key, showPickerWhen: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, editable:hasRightToEdit);
+                    equipmentStatusId, statuses, isEditable: false, addBlank: false, key: key, isMissingDataCheck: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, editable:hasRightToEdit);
 
 				// Attaching this handler is what links status changes to the active flag and the
 				// deactivated date.

@@ -136,7 +136,7 @@ namespace Forms.FieldProviders
 					() => Providers.CellProvider.Instance.GetPicker(
 						nameof(Order.ReasonId), obj.ReasonId, callReasons, true,
 						false, false, LLR.Instance.CallReason,
-						isCodeNoLongerValidCallback: () =>
+						isMissingDataCheck: () =>
 							obj.ReasonId != null && !callReasons.Any(cr => cr.Id == obj.ReasonId)),
 					60, withEditorButton: true, isEditable: hasRightToEditOrder));
 			}
@@ -151,7 +151,7 @@ namespace Forms.FieldProviders
 					() => Providers.CellProvider.Instance.GetPicker(
 						nameof(Order.PriorityId), obj.PriorityId, callPriorities, true,
 						false, false, LLR.Instance.Priority,
-						isCodeNoLongerValidCallback: () =>
+						isMissingDataCheck: () =>
 							obj.PriorityId != null && !callPriorities.Any(cp => cp.Id == obj.PriorityId)),
 					70, withEditorButton: true, isEditable: hasRightToEditOrder));
 			}

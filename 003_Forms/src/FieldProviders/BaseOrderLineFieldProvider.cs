@@ -184,7 +184,7 @@ namespace Forms.FieldProviders
                     // the loaded statuses, such as a status of another line type or one since
                     // deleted.
                     var orderLineStatusCell = Forms.ViewModels.CellBuilder.Build(orderLineStatusFVS, () =>
-                        CellProvider.Instance.GetPicker("OrderLineStatusId", statusId, lineStatuses, nonEditableValueNeedsFetch: () => statusId.HasValue &&
+                        CellProvider.Instance.GetPicker("OrderLineStatusId", statusId, lineStatuses, isMissingDataCheck: () => statusId.HasValue &&
                             !lineStatuses.Any(ls => ls.Id == statusId)), sortOrder);
 
                     initalizeFunction?.Invoke(orderLineStatusCell);
@@ -235,8 +235,8 @@ namespace Forms.FieldProviders
                     var segments = await DM.CDB.GetOpenOrderSegments(orderId, orderSegmentId);
 
                     return Forms.ViewModels.CellBuilder.Build(segmentFVS, () =>
-                        CellProvider.Instance.GetPicker("OrderSegmentId", orderSegmentId, segments, textKey: LLR.Instance.SegmentNumberKey,
-                            nonEditableValueNeedsFetch: () => orderSegmentId.HasValue && !segments.Any(s => s.Id == orderSegmentId)), sortOrder);
+                        CellProvider.Instance.GetPicker("OrderSegmentId", orderSegmentId, segments, key: LLR.Instance.SegmentNumberKey,
+                            isMissingDataCheck: () => orderSegmentId.HasValue && !segments.Any(s => s.Id == orderSegmentId)), sortOrder);
                 }
                 else
                 {
@@ -366,7 +366,7 @@ namespace Forms.FieldProviders
                 // are applied inside the builder.
                 return Forms.ViewModels.CellBuilder.Build(payTypeFVS, () =>
                     CellProvider.Instance.GetPicker(nameof(OrderLine.PayTypeId), payTypeId, payTypes,
-                        nonEditableValueNeedsFetch: () => payTypeId.HasValue && !payTypes.Any(pt => pt.Id == payTypeId)), sortOrder, null, true, false, 50, true, hasRightToEdit);
+                        isMissingDataCheck: () => payTypeId.HasValue && !payTypes.Any(pt => pt.Id == payTypeId)), sortOrder, null, true, false, 50, true, hasRightToEdit);
             }
             return null;
         }
@@ -386,7 +386,7 @@ namespace Forms.FieldProviders
             {
                 return Forms.ViewModels.CellBuilder.Build(smCostTypeFVS, () =>
                     CellProvider.Instance.GetPicker(nameof(OrderLine.SMCostTypeId), smCostTypeId, smCostTypes,
-                        nonEditableValueNeedsFetch: () => smCostTypeId.HasValue && !smCostTypes.Any(smct => smct.Id == smCostTypeId)), sortOrder, null, true, false, 50, true, hasRightToEdit);
+                        isMissingDataCheck: () => smCostTypeId.HasValue && !smCostTypes.Any(smct => smct.Id == smCostTypeId)), sortOrder, null, true, false, 50, true, hasRightToEdit);
             }
             return null;
         }

@@ -111,8 +111,8 @@ namespace Forms.FieldProviders
                 return CellBuilder.Build(
                                 segmentFVS,
                                 () => CellProvider.Instance.GetPicker(nameof(OrderSegmentTask.OrderSegmentId), segment.Id, segments,
-                                                                        displayStringFunc: Common.Helpers.LLR.Instance.SegmentNumber,
-                                                                        warning: () => !segments.Any(s => s.Id == segment.Id)));
+                                                                        key: Common.Helpers.LLR.Instance.SegmentNumber,
+                                                                        isMissingDataCheck: () => !segments.Any(s => s.Id == segment.Id)));
             }
 
             return CellBuilder.Build(

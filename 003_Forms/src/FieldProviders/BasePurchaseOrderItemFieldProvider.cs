@@ -42,8 +42,8 @@ namespace Forms.FieldProviders
                 );
 
             // The order number comes from the parent order and is always read-only.
-            retval.Add(await CreateStringField<PurchaseOrderItem>(GetPOItemFVS(fieldVisibilitySettings, nameof(PurchaseOrderItem.PurchaseOrderNumber)),
-                10, false, nameof(PurchaseOrderItem.PurchaseOrderNumber), obj.PurchaseOrder.PurchaseOrderNumber));
+            retval.Add(await CreateStringField<PurchaseOrderItem>(GetPOItemFVS(fieldVisibilitySettings, nameof(PurchaseOrder.PurchaseOrderNumber)),
+                10, false, nameof(PurchaseOrder.PurchaseOrderNumber), obj.PurchaseOrder.PurchaseOrderNumber));
 
             retval.Add(await CreateSegmentField(GetPOItemFVS(fieldVisibilitySettings, nameof(PurchaseOrderItem.OrderSegmentId)),
                 20, hasRightToEditPurchaseOrderItem, orderId, obj.OrderSegmentId));
@@ -112,8 +112,8 @@ namespace Forms.FieldProviders
         {
             // The current value is flagged invalid when it is set but missing from the loaded
             // list, such as a unit of measure no longer offered.
-            return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(UnitOfMeasure.UnitOfMeasureId), selectedId, unitsOfMeasure, false, false, false,
-                        LLR.Instance.MobileMeasurementUnit, invalidCurrentValue: () => selectedId.HasValue && !unitsOfMeasure.Any(uom => uom.Id == selectedId)),
+            return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.UnitOfMeasureId), selectedId, unitsOfMeasure, false, false, false,
+                        LLR.Instance.MobileMeasurementUnit, isMissingDataCheck: () => selectedId.HasValue && !unitsOfMeasure.Any(uom => uom.Id == selectedId)),
                        sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: hasEditRights);
         }
 
@@ -124,8 +124,8 @@ namespace Forms.FieldProviders
             if (!fvs.GetShowOnMobile())
                 return null;
 
-            return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(SMCostType.SMCostTypeId), selectedId, costTypes, false, false, false,
-                        LLR.Instance.SMCostType, invalidCurrentValue: () => selectedId.HasValue && !costTypes.Any(ct => ct.Id == selectedId)),
+            return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.SMCostTypeId), selectedId, costTypes, false, false, false,
+                        LLR.Instance.SMCostType, isMissingDataCheck: () => selectedId.HasValue && !costTypes.Any(ct => ct.Id == selectedId)),
                 sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: hasEditRights);
         }
 
@@ -148,7 +148,7 @@ namespace Forms.FieldProviders
                     var segments = await CDB.GetOpenOrderSegments(orderId, orderSegmentId);
                     // This branch uses a fixed sort order of 30, not the sortOrder argument.
                     return CellBuilder.Build(segmentFVS, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.OrderSegmentId), orderSegmentId, segments, false, false, false,
-                        LLR.Instance.SegmentNumberKey, invalidCurrentValue: () => orderSegmentId.HasValue && !segments.Any(s => s.Id == orderSegmentId)),
+                        LLR.Instance.SegmentNumberKey, isMissingDataCheck: () => orderSegmentId.HasValue && !segments.Any(s => s.Id == orderSegmentId)),
                         30, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: true);
                 }
                 else
@@ -158,7 +158,7 @@ namespace Forms.FieldProviders
                     var currentSegment = await ((MobileSQLiteAsyncConnection)CDB).FindWithQueryAsync<OrderSegment>("SELECT Id,SegmentNumber, Description, LastIntegratedDateTime " +
                                                          $"FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.Id)} = ?", orderSegmentId);
 
-                    return CellBuilder.Build(segmentFVS, () => CellProvider.Instance.GetDisplayString(nameof(Order.OrderSegmentId), DisplayStringHelper.Instance.GetDisplayString(currentSegment)),
+                    return CellBuilder.Build(segmentFVS, () => CellProvider.Instance.GetDisplayString(nameof(PurchaseOrderItem.OrderSegmentId), DisplayStringHelper.Instance.GetDisplayString(currentSegment)),
                         sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: true);
                 }
             }

@@ -80,13 +80,13 @@ namespace Forms.FieldProviders
 			var warrantyContract = string.Format(LLR.Instance.WarrantyContractInfoBody, warrantyContractValues["Status"], warrantyContractValues["StartDate"], warrantyContractValues["PartsExpDate"], warrantyContractValues["LaborExpDate"]);
 			// Sort orders -2 and -1 keep the warranty and contract summaries above every other
 			// field.
-			retval.Add(await CreateStringField<Equipment>(GetFVS<Equipment>(visibilitySettings, nameof(Equipment.WarrantyInfo)), -2, false,
-				nameof(Equipment.WarrantyInfo), warrantyContract, default(int?), LLR.Instance.WarrantyInfoHeader, null, null, true));
+			retval.Add(await CreateStringField<Equipment>(GetFVS<Equipment>(visibilitySettings, "WarrantyInfo"), -2, false,
+				"WarrantyInfo", warrantyContract, default(int?), LLR.Instance.WarrantyInfoHeader, null, null, true));
 
 			var serviceContractValues = await EquipmentRepairItemHelper.Instance.GetEquipmentContractInfoAsync(equipment);
 			var serviceContract = string.Format(LLR.Instance.WarrantyContractInfoBody, serviceContractValues["Status"], serviceContractValues["StartDate"], serviceContractValues["PartsExpDate"], serviceContractValues["LaborExpDate"]);
-			retval.Add(await CreateStringField<Equipment>(GetFVS<Equipment>(visibilitySettings, nameof(Equipment.ContractInfo)), -1, false,
-				nameof(Equipment.ContractInfo), serviceContract, default(int?), LLR.Instance.ContractInfoHeader, null, null, true));
+			retval.Add(await CreateStringField<Equipment>(GetFVS<Equipment>(visibilitySettings, "ContractInfo"), -1, false,
+				"ContractInfo", serviceContract, default(int?), LLR.Instance.ContractInfoHeader, null, null, true));
 
 			// An inventory number left blank on the repair item falls back to the equipment's
 			// number.

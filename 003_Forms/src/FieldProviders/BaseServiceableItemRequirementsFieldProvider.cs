@@ -32,7 +32,7 @@ namespace Forms.FieldProviders
                     nameof(obj.EquipmentClass),
                     selectedId,
                     eqClasses,
-                    hasInvalidValue: () => selectedId.HasValue && !(eqClasses.Any(eqc => eqc.Id == selectedId)));
+                    isMissingDataCheck: () => selectedId.HasValue && !(eqClasses.Any(eqc => eqc.Id == selectedId)));
             }, true, hasEditRights));
         }
 
@@ -44,7 +44,7 @@ namespace Forms.FieldProviders
                     nameof(obj.EquipmentType),
                     selectedId,
                     eqPrices,
-                    hasInvalidValue: () => selectedId.HasValue && !(eqPrices.Any(eqp => eqp.Id == selectedId)));
+                    isMissingDataCheck: () => selectedId.HasValue && !(eqPrices.Any(eqp => eqp.Id == selectedId)));
             }, true, hasEditRights));
         }
 
