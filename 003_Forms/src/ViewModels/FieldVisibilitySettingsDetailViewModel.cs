@@ -146,7 +146,7 @@ namespace Forms.ViewModels
             // built only for plain fields.
             if (!this._isSectionFVS)
             {
-                pCells.Add(CellBuilder.Build(30, () => Forms.Providers.CellProvider.Instance.GetInteger(nameof(FieldVisibilitySettings.MobileSortOrder), _fvs.MobileSortOrder, title: LLR.Instance.MobileSortOrderFVS), true, true, 50, true));
+                pCells.Add(CellBuilder.Build(30, () => Forms.Providers.CellProvider.Instance.GetInteger(nameof(FieldVisibilitySettings.MobileSortOrder), _fvs.MobileSortOrder, key: LLR.Instance.MobileSortOrderFVS), true, true, 50, true));
                 pCells.Add(CellBuilder.Build(40, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.Required), _fvs.Required, title: LLR.Instance.RequirvedFVS),
                     false, this.FVS_AllowRequiredToggle, 50, true));
                 pCells.Add(CellBuilder.Build(45, () => Forms.Providers.CellProvider.Instance.GetBool(nameof(FieldVisibilitySettings.EditableOnMobile), _fvs.EditableOnMobile, title: LLR.Instance.EditableOnMobileFVS),
