@@ -3,6 +3,8 @@ using Forms.Providers;
 using Forms.ViewModels;
 using Telerik.XamarinForms.DataControls.ListView;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ServicePro.FieldProviders.ServiceProPurchaseOrderFieldProvider))]
+
 namespace ServicePro.FieldProviders
 {
     /// <summary>

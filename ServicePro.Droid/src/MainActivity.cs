@@ -1,0 +1,102 @@
+using System;
+using Android.App;
+using Android.OS;
+using Autofac;
+using Common;
+using Common.Helpers;
+using Common.Services;
+using Common.WebService;
+using Forms;
+using Forms.FieldProviders;
+using Microsoft.Extensions.Caching.Memory;
+using Pelravel.CustomForms.Droid;
+using Pelravel.CustomForms.Droid.Helpers;
+using Pelravel.CustomForms.Helpers;
+using Pelravel.MobileServices;
+using Plugin.CurrentActivity;
+using Plugin.Media;
+using Plugin.Permissions;
+using ServicePro.FieldProviders;
+using ServicePro.Shared.FieldProviders;
+using Xamarin.Forms;
+
+namespace ServicePro.Droid
+{
+    /// <summary>
+    /// The app's launcher activity: sets up the platform and the services the shared code reads,
+    /// then shows the app.
+    /// </summary>
+    [Activity(MainLauncher = true)]
+    public class MainActivity : CustomFormsAppCompatActivity
+    {
+        /// <summary>
+        /// The server address used while the device has none stored (its URL setting); unset, the
+        /// app's default stays.
+        /// </summary>
+        public const string UrlVariable = "SERVICEPRO_URL";
+
+        protected override void Initalize(Bundle bundle)
+        {
+            CrossCurrentActivity.Current.Activity = this;
+            global::Xamarin.Forms.Forms.Init(this, bundle);
+            OrientationHelper.Intance.Initialize();
+
+            var url = Environment.GetEnvironmentVariable(UrlVariable);
+            DependencyManager.Initalize(builder =>
+            {
+                if (!string.IsNullOrEmpty(url))
+                {
+                    builder.Register<IAppUrlIdentifier>(x => new AppUrlIdentifier { DefaultURL = url });
+                }
+                // The app's own folder, which exists on a device.
+                var connections = new SQLiteConnectionService();
+                connections.Initialize(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create));
+                builder.RegisterInstance(connections).As<ISQLiteConnectionService>();
+                builder.RegisterType<PelravelMessageHandler>().As<IPelravelMessageHandler>();
+                builder.RegisterType<PlatformTaskHelper>().As<IPlatformTaskHelper>();
+                builder.RegisterType<Auth0Service>().As<IAuth0Service>();
+                builder.RegisterType<ServiceProSupportInformation>().As<ISupportInformation>();
+            });
+
+            var labels = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
+            LLR.Instance = labels;
+            // The company's settings are read from its database after login; until then, defaults.
+            SettingsAbstraction.Initialize(null, null);
+
+            DependencyService.Register<IDialogService, DialogService>();
+            // The purchase-order and serviceable-item providers are internal to their assembly,
+            // which registers them itself ([assembly: Dependency]).
+            DependencyService.Register<IActualTimeFieldProvider, ServiceProActualTimeFieldProvider>();
+            DependencyService.Register<IAppointmentFieldProvider, ServiceProAppointmentFieldProvider>();
+            DependencyService.Register<ICallFieldProvider, ServiceProCallFieldProvider>();
+            DependencyService.Register<ICallNoteFieldProvider, ServiceProCallNoteFieldProvider>();
+            DependencyService.Register<IChecklistFieldProvider, ServiceProChecklistFieldProvider>();
+            DependencyService.Register<ICustomerContactFieldProvider, ServiceProCustomerContactFieldProvider>();
+            DependencyService.Register<ICustomerFieldProvider, ServiceProCustomerFieldProvider>();
+            DependencyService.Register<IEquipmentFieldProvider, ServiceProEquipmentFieldProvider>();
+            DependencyService.Register<IEquipmentMeterFieldProvider, ServiceProEquipmentMeterFieldProvider>();
+            DependencyService.Register<IEquipmentMeterLocationReadingFieldProvider, ServiceProEquipmentMeterLocationReadingFieldProvider>();
+            DependencyService.Register<IEquipmentMeterReadingFieldProvider, ServiceProEquipmentMeterReadingFieldProvider>();
+            DependencyService.Register<IInspectionFieldProvider, ServiceProInspectionFieldProvider>();
+            DependencyService.Register<IInventoryFieldProvider, ServiceProInventoryFieldProvider>();
+            DependencyService.Register<IOrderFieldProvider, ServiceProOrderFieldProvider>();
+            DependencyService.Register<IOrderNoteFieldProvider, ServiceProOrderNoteFieldProvider>();
+            DependencyService.Register<IOrderSegmentFieldProvider, ServiceProOrderSegmentFieldProvider>();
+            DependencyService.Register<IOrderSegmentTaskFieldProvider, ServiceProOrderSegmentTaskFieldProvider>();
+            DependencyService.Register<IPunchClockFieldProvider, ServiceProPunchClockFieldProvider>();
+            DependencyService.Register<IRepairItemFieldProvider, ServiceProRepairItemFieldProvider>();
+            DependencyService.Register<IResourceFieldProvider, ServiceProResourceFieldProvider>();
+            DependencyService.Register<ITaskFieldProvider, ServiceProTaskFieldProvider>();
+
+            CrossVisual.Current.Initalize(FormsDialoger.Instance, CrossMedia.Current, CrossPermissions.Current, labels,
+                CrossGraphicTransformer.Current, SettingsAbstraction.Instance.MobileImageQuality, SettingsAbstraction.Instance.MobileMaxImageHeightOrWidth);
+
+            LoadApplication(new ServiceProApp());
+
+            if (!CrossFileStorage.Current.Initialized)
+            {
+                MobileApp.CurrentApp.PerformInitalizeForFileStorage();
+            }
+        }
+    }
+}
