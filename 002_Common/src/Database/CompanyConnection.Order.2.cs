@@ -219,6 +219,23 @@ namespace Common.Database
         }
 
         /// <summary>
+        /// The order's lines of one type (tasks, parts, resources), with what GetAllOrderLines
+        /// loads for them.
+        /// </summary>
+        public Task<List<OrderLine>> GetTaskOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.TaskLineType);
+
+        public Task<List<OrderLine>> GetInventoryOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.InventoryLineType);
+
+        public Task<List<OrderLine>> GetResourceOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.ResourceLineType);
+
+        private async Task<List<OrderLine>> GetOrderLinesOfType(int orderId, string lineType)
+        {
+            var lines = await GetAllOrderLines(orderId, null);
+
+            return lines.Where(x => x.LineType == lineType).ToList();
+        }
+
+        /// <summary>
         /// The order's segments whose status is neither completed nor closed (one with no status
         /// counts as open), and the segment given even when it is not open.
         /// </summary>

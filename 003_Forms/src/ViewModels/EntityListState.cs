@@ -136,5 +136,27 @@ namespace Forms.ViewModels
 
             return Task.CompletedTask;
         }
+
+        /// <summary>
+        /// Reads the sort setting as "Field" or "Field|D" / "Field|DESC"; once a setting is present
+        /// desc is reset to false, so "CreatedDateTime" alone sorts ascending whatever the caller
+        /// passed in. With no setting, the caller's desc and defaultField are kept.
+        /// </summary>
+        public static string GetOrderLineSortField(string defaultField, ref bool desc)
+        {
+            if (!string.IsNullOrWhiteSpace(SettingsAbstraction.Instance.MobileOrderLineSortingField))
+            {
+                desc = false;
+                var sortDetails = SettingsAbstraction.Instance.MobileOrderLineSortingField.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                if (sortDetails.Length > 1)
+                    desc = sortDetails[1].Equals("D", StringComparison.InvariantCultureIgnoreCase) ||
+                           sortDetails[1].Equals("DESC", StringComparison.InvariantCultureIgnoreCase);
+                // RemoveEmptyEntries drops empty pieces, so "|D" yields "D" as the field name with
+                // no direction.
+                return sortDetails[0];
+            }
+
+            return defaultField;
+        }
     }
 }

@@ -188,6 +188,11 @@ namespace Forms.ViewModels
 
         protected virtual Task AfterSelection() => Task.CompletedTask;
 
+        /// <summary>
+        /// The order-line sort the company set (see EntityListState), else the default.
+        /// </summary>
+        protected string GetOrderLineSortField(string defaultField, ref bool desc) => EntityListState.GetOrderLineSortField(defaultField, ref desc);
+
         protected Task<bool> CheckHasTapRight<TModel>(Func<Task> noRightCallback = null) where TModel : class, Common.Models.ISQLiteModel
             => PermissionManager.Instance.CheckHasTapRight<TModel>(noRightCallback);
 
