@@ -529,11 +529,11 @@ namespace Forms.ViewModels
 			Func<Task<IPropertyCellViewModel>> f,
 			int defaultSortOrder = 100,
 			bool? isEditableConditional = null,
-			bool isEditableDefault = true,
-			bool isRequiredDefault = true,
+			bool isEditableByDefault = true,
+			bool isRequired = true,
 			int maxLength = 50,
 			bool labelEditable = true,
-			bool shouldEnabledEditingAtAll = true)
+			bool isEditable = true)
 		{
 			var tmp = await f();
 
@@ -550,7 +550,7 @@ namespace Forms.ViewModels
 
 			// Null settings are passed to the extension methods as is; whatever they return for
 			// null decides editing, sort order and required.
-			var isEditableMobile = fvs.GetEditableOnMobile(isEditableDefault);
+			var isEditableMobile = fvs.GetEditableOnMobile(isEditableByDefault);
 
 			if (isEditableConditional.HasValue)
 			{
@@ -560,10 +560,10 @@ namespace Forms.ViewModels
 
 			// Missing data or a global switch always wins and disables editing, after the
 			// conditional has been applied.
-			if (!shouldEnabledEditingAtAll || tmp.IsDataMissing)
+			if (!isEditable || tmp.IsDataMissing)
 				isEditableMobile = false;
 
-			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequiredDefault), isEditableMobile, maxLength, labelEditable);
+			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile, maxLength, labelEditable);
 			return tmp;
 		}
 
@@ -571,11 +571,11 @@ namespace Forms.ViewModels
 			Func<IPropertyCellViewModel> f,
 			int defaultSortOrder = 100,
 			bool? isEditableConditional = null,
-			bool isEditableDefault = true,
-			bool isRequiredDefault = false,
+			bool isEditableByDefault = true,
+			bool isRequired = false,
 			int maxLength = 50,
 			bool labelEditable = true,
-			bool shouldEnabledEditingAtAll = true)
+			bool isEditable = true)
 		{
 			var tmp = f();
 
@@ -588,17 +588,17 @@ namespace Forms.ViewModels
 				}
 			});
 
-			var isEditableMobile = fvs.GetEditableOnMobile(isEditableDefault);
+			var isEditableMobile = fvs.GetEditableOnMobile(isEditableByDefault);
 
 			if (isEditableConditional.HasValue)
 			{
 				isEditableMobile = isEditableMobile || isEditableConditional.Value;
 			}
 
-			if (!shouldEnabledEditingAtAll || tmp.IsDataMissing)
+			if (!isEditable || tmp.IsDataMissing)
 				isEditableMobile = false;
 
-			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequiredDefault), isEditableMobile,
+			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile,
 				maxLength, labelEditable);
 			return tmp;
 		}
