@@ -533,7 +533,8 @@ namespace Forms.ViewModels
 			bool isRequired = true,
 			int maxLength = 50,
 			bool labelEditable = true,
-			bool isEditable = true)
+			bool isEditable = true,
+			bool canEdit = true)
 		{
 			var tmp = await f();
 
@@ -560,7 +561,7 @@ namespace Forms.ViewModels
 
 			// Missing data or a global switch always wins and disables editing, after the
 			// conditional has been applied.
-			if (!isEditable || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || tmp.IsDataMissing)
 				isEditableMobile = false;
 
 			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile, maxLength, labelEditable);
@@ -575,7 +576,8 @@ namespace Forms.ViewModels
 			bool isRequired = false,
 			int maxLength = 50,
 			bool labelEditable = true,
-			bool isEditable = true)
+			bool isEditable = true,
+			bool canEdit = true)
 		{
 			var tmp = f();
 
@@ -595,7 +597,7 @@ namespace Forms.ViewModels
 				isEditableMobile = isEditableMobile || isEditableConditional.Value;
 			}
 
-			if (!isEditable || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || tmp.IsDataMissing)
 				isEditableMobile = false;
 
 			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile,
