@@ -36,7 +36,7 @@ namespace Forms.FieldProviders
 
             if (dateMeterReadFVS.GetShowOnMobile())
             {
-                retval.Add(CellBuilder.Build(dateMeterReadFVS, () => CellProvider.Instance.GetDateTime(nameof(EquipmentMeterLocationReading.DateMeterRead), obj.DateMeterRead), 10, isReadOnly: hasRightToEditEquipmentMeterReading));
+                retval.Add(CellBuilder.Build(dateMeterReadFVS, () => CellProvider.Instance.GetDateTime(nameof(EquipmentMeterLocationReading.DateMeterRead), obj.DateMeterRead), 10, isReadOnly: !hasRightToEditEquipmentMeterReading));
             }
 
             var latitudeFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeterLocationReading) && x.FieldName == nameof(EquipmentMeterLocationReading.Latitude));

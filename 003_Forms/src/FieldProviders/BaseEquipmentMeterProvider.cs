@@ -42,7 +42,7 @@ namespace Forms.FieldProviders
 
             if (EquipmentMeterNameFVS.GetShowOnMobile())
             {
-                retval.Add(CellBuilder.Build(EquipmentMeterNameFVS, () => CellProvider.Instance.GetString(nameof(EquipmentMeter.EquipmentMeterName), obj.EquipmentMeterName, 50), 10, isReadOnly: hasRightToEditEquipmentMeter));
+                retval.Add(CellBuilder.Build(EquipmentMeterNameFVS, () => CellProvider.Instance.GetString(nameof(EquipmentMeter.EquipmentMeterName), obj.EquipmentMeterName, 50), 10, isReadOnly: !hasRightToEditEquipmentMeter));
             }
 
             var meterTypeFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeter) && x.FieldName == nameof(EquipmentMeter.MeterType));
@@ -59,7 +59,7 @@ namespace Forms.FieldProviders
 
             if (EquipmentMeterNumberFVS.GetShowOnMobile())
             {
-                retval.Add(CellBuilder.Build(EquipmentMeterNumberFVS, () => CellProvider.Instance.GetString(nameof(EquipmentMeter.EquipmentMeterNumber), obj.EquipmentMeterNumber, 20), 20, isReadOnly: hasRightToEditEquipmentMeter));
+                retval.Add(CellBuilder.Build(EquipmentMeterNumberFVS, () => CellProvider.Instance.GetString(nameof(EquipmentMeter.EquipmentMeterNumber), obj.EquipmentMeterNumber, 20), 20, isReadOnly: !hasRightToEditEquipmentMeter));
             }
 
             var actionIntervalFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeter) && x.FieldName == nameof(EquipmentMeter.ActionInterval));
@@ -68,21 +68,21 @@ namespace Forms.FieldProviders
             // here is false.
             if (actionIntervalFVS.GetShowOnMobile(false))
             {
-                retval.Add(CellBuilder.Build(actionIntervalFVS, () => CellProvider.Instance.GetInteger(nameof(EquipmentMeter.ActionInterval), obj.ActionInterval), 60, isReadOnly: hasRightToEditEquipmentMeter));
+                retval.Add(CellBuilder.Build(actionIntervalFVS, () => CellProvider.Instance.GetInteger(nameof(EquipmentMeter.ActionInterval), obj.ActionInterval), 60, isReadOnly: !hasRightToEditEquipmentMeter));
             }
 
             var readDaysIntervalFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeter) && x.FieldName == nameof(EquipmentMeter.ReadDaysInterval));
 
             if (readDaysIntervalFVS.GetShowOnMobile())
             {
-                retval.Add(CellBuilder.Build(readDaysIntervalFVS, () => CellProvider.Instance.GetInteger(nameof(EquipmentMeter.ReadDaysInterval), obj.ReadDaysInterval), 70, isReadOnly: hasRightToEditEquipmentMeter));
+                retval.Add(CellBuilder.Build(readDaysIntervalFVS, () => CellProvider.Instance.GetInteger(nameof(EquipmentMeter.ReadDaysInterval), obj.ReadDaysInterval), 70, isReadOnly: !hasRightToEditEquipmentMeter));
             }
 
             var requiredFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeter) && x.FieldName == nameof(EquipmentMeter.Required));
 
             if (requiredFVS.GetShowOnMobile())
             {
-                retval.Add(CellBuilder.Build(requiredFVS, () => CellProvider.Instance.GetBool(nameof(EquipmentMeter.Required), obj.Required, false), 80, isReadOnly: hasRightToEditEquipmentMeter));
+                retval.Add(CellBuilder.Build(requiredFVS, () => CellProvider.Instance.GetBool(nameof(EquipmentMeter.Required), obj.Required, false), 80, isReadOnly: !hasRightToEditEquipmentMeter));
             }
 
             var uomFVS = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(EquipmentMeter) && x.FieldName == nameof(EquipmentMeter.UnitOfMeasure));

@@ -534,7 +534,8 @@ namespace Forms.ViewModels
 			int maxLength = 50,
 			bool labelEditable = true,
 			bool isEditable = true,
-			bool canEdit = true)
+			bool canEdit = true,
+			bool isReadOnly = false)
 		{
 			var tmp = await f();
 
@@ -561,7 +562,7 @@ namespace Forms.ViewModels
 
 			// Missing data or a global switch always wins and disables editing, after the
 			// conditional has been applied.
-			if (!isEditable || !canEdit || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || isReadOnly || tmp.IsDataMissing)
 				isEditableMobile = false;
 
 			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile, maxLength, labelEditable);
@@ -577,7 +578,8 @@ namespace Forms.ViewModels
 			int maxLength = 50,
 			bool labelEditable = true,
 			bool isEditable = true,
-			bool canEdit = true)
+			bool canEdit = true,
+			bool isReadOnly = false)
 		{
 			var tmp = f();
 
@@ -597,7 +599,7 @@ namespace Forms.ViewModels
 				isEditableMobile = isEditableMobile || isEditableConditional.Value;
 			}
 
-			if (!isEditable || !canEdit || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || isReadOnly || tmp.IsDataMissing)
 				isEditableMobile = false;
 
 			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile,
