@@ -236,6 +236,19 @@ namespace Common.Database
         }
 
         /// <summary>
+        /// The order's purchase orders the user may see: completed ones and those the user
+        /// created; or, in progress, only the user's not yet completed.
+        /// </summary>
+        public Task<List<PurchaseOrder>> GetPurchaseOrders(int orderId, int userId, bool getInprogress = false)
+        {
+            var filter = getInprogress
+                ? $"IFNULL({nameof(PurchaseOrder.Completed)}, 0) = 0 AND {nameof(PurchaseOrder.CreatedUserId)} = ?"
+                : $"({nameof(PurchaseOrder.Completed)} = 1 OR {nameof(PurchaseOrder.CreatedUserId)} = ?)";
+
+            return QueryAsync<PurchaseOrder>($"SELECT * FROM {nameof(PurchaseOrder)} WHERE {nameof(PurchaseOrder.OrderId)} = ? AND {filter}", orderId, userId);
+        }
+
+        /// <summary>
         /// The order's segments whose status is neither completed nor closed (one with no status
         /// counts as open), and the segment given even when it is not open.
         /// </summary>

@@ -191,8 +191,8 @@ namespace Forms.ViewModels
                 var inspectionsOnRepairItem = await DM.CDB.QueryAsync<OrderLine>($@"SELECT Id, InspectionId, InspectionResultId FROM {nameof(OrderLine)} " + 
                     $@"WHERE OrderSegmentId IN " +
                     $@"(SELECT {nameof(OrderSegment.Id)} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = {ViewModelCache.Instance.OrderId} " +
-                    $@"AND {nameof(IModel.IsDeleted)} = 0) " +
-                    $@"AND {nameof(IModel.IsDeleted)} = 0 AND " +
+                    $@"AND {nameof(Common.Models.ISPXModel.IsDeleted)} = 0) " +
+                    $@"AND {nameof(Common.Models.ISPXModel.IsDeleted)} = 0 AND " +
                     $@"{nameof(OrderLine.InspectionId)} IS NOT NULL AND {nameof(OrderLine.RepairItemId)} = {repairItem.Id}");
                 // Configured inspections are added first; when any new line is created, the first
                 // new one opens and the existing ones are not offered.

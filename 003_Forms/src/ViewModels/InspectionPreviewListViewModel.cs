@@ -73,7 +73,7 @@ namespace Forms.ViewModels
             var neededColumns = new List<string>() { nameof(Inspection.Id), nameof(Inspection.InspectionName), nameof(Inspection.InspectionNumber) };
             // Grouping by InspectionNumber shows one cell per inspection number, so several
             // versions share one row.
-            var inspectionTests = await DM.CDB.QueryAsync<Inspection>("SELECT " + string.Join(",", neededColumns) + $" FROM {nameof(Inspection)} WHERE {nameof(BaseModel.IsDeleted)} = 0 GROUP BY {nameof(Inspection.InspectionNumber)}");
+            var inspectionTests = await DM.CDB.QueryAsync<Inspection>("SELECT " + string.Join(",", neededColumns) + $" FROM {nameof(Inspection)} WHERE {nameof(Common.Models.ISPXModel.IsDeleted)} = 0 GROUP BY {nameof(Inspection.InspectionNumber)}");
             var cells = new List<EntityCellViewModel>();
             foreach (var inspection in inspectionTests)
             {

@@ -861,7 +861,7 @@ namespace Forms.ViewModels
             }
             else
             {
-                vm.MeterType = EquipmentMeterType.Meter;
+                vm.MeterType = EquipmentMeterType.Standard;
                 vm.ButtonImage = (FileImageSource)ImagesHelper.Instance.Check;
                 vm.ButtonAction = ItemOperationHelper.Instance.AddQuickReading;
 

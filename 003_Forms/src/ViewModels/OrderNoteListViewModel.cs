@@ -48,12 +48,12 @@ namespace Forms.ViewModels
 
 			switch (cvm.ItemTypeString)
 			{
-				case CallNote.ItemTypeString:
+				case "call note":
 					if (await CheckHasTapRight<CallNote>())
 						await OnEntityCellViewModelSelected(cvm);
 					break;
 
-				case OrderNote.ItemTypeString:
+				case "order note":
 					if (await CheckHasTapRight<OrderNote>())
 						await OnEntityCellViewModelSelected(cvm);
 					break;
@@ -80,11 +80,11 @@ namespace Forms.ViewModels
 
 			// Subscriptions are toggled on appearing and off on disappearing, so the list reloads
 			// after deletions and syncs only while the page is visible.
-			this.ToggleDeleteMessage(this, ItemDeletionHelper.OrderNoteDelete, idh => PerformFullReload().ConfigureAwait(false)).ConfigureAwait(false);
+			this.ToggleDeleteMessage(this, MessagingCenterHelper.OrderNoteDelete, idh => PerformFullReload().ConfigureAwait(false)).ConfigureAwait(false);
 			// The static flag is set before the sync-triggered reload starts and cleared only when
 			// that reload task finishes, so it is true exactly while a reload caused by sync
 			// completion is running.
-			this.ToggleMenuMessage(this, MenuListViewModel.SyncEnded, m => { _shouldReloadFromSyncCompletion = true; base.Reload().ContinueWith(t => _shouldReloadFromSyncCompletion = false).ConfigureAwait(false); });
+			this.ToggleMenuMessage(this, MessagingCenterHelper.SyncEnded, m => { _shouldReloadFromSyncCompletion = true; base.Reload().ContinueWith(t => _shouldReloadFromSyncCompletion = false).ConfigureAwait(false); });
 
 			return base.OnViewAppearing();
 		}
@@ -94,8 +94,8 @@ namespace Forms.ViewModels
 			if (MobileApp.CurrentApp.IsPickerScreenShowing)
 				return Task.CompletedTask;
 
-			this.ToggleDeleteMessage(this, ItemDeletionHelper.OrderNoteDelete).ConfigureAwait(false);
-			this.ToggleMenuMessage(this, MenuListViewModel.SyncEnded).ConfigureAwait(false);
+			this.ToggleDeleteMessage(this, MessagingCenterHelper.OrderNoteDelete).ConfigureAwait(false);
+			this.ToggleMenuMessage(this, MessagingCenterHelper.SyncEnded).ConfigureAwait(false);
 
 			return base.OnViewDisappearing();
 		}
@@ -139,8 +139,8 @@ namespace Forms.ViewModels
 					// Ids are split by item type because order notes and call notes come from
 					// separate repository collections; Distinct removes repeated entries for the
 					// same entity.
-					var missingOrderNoteIds = list.WhereSelect(x => x.ItemTypeString == OrderNote.ItemTypeString, x => x.EntityId).Distinct().ToList();
-					var missingCallNoteIds = list.WhereSelect(x => x.ItemTypeString == CallNote.ItemTypeString, x => x.EntityId).Distinct().ToList();
+					var missingOrderNoteIds = list.WhereSelect(x => x.ItemTypeString == "order note", x => x.EntityId).Distinct().ToList();
+					var missingCallNoteIds = list.WhereSelect(x => x.ItemTypeString == "call note", x => x.EntityId).Distinct().ToList();
 
 					await SyncDataController.Instance.OrderNoteListViewModelPullToRefresh(NoteHelper.Repository.OrderNotes.Where(x => missingOrderNoteIds.Contains(x.Id)).ToList(),
 						NoteHelper.Repository.CallNotes.Where(x => missingCallNoteIds.Contains(x.Id)).ToList());
