@@ -3,6 +3,7 @@
 // program, a light theme, the machine's OS, and a device that is online.
 using System;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
@@ -70,5 +71,11 @@ namespace Xamarin.Essentials
     public class ConnectivityChangedEventArgs : EventArgs
     {
         public NetworkAccess NetworkAccess => Connectivity.NetworkAccess;
+    }
+
+    // A phone opens the address in its browser, which this host has none of; opening completes.
+    public static class Browser
+    {
+        public static Task OpenAsync(string uri) => Task.CompletedTask;
     }
 }

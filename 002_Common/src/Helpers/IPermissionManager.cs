@@ -104,7 +104,7 @@ namespace Common.Helpers
 		bool HasRight(RightAction actionType, string entityType, string target, bool checkAnyTarget, RightState state = RightState.Any);
 		bool HasRight(RightAction actionType, string entityType, RightState state = RightState.Any);
 		bool HasRight<TModel>(RightAction actionType, string target, RightState state = RightState.Any) where TModel : class, Models.ISQLiteModel;
-		bool HasRight<TModel>(RightAction actionType, RightState state = RightState.Any) where TModel : class, Models.ISQLiteModel;
+		bool HasRight<TModel>(RightAction actionType = RightAction.View, RightState state = RightState.Any) where TModel : class, Models.ISQLiteModel;
 		bool HasRightAnyTarget(RightAction actionType, string entityType, RightState state = RightState.Any);
 		bool HasRightAnyTarget<TModel>(RightAction actionType, RightState state = RightState.Any) where TModel : class, Models.ISQLiteModel;
 		IEnumerable<RightCollection> GetCurrentConfiguration();

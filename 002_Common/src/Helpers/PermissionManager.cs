@@ -168,7 +168,7 @@ namespace Common.Helpers
             return HasRight(actionType, typeof(TModel).Name, target, state);
         }
 
-        public bool HasRight<TModel>(RightAction actionType, RightState state = RightState.Any) where TModel : class, ISQLiteModel
+        public bool HasRight<TModel>(RightAction actionType = RightAction.View, RightState state = RightState.Any) where TModel : class, ISQLiteModel
         {
             return HasRight(actionType, typeof(TModel).Name, null, state);
         }

@@ -819,7 +819,7 @@ namespace Forms.Providers
             return cell;
         }
 
-        public virtual async Task<IEnumerable<EntityButtonCellViewModel>> GetOrderSegmentCellViewModels(List<OrderSegment> orderSegments, bool showButton, Func<EntityButtonCellViewModel, Task> buttonAction = null)
+        public virtual async Task<IEnumerable<EntityButtonCellViewModel>> GetOrderSegmentCellViewModels(List<OrderSegment> orderSegments, bool showButton = false, Func<EntityButtonCellViewModel, Task> buttonAction = null)
         {
             // Field visibility is read once from the first segment and applied to all of them. An
             // empty list still needs settings, so a blank segment is used to fetch them.

@@ -35,7 +35,7 @@ namespace Forms.Providers
         /// <summary>
         /// buttonAction runs when a cell's button is pressed; it is optional and may be null.
         /// </summary>
-        Task<IEnumerable<ViewModels.EntityButtonCellViewModel>> GetOrderSegmentCellViewModels(List<OrderSegment> orderSegments, bool showButton, System.Func<ViewModels.EntityButtonCellViewModel, System.Threading.Tasks.Task> buttonAction = null);
+        Task<IEnumerable<ViewModels.EntityButtonCellViewModel>> GetOrderSegmentCellViewModels(List<OrderSegment> orderSegments, bool showButton = false, System.Func<ViewModels.EntityButtonCellViewModel, System.Threading.Tasks.Task> buttonAction = null);
 
         ViewModels.EntityButtonCellViewModel GetOrderSegmentCellViewModel(OrderSegment os, bool jobIdVisible, bool componentIdVisible, bool showButton, bool isMissingData, System.Func<ViewModels.EntityButtonCellViewModel, System.Threading.Tasks.Task> buttonAction = null);
 

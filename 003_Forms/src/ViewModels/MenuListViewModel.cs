@@ -736,7 +736,7 @@ namespace Forms.ViewModels
             #endregion
 
             // The map entry is left out on UWP.
-            if (Device.RuntimePlatform != "UWP" && PermissionManager.Instance.HasRight(RightAction.View, permission: "MAP"))
+            if (Device.RuntimePlatform != "UWP" && PermissionManager.Instance.HasRight(RightAction.View, null, "MAP"))
             {
                 tempCells.Add(CreateCell(ImagesHelper.Instance.Location, LLR.Instance.MyMap, () => new TechLocationListViewModel(_currentTechId)));
             }
