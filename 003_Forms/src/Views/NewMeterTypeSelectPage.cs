@@ -1,4 +1,5 @@
 using Common.Helpers;
+using Forms.ViewModels;
 using Xamarin.Forms;
 
 namespace Forms.Views

@@ -1,5 +1,6 @@
 using System;
 using Common.Helpers;
+using Forms.ViewModels;
 using Pelravel.CustomForms;
 using Pelravel.MobileServices.Abstractions;
 using Xamarin.Forms;
