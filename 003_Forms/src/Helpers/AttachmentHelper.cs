@@ -265,8 +265,8 @@ namespace Forms.Helpers
                     ImagesHelper.Instance.Trash
                 );
                 canvasPage.SetToolbarText("Save", "Configure", "Erase");
-                canvasPage.ConfigureColorView(true, backgroundColor: background,
-                background: ((Color) MobileApp.CurrentApp.Resources["ServiceProBlack"]).ToHex());
+                canvasPage.ConfigureColorView(true, null, animationLength: background,
+                backgroundColorHex: ((Color) MobileApp.CurrentApp.Resources["ServiceProBlack"]).ToHex());
 
                 // Gestures stay disabled for the whole time the canvas is open. The finally block
                 // always re-enables them, even after an exception.

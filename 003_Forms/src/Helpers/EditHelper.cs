@@ -356,7 +356,7 @@ namespace Forms.Helpers
                 {
                     var page = new LabelDetailPage();
 
-                    var model = DependencyManager.GetModel(x => x.CreateNew<LocalizedLanguage>(isNew: true));
+                    var model = DependencyManager.GetModel(x => x.CreateNew<LocalizedLanguage>(shouldUseNegativeId: true));
 
                     model.Name = key;
 

@@ -1771,7 +1771,7 @@ namespace Forms.Helpers
 		                                                    PunchClockTechEntry entry)
 		{
 			// Built with id -1 and a new MobileId, and not saved.
-			var at = factory.CreateNew<ActualTime>(-1, createMobileId: true);
+			var at = factory.CreateNew<ActualTime>(-1, shouldUseNegativeId: true);
 			at.ActualOrderLineId = ol.Id;
 			at.ServiceTechId = entry.ServiceTechId;
 			// Throws unless both the start and end times are set. For example, a 95-minute clock

@@ -88,7 +88,7 @@ namespace Forms.Helpers
         /// </summary>
         public async Task AddQuickReading(ReadingQuickEntryCellViewModel rqecvm)
         {
-            var equipmentMeterReading = DependencyManager.GetModel<EquipmentMeterReading>(x => x.CreateNew<EquipmentMeterReading>(isNew: true));
+            var equipmentMeterReading = DependencyManager.GetModel<EquipmentMeterReading>(x => x.CreateNew<EquipmentMeterReading>(shouldUseNegativeId: true));
             equipmentMeterReading.MeterId = rqecvm.EntityId;
             equipmentMeterReading.OrderId = ViewModelCache.Instance.OrderId;
             equipmentMeterReading.DateMeterRead = DateTime.UtcNow;
@@ -117,7 +117,7 @@ namespace Forms.Helpers
         {
             try
             {
-                var newLocationReading = DependencyManager.GetModel<EquipmentMeterLocationReading>(x => x.CreateNew<EquipmentMeterLocationReading>(isNew: true));
+                var newLocationReading = DependencyManager.GetModel<EquipmentMeterLocationReading>(x => x.CreateNew<EquipmentMeterLocationReading>(shouldUseNegativeId: true));
                 newLocationReading.MeterId = rqecvm.EntityId;
                 newLocationReading.DateMeterRead = DateTime.UtcNow;
                 var cameraAccessState = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location);

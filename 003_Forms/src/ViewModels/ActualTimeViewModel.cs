@@ -80,9 +80,8 @@ namespace Forms.ViewModels
                 var tmpList = new List<IPropertyCellViewModel>();
             
                 tmpList.AddRange(await orderLine.UserDefinedCellViewModels(
-                    entityType: orderLine.LineType,
-                    showCustomerInfo: false,
-                    canEditFields: PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, RightState.Any) && await orderLine.IsLocked(),
+                    subType: orderLine.LineType,
+                    locked: !(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Add, RightState.Any) && await orderLine.IsLocked()),
                     visibilitySettings: visibilitySettings
                         .Where(x => x.EntityType == nameof(OrderLine))
                         .ToList()

@@ -294,7 +294,7 @@ namespace Forms.ViewModels
                     || !PermissionManager.Instance.HasRight<PurchaseOrder>(RightAction.View, RightState.Any);
 
                     var cellViewModels = new List<EntityCellViewModel>();
-                    foreach (var p in purchaseOrders.OrderByDescending(x => x.CreatedDateTime)) cellViewModels.Add(await CellProvider.Instance.GetPurchaseOrderViewModels(p: p, addBorder: true));
+                    foreach (var p in purchaseOrders.OrderByDescending(x => x.CreatedDateTime)) cellViewModels.Add(await CellProvider.Instance.GetPurchaseOrderViewModels(p));
 
                     _numPurchaseOrders = cellViewModels.Count();
 
@@ -431,7 +431,7 @@ namespace Forms.ViewModels
                     var createApp = await FormsDialoger.Instance.DisplayActionSheet(LLR.Instance.MobileCreateFollowUpAppointment, LLR.Instance.Cancel, null, new[] { LLR.Instance.Yes, LLR.Instance.No });
                     if (createApp == LLR.Instance.Yes)
                     {
-                        await Helpers.EntityCreator.CreateAppointment(ViewModelCache.Instance.OrderId, addOrderInfoToDescription: true);
+                        await Helpers.EntityCreator.CreateAppointment(ViewModelCache.Instance.OrderId, SettingsAbstraction.Instance.IsVista);
                     }
                     else if (createApp == null || createApp == LLR.Instance.Cancel)
                     {

@@ -148,7 +148,7 @@ namespace Forms.ViewModels
 	        CurrentAttachment.Description = newValue ?? defaultDescriptionString;
 
 	        //to mimic newsync, we have to directly update the current attachment in the database
-	        string sql = $"UPDATE {nameof(Attachment)} SET {nameof(Attachment.Description)} = ? WHERE {nameof(ILocalModel.Id)} = {CurrentAttachment.Id}";
+	        string sql = $"UPDATE {nameof(Attachment)} SET {nameof(Attachment.Description)} = ? WHERE {nameof(ModelEntity.Id)} = {CurrentAttachment.Id}";
 	        // The description goes in as a parameter. The Id is an int, so interpolating it only
 	        // inserts digits.
 	        await DM.CDB.QueryAsync<Attachment>(sql, newValue);
@@ -535,7 +535,7 @@ namespace Forms.ViewModels
 		{
 			CurrentIQR.AttachmentId = attachment.Id;
 			// Both ids are ints, so interpolating them only inserts digits.
-			string sql = $"UPDATE {nameof(InspectionQuestionResult)} SET {nameof(InspectionQuestionResult.AttachmentId)} = {attachment.Id} WHERE {nameof(ILocalModel.Id)} = {CurrentIQR.Id}";
+			string sql = $"UPDATE {nameof(InspectionQuestionResult)} SET {nameof(InspectionQuestionResult.AttachmentId)} = {attachment.Id} WHERE {nameof(ModelEntity.Id)} = {CurrentIQR.Id}";
 			await DM.CDB.ExecuteAsync(sql);
 
 			await SaveAttachmentIdLocalChange(attachment);
@@ -556,7 +556,7 @@ namespace Forms.ViewModels
 			// This requires a current attachment. The file and thumbnail are deleted before any
 			// database change.
 			CrossFileStorage.Current.DeleteAttachmentOrThumbnail(CurrentAttachment.FileName);
-			string sql = $"UPDATE {nameof(InspectionQuestionResult)} SET {nameof(InspectionQuestionResult.AttachmentId)} = NULL WHERE {nameof(ILocalModel.Id)} = {CurrentIQR.Id}";
+			string sql = $"UPDATE {nameof(InspectionQuestionResult)} SET {nameof(InspectionQuestionResult.AttachmentId)} = NULL WHERE {nameof(ModelEntity.Id)} = {CurrentIQR.Id}";
 			CurrentIQR.AttachmentId = default(int?);
 			await DM.CDB.ExecuteAsync(sql);
 			//we soft delete the attachment, and create a local change for it, so we know if online to delete the Attachment

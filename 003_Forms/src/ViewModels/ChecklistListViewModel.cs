@@ -27,7 +27,7 @@ namespace Forms.ViewModels
             get => _filteredOrderLineIds;
             set
             {
-                SetProperty(ref _filteredOrderLineIds, value, nameof(filteredOrderLineIds));
+                SetProperty(ref _filteredOrderLineIds, value, propertyName: nameof(filteredOrderLineIds));
             }
         }
 #pragma warning restore IDE1006
@@ -38,7 +38,7 @@ namespace Forms.ViewModels
             get => _includeNonRequiredChecklists;
             set
             {
-                SetProperty(ref _includeNonRequiredChecklists, value, nameof(IncludeNonRequiredChecklists));
+                SetProperty(ref _includeNonRequiredChecklists, value, propertyName: nameof(IncludeNonRequiredChecklists));
             }
         }
 
@@ -67,7 +67,7 @@ namespace Forms.ViewModels
                 // only such lines, so this key ties for all of them and the secondary column
                 // decides the order.
                 Expression<Func<OrderLine, DateTime>> completedDateTimeSortColumn = p => p.InspectionResult == null ? DateTime.MaxValue : p.InspectionResult.CompletedDateTime == null ? DateTime.MaxValue : p.InspectionResult.CompletedDateTime.Value; //Incompleted results go last.
-                var sortColumns = new SortColumn(completedDateTimeSortColumn);
+                var sortColumns = new SortColumn(completedDateTimeSortColumn, false);
 
                 var secondarySortColumns = new SortColumn(completedDateTimeSortField, completedDateTimeSortAscending);
                 IEnumerable<OrderLine> orderLines = new List<OrderLine>();

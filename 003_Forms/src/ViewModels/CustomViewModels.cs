@@ -455,7 +455,7 @@ namespace Forms.ViewModels
 			{
 				// When no logger is set, the failure is silently dropped.
 				Logger?.Log("Attempted to add a section to an query, but encountered error:\n" + e.ToString(),
-					LogLevel.ERROR, nameof(TryAppend));
+					(int)Common.Enums.RENTADEXLogLevel.Error, nameof(TryAppend));
 			}
 		}
 

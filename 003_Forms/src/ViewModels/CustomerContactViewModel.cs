@@ -46,7 +46,7 @@ namespace Forms.ViewModels
 
         public override async AsyncTask LoadData()
         {
-            using (CrossAnalytics.Current.TrackTime(TrackTiming.LoadData_OrderTask))
+            using (CrossAnalytics.Current.TrackTime("LoadData_OrderTask"))
             {
                 var contact = await DM.CDB.GetByIdAsync<CustomerContact>(_customerContactId);
                 var info = await DM.CDB.QueryAsync<ContactInfoData>(_contactInfoQuery, _customerContactId);

@@ -19,6 +19,10 @@ namespace Forms.ViewModels
         string _displayValue;
         ICommand _clickedCommand;
 
+        public EntityUrlCellViewModel(string value, IValueHandler<string> valueHandler, IPropertyCellInfo<string> info) : base(value, valueHandler, info)
+        {
+        }
+
         public string DisplayValue
         {
             get

@@ -213,6 +213,9 @@ namespace Forms.ViewModels
         protected Task ToggleMenuMessage<TPage>(TPage page, string message, Action<MenuListViewModel> action = null) where TPage : class
             => ToggleMessagingCenter(page, message, action ?? (m => Reload().ConfigureAwait(false)));
 
+        protected Task TogglePunchClockMessage<TPage>(TPage page, string message, Action<PunchClockCellViewModel> action = null) where TPage : class
+            => ToggleMessagingCenter(page, message, action);
+
         protected Task ToggleActionMessage<TPage>(TPage page, string message, Action<EntitySignatureCellViewModel> action = null) where TPage : class
             => ToggleMessagingCenter(page, message, action);
 

@@ -192,7 +192,7 @@ namespace Forms.ViewModels
             // clause rather than raising an error. The logging itself is skipped when Logger is
             // null.
             try { sb.Append(sectionToAppend() + " "); }
-            catch (Exception e) { this.Logger?.Log("Attempted to add a section to an query, but encountered error:\n" + e.ToString(), Common.Misc.LogLevel.Error, nameof(TryAppend)); }
+            catch (Exception e) { this.Logger?.Log("Attempted to add a section to an query, but encountered error:\n" + e.ToString(), (int)Common.Enums.RENTADEXLogLevel.Error, nameof(TryAppend)); }
         }
     }
 }

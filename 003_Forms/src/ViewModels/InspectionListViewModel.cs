@@ -87,7 +87,7 @@ namespace Forms.ViewModels
 			SyncHelper.ResetPullToRefresh(this);
 
 			// The list reloads even when no sync ran, so it always reflects the database.
-			await Reload(softLoad: true);
+			await Reload();
 		}
 
 		/// <summary>

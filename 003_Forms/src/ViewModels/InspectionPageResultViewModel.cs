@@ -303,7 +303,7 @@ namespace Forms.ViewModels
         public async Task<List<InspectionResultReview>> GetAllQuestionsAndAnswers(bool isSubInspection)
         {
             // Example: a main inspection gives the header the primary depth level's value.
-            var depth = (int)(isSubInspection ? InspectionResultReview.DepthLevel.Tertiary : InspectionResultReview.DepthLevel.Primary);
+            var depth = isSubInspection ? 3 : 0;
             var resultsForReview = new List<InspectionResultReview>();
             resultsForReview.Add(new InspectionResultReview
             {

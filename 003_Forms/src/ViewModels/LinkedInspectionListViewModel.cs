@@ -228,7 +228,7 @@ namespace Forms.ViewModels
                 if (statusResult)
                 {
                     double? passMeterQuantity = null;
-                    var passMeterType = await DM.CDB.FindAsync<MeterType>(mt => mt.CodeNumber == nameof(CostBucket.MeterTypeCode.PASS));
+                    var passMeterType = await DM.CDB.FindAsync<MeterType>(mt => mt.CodeNumber == "PASS");
                     var passMeterTypeId = passMeterType != null ? passMeterType.Id : 0;
                     var passMeter = await DM.CDB.FindAsync<EquipmentMeter>(x => x.EquipmentId == equipment.Id && x.MeterTypeId == passMeterTypeId);
                     EquipmentMeterReading mr;

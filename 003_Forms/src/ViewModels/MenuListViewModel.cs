@@ -895,8 +895,7 @@ namespace Forms.ViewModels
             OrderCustomerAndSiteOrEquipmentSelectViewModel vm = new OrderCustomerAndSiteOrEquipmentSelectViewModel(
                 PermissionManager.Instance.HasRight<Order>(RightAction.Add, "CUSTOMER"),
                 !PermissionManager.Instance.ShouldUseOptions && PermissionManager.Instance.HasRight<Customer>(RightAction.Add),
-                PermissionManager.Instance.HasRight<Order>(RightAction.Add, "EQUIPMENT"),
-                forCreatingOrder: true);
+                PermissionManager.Instance.HasRight<Order>(RightAction.Add, "EQUIPMENT"));
 
             await currentPage.Navigation.PushAsync(ViewFactory.CreatePage(vm));
 
@@ -1007,7 +1006,7 @@ namespace Forms.ViewModels
                 order.SelectedRepairItemId = await EntityCreator.AddRepairItemToOrder(order.Id, equipment);
             }
 
-            var newOrderSegment = await EntityCreator.CreateNewOrderSegment(order);
+            var newOrderSegment = await EntityCreator.CreateNewOrderSegment(order, LLR.Instance.NewSegment, null, true);
             saveList.Add(newOrderSegment);
 
 

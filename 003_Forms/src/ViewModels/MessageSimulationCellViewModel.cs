@@ -317,6 +317,6 @@ namespace Forms.ViewModels
         /// Only tableName selects the table to request. The item limit and the inline-count flag
         /// are read from the current settings when each request is created.
         /// </summary>
-        private Task CreateMessage<T>(string tableName, IEnumerable<string> selectArguments) => RENTADEXService.Instance.GetAllEntities<Common.Models.Generated.Appointment>(tableName: tableName, parentID: null, lastRefreshed: DateTime.MinValue, top: _actualCountOfItemsPerRequest, filters: null, orderBys: null, selectArguments: selectArguments, shouldOnlyCountEntities: ShouldIncludeInlineCount, shouldIncludeSubTypeClasses: false);
+        private Task CreateMessage<T>(string tableName, IEnumerable<string> selectArguments) => RENTADEXService.Instance.GetAllEntities<Common.Models.Generated.Appointment>(tableName, null, DateTime.MinValue, _actualCountOfItemsPerRequest, selectArgument: selectArguments, shouldIncludeInlineCount: ShouldIncludeInlineCount);
     }
 }

@@ -40,7 +40,7 @@ namespace Forms.ViewModels
         public string TextFontFamily => FontIconHelper.Instance.SolidFont;
         public bool DisplayCellButton => true;
         public ICommand CellButtonCommand => NoteCommand;
-        public CaseSensitivity TextCaseSensitivity => CaseSensitivity.Uppercase;
+        public CaseSensitivity TextCaseSensitivity => Pelravel.CustomForms.CaseSensitivity.Uppercase;
         public string ValueAsNullable { get => ValueAsString; set => ValueAsString = value; }
         public bool AllowNegativeValue { get; private set; }
         public double Max { get; private set; }
@@ -62,6 +62,30 @@ namespace Forms.ViewModels
         /// skips recalculating the button states the action has just set.
         /// </summary>
         private bool _isButtonChange = false;
+
+        /// <summary>
+        /// Takes the question's bounds (swapped when given the wrong way round; a missing one
+        /// leaves that side open) and wires the stepper, sign and value commands.
+        /// </summary>
+        private void Initalize(bool allowNegativeValue, double? max, double? min, bool showStepper, int stepperIncrement, ICommand stepperCommand)
+        {
+            if (min > max)
+                SwapMinMax(ref min, ref max);
+            AllowNegativeValue = allowNegativeValue;
+            ShowPositiveNegative = allowNegativeValue;
+            Max = max ?? double.MaxValue;
+            Min = min ?? (allowNegativeValue ? double.MinValue : 0);
+            ShowStepper = showStepper;
+            StepperIncrement = stepperIncrement;
+            StepperCommand = stepperCommand;
+            StepperIncrementCommand = new Command(IncrementAction);
+            StepperDecrementCommand = new Command(DecrementAction);
+            PositiveNegativeCommand = new Command(PositiveNegativeAction);
+            ValueCommand = new Command(ValueAction);
+            var value = GetValueAsDouble();
+            IsIncrementEnabled = value == null || value < Max;
+            IsDecrementEnabled = value == null || value > Min;
+        }
 
         private double? GetValueAsDouble()
         {

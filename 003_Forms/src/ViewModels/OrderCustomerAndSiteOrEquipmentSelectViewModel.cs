@@ -352,7 +352,7 @@ namespace Forms.ViewModels
                 var companyFinder = DependencyManager.GetService<IVistaCompanyFinder>();
                 // Limits rows to the current company, drops job sites, and drops the site that is
                 // the customer's bill-to.
-                companyQuery = $"AND c.{nameof(VistaCompany.VistaSMCo)} = {companyFinder.GetSMCo()} AND cs.{nameof(Site.IsJobSite)} = 0 AND cs.{nameof(Site.Id)} <> c.{nameof(Customer.BillToId)} ";
+                companyQuery = $"AND c.{nameof(VistaCompanyInfo.VistaSMCo)} = {companyFinder.GetSMCo()} AND cs.{nameof(Site.IsJobSite)} = 0 AND cs.{nameof(Site.Id)} <> c.{nameof(Customer.BillToId)} ";
             }
 
             if (regions != null && SettingsAbstraction.Instance.DivisionAndRegionEnabled)
@@ -478,7 +478,7 @@ namespace Forms.ViewModels
             if(SettingsAbstraction.Instance.IsVista)
             {
                 var companyFinder = DependencyManager.GetService<IVistaCompanyFinder>();
-                companyQuery = $"AND c.{nameof(VistaCompany.VistaSMCo)} = {companyFinder.GetSMCo()} AND s.{nameof(Site.IsJobSite)} = 0 AND s.{nameof(Site.Id)} <> c.{nameof(Customer.BillToId)} ";
+                companyQuery = $"AND c.{nameof(VistaCompanyInfo.VistaSMCo)} = {companyFinder.GetSMCo()} AND s.{nameof(Site.IsJobSite)} = 0 AND s.{nameof(Site.Id)} <> c.{nameof(Customer.BillToId)} ";
             }
 
             if (regions != null && SettingsAbstraction.Instance.DivisionAndRegionEnabled)

@@ -186,7 +186,7 @@ namespace Forms.ViewModels
             _isSelecting = false;
         }
 
-        protected static IEnumerable<TResult> TrySort<TResult>(IEnumerable<TResult> items) where TResult : ICellViewModel
+        protected internal static IEnumerable<TResult> TrySort<TResult>(IEnumerable<TResult> items) where TResult : ICellViewModel
         {
             var sorted = items;
             try

@@ -518,7 +518,7 @@ namespace Forms.ViewModels
                 return;
             }
 
-            var segment = await EntityCreator.CreateNewOrderSegment(ViewModelCache.Instance.CurrentOrder, LLR.Instance.NewSegment);
+            var segment = await EntityCreator.CreateNewOrderSegment(ViewModelCache.Instance.CurrentOrder, LLR.Instance.NewSegment, null, false);
 
             // The segment takes its customer from the order, not from anything EntityCreator sets.
             segment.CustomerId = ViewModelCache.Instance.CurrentOrder.CustomerId;

@@ -59,7 +59,7 @@ namespace Forms.ViewModels
 
         protected int SearchDelay { get; set; } = 700;
 
-        public PurchaseOrderItemInventorySelectionCellViewModel(string associatedInventory, PurchaseOrderItem purchaseOrderItem) : base(associatedInventory, propInfo: DependencyManager.GetInfo(x => x.CreateProperty<string>()))
+        public PurchaseOrderItemInventorySelectionCellViewModel(string associatedInventory, PurchaseOrderItem purchaseOrderItem) : base(associatedInventory, null, DependencyManager.GetInfo(x => x.CreateProperty<string>()))
         {
             _associatedInventoryName = associatedInventory;
             PoItem = purchaseOrderItem;

@@ -385,7 +385,7 @@ namespace Forms.ViewModels
             }
             // Writes the count and the unit of measure together, so a lump-sum switch leaves a
             // count of 0 in the local row.
-            await DM.CDB.QueryAsync<PurchaseOrderItem>($"UPDATE {nameof(PurchaseOrderItem)} SET {nameof(Order_Sub.UnitCount)} = ?, {nameof(PurchaseOrderItem.UnitOfMeasureId)} = ? WHERE {nameof(PurchaseOrderItem.Id)} = ?", PoItem.UnitCount, PoItem.UnitOfMeasureId, PoItem.Id);
+            await DM.CDB.QueryAsync<PurchaseOrderItem>($"UPDATE {nameof(PurchaseOrderItem)} SET {nameof(PurchaseOrderItem.UnitCount)} = ?, {nameof(PurchaseOrderItem.UnitOfMeasureId)} = ? WHERE {nameof(PurchaseOrderItem.Id)} = ?", PoItem.UnitCount, PoItem.UnitOfMeasureId, PoItem.Id);
         }
 
         private async void GenerateDBChangesForUnitCount(double? valueForChange)
@@ -455,7 +455,7 @@ namespace Forms.ViewModels
                     // If a cost type is missing, its id is passed on so that sync can fetch it.
                     // Otherwise the id is null.
                     int? dataMissingItemId = dataMissingCells
-                        .WhereSelect(x => x.PropertyName == nameof(OrderProperties.SMCostTypeId), x => x.MissingDataId)
+                        .WhereSelect(x => x.PropertyName == nameof(PurchaseOrderItem.SMCostTypeId), x => x.MissingDataId)
                         .FirstOrDefault();
                     await SyncDataController.Instance.PurchaseOrderItemDetailScreenPullToRefresh(dataMissingItemId);
                 }

@@ -69,7 +69,7 @@ namespace Forms.ViewModels
                 return Task.CompletedTask;
             }
 
-            ToggleDeleteMessage(this, LocalMessages.PurchaseOrderDelete).ConfigureAwait(false);
+            ToggleDeleteMessage(this, MessagingCenterHelper.PurchaseOrderDelete).ConfigureAwait(false);
             return base.OnViewAppearing();
         }
 
@@ -84,7 +84,7 @@ namespace Forms.ViewModels
                 return Task.CompletedTask;
             }
 
-            ToggleDeleteMessage(this, LocalMessages.PurchaseOrderDelete).ConfigureAwait(false);
+            ToggleDeleteMessage(this, MessagingCenterHelper.PurchaseOrderDelete).ConfigureAwait(false);
             return base.OnViewDisappearing();
         }
 

@@ -425,7 +425,7 @@ namespace Forms.ViewModels
 				var blanks = Source[0].SelectWhere(x => x as IPropertyCellViewModel, x => x.IsDataMissing);
 				// Only the pay terms property is passed as a missing id from the details section.
 				// Other blank properties just cause the targeted pull to run.
-				var payTermsId = blanks.WhereSelect(x => x.PropertyName == nameof(PurchaseOrderPayTerms) + NamingHelper.Id, x => x.MissingDataId).FirstOrDefault();
+				var payTermsId = blanks.WhereSelect(x => x.PropertyName == nameof(PurchaseOrder.PurchaseOrderPayTermsId), x => x.MissingDataId).FirstOrDefault();
 
 				var blankItems = Source[1].SelectWhere(x => x as EntityCellViewModel, x => x.IsDataMissing);
 

@@ -54,7 +54,7 @@ namespace Forms.ViewModels
         public override string CreateWhereSection()
         {
             // The company filter applies only on Vista installs.
-            var vistaEmCoWhere = SettingsAbstraction.Instance.IsVista ? $"AND {nameof(Job.VistaEMCo)} = {emco}" : string.Empty;
+            var vistaEmCoWhere = SettingsAbstraction.Instance.IsVista ? $"AND {nameof(Resource.VistaEMCo)} = {emco}" : string.Empty;
             // A resource qualifies when it is active, not deleted and listed either directly by id
             // or through its category.
             return $"WHERE IsDeleted = 0 {vistaEmCoWhere} AND IsActive = 1 AND (Id IN ({string.Join(", ", _resourceIds.Select(x => x.ResourceId))}) OR ResourceCategoryId IN ({string.Join(", ", _resourceCategoryIds.Select(x => x.ResourceCategoryId))}))";

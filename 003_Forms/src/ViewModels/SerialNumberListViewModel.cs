@@ -47,7 +47,7 @@ namespace Forms.ViewModels
                 // Faulted or cancelled searches leave Contents unchanged rather than clearing the
                 // list.
                 if (t.Status == TaskStatus.RanToCompletion)
-                    Contents = new ObservableRangeCollection<ICellViewModel>(t?.Result != null ? TrySort(t.Result).Take(_displayLimit) : Enumerable.Empty<ICellViewModel>());
+                    Contents = new ObservableRangeCollection<ICellViewModel>(t?.Result != null ? OrderLineCellCollectionViewModel.TrySort(t.Result).Take(_displayLimit) : Enumerable.Empty<ICellViewModel>());
             });
         }
 

@@ -395,13 +395,13 @@ namespace Forms.ViewModels
                 // settings.
                 if(appointmentSettings.GetShowOnMobile(true) && !SettingsAbstraction.Instance.MobileIsEldetia)
                 {
-                    cells.Add(appointmentSettings.Build(() => CellProvider.Instance.GetString("AppointmentName", ViewModelCache.Instance.CurrentAppointment?.AppointmentName, 50), 10, isCurrentInstance: null, isSummary: true, evenIfNull: true, 50, true, hasRightToEdit));
+                    cells.Add(CellBuilder.Build(appointmentSettings, () => CellProvider.Instance.GetString("AppointmentName", ViewModelCache.Instance.CurrentAppointment?.AppointmentName, 50), 10, isEditableConditional: null, isEditableByDefault: true, isRequired: true, 50, true, hasRightToEdit));
                 }
                 FieldVisibilitySettings descriptionSettings = appointments?.FirstOrDefault(x => x.EntityType == "Appointment" && x.FieldName == "Description");
                 if (descriptionSettings.GetShowOnMobile(true) && !SettingsAbstraction.Instance.MobileIsEldetia)
                 {
-                    cells.Add(descriptionSettings.Build(() => CellProvider.Instance.GetString("Description", ViewModelCache.Instance.CurrentAppointment?.Description, 250),
-                        20, isCurrentInstance: isCurrentWithMobileGuid && SettingsAbstraction.Instance.IsVista, isSummary: false, evenIfNull: false, 50, true, hasRightToEdit));
+                    cells.Add(CellBuilder.Build(descriptionSettings, () => CellProvider.Instance.GetString("Description", ViewModelCache.Instance.CurrentAppointment?.Description, 250),
+                        20, isEditableConditional: isCurrentWithMobileGuid && SettingsAbstraction.Instance.IsVista, isEditableByDefault: false, isRequired: false, 50, true, hasRightToEdit));
                 }
             }
 
@@ -418,7 +418,7 @@ namespace Forms.ViewModels
                 FieldVisibilitySettings descriptionSettings = orders?.FirstOrDefault(x => x.EntityType == "Order" && x.FieldName == "Description");
                 if (descriptionSettings.GetShowOnMobile(false))
                 {
-                    cells.Add(descriptionSettings.Build(() => CellProvider.Instance.GetString("Description", ViewModelCache.Instance.CurrentOrder?.Description, 1000, "Order Description"),
+                    cells.Add(CellBuilder.Build(descriptionSettings, () => CellProvider.Instance.GetString("Description", ViewModelCache.Instance.CurrentOrder?.Description, 1000, "Order Description"),
                         30, null, true, false, 50, true, hasRightToEdit));
                 }
             }

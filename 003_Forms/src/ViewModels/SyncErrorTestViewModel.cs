@@ -83,7 +83,7 @@ namespace Forms.ViewModels
                 return;
             }
 
-            var test = await CDB.Database.Table<OrderSegment>().Where((x) => x.OrderId == orderId && !x.IsDeleted).ToListAsync();
+            var test = await CDB.Table<OrderSegment>().Where((x) => x.OrderId == orderId && !x.IsDeleted).ToListAsync();
 
 
             var orderLine = new OrderLine

@@ -62,8 +62,8 @@ namespace Forms.ViewModels
             }
 
             // Show grid and hide progress bar before forcing rebuild anyways
-            IsBusy = false;
-            IsLoaded = true;
+            IsLoading = false;
+            Initialized = true;
 
             // Load background sync server Data
             await SyncDataController.Instance.RefreshOrderTaskList(this, _orderId);

@@ -464,7 +464,7 @@ namespace Forms.ViewModels
 
             return FormsNavigator.Instance.PushAsync(
                 ViewFactory.CreatePage<OrderViewModel>(
-                    new OrderViewModel(orderId ?? OrderId, mobileId: false, isPushingFirstPage: true)));
+                    new OrderViewModel(orderId ?? OrderId)));
         }
 
         #endregion

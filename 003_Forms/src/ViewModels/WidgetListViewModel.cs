@@ -102,7 +102,7 @@ namespace Forms.ViewModels
             catch (Exception e)
             {
                 // A failing section is logged and left out, so the query is still run without it.
-                Logger?.Log("Attempted to add a section to an query, but encountered error:\n" + e.ToString(), LogLevel.Warning, nameof(TryAppend));
+                Logger?.Log("Attempted to add a section to an query, but encountered error:\n" + e.ToString(), (int)Common.Enums.RENTADEXLogLevel.Warning, nameof(TryAppend));
             }
         }
 
