@@ -249,6 +249,15 @@ namespace Common.Database
         }
 
         /// <summary>
+        /// The equipment status flagged Default, the first by SortOrder when several are; null
+        /// when none is.
+        /// </summary>
+        public Task<EquipmentStatus> GetDefaultEquipmentStatus()
+        {
+            return FindWithQueryAsync<EquipmentStatus>($"SELECT * FROM {nameof(EquipmentStatus)} WHERE `{nameof(EquipmentStatus.Default)}` = 1 AND {nameof(EquipmentStatus.IsDeleted)} = 0 ORDER BY {nameof(EquipmentStatus.SortOrder)}");
+        }
+
+        /// <summary>
         /// The order's segments whose status is neither completed nor closed (one with no status
         /// counts as open), and the segment given even when it is not open.
         /// </summary>
