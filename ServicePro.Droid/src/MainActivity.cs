@@ -19,6 +19,7 @@ using Plugin.Permissions;
 using ServicePro.FieldProviders;
 using ServicePro.Shared.FieldProviders;
 using Xamarin.Forms;
+using Environment = System.Environment;
 
 namespace ServicePro.Droid
 {
