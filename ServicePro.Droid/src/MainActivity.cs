@@ -8,6 +8,9 @@ using Common.Services;
 using Common.WebService;
 using Forms;
 using Forms.FieldProviders;
+using Microsoft.AppCenter;
+using Microsoft.AppCenter.Analytics;
+using Microsoft.AppCenter.Crashes;
 using Microsoft.Extensions.Caching.Memory;
 using Pelravel.CustomForms.Droid;
 using Pelravel.CustomForms.Droid.Helpers;
@@ -41,6 +44,7 @@ namespace ServicePro.Droid
             CrossCurrentActivity.Current.Activity = this;
             global::Xamarin.Forms.Forms.Init(this, bundle);
             OrientationHelper.Intance.Initialize();
+            AppCenter.Start(ServiceProApp.AppCenterKeyAndroid, typeof(Analytics), typeof(Crashes));
 
             var url = Environment.GetEnvironmentVariable(UrlVariable);
             DependencyManager.Initalize(builder =>

@@ -47,3 +47,17 @@ namespace Microsoft.AppCenter.Analytics
             => properties == null || properties.Count == 0 ? "" : " " + string.Join(", ", properties.Select(p => p.Key + "=" + p.Value));
     }
 }
+
+namespace Microsoft.AppCenter
+{
+    public static class AppCenter
+    {
+        /// <summary>
+        /// Starts the given services for the app of that secret; the stand-in's reports go to the
+        /// console whatever the secret, so there is nothing to start.
+        /// </summary>
+        public static void Start(string appSecret, params Type[] services)
+        {
+        }
+    }
+}
