@@ -219,6 +219,36 @@ namespace Common.Database
         }
 
         /// <summary>
+        /// The order's lines of one type (tasks, parts, resources), with what GetAllOrderLines
+        /// loads for them.
+        /// </summary>
+        public Task<List<OrderLine>> GetTaskOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.TaskLineType);
+
+        public Task<List<OrderLine>> GetInventoryOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.InventoryLineType);
+
+        public Task<List<OrderLine>> GetResourceOrderLines(int orderId) => GetOrderLinesOfType(orderId, OrderLine.ResourceLineType);
+
+        private async Task<List<OrderLine>> GetOrderLinesOfType(int orderId, string lineType)
+        {
+            var lines = await GetAllOrderLines(orderId, null);
+
+            return lines.Where(x => x.LineType == lineType).ToList();
+        }
+
+        /// <summary>
+        /// The order's purchase orders the user may see: completed ones and those the user
+        /// created; or, in progress, only the user's not yet completed.
+        /// </summary>
+        public Task<List<PurchaseOrder>> GetPurchaseOrders(int orderId, int userId, bool getInprogress = false)
+        {
+            var filter = getInprogress
+                ? $"IFNULL({nameof(PurchaseOrder.Completed)}, 0) = 0 AND {nameof(PurchaseOrder.CreatedUserId)} = ?"
+                : $"({nameof(PurchaseOrder.Completed)} = 1 OR {nameof(PurchaseOrder.CreatedUserId)} = ?)";
+
+            return QueryAsync<PurchaseOrder>($"SELECT * FROM {nameof(PurchaseOrder)} WHERE {nameof(PurchaseOrder.OrderId)} = ? AND {filter}", orderId, userId);
+        }
+
+        /// <summary>
         /// The order's segments whose status is neither completed nor closed (one with no status
         /// counts as open), and the segment given even when it is not open.
         /// </summary>
