@@ -1770,7 +1770,7 @@ namespace Forms.Helpers
 		public static ActualTime CreateActualTimeForPunchClock(IModelFactory factory, PunchClock pc, OrderLine ol,
 		                                                    PunchClockTechEntry entry)
 		{
-			// Built with id -1 and a new MobileId, and not saved.
+			// Built for the last logged-in user with a new negative temporary id, and not saved.
 			var at = factory.CreateNew<ActualTime>(-1, shouldUseNegativeId: true);
 			at.ActualOrderLineId = ol.Id;
 			at.ServiceTechId = entry.ServiceTechId;
