@@ -189,6 +189,14 @@ namespace ViewModels
         {
         }
 
+        /// <summary>
+        /// Starts on the item at startingIndex among items (none when out of range).
+        /// </summary>
+        public EntityPickerCellViewModel(int startingIndex, IEnumerable<T> items, THandler valueHandler,
+            TInfo info, bool clearable = false) : this(items?.ElementAtOrDefault(startingIndex), items, valueHandler, info, clearable)
+        {
+        }
+
         private List<T> _items = new List<T>();
         protected int _selectedIndex = -1;
 

@@ -64,7 +64,7 @@ namespace Forms.FieldProviders
                     .Build(fieldFVS, () => CellProvider.Instance.GetBool(propertyName, flag, key: key),
                         sortOrder,
                         isEditableByDefault: isEditableByDefault,
-                        fieldLabel: 50,
+                        maxLength: 50,
                         isEditable: hasRightToEdit && fieldFVS.GetEditableOnMobile());
                 providerReset?.Invoke();
             }
@@ -98,14 +98,14 @@ namespace Forms.FieldProviders
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDate(propertyName, dateTime, key: key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, dateTime?.ToString(), key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
 
                 providerReset?.Invoke();
@@ -137,14 +137,14 @@ namespace Forms.FieldProviders
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetString(propertyName, text, maxLength ?? -1, key: key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, text, key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
 
                 providerReset?.Invoke();
@@ -185,14 +185,14 @@ namespace Forms.FieldProviders
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key, valueHandler), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, number?.ToString(), key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
                 }
 
                 // The reset runs only on the path where the cell was built; if the provider call
@@ -224,7 +224,7 @@ namespace Forms.FieldProviders
                 result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key), sortOrder,
                             isEditableByDefault: true,
-                            fieldLabel: 50);
+                            maxLength: 50);
 
                 // Unlike the other builders, this one always builds the editable decimal cell and
                 // then turns editing off on the result, so a read-only field keeps the number cell

@@ -166,8 +166,7 @@ namespace Forms.FieldProviders
 					// The picker is shown only when slaId is set and that id is not in the
 					// non-deleted list, for example an agreement that has since been deleted.
 					slaField = CellBuilder.Build(slaFVS,
-						() => CellProvider.Instance.GetPicker(nameof(Equipment.ServiceLevelAgreementId), slaId, slas,
-						addBlank: false, isMultiSelect: false, isEditable: false, key: key,
+						() => CellProvider.Instance.GetPicker(nameof(Equipment.ServiceLevelAgreementId), slaId, slas, isEditable: false, key: key,
 						isMissingDataCheck: () => slaId.HasValue && !slas.Any(sla => sla.Id == slaId)), sortOrder, false);
 				}
 				else
@@ -401,7 +400,7 @@ namespace Forms.FieldProviders
                 // loaded list. Editing is controlled by hasRightToEdit through the editable
                 // argument.
                 statusField = CellBuilder.Build(statusFVS, () => CellProvider.Instance.GetPicker(nameof(Equipment.EquipmentStatusId),
-                    equipmentStatusId, statuses, isEditable: false, addBlank: false, key: key, isMissingDataCheck: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, editable:hasRightToEdit);
+                    equipmentStatusId, statuses, false, key: key, isMissingDataCheck: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, editable:hasRightToEdit);
 
 				// Attaching this handler is what links status changes to the active flag and the
 				// deactivated date.
@@ -518,7 +517,7 @@ namespace Forms.FieldProviders
 				await CDB.ExecuteAsync($"UPDATE {nameof(Equipment)} SET {nameof(Equipment.DeactivatedDateTime)} = NULL WHERE {nameof(ISQLiteModel.Id)} = {_equipment.Id}");
 				if (_equipment.Id > 0)
 				{
-					var lc = new LocalChange(_equipment, nameof(Equipment.DeactivatedDateTime), oldValue.GetRENTADEXUpdateFormatString());
+					var lc = new LocalChange(_equipment, nameof(Equipment.DeactivatedDateTime), oldValue.GetRENTADEXUpdateFormatString(), null);
 					await CDB.SaveLocalChange(lc);
 					if (DependencyManager.GetService<IAppSettings>().UseNewSync)
 					{

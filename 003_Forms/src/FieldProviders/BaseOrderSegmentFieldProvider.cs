@@ -147,30 +147,30 @@ namespace Forms.FieldProviders
 				
 				if (isOrderSegmentNew || hasSegmentFlatRate)
 				{
-					_standardFlatRateCell = CellBuilder.Build(50, () => Coms.Instance.GetDecimal(nameof(OrderSegment.SegmentAmount), obj.SegmentAmount, showCurrency: true, decimalPlaces: 2u, displayNameLocalizationKey: LLR.Instance.MobileSegmentFlatRateKey), isRequired: false, isEditable: !hasLineFlatRate && canEdit);
+					_standardFlatRateCell = CellBuilder.Build(50, () => Coms.Instance.GetDecimal(nameof(OrderSegment.SegmentAmount), obj.SegmentAmount, digitsToDisplayAfterDecimalPoint: 2u, key: LLR.Instance.MobileSegmentFlatRateKey), required: false, editable: !hasLineFlatRate && canEdit);
 					_standardFlatRateCell.ValueChanged += SegmentFlatRateCellValueChanged;
 					cellViewModels.Add(_standardFlatRateCell);
 				}
 
 				if (isOrderSegmentNew || hasLineFlatRate)
 				{
-					_inventoryFlatRateCell = CellBuilder.Build(51, () => Coms.Instance.GetDecimal(nameof(OrderSegment.InventoryAmount), obj.InventoryAmount, showCurrency: true, decimalPlaces: 2u, displayNameLocalizationKey: LLR.Instance.MobileInventoryFlatRateKey), isRequired: false, isEditable: !hasSegmentFlatRate && canEdit);
+					_inventoryFlatRateCell = CellBuilder.Build(51, () => Coms.Instance.GetDecimal(nameof(OrderSegment.InventoryAmount), obj.InventoryAmount, digitsToDisplayAfterDecimalPoint: 2u, key: LLR.Instance.MobileInventoryFlatRateKey), required: false, editable: !hasSegmentFlatRate && canEdit);
 					_inventoryFlatRateCell.ValueChanged += LineFlatRateCellValueChanged;
 					cellViewModels.Add(_inventoryFlatRateCell);
 
-					_serviceTechFlatRateCell = CellBuilder.Build(52, () => Coms.Instance.GetDecimal(nameof(OrderSegment.ServiceTechAmount), obj.ServiceTechAmount, showCurrency: true, decimalPlaces: 2u, displayNameLocalizationKey: LLR.Instance.MobileServiceTechFlatRateKey), isRequired: false, isEditable: !hasSegmentFlatRate && canEdit);
+					_serviceTechFlatRateCell = CellBuilder.Build(52, () => Coms.Instance.GetDecimal(nameof(OrderSegment.ServiceTechAmount), obj.ServiceTechAmount, digitsToDisplayAfterDecimalPoint: 2u, key: LLR.Instance.MobileServiceTechFlatRateKey), required: false, editable: !hasSegmentFlatRate && canEdit);
 					_serviceTechFlatRateCell.ValueChanged += LineFlatRateCellValueChanged;
 					cellViewModels.Add(_serviceTechFlatRateCell);
 
 					var inspectionSettings = visibilitySettings.Where(x => x.EntityType == nameof(OrderSegment) && x.FieldName == nameof(OrderSegment.InspectionAmount)).FirstOrDefault();
 					if (inspectionSettings.GetShowOnMobile(true))
 					{
-						_inspectionFlatRateCell = CellBuilder.Build(53, () => Coms.Instance.GetDecimal(nameof(OrderSegment.InspectionAmount), obj.InspectionAmount, showCurrency: true, decimalPlaces: 2u, displayNameLocalizationKey: LLR.Instance.MobileInspectionFlatRateKey), isRequired: false, isEditable: !hasSegmentFlatRate && canEdit);
+						_inspectionFlatRateCell = CellBuilder.Build(53, () => Coms.Instance.GetDecimal(nameof(OrderSegment.InspectionAmount), obj.InspectionAmount, digitsToDisplayAfterDecimalPoint: 2u, key: LLR.Instance.MobileInspectionFlatRateKey), required: false, editable: !hasSegmentFlatRate && canEdit);
 						_inspectionFlatRateCell.ValueChanged += LineFlatRateCellValueChanged;
 						cellViewModels.Add(_inspectionFlatRateCell);
 					}
 
-					_taskFlatRateCell = CellBuilder.Build(54, () => Coms.Instance.GetDecimal(nameof(OrderSegment.TaskAmount), obj.TaskAmount, showCurrency: true, decimalPlaces: 2u, displayNameLocalizationKey: LLR.Instance.MobileTaskFlatRateKey), isRequired: false, isEditable: !hasSegmentFlatRate && canEdit);
+					_taskFlatRateCell = CellBuilder.Build(54, () => Coms.Instance.GetDecimal(nameof(OrderSegment.TaskAmount), obj.TaskAmount, digitsToDisplayAfterDecimalPoint: 2u, key: LLR.Instance.MobileTaskFlatRateKey), required: false, editable: !hasSegmentFlatRate && canEdit);
 					_taskFlatRateCell.ValueChanged += LineFlatRateCellValueChanged;
 					cellViewModels.Add(_taskFlatRateCell);
 				}

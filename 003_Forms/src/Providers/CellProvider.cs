@@ -201,7 +201,7 @@ namespace Forms.Providers
         private string GetPricingString(double price, string target = null)
         {
             var returnString = string.Empty;
-            if (AllowPricingInfoToBeDisplayed && Permissions.HasRight(RightAction.All, target: target) && price > 0)
+            if (AllowPricingInfoToBeDisplayed && Permissions.HasRight<OrderLine>(RightAction.All, target: target) && price > 0)
             {
                 // This uses the current culture's currency format; for example, 200 renders as
                 // "$200.00" under en-US.

@@ -579,9 +579,12 @@ namespace Forms.ViewModels
 			bool labelEditable = true,
 			bool isEditable = true,
 			bool canEdit = true,
-			bool isReadOnly = false)
+			bool isReadOnly = false,
+			bool allowEditableToChange = false)
 		{
 			var tmp = f();
+			if (allowEditableToChange)
+				tmp.AllowEditableToChange = true;
 
 			DependencyManager.Get<IAppSettings>(x =>
 			{
