@@ -60,5 +60,47 @@ namespace ServicePro.Tests.CommonData
             var deleted = Assert.Single(await db.Table<DeletedItem>().ToListAsync());
             Assert.Equal((nameof(Order), 7), (deleted.EntityType, deleted.EntityId));
         }
+
+        [Fact]
+        public async Task LabourOfAnOrderIsFilteredByTechUserLineAndSegment()
+        {
+            var db = await _databases.Open("labour");
+            await db.InsertAllAsync(new object[]
+            {
+                new OrderSegment { Id = 1, OrderId = 10 }, new OrderSegment { Id = 2, OrderId = 10 }, new OrderSegment { Id = 3, OrderId = 11 },
+                new OrderLine { Id = 21, OrderSegmentId = 1 }, new OrderLine { Id = 22, OrderSegmentId = 2 }, new OrderLine { Id = 23, OrderSegmentId = 3 },
+                new ActualTime { Id = 31, ActualOrderLineId = 21, ServiceTechId = 5, CreatedUserId = 8 },
+                new ActualTime { Id = 32, ActualOrderLineId = 22, ServiceTechId = 6, CreatedUserId = 9 },
+                new ActualTime { Id = 33, ActualOrderLineId = 21, ServiceTechId = 6, CreatedUserId = 9 },
+                new ActualTime { Id = 34, ActualOrderLineId = 23, ServiceTechId = 5, CreatedUserId = 8 }
+            });
+
+            int[] Ids(System.Collections.Generic.List<ActualTime> times) => times.Select(x => x.Id).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { 31, 32, 33 }, Ids(await db.GetActualTimesOnOrder(10)));
+            Assert.Equal(new[] { 31 }, Ids(await db.GetActualTimesForTechOnOrder(10, 5)));
+            Assert.Equal(new[] { 32, 33 }, Ids(await db.GetActualTimesForUserOnOrder(10, 9)));
+            Assert.Equal(new[] { 31, 33 }, Ids(await db.GetActualTimeForOrderLineOnOrder(10, 21, null)));
+            Assert.Equal(new[] { 33 }, Ids(await db.GetActualTimeForOrderLineOnOrder(10, 21, 6)));
+            Assert.Equal(new[] { 32 }, Ids(await db.GetActualTimesOnSegment(2)));
+            // One entry a line: line 21's two entries stand as one that can't be deleted alone.
+            var perLine = await db.GetActualTimesOnOrderLines(10, new System.Collections.Generic.List<OrderLine> { new OrderLine { Id = 21 } }, distinctByOrderLine: true);
+            Assert.False(Assert.Single(perLine).CanDelete);
+        }
+
+        [Fact]
+        public async Task ARevenueCodeComesFromTheResourcesRateBeforeItsCategorysInItsCompany()
+        {
+            var db = await _databases.Open("revenue");
+            await db.InsertAllAsync(new object[]
+            {
+                new EMRR { Id = 1, ResourceCategoryId = 4, RevenueCodeId = 100, VistaEMCo = 1 },
+                new EMRR { Id = 2, ResourceId = 7, RevenueCodeId = 200, VistaEMCo = 2 },
+                new EMRR { Id = 3, ResourceId = 7, RevenueCodeId = 300, VistaEMCo = 1 }
+            });
+
+            Assert.Equal(300, await db.GetFirstRevenueIdByResource(7, 4, 1, null));
+            Assert.Equal(100, await db.GetFirstRevenueIdByResource(8, 4, 1, null));
+            Assert.Null(await db.GetFirstRevenueIdByResource(8, 5, 1, null));
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Common.Database
         /// technician. Each line is linked to its segment, status and repair item, and each segment
         /// to its status.
         /// </summary>
-        private async Task<List<ActualTime>> GetActualTimes(int orderId, string filter, bool distinctByOrderLine = false)
+        private async Task<List<ActualTime>> GetActualTimes(int orderId, string filter, bool distinctByOrderLine = false, params object[] args)
         {
             string idName = nameof(ActualTime.Id);
             var atProperties = new[]
@@ -35,7 +35,7 @@ namespace Common.Database
             // above.
             var actualTimes = await QueryAsync<ActualTime>($@"SELECT {atFields} FROM {nameof(ActualTime)} WHERE {nameof(ActualTime.IsDeleted)} = 0 {filter}
                 AND {nameof(ActualTime.ActualOrderLineId)} IN (SELECT {idName} FROM {nameof(OrderLine)} WHERE {nameof(OrderLine.IsDeleted)} = 0
-                AND {nameof(OrderLine.OrderSegmentId)} IN (SELECT {idName} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = {orderId}))");
+                AND {nameof(OrderLine.OrderSegmentId)} IN (SELECT {idName} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = {orderId}))", args);
 
             // The ids of one query feed the next: time entries give order lines, lines give
             // segments, and segments give segment statuses. Lines must load before segments,
@@ -101,6 +101,68 @@ namespace Common.Database
             }
 
             return actualTimes;
+        }
+
+        /// <summary>
+        /// The order's time entries; filter is SQL that begins with its own AND.
+        /// </summary>
+        public Task<List<ActualTime>> GetActualTimesOnOrder(int orderId, string filter = null, bool distinctByOrderLine = false)
+            => GetActualTimes(orderId, filter, distinctByOrderLine);
+
+        public Task<List<ActualTime>> GetActualTimesForTechOnOrder(int orderId, int techId)
+            => GetActualTimes(orderId, $" AND {nameof(ActualTime.ServiceTechId)} = ?", false, techId);
+
+        public Task<List<ActualTime>> GetActualTimesForUserOnOrder(int orderId, int userId)
+            => GetActualTimes(orderId, $" AND {nameof(ActualTime.CreatedUserId)} = ?", false, userId);
+
+        /// <summary>
+        /// The order line's time entries, only the given tech's when one is given.
+        /// </summary>
+        public Task<List<ActualTime>> GetActualTimeForOrderLineOnOrder(int orderId, int orderLineId, int? techId)
+            => GetActualTimes(orderId, $" AND {nameof(ActualTime.ActualOrderLineId)} = ? AND (? IS NULL OR {nameof(ActualTime.ServiceTechId)} = ?)", false, orderLineId, techId, techId);
+
+        /// <summary>
+        /// The time entries on these order lines of the order; filter as for GetActualTimesOnOrder.
+        /// </summary>
+        public async Task<List<ActualTime>> GetActualTimesOnOrderLines(int orderId, List<OrderLine> ols, string filter = null, bool distinctByOrderLine = false)
+            => (await GetActualTimes(orderId, filter, distinctByOrderLine)).Where(x => ols.Any(ol => ol.Id == x.ActualOrderLineId)).ToList();
+
+        /// <summary>
+        /// The time entries on the segment's order lines; filter as for GetActualTimesOnOrder.
+        /// </summary>
+        public async Task<List<ActualTime>> GetActualTimesOnSegment(int segmentId, string filter = null, bool distinctByOrderLine = false)
+        {
+            var orderId = await ExecuteScalarAsync<int>($"SELECT {nameof(OrderSegment.OrderId)} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.Id)} = ?", segmentId);
+            return await GetActualTimes(orderId, $"{filter} AND {nameof(ActualTime.ActualOrderLineId)} IN (SELECT {nameof(OrderLine.Id)} FROM {nameof(OrderLine)} WHERE {nameof(OrderLine.OrderSegmentId)} = ?)", distinctByOrderLine, segmentId);
+        }
+
+        /// <summary>
+        /// The order's segments in their sort order, each linked to its status unless withoutStatus.
+        /// </summary>
+        public async Task<List<OrderSegment>> GetOrderSegmentsForListView(int orderId, bool withoutStatus)
+        {
+            var segments = await QueryAsync<OrderSegment>($"SELECT * FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = ? AND {nameof(OrderSegment.IsDeleted)} = 0 ORDER BY {nameof(OrderSegment.SortOrder)}", orderId);
+            if (!withoutStatus)
+            {
+                var statuses = await Table<OrderSegmentStatus>().ToListAsync();
+                foreach (var segment in segments)
+                    segment.OrderSegmentStatus = statuses.FirstOrDefault(x => x.Id == segment.OrderSegmentStatusId);
+            }
+            return segments;
+        }
+
+        public Task<List<RepairItem>> GetRepairItems(int orderId)
+            => QueryAsync<RepairItem>($"SELECT * FROM {nameof(RepairItem)} WHERE {nameof(RepairItem.OrderId)} = ? AND {nameof(RepairItem.IsDeleted)} = 0", orderId);
+
+        /// <summary>
+        /// The revenue code of the first revenue rate set for the resource, else for its category,
+        /// in the resource's EM company and group; null when there is none.
+        /// </summary>
+        public Task<int?> GetFirstRevenueIdByResource(int resourceId, int? resourceCategoryId, byte? vistaEMCo, byte? vistaEMGroup)
+        {
+            return ExecuteScalarAsync<int?>($@"SELECT {nameof(EMRR.RevenueCodeId)} FROM {nameof(EMRR)} WHERE {nameof(EMRR.IsDeleted)} = 0 AND {nameof(EMRR.RevenueCodeId)} IS NOT NULL
+                AND ({nameof(EMRR.ResourceId)} = ? OR {nameof(EMRR.ResourceCategoryId)} = ?) AND {nameof(EMRR.VistaEMCo)} IS ? AND {nameof(EMRR.VistaEMGroup)} IS ?
+                ORDER BY {nameof(EMRR.ResourceId)} IS NULL", resourceId, resourceCategoryId, vistaEMCo, vistaEMGroup);
         }
 
         /// <summary>

@@ -150,7 +150,7 @@ namespace Forms.ViewModels
                         // Users with edit rights on service tech see every tech's labour time;
                         // otherwise only rows of the current tech are loaded.
                         var techIdSql = PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "SERVICE_TECH", RightState.InProgress) ? null : $" AND {nameof(ActualTime.ServiceTechId)} = {MobileApp.CurrentApp.CurrentTechId}";
-                        var atCells = await GetActualTimeCells(ols, await DM.CDB.GetActualTimesOnOrderLines(ViewModelCache.Instance.OrderId, ols, techIdSql, research: true), displayShowOnMobileWarning, allowAddWithRights: true);
+                        var atCells = await GetActualTimeCells(ols, await DM.CDB.GetActualTimesOnOrderLines(ViewModelCache.Instance.OrderId, ols, techIdSql, distinctByOrderLine: true), displayShowOnMobileWarning, allowAddWithRights: true);
                         // Unlike the other sections, labour is added without a null check once it
                         // is allowed to show.
                         tmpList.Add(atCells);
