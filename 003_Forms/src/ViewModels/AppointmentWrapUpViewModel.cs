@@ -431,7 +431,7 @@ namespace Forms.ViewModels
                     var createApp = await FormsDialoger.Instance.DisplayActionSheet(LLR.Instance.MobileCreateFollowUpAppointment, LLR.Instance.Cancel, null, new[] { LLR.Instance.Yes, LLR.Instance.No });
                     if (createApp == LLR.Instance.Yes)
                     {
-                        await Helpers.EntityCreator.CreateAppointment(ViewModelCache.Instance.OrderId, SettingsAbstraction.Instance.IsVista);
+                        await Helpers.EntityCreator.CreateAppointment(ViewModelCache.Instance.OrderId, SettingsAbstraction.Instance.IsVista, shouldInitializeViewModelCache: false);
                     }
                     else if (createApp == null || createApp == LLR.Instance.Cancel)
                     {

@@ -72,7 +72,6 @@ namespace Forms.ViewModels
             if (min > max)
                 SwapMinMax(ref min, ref max);
             AllowNegativeValue = allowNegativeValue;
-            ShowPositiveNegative = allowNegativeValue;
             Max = max ?? double.MaxValue;
             Min = min ?? (allowNegativeValue ? double.MinValue : 0);
             ShowStepper = showStepper;
