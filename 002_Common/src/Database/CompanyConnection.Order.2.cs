@@ -258,6 +258,40 @@ namespace Common.Database
         }
 
         /// <summary>
+        /// The equipment a repair item can be picked from: the site's and that already on the
+        /// order's repair items, filtered by additionalWhere (SQL that begins with its own AND), and
+        /// the given equipment whatever the filter; each with its serial number.
+        /// </summary>
+        public async Task<List<Equipment>> GetRepairItemsForPicker(int? siteId, int orderId, int? equipmentId, string additionalWhere)
+        {
+            var equipment = await QueryAsync<Equipment>(string.Format(_repairItemPickerQuery, "?", "?", additionalWhere, equipmentId.HasValue ? "OR Id = ?" : string.Empty),
+                new object[] { siteId, orderId }.Concat(equipmentId.HasValue ? new object[] { equipmentId } : new object[0]).ToArray());
+            var serialIds = equipment.Where(e => e.SerialNumberId.HasValue).Select(e => (object)e.SerialNumberId.Value).Distinct().ToArray();
+            if (serialIds.Length > 0)
+            {
+                var serials = await QueryAsync<SerialNumber>(string.Format(_serialNumberPickerQuery, string.Join(",", serialIds.Select(_ => "?"))), serialIds);
+                foreach (var e in equipment)
+                    e.SerialNumber = serials.FirstOrDefault(sn => sn.Id == e.SerialNumberId);
+            }
+            return equipment;
+        }
+
+        /// <summary>
+        /// The equipment with its class and type (EquipmentTypeId names an EquipmentPricing);
+        /// null when there is no such equipment.
+        /// </summary>
+        public async Task<Equipment> GetEquipmentAndChildren(int equipmentId)
+        {
+            var equipment = await GetByIdAsync<Equipment>(equipmentId);
+            if (equipment != null)
+            {
+                equipment.EquipmentClass = await GetByIdAsync<EquipmentClass>(equipment.EquipmentClassId);
+                equipment.EquipmentType = await GetByIdAsync<EquipmentPricing>(equipment.EquipmentTypeId);
+            }
+            return equipment;
+        }
+
+        /// <summary>
         /// The order's segments whose status is neither completed nor closed (one with no status
         /// counts as open), and the segment given even when it is not open.
         /// </summary>

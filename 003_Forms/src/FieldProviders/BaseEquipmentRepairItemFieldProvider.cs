@@ -166,7 +166,7 @@ namespace Forms.FieldProviders
 					// The picker is shown only when slaId is set and that id is not in the
 					// non-deleted list, for example an agreement that has since been deleted.
 					slaField = CellBuilder.Build(slaFVS,
-						() => CellProvider.Instance.GetPicker(nameof(Equipment.ServiceLevelAgreementId), slaId, slas, isEditable: false, key: key,
+						() => CellProvider.Instance.GetPicker(nameof(Equipment.ServiceLevelAgreementId), slaId, slas, false, key: key,
 						isMissingDataCheck: () => slaId.HasValue && !slas.Any(sla => sla.Id == slaId)), sortOrder, false);
 				}
 				else
@@ -400,7 +400,7 @@ namespace Forms.FieldProviders
                 // loaded list. Editing is controlled by hasRightToEdit through the editable
                 // argument.
                 statusField = CellBuilder.Build(statusFVS, () => CellProvider.Instance.GetPicker(nameof(Equipment.EquipmentStatusId),
-                    equipmentStatusId, statuses, false, key: key, isMissingDataCheck: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, editable:hasRightToEdit);
+                    equipmentStatusId, statuses, false, key: key, isMissingDataCheck: () => equipmentStatusId.HasValue && !statuses.Any(sla => sla.Id == equipmentStatusId)), sortOrder, isEditable: hasRightToEdit);
 
 				// Attaching this handler is what links status changes to the active flag and the
 				// deactivated date.
@@ -764,7 +764,7 @@ namespace Forms.FieldProviders
 			failMeterType = await CDB.FindWithQueryAsync<MeterType>(
 				$"SELECT mt.{nameof(MeterType.Id)}, mt.{nameof(MeterType.CodeNumber)} " +
 				$"FROM {nameof(MeterType)} mt " +
-				$"INNER JOIN {nameof(CellButton)} cb ON cb.{nameof(ISQLiteModel.LinkedObjectId)} = mt.{nameof(ISQLiteModel.Id)} " +
+				$"INNER JOIN {nameof(CellButton)} cb ON cb.{nameof(CellButton.LinkedObjectId)} = mt.{nameof(ISQLiteModel.Id)} " +
 				$"WHERE cb.{nameof(CellButton.IsPrimary)} = 1 " +
 				$"AND mt.{nameof(MeterType.CodeNumber)} == '{nameof(Constants.METER_READING.METER_TYPE.FAIL)}'");
 
@@ -773,7 +773,7 @@ namespace Forms.FieldProviders
 				$"FROM {nameof(EquipmentMeterReading)} emr " +
 				$"INNER JOIN {nameof(EquipmentMeter)} em ON emr.{nameof(EquipmentMeterReading.MeterId)} = em.{nameof(EquipmentMeter.Id)} " +
 				$"INNER JOIN {nameof(MeterType)} mt ON em.{nameof(EquipmentMeter.MeterTypeId)} = mt.{nameof(MeterType.Id)} " +
-				$"INNER JOIN {nameof(CellButton)} cb ON cb.{nameof(ISQLiteModel.LinkedObjectId)} = mt.{nameof(ISQLiteModel.Id)} " +
+				$"INNER JOIN {nameof(CellButton)} cb ON cb.{nameof(CellButton.LinkedObjectId)} = mt.{nameof(ISQLiteModel.Id)} " +
 				$"WHERE cb.{nameof(CellButton.TargetPage)} = '{nameof(Constants.TaskButtons.LINK_TYPE.BulkInspect)}' " +
 				$"AND cb.{nameof(CellButton.IsPrimary)} = 1 " +
 				$"AND em.{nameof(EquipmentMeter.EquipmentId)} = {equipment.Id} " +

@@ -59,7 +59,7 @@ namespace Forms.FieldProviders
                 var noteTypeSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.NoteTypeId));
                 if (noteTypeSettings.GetShowOnMobile())
                 {
-                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, required: false, isEditable: false, noBorder: false, title: LLR.Instance.NoteType, valueHandler: new NoteTypeValueHandler()), defaultSortOrder: 20, isRequired: true, isEditable: true));
+                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, false, false, false, LLR.Instance.NoteType, new NoteTypeValueHandler()), defaultSortOrder: 20, isRequired: true, isEditable: true));
                 }
 
                 var contentsSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.Contents));
