@@ -1770,8 +1770,8 @@ namespace Forms.Helpers
 		public static ActualTime CreateActualTimeForPunchClock(IModelFactory factory, PunchClock pc, OrderLine ol,
 		                                                    PunchClockTechEntry entry)
 		{
-			// Built with id -1 and a new MobileId, and not saved.
-			var at = factory.CreateNew<ActualTime>(-1, createMobileId: true);
+			// Built for the last logged-in user with a new negative temporary id, and not saved.
+			var at = factory.CreateNew<ActualTime>(-1, shouldUseNegativeId: true);
 			at.ActualOrderLineId = ol.Id;
 			at.ServiceTechId = entry.ServiceTechId;
 			// Throws unless both the start and end times are set. For example, a 95-minute clock
