@@ -123,9 +123,10 @@ namespace Forms
             CurrentUserId = appSettings.LastLoggedInUserId;
             CurrentCompanyId = appSettings.LastLoggedInCompanyId;
 
+            var menuPage = CreateMenuPage();
             MainPage = new PelravelMasterDetailPage
             {
-                Master = CreateMenuPage(),
+                Master = menuPage,
                 Detail = new PelravelNavigationPage(new ContentPage())
             };
 
@@ -133,6 +134,8 @@ namespace Forms
             {
                 await SyncDataController.Instance.RunFullSync(CurrentTechId);
             }
+
+            (menuPage.BindingContext as MenuListViewModel)?.GoHomeCommand.Execute(null);
 
             await StartPeriodicServices();
         }
