@@ -61,17 +61,17 @@ namespace Forms.FieldProviders
                 var inspectionNameFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(Inspection) && x.FieldName == nameof(Inspection.InspectionName));
                 if (inspectionNameFvs.GetShowOnMobile())
                     retval.Add(CellBuilder.Build(inspectionNameFvs, () =>
-                        CellProvider.Instance.GetDisplayString(nameof(Inspection.InspectionName), inspection.InspectionName), sortOrder: 5, showOnNew: false, showOnUpdate: true, width: 50, isEditable: false));
+                        CellProvider.Instance.GetDisplayString(nameof(Inspection.InspectionName), inspection.InspectionName), defaultSortOrder: 5, isEditable: false));
 
                 var descriptionFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(Inspection) && x.FieldName == nameof(Inspection.Description));
                 if (descriptionFvs.GetShowOnMobile())
                     retval.Add(CellBuilder.Build(descriptionFvs, () =>
-                        CellProvider.Instance.GetDisplayString(nameof(Inspection.Description), inspection.Description), sortOrder: 10, showOnNew: false, showOnUpdate: true, width: 50, isEditable: false));
+                        CellProvider.Instance.GetDisplayString(nameof(Inspection.Description), inspection.Description), defaultSortOrder: 10, isEditable: false));
 
                 var inspectionNumberFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(Inspection) && x.FieldName == nameof(Inspection.InspectionNumber));
                 if (inspectionNumberFvs.GetShowOnMobile())
                     retval.Add(CellBuilder.Build(inspectionNumberFvs, () =>
-                        CellProvider.Instance.GetDisplayString(nameof(Inspection.InspectionNumber), inspection.InspectionNumber), sortOrder: 15, showOnNew: false, showOnUpdate: true, width: 50, isEditable: false));
+                        CellProvider.Instance.GetDisplayString(nameof(Inspection.InspectionNumber), inspection.InspectionNumber), defaultSortOrder: 15, isEditable: false));
             }
 
             // Id 0 is used when there is no result, so completion cells still build with empty
@@ -81,7 +81,7 @@ namespace Forms.FieldProviders
             var completedDateTimeFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(InspectionResult) && x.FieldName == nameof(InspectionResult.CompletedDateTime));
             if (completedDateTimeFvs.GetShowOnMobile())
                 retval.Add(CellBuilder.Build(completedDateTimeFvs, () =>
-                    CellProvider.Instance.GetDateTime(nameof(InspectionResult.CompletedDateTime), _inspectionResult?.CompletedDateTime), sortOrder: 20, showOnNew: false, showOnUpdate: true, width: 50, isEditable: false));
+                    CellProvider.Instance.GetDateTime(nameof(InspectionResult.CompletedDateTime), _inspectionResult?.CompletedDateTime), defaultSortOrder: 20, isEditable: false));
 
             var completedTechFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(InspectionResult) && x.FieldName == nameof(InspectionResult.CompletedTechId));
             // Example: number 12 and name Smith give "12 - Smith"; with no technician the text is

@@ -64,7 +64,6 @@ namespace Forms.FieldProviders
                     .Build(fieldFVS, () => CellProvider.Instance.GetBool(propertyName, flag, key: key),
                         sortOrder,
                         isEditableByDefault: isEditableByDefault,
-                        fieldLabel: 50,
                         isEditable: hasRightToEdit && fieldFVS.GetEditableOnMobile());
                 providerReset?.Invoke();
             }
@@ -97,15 +96,13 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDate(propertyName, dateTime, key: key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, dateTime?.ToString(), key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
 
                 providerReset?.Invoke();
@@ -136,15 +133,13 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetString(propertyName, text, maxLength ?? -1, key: key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, text, key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
 
                 providerReset?.Invoke();
@@ -184,15 +179,13 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key, valueHandler), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, number?.ToString(), key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
                 }
 
                 // The reset runs only on the path where the cell was built; if the provider call
@@ -223,8 +216,7 @@ namespace Forms.FieldProviders
 
                 result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key), sortOrder,
-                            isEditableByDefault: true,
-                            fieldLabel: 50);
+                            isEditableByDefault: true);
 
                 // Unlike the other builders, this one always builds the editable decimal cell and
                 // then turns editing off on the result, so a read-only field keeps the number cell

@@ -58,7 +58,7 @@ namespace Forms.FieldProviders
 							nameof(Customer.CustomerNumber),
 							obj.Customer.CustomerNumber,
 							obj.IsJobTypeWorkOrder == true ? LLR.Instance.JobNumberLabel : null),
-						5, supportHyperlink: true));
+						5));
 				}
 
 				var customerFVS_2 = visibilitySettings?
@@ -84,7 +84,7 @@ namespace Forms.FieldProviders
 			{
 				retval.Add(CellBuilder.Build(customerPOFVS,
 					() => Providers.CellProvider.Instance.GetString(nameof(Order.CustomerPO), obj.CustomerPO, 150),
-					10, maxLength: 50, withEditorButton: true, isEditable: hasRightToEditOrder));
+					10, maxLength: 50, isEditable: hasRightToEditOrder));
 			}
 
 			var jobNumberFVS = visibilitySettings?
@@ -93,7 +93,7 @@ namespace Forms.FieldProviders
 			{
 				retval.Add(CellBuilder.Build(jobNumberFVS,
 					() => Providers.CellProvider.Instance.GetString(nameof(Order.JobNumber), obj.JobNumber, 150),
-					20, maxLength: 50, withEditorButton: true, isEditable: hasRightToEditOrder));
+					20, maxLength: 50, isEditable: hasRightToEditOrder));
 			}
 
 			var orderDateFVS = visibilitySettings?
@@ -138,7 +138,7 @@ namespace Forms.FieldProviders
 						false, false, LLR.Instance.CallReason,
 						isMissingDataCheck: () =>
 							obj.ReasonId != null && !callReasons.Any(cr => cr.Id == obj.ReasonId)),
-					60, withEditorButton: true, isEditable: hasRightToEditOrder));
+					60, isEditable: hasRightToEditOrder));
 			}
 
 			var callPriorities = await CDB.GetAllCodesForListAsync<CallPriority>();
@@ -153,7 +153,7 @@ namespace Forms.FieldProviders
 						false, false, LLR.Instance.Priority,
 						isMissingDataCheck: () =>
 							obj.PriorityId != null && !callPriorities.Any(cp => cp.Id == obj.PriorityId)),
-					70, withEditorButton: true, isEditable: hasRightToEditOrder));
+					70, isEditable: hasRightToEditOrder));
 			}
 
 			var shipToAttentionFVS = visibilitySettings?
@@ -212,7 +212,7 @@ namespace Forms.FieldProviders
 						SettingsAbstraction.Instance.MobileOrderNoteParsingRegex,
 						-1,
 						LLR.Instance.PhoneOnOrder),
-					120, maxLength: 50, withEditorButton: true, supportHyperlink: true, isEditable: true);
+					120, maxLength: 50, isEditable: true);
 				// The cell is built as editable so the editor button and hyperlink apply, then
 				// locked so the phone cannot be changed here.
 				if (phoneCell != null)
@@ -256,7 +256,7 @@ namespace Forms.FieldProviders
 				retval.Add(CellBuilder.Build(descriptionFVS,
 					() => Providers.CellProvider.Instance.GetString(
 						nameof(Order.Description), obj.Description, maxLength: 1000),
-					130, withEditorButton: true, isEditable: hasRightToEditOrder));
+					130, isEditable: hasRightToEditOrder));
 			}
 
 			return retval;

@@ -104,8 +104,7 @@ namespace Forms.FieldProviders
             {
                 PropertyName = propertyName,
                 EntityType = nameof(PurchaseOrderItem),
-            }, sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false,
-                controlWidth: 50, showValueOnRight: true, hasEditRights: hasEditRights);
+            }, sortOrder, isEditable: hasEditRights);
         }
 
         protected IPropertyCellViewModel CreateUnitOfMeasureField(FieldVisibilitySettings fvs, int sortOrder, bool hasEditRights, int? selectedId, IEnumerable<UnitOfMeasure> unitsOfMeasure)
@@ -114,7 +113,7 @@ namespace Forms.FieldProviders
             // list, such as a unit of measure no longer offered.
             return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.UnitOfMeasureId), selectedId, unitsOfMeasure, false, false, false,
                         LLR.Instance.MobileMeasurementUnit, isMissingDataCheck: () => selectedId.HasValue && !unitsOfMeasure.Any(uom => uom.Id == selectedId)),
-                       sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: hasEditRights);
+                       sortOrder, isEditable: hasEditRights);
         }
 
         protected IPropertyCellViewModel CreateSMCostTypeField(FieldVisibilitySettings fvs, int sortOrder, bool hasEditRights, int? selectedId, IEnumerable<SMCostType> costTypes)
@@ -126,13 +125,13 @@ namespace Forms.FieldProviders
 
             return CellBuilder.Build(fvs, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.SMCostTypeId), selectedId, costTypes, false, false, false,
                         LLR.Instance.SMCostType, isMissingDataCheck: () => selectedId.HasValue && !costTypes.Any(ct => ct.Id == selectedId)),
-                sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: hasEditRights);
+                sortOrder, isEditable: hasEditRights);
         }
 
         public virtual IPropertyCellViewModel CreateTotalCostField(FieldVisibilitySettings fvs, int sortOrder, bool hasEditRights, string totalCost)
         {
             return CellBuilder.Build(fvs, () => CellProvider.Instance.GetUpdateableStringDisplay(nameof(PurchaseOrderItem.TotalCost), totalCost),
-                    sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: true);
+                    sortOrder, isEditable: true);
         }
 
         protected async Task<IPropertyCellViewModel> CreateSegmentField(FieldVisibilitySettings segmentFVS, int sortOrder, bool hasRightToEdit, int orderId, int? orderSegmentId, bool defaultFVSShow = true)
@@ -149,7 +148,7 @@ namespace Forms.FieldProviders
                     // This branch uses a fixed sort order of 30, not the sortOrder argument.
                     return CellBuilder.Build(segmentFVS, () => CellProvider.Instance.GetPicker(nameof(PurchaseOrderItem.OrderSegmentId), orderSegmentId, segments, false, false, false,
                         LLR.Instance.SegmentNumberKey, isMissingDataCheck: () => orderSegmentId.HasValue && !segments.Any(s => s.Id == orderSegmentId)),
-                        30, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: true);
+                        30, isEditable: true);
                 }
                 else
                 {
@@ -159,7 +158,7 @@ namespace Forms.FieldProviders
                                                          $"FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.Id)} = ?", orderSegmentId);
 
                     return CellBuilder.Build(segmentFVS, () => CellProvider.Instance.GetDisplayString(nameof(PurchaseOrderItem.OrderSegmentId), DisplayStringHelper.Instance.GetDisplayString(currentSegment)),
-                        sortOrder, isLoggingCellViewModel: true, editingCurrentValueAsReadOnly: false, controlWidth: 50, showValueOnRight: true, hasEditRights: true);
+                        sortOrder, isEditable: true);
                 }
             }
             return null;

@@ -56,14 +56,14 @@ namespace Forms.FieldProviders
             CellProvider.Instance.InitalizeForPropertySession(createdUser?.Id ?? 0, nameof(Employee));
             var createdUserFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == "Employee" && x.FieldName == "FullName");
             retval.Add(CellBuilder.Build(createdUserFvs, () =>
-                CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUserKey), sortOrder: 10, showOnNew: false, showOnUpdate: true, width: 50, isEditable: hasRightToEditCallNote));
+                CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUserKey), defaultSortOrder: 10, isEditable: hasRightToEditCallNote));
 
             // Switches the session back to the note itself before its own fields are built.
             CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(CallNote));
 
             var noteTypeIdFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(CallNote) && x.FieldName == nameof(CallNote.NoteTypeId));
             retval.Add(CellBuilder.Build(noteTypeIdFvs, () =>
-                CellProvider.Instance.GetPicker<NoteType>(nameof(CallNote.NoteTypeId), obj.NoteTypeId, noteTypes, llr: LLR.Instance.NoteType), sortOrder: 20, showOnNew: false, showOnUpdate: true, width: 50, isRequired: true, isEditable: hasRightToEditCallNote));
+                CellProvider.Instance.GetPicker<NoteType>(nameof(CallNote.NoteTypeId), obj.NoteTypeId, noteTypes, llr: LLR.Instance.NoteType), defaultSortOrder: 20, isRequired: true, isEditable: hasRightToEditCallNote));
 
             var contentsFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(CallNote) && x.FieldName == nameof(CallNote.Contents));
             retval.Add(CellBuilder.Build(contentsFvs, () =>
@@ -74,7 +74,7 @@ namespace Forms.FieldProviders
                 contents.Required = true;
                 contents.IsEditable = true;
                 return contents;
-            }, sortOrder: 30, showOnNew: false, showOnUpdate: true, width: 50, isRequired: true, isEditable: hasRightToEditCallNote));
+            }, defaultSortOrder: 30, isRequired: true, isEditable: hasRightToEditCallNote));
 
             CellProvider.Instance.ResetPropertySession();
 
