@@ -41,7 +41,7 @@ namespace Forms.FieldProviders
                     // The author cell is built in an Employee session; a missing author uses id 0
                     // and the deleted-user label.
                     CellProvider.Instance.InitalizeForPropertySession(createdUser?.Id ?? 0, nameof(Employee));
-                    viewmodels.Add(CellBuilder.Build(createdBySettings, () => CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUser), sortOrder: 10, required: false, useSeperator: false, imageSize: 50, isEditable: true, noBorder: canEdit));
+                    viewmodels.Add(CellBuilder.Build(createdBySettings, () => CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUser), defaultSortOrder: 10, isRequired: false, isEditable: true, canEdit: canEdit));
                     // Switches back to the note's session so the cells that follow are keyed to
                     // the note.
                     CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderNote));
@@ -53,13 +53,13 @@ namespace Forms.FieldProviders
                     // Prefers the mobile creation time and falls back to the server creation time
                     // before converting to local time.
                     DateTime? dateToShow = (obj.MobileCreatedDateTime ?? obj.CreatedDateTime);
-                    viewmodels.Add(CellBuilder.Build(createdDateSettings, () => CellProvider.Instance.GetDisplayString(nameof(OrderNote.CreatedDateTime), dateToShow.UtcToLocal().ToString()), sortOrder: 100, required: false, useSeperator: true, imageSize: 50, isEditable: true, noBorder: true));
+                    viewmodels.Add(CellBuilder.Build(createdDateSettings, () => CellProvider.Instance.GetDisplayString(nameof(OrderNote.CreatedDateTime), dateToShow.UtcToLocal().ToString()), defaultSortOrder: 100, isRequired: false, isEditable: true));
                 }
 
                 var noteTypeSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.NoteTypeId));
                 if (noteTypeSettings.GetShowOnMobile())
                 {
-                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, required: false, isEditable: false, noBorder: false, title: LLR.Instance.NoteType, valueHandler: new NoteTypeValueHandler()), sortOrder: 20, required: true, useSeperator: true, imageSize: 50, isEditable: true, noBorder: canEdit));
+                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, required: false, isEditable: false, noBorder: false, title: LLR.Instance.NoteType, valueHandler: new NoteTypeValueHandler()), defaultSortOrder: 20, isRequired: true, isEditable: true, canEdit: canEdit));
                 }
 
                 var contentsSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.Contents));
@@ -81,7 +81,7 @@ namespace Forms.FieldProviders
                             contentsCell.Required = true;
                             contentsCell.IsEditable = true;
                             return contentsCell;
-                        }, sortOrder: 30, required: true, useSeperator: true, imageSize: 50, isEditable: true, noBorder: canEdit));
+                        }, defaultSortOrder: 30, isRequired: true, isEditable: true, canEdit: canEdit));
                     }
                 }
                 // Clears the property session once every cell has been built.
