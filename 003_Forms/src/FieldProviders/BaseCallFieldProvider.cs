@@ -40,13 +40,13 @@ namespace Forms.FieldProviders
                 // the default then.
                 if (callResolutionFvs.GetShowOnMobile())
                     retval.Add(CellBuilder.Build(callResolutionFvs, () =>
-                        CellProvider.Instance.GetPicker<CallResolution>(nameof(Call.CallResolutionId), obj.CallResolutionId, callResolutions, llr: LLR.Instance.CallResolution, isRequired: () => obj.CallResolutionId.HasValue && !callResolutions.Any(cr => cr.Id == obj.CallResolutionId)), defaultSortOrder: 30, isEditable: hasRightToEdit));
+                        CellProvider.Instance.GetPicker<CallResolution>(nameof(Call.CallResolutionId), obj.CallResolutionId, callResolutions, key: LLR.Instance.CallResolution, isMissingDataCheck: () => obj.CallResolutionId.HasValue && !callResolutions.Any(cr => cr.Id == obj.CallResolutionId)), defaultSortOrder: 30, isEditable: hasRightToEdit));
 
                 var callTypes = await CDB.GetAllCodesForListAsync<CallType>();
                 var callTypeFvs = fvs?.FirstOrDefault(x => x.EntityType == nameof(Call) && x.FieldName == nameof(Call.CallTypeId));
                 if (callTypeFvs.GetShowOnMobile())
                     retval.Add(CellBuilder.Build(callTypeFvs, () =>
-                        CellProvider.Instance.GetPicker<CallType>(nameof(Call.CallTypeId), obj.CallTypeId, callTypes, llr: LLR.Instance.CallType, isRequired: () => obj.CallTypeId.HasValue && !callTypes.Any(ct => ct.Id == obj.CallTypeId)), defaultSortOrder: 40, isEditable: hasRightToEdit));
+                        CellProvider.Instance.GetPicker<CallType>(nameof(Call.CallTypeId), obj.CallTypeId, callTypes, key: LLR.Instance.CallType, isMissingDataCheck: () => obj.CallTypeId.HasValue && !callTypes.Any(ct => ct.Id == obj.CallTypeId)), defaultSortOrder: 40, isEditable: hasRightToEdit));
 
                 // Only the earliest call line by CallDateTime is shown; with no lines both line
                 // fields are skipped.
@@ -64,7 +64,7 @@ namespace Forms.FieldProviders
                     var communicationTypeFvs = fvs?.FirstOrDefault(x => x.EntityType == nameof(CallLine) && x.FieldName == nameof(CallLine.CommunicationTypeId));
                     if (communicationTypeFvs.GetShowOnMobile(false))
                         retval.Add(CellBuilder.Build(communicationTypeFvs, () =>
-                            CellProvider.Instance.GetPicker<CommunicationType>(nameof(CallLine.CommunicationTypeId), callLine.CommunicationTypeId, communicationTypes, llr: LLR.Instance.CommunicationType, isRequired: () => callLine.CommunicationTypeId.HasValue && !communicationTypes.Any(ct => ct.Id == callLine.CommunicationTypeId)), defaultSortOrder: 60, isEditable: hasRightToEdit));
+                            CellProvider.Instance.GetPicker<CommunicationType>(nameof(CallLine.CommunicationTypeId), callLine.CommunicationTypeId, communicationTypes, key: LLR.Instance.CommunicationType, isMissingDataCheck: () => callLine.CommunicationTypeId.HasValue && !communicationTypes.Any(ct => ct.Id == callLine.CommunicationTypeId)), defaultSortOrder: 60, isEditable: hasRightToEdit));
                 }
 
                 // Reset runs only inside the read branch, matching the initialize above.

@@ -89,7 +89,7 @@ namespace Forms.FieldProviders
             var completedTechText = _inspectionResult?.CompletedTech == null ? string.Empty : (_inspectionResult.CompletedTech.ServiceTechNumber + " - " + _inspectionResult.CompletedTech.ServiceTechName);
             // Technician stays hidden unless a setting enables it.
             if (completedTechFvs.GetShowOnMobile(false))
-                retval.Add(await CreateStringField<InspectionResult>(completedTechFvs, 25, false, nameof(InspectionResult.CompletedTechId), completedTechText, llr: LLR.Instance.CompletedTech));
+                retval.Add(await CreateStringField<InspectionResult>(completedTechFvs, 25, false, nameof(InspectionResult.CompletedTechId), completedTechText, key: LLR.Instance.CompletedTech));
 
             // CreateStringField may yield null, so nulls are dropped before returning.
             return retval.Where(x => x != null);

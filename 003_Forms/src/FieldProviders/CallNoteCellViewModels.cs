@@ -63,7 +63,7 @@ namespace Forms.FieldProviders
 
             var noteTypeIdFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(CallNote) && x.FieldName == nameof(CallNote.NoteTypeId));
             retval.Add(CellBuilder.Build(noteTypeIdFvs, () =>
-                CellProvider.Instance.GetPicker<NoteType>(nameof(CallNote.NoteTypeId), obj.NoteTypeId, noteTypes, llr: LLR.Instance.NoteType), defaultSortOrder: 20, isRequired: true, isEditable: hasRightToEditCallNote));
+                CellProvider.Instance.GetPicker<NoteType>(nameof(CallNote.NoteTypeId), obj.NoteTypeId, noteTypes, key: LLR.Instance.NoteType), defaultSortOrder: 20, isRequired: true, isEditable: hasRightToEditCallNote));
 
             var contentsFvs = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(CallNote) && x.FieldName == nameof(CallNote.Contents));
             retval.Add(CellBuilder.Build(contentsFvs, () =>

@@ -1,3 +1,4 @@
+using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
@@ -65,7 +66,7 @@ namespace Forms.FieldProviders
                    false,
                    nameof(PurchaseOrder.PurchaseOrderNumber),
                    obj.PurchaseOrderNumber,
-                   maximumLength: 50));
+                   maxLength: 50));
 
       retval.Add(await CreateStringField<PurchaseOrder>(
                    GetPOFVS(fieldVisibilitySettings, nameof(PurchaseOrder.Vendor)),
@@ -80,7 +81,7 @@ namespace Forms.FieldProviders
                    hasRightToEditPurchaseOrder,
                    nameof(PurchaseOrder.Description),
                    obj.Description,
-                   maximumLength: SettingsAbstraction.Instance.IsVista ? 60 : 1000));
+                   maxLength: SettingsAbstraction.Instance.IsVista ? 60 : 1000));
 
       retval.Add(await CreateDateField<PurchaseOrder>(
                    GetPOFVS(fieldVisibilitySettings, nameof(PurchaseOrder.PurchaseOrderDate)),
@@ -112,7 +113,7 @@ namespace Forms.FieldProviders
                    hasRightToEditPurchaseOrder,
                    nameof(PurchaseOrder.Notes),
                    obj.Notes,
-                   maximumLength: -1));
+                   maxLength: -1));
 
       // Resets the session opened at the start of this method. Per the summary above, callers must
       // still reset it again in Dispose.
