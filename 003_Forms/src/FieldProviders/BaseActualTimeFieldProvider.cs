@@ -442,7 +442,7 @@ namespace Forms.FieldProviders
 				var timeDiff = CalculateTimeDifferenceTimeSpan(oldStart, newStart, digitPrecision);
 				if (timeDiff.TotalHours < 0)
 				{
-					endCell.ResetValue(silentReset: true);
+					endCell.ResetValue(shouldFirePropertyChanged: false);
 					endCell.TriggerValueBinding();
 					await DisplayDateAlert(LLR.Instance.MobileInvalidTimeEntry, LLR.Instance.MobileEndTimeEarlierThanStartTime);
 					_endTimeChangedLock = false;
@@ -455,7 +455,7 @@ namespace Forms.FieldProviders
 
 					if (!result)
 					{
-						endCell.ResetValue(silentReset: true);
+						endCell.ResetValue(shouldFirePropertyChanged: false);
 						endCell.TriggerValueBinding();
 						_endTimeChangedLock = false;
 						return;

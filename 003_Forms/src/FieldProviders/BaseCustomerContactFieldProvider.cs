@@ -38,27 +38,27 @@ namespace Forms.FieldProviders
             // null when no entry matches, so whether a missing setting shows depends on
             // GetShowOnMobile.
             if (fvsFirstName.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsFirstName, () => Providers.CellProvider.Instance.GetDisplayString("FirstName", contact.FirstName), 10, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsFirstName, () => Providers.CellProvider.Instance.GetDisplayString("FirstName", contact.FirstName), 10, null, false, isEditable: rightToEdit));
 
             var fvsLastName = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.LastName));
             if (fvsLastName.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsLastName, () => Providers.CellProvider.Instance.GetDisplayString("LastName", contact.LastName), 20, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsLastName, () => Providers.CellProvider.Instance.GetDisplayString("LastName", contact.LastName), 20, null, false, isEditable: rightToEdit));
 
             var fvsTitle = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.Title));
             if (fvsTitle.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsTitle, () => Providers.CellProvider.Instance.GetDisplayString("Title", contact.Title), 30, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsTitle, () => Providers.CellProvider.Instance.GetDisplayString("Title", contact.Title), 30, null, false, isEditable: rightToEdit));
 
             var fvsPhone = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.Phone));
             if (fvsPhone.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsPhone, () => Providers.CellProvider.Instance.GetDisplayString("Phone", contact.Phone), 40, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsPhone, () => Providers.CellProvider.Instance.GetDisplayString("Phone", contact.Phone), 40, null, false, isEditable: rightToEdit));
 
             var fvsExt = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.Ext));
             if (fvsExt.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsExt, () => Providers.CellProvider.Instance.GetDisplayString("Ext", contact.Ext), 50, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsExt, () => Providers.CellProvider.Instance.GetDisplayString("Ext", contact.Ext), 50, null, false, isEditable: rightToEdit));
 
             var fvsEmail = visibilitySettings.FirstOrDefault(x => x.EntityType == EntityType.CustomerContact && x.FieldName == nameof(contact.Email));
             if (fvsEmail.GetShowOnMobile())
-                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsEmail, () => Providers.CellProvider.Instance.GetDisplayString("Email", contact.Email), 60, null, false, editable: rightToEdit));
+                retVal.Add(Forms.ViewModels.CellBuilder.Build(fvsEmail, () => Providers.CellProvider.Instance.GetDisplayString("Email", contact.Email), 60, null, false, isEditable: rightToEdit));
 
             // Unlike the customer provider, this method never resets the property session it
             // opened.

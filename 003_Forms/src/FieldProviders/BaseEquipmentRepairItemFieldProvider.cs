@@ -518,7 +518,7 @@ namespace Forms.FieldProviders
 				await CDB.ExecuteAsync($"UPDATE {nameof(Equipment)} SET {nameof(Equipment.DeactivatedDateTime)} = NULL WHERE {nameof(ISQLiteModel.Id)} = {_equipment.Id}");
 				if (_equipment.Id > 0)
 				{
-					var lc = new LocalChange(_equipment, nameof(Equipment.DeactivatedDateTime), oldValue.GetRENTADEXUpdateFormatString());
+					var lc = new LocalChange(_equipment, nameof(Equipment.DeactivatedDateTime), oldValue.GetRENTADEXUpdateFormatString(), null);
 					await CDB.SaveLocalChange(lc);
 					if (DependencyManager.GetService<IAppSettings>().UseNewSync)
 					{

@@ -69,11 +69,11 @@ namespace Forms.FieldProviders
             // Segment, repair item and description are always passed as read-only; only the
             // completion flag and notes follow hasRightToEdit.
             retVal.Add(await CreateSegmentField(GetOSTaskFVS(visibilitySettings, "OrderSegmentId"), 10, false, segment.OrderId.Value, segment));
-            retVal.Add(await this.CreateRepairItemField(visibilitySettings, 20, false, segment.OrderId.Value, segmentTask.Id, segmentTask.RepairItemId));
+            retVal.Add(await this.CreateRepairItemField<OrderSegmentTask>(visibilitySettings, 20, false, segment.OrderId.Value, segmentTask.Id, segmentTask.RepairItemId));
 
-            retVal.Add(await this.CreateStringField(GetOSTaskFVS(visibilitySettings, "Description"), 30, false, nameof(OrderSegmentTask.Description), segmentTask.Description));
-            retVal.Add(await this.CreateBoolField(GetOSTaskFVS(visibilitySettings, "IsCompleted"), 40, hasRightToEdit, nameof(OrderSegmentTask.IsCompleted), segmentTask.IsCompleted ?? false));
-            retVal.Add(await this.CreateStringField(GetOSTaskFVS(visibilitySettings, "Notes"), 50, hasRightToEdit, nameof(OrderSegmentTask.Notes), segmentTask.Notes));
+            retVal.Add(await this.CreateStringField<OrderSegmentTask>(GetOSTaskFVS(visibilitySettings, "Description"), 30, false, nameof(OrderSegmentTask.Description), segmentTask.Description));
+            retVal.Add(await this.CreateBoolField<OrderSegmentTask>(GetOSTaskFVS(visibilitySettings, "IsCompleted"), 40, hasRightToEdit, nameof(OrderSegmentTask.IsCompleted), segmentTask.IsCompleted ?? false));
+            retVal.Add(await this.CreateStringField<OrderSegmentTask>(GetOSTaskFVS(visibilitySettings, "Notes"), 50, hasRightToEdit, nameof(OrderSegmentTask.Notes), segmentTask.Notes));
 
 
             CellProvider.Instance.ResetPropertySession();

@@ -48,9 +48,9 @@ namespace Forms.FieldProviders
             retval.Add(await CreateDescriptionField(visibilitySettings, 10, hasRightToEditTask, obj.Description, 1000));
 
             retval.Add(await CreateItemNumberField(visibilitySettings, 20, hasRightToEditTask, obj.ItemNumber));
-            retval.Add(await CreateStatusField<Task>(visibilitySettings, 25, CanEditOrderLineStatus<Task>(propertyId: obj.Id, allowEditWithRights: allowEditWithRights), obj.OrderLineStatusId));
-            retval.Add(await CreateSegmentField(visibilitySettings, 30, CanEditOrderSegmentPicker<Task>(propertyId: obj.Id, allowEditWithRights: allowEditWithRights), orderId, obj.OrderSegmentId));
-            retval.Add(await CreateRepairItemField(visibilitySettings, 40, CanEditRepairItemPicker<Task>(propertyId: obj.Id, allowEditWithRights: allowEditWithRights), orderId, obj.Id, obj.RepairItemId));
+            retval.Add(await CreateStatusField<Task>(visibilitySettings, 25, CanEditOrderLineStatus<Task>(obj.Id, allowEditWithRights), obj.OrderLineStatusId));
+            retval.Add(await CreateSegmentField(visibilitySettings, 30, CanEditOrderSegmentPicker<Task>(obj.Id, allowEditWithRights), orderId, obj.OrderSegmentId));
+            retval.Add(await CreateRepairItemField<OrderLine>(visibilitySettings, 40, CanEditRepairItemPicker<Task>(obj.Id, allowEditWithRights), orderId, obj.Id, obj.RepairItemId));
             retval.Add(await CreateQuantityField(visibilitySettings, 50, hasRightToEditTask, obj.Quantity));
 
             // Price and cost appear only with the pricing read right, and they have their own edit

@@ -96,7 +96,7 @@ namespace Forms.FieldProviders
 				{
 					// The last callback reports true when the line's current code is not among the
 					// codes that fit this resource, e.g. after the resource changed.
-					return CellProvider.Instance.GetPicker<RevenueCode>(nameof(OrderLine.RevenueCodeId), selectedId, revenueCodes, false, false, false, LLR.Instance.RevenueCode, default(string), () => { return selectedId.HasValue && !revenueCodes.Any(rc => rc.Id == selectedId); });
+					return CellProvider.Instance.GetPicker<RevenueCode>(nameof(OrderLine.RevenueCodeId), selectedId, revenueCodes, false, false, false, LLR.Instance.RevenueCode, null, () => { return selectedId.HasValue && !revenueCodes.Any(rc => rc.Id == selectedId); });
 				},
 				sortOrder,
 				default(bool?),
