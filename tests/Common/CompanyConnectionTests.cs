@@ -102,5 +102,19 @@ namespace ServicePro.Tests.CommonData
             Assert.Equal(100, await db.GetFirstRevenueIdByResource(8, 4, 1, null));
             Assert.Null(await db.GetFirstRevenueIdByResource(8, 5, 1, null));
         }
+
+        [Fact]
+        public async Task EquipmentComesWithItsUndeletedComponents()
+        {
+            var db = await _databases.Open("equipment");
+            await db.InsertAllAsync(new object[]
+            {
+                new Equipment { Id = 1 }, new Equipment { Id = 2, ParentEquipmentId = 1 },
+                new Equipment { Id = 3, ParentEquipmentId = 1, IsDeleted = true }, new Equipment { Id = 4, ParentEquipmentId = 2 }
+            });
+
+            Assert.Equal(2, Assert.Single((await db.GetEquipmentAndChildren(1)).Components).Id);
+            Assert.Null(await db.GetEquipmentAndChildren(9));
+        }
     }
 }

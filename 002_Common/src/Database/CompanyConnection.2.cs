@@ -151,6 +151,18 @@ namespace Common.Database
             return segments;
         }
 
+        /// <summary>
+        /// The equipment with its components, the undeleted rows whose parent it is; null when
+        /// there is no such equipment.
+        /// </summary>
+        public async Task<Equipment> GetEquipmentAndChildren(int equipmentId)
+        {
+            var equipment = await FindAsync<Equipment>(equipmentId);
+            if (equipment != null)
+                equipment.Components = await QueryAsync<Equipment>($"SELECT * FROM {nameof(Equipment)} WHERE {nameof(Equipment.ParentEquipmentId)} = ? AND {nameof(Equipment.IsDeleted)} = 0", equipmentId);
+            return equipment;
+        }
+
         public Task<List<RepairItem>> GetRepairItems(int orderId)
             => QueryAsync<RepairItem>($"SELECT * FROM {nameof(RepairItem)} WHERE {nameof(RepairItem.OrderId)} = ? AND {nameof(RepairItem.IsDeleted)} = 0", orderId);
 

@@ -95,7 +95,7 @@ namespace Forms.FieldProviders
 			retval.Add(await CreateSerialNumberField<RepairItem>(visibilitySettings, 20, hasRightToEditEquipment, obj.Id, equipment.SerialNumberId, LLR.Instance.MobileSerialNumberKey, true));
 			retval.Add(await CreateManufacturerSerialNumberField(visibilitySettings, 23, hasRightToEditEquipment, equipment.ManufacturerSerialNumber, 50, default(string), providerInitalize, providerReset, true));
 			retval.Add(await CreateLotNumberField(visibilitySettings, 25, hasRightToEditEquipment, equipment.LotNumber, 50, default(string), providerInitalize, providerReset, false));
-			retval.Add(await CreateQuantityField(visibilitySettings, 26, hasRightToEditEquipment, equipment.Quantity, default(int?), providerInitalize, providerReset, true));
+			retval.Add(await CreateQuantityField(visibilitySettings, 26, hasRightToEditEquipment, equipment.Quantity, default(string), providerInitalize, providerReset, true));
 			retval.Add(await CreateSLAField(visibilitySettings, 27, hasRightToEditEquipment, equipment.ServiceLevelAgreementId, default(string), providerInitalize, providerReset, false));
 			retval.Add(await CreateDescriptionField<Equipment>(visibilitySettings, 35, hasRightToEditEquipment, equipment.Description, 1000, default(string), providerInitalize, providerReset, false));
 			retval.Add(await CreateEquipmentClassField<Equipment>(visibilitySettings, 40, false, equipment.EquipmentClass?.Value, equipment.EquipmentClass?.CodeNumber, default(int?), null, providerInitalize, providerReset, false));
@@ -170,10 +170,10 @@ namespace Forms.FieldProviders
 			var equip = retval.Where(x => x != null);
 			// Only equipment-level visibility settings govern the user-defined cells, and those
 			// cells are never editable here.
-			var udf = await equipment.UserDefinedCellViewModels(entityTypeName: "",
-					viewModelId: "",
-					allowEditWithRights: false,
-					viewFvs: visibilitySettings.Where(x => x.EntityType == nameof(Equipment)).ToList());
+			var udf = await equipment.UserDefinedCellViewModels(subType: "",
+					typeFilter: "",
+					locked: true,
+					visibilitySettings: visibilitySettings.Where(x => x.EntityType == nameof(Equipment)).ToList());
 			// Union also removes any duplicate cell instances.
 			return equip.Union(udf);
 		}
