@@ -64,6 +64,7 @@ namespace Forms.FieldProviders
                     .Build(fieldFVS, () => CellProvider.Instance.GetBool(propertyName, flag, key: key),
                         sortOrder,
                         isEditableByDefault: isEditableByDefault,
+                        maxLength: 50,
                         isEditable: hasRightToEdit && fieldFVS.GetEditableOnMobile());
                 providerReset?.Invoke();
             }
@@ -96,13 +97,15 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDate(propertyName, dateTime, key: key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, dateTime?.ToString(), key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
 
                 providerReset?.Invoke();
@@ -133,13 +136,15 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetString(propertyName, text, maxLength ?? -1, key: key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, text, key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
 
                 providerReset?.Invoke();
@@ -179,13 +184,15 @@ namespace Forms.FieldProviders
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key, valueHandler), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
                 else
                 {
                     result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDisplayString(propertyName, number?.ToString(), key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
                 }
 
                 // The reset runs only on the path where the cell was built; if the provider call
@@ -216,7 +223,8 @@ namespace Forms.FieldProviders
 
                 result = CellBuilder
                         .Build(fieldFVS, () => CellProvider.Instance.GetDecimal(propertyName, number, key), sortOrder,
-                            isEditableByDefault: true);
+                            isEditableByDefault: true,
+                            maxLength: 50);
 
                 // Unlike the other builders, this one always builds the editable decimal cell and
                 // then turns editing off on the result, so a read-only field keeps the number cell

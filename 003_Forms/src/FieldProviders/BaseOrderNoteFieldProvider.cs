@@ -41,7 +41,7 @@ namespace Forms.FieldProviders
                     // The author cell is built in an Employee session; a missing author uses id 0
                     // and the deleted-user label.
                     CellProvider.Instance.InitalizeForPropertySession(createdUser?.Id ?? 0, nameof(Employee));
-                    viewmodels.Add(CellBuilder.Build(createdBySettings, () => CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUser), defaultSortOrder: 10, isRequired: false, isEditable: true, canEdit: canEdit));
+                    viewmodels.Add(CellBuilder.Build(createdBySettings, () => CellProvider.Instance.GetDisplayString("NOUPDATE", createdUser?.FullName ?? LLR.Instance.MobileDeletedUser, LLR.Instance.CreatedUser), defaultSortOrder: 10, isRequired: false, isEditable: true));
                     // Switches back to the note's session so the cells that follow are keyed to
                     // the note.
                     CellProvider.Instance.InitalizeForPropertySession(obj.Id, nameof(OrderNote));
@@ -59,7 +59,7 @@ namespace Forms.FieldProviders
                 var noteTypeSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.NoteTypeId));
                 if (noteTypeSettings.GetShowOnMobile())
                 {
-                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, required: false, isEditable: false, noBorder: false, title: LLR.Instance.NoteType, valueHandler: new NoteTypeValueHandler()), defaultSortOrder: 20, isRequired: true, isEditable: true, canEdit: canEdit));
+                    viewmodels.Add(CellBuilder.Build(noteTypeSettings, () => CellProvider.Instance.GetPicker(nameof(OrderNote.NoteTypeId), obj.NoteTypeId, noteTypes, false, false, false, LLR.Instance.NoteType, new NoteTypeValueHandler()), defaultSortOrder: 20, isRequired: true, isEditable: true));
                 }
 
                 var contentsSettings = visibilitySettings?.FirstOrDefault(x => x.EntityType == nameof(OrderNote) && x.FieldName == nameof(OrderNote.Contents));
@@ -81,7 +81,7 @@ namespace Forms.FieldProviders
                             contentsCell.Required = true;
                             contentsCell.IsEditable = true;
                             return contentsCell;
-                        }, defaultSortOrder: 30, isRequired: true, isEditable: true, canEdit: canEdit));
+                        }, defaultSortOrder: 30, isRequired: true, isEditable: true));
                     }
                 }
                 // Clears the property session once every cell has been built.

@@ -60,7 +60,7 @@ namespace Forms.FieldProviders
                 50, hasRightToEditPurchaseOrderItem, obj.UnitOfMeasureId, unitsOfMeasure));
 
             retval.Add(await CreateBoolField<PurchaseOrderItem>(GetPOItemFVS(fieldVisibilitySettings, nameof(PurchaseOrderItem.Receiving)),
-                60, hasRightToEditPurchaseOrderItem, nameof(PurchaseOrderItem.Receiving), obj.Receiving, showCurrentValueAsReadOnly: true));
+                60, hasRightToEditPurchaseOrderItem, nameof(PurchaseOrderItem.Receiving), obj.Receiving));
 
             retval.Add(await CreateDecimalNumberField<PurchaseOrderItem>(GetPOItemFVS(fieldVisibilitySettings, nameof(PurchaseOrderItem.UnitCount)),
                 70, hasRightToEditPurchaseOrderItem, nameof(PurchaseOrderItem.UnitCount), obj.UnitCount != null ? (decimal?)obj.UnitCount : null));

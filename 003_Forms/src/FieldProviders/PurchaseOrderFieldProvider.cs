@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using ViewModels;
 using Common.Database;
+using Common.Extensions;
 using System;
 
 namespace Forms.FieldProviders
