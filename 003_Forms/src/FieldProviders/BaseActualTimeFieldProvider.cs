@@ -74,6 +74,7 @@ namespace Forms.FieldProviders
 						() => CellProvider.Instance.GetPicker<ServiceTech>(nameof(ActualTime.ServiceTechId), obj.ServiceTechId, techs,
 							false, false, false, LLR.Instance.ServiceTech),
 						70,
+						allowEditableToChange: true,
 						canEdit: canEditTab && PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "SERVICE_TECH", RightState.Any) && obj.Id < 0
 					);
 

@@ -1,4 +1,3 @@
-using Common.Extensions;
 using Common.Helpers;
 using Common.Models;
 using Common.Models.Generated;
