@@ -17,7 +17,7 @@ namespace Forms.Views
 		protected PelravelEntry SerialNumberEntry;
 		protected PelravelButton SerialNumberGetButton;
 
-		public SyncErrorTestPage ()
+		public SyncErrorTestPage (ListViewCachingStrategy cachingStrategy)
 		{
 			Title = "Sync Error Test Page";
 			BackgroundColor = (Color)MobileApp.CurrentApp.Resources ["ServiceProGray"];
