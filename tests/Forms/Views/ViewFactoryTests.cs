@@ -28,6 +28,8 @@ namespace ServicePro.Tests.Forms.Views
                 _databases.Open("views").GetAwaiter().GetResult();
                 LLR.Instance = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
                 SettingsAbstraction.Initialize(null, null);
+                // As the login does once the company's settings are read.
+                PermissionManager.Instance.ShouldUseOptions = !SettingsAbstraction.Instance.UseRolesAndRightsConfiguration;
                 new MobileApp();
             }
 
@@ -45,17 +47,6 @@ namespace ServicePro.Tests.Forms.Views
         /// <summary>View models left out, with why: their constructors need more than an empty company.</summary>
         static readonly Dictionary<string, string> NotMade = new Dictionary<string, string>
         {
-            ["PurchaseOrderListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["TaskLineListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["PunchClockListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["GlobalPunchClockListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["LaborListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["ResourceLineListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["SummaryViewModel"] = "its constructor reads the signed-in user's rights",
-            ["InspectionLineListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["ChecklistListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["InventoryLineListViewModel"] = "its constructor reads the signed-in user's rights",
-            ["RepairItemListViewModel"] = "its constructor reads the signed-in user's rights",
             ["AboutViewModel"] = "the support information is registered by the app head",
             ["InspectionLineViewModel"] = "it is opened from an inspection line's cell",
             ["AppointmentStatusProgressionDetailViewModel"] = "its page reads the appointment's status progression",
