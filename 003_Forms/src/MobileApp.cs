@@ -135,7 +135,10 @@ namespace Forms
                 await SyncDataController.Instance.RunFullSync(CurrentTechId);
             }
 
-            (menuPage.BindingContext as MenuListViewModel)?.GoHomeCommand.Execute(null);
+            // The menu's entries are loaded, with the synced data, before it opens its home page.
+            var menu = (MenuListViewModel)menuPage.BindingContext;
+            await menu.Reload();
+            menu.GoHomeCommand.Execute(null);
 
             await StartPeriodicServices();
         }

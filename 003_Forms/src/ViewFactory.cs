@@ -49,7 +49,8 @@ namespace Forms
                         viewModelViewTypeAttribute.ShouldDisplayLogoutWarning,
                         viewModelViewTypeAttribute.ShouldScrollToTop,
                         viewModelViewTypeAttribute.IsMultiEntityPage,
-                        viewModelViewTypeAttribute.IsGrouped,
+                        // A grouped view model's contents are sections, which only a grouped list shows.
+                        viewModelViewTypeAttribute.IsGrouped || viewModel is IGroupedPageViewModel,
                         viewModelViewTypeAttribute.ShouldShowCellSeparator,
                         viewModelViewTypeAttribute.AllowOrderInfoToolbar);
                 }

@@ -46,9 +46,9 @@ namespace ServicePro.Tests.Start
         }
 
         /// <summary>
-        /// Sign-in (the stand-in's identity service answers for the seeded user) leads to the main
-        /// menu, and the seeded technician's dispatched appointments are synced into the company
-        /// database and listed.
+        /// Sign-in (the stand-in's identity service answers for the seeded user) leads to the menu's
+        /// home page, the seeded technician's appointments synced into the company database and
+        /// listed by day; tapping one opens it with its order.
         /// </summary>
         [Fact]
         public async Task StartSignsInAndShowsTheTechniciansAppointments()
@@ -56,14 +56,15 @@ namespace ServicePro.Tests.Start
             var phone = new Phone();
             phone.Start();
 
-            Assert.True(phone.WaitFor("My Appointments", TimeSpan.FromSeconds(60)), phone.Render());
+            Assert.True(phone.WaitFor("Rooftop unit not cooling", TimeSpan.FromSeconds(60)), phone.Render());
+            Assert.Contains("My Appointments", phone.Render());
 
             var appointments = await DM.CDB.Table<Models.Appointment>().ToListAsync();
             Assert.Contains(appointments, a => a.AppointmentNumber == "A-1" && a.AssignedTechId == 5);
             Assert.DoesNotContain(appointments, a => a.AssignedTechId != 5);
 
-            phone.Do("tap My Appointments");
-            Assert.True(phone.WaitFor("Rooftop unit not cooling", TimeSpan.FromSeconds(30)), phone.Render());
+            phone.Do("tap Rooftop unit not cooling");
+            Assert.True(phone.WaitFor("Gate code", TimeSpan.FromSeconds(30)), phone.Render());
         }
     }
 }
