@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.Helpers;
+using Launcher;
+using Microsoft.AspNetCore.Builder;
+using ServerHost = Server.ServerHost;
+using Xunit;
+
+namespace ServicePro.Tests.Start
+{
+    /// <summary>
+    /// The app started as a phone starts it (the app head's main activity, on the launcher's Phone)
+    /// against the web API stand-in in-process, pointed there by the app head's URL variable; the
+    /// device's preferences and data live in a folder of their own. Jobs that run from the start
+    /// derive from this.
+    /// </summary>
+    [Collection(nameof(DependencyManager))]
+    public abstract class PhoneTests : IAsyncLifetime
+    {
+        readonly string _folder = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
+        WebApplication _server;
+        Autofac.IContainer _previousContainer;
+
+        public async Task InitializeAsync()
+        {
+            Directory.CreateDirectory(_folder);
+            _server = await ServerHost.Start(0);
+            Environment.SetEnvironmentVariable("SERVICEPRO_URL", ServerHost.Url(_server));
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);
+            // A fresh device: the app head builds the container as it starts.
+            _previousContainer = DependencyManager.Container;
+            DependencyManager.Container = null;
+        }
+
+        public async Task DisposeAsync()
+        {
+            DM.Instance.CloseCompanyConnection();
+            DependencyManager.Container = _previousContainer;
+            Environment.SetEnvironmentVariable("SERVICEPRO_URL", null);
+            await _server.StopAsync();
+            await _server.DisposeAsync();
+        }
+
+        /// <summary>
+        /// Starts the app, which signs the seeded user in (the stand-in's identity service answers
+        /// for them), and waits for the home page, the seeded technician's appointments.
+        /// </summary>
+        protected static Phone SignIn()
+        {
+            var phone = new Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("Rooftop unit not cooling", TimeSpan.FromSeconds(60)), phone.Render());
+            return phone;
+        }
+
+        /// <summary>Does the command, then waits for the text on the screen.</summary>
+        protected static void DoAndWaitFor(Phone phone, string command, string text)
+        {
+            phone.Do(command);
+            Assert.True(phone.WaitFor(text, TimeSpan.FromSeconds(30)), phone.Render());
+        }
+    }
+}
