@@ -111,6 +111,11 @@ namespace Forms.ViewModels
 
             if (string.IsNullOrEmpty(text))
             {
+                // A search keeps only the matching cells in each section; each gets all back.
+                foreach (var section in Source.ToList())
+                {
+                    await SectionSearch(section, string.Empty, (searchText, cell) => false);
+                }
                 Contents.Reset(Source.ToList());
                 return;
             }
