@@ -222,8 +222,9 @@ namespace Xamarin.Forms.Platform.Android
                     url = new Uri(new Uri(url), response.Headers.Location).AbsoluteUri;
                     continue;
                 }
-                page.Address = url;
                 var result = response?.IsSuccessStatusCode == true ? WebNavigationResult.Success : WebNavigationResult.Failure;
+                // As a phone's web view, a page that fails shows the browser's error in its place.
+                page.Address = result == WebNavigationResult.Success ? url : $"{url}: the page could not be loaded";
                 view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
                 return;
             }
