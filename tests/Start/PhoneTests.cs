@@ -38,7 +38,9 @@ namespace ServicePro.Tests.Start
         public async Task DisposeAsync()
         {
             DM.Instance.CloseCompanyConnection();
-            DependencyManager.Container = _previousContainer;
+            // The app's container stays when there was none before: pages the app let go still
+            // resolve their services as the finalizer thread releases them.
+            DependencyManager.Container = _previousContainer ?? DependencyManager.Container;
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", null);
             await _server.StopAsync();
             await _server.DisposeAsync();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Pelravel.Common.Models;
@@ -147,6 +148,20 @@ namespace ServicePro.Tests.ViewModels
             var (query, args) = Assert.Single(database.Executed);
             Assert.Equal("UPDATE 'OrderLine' SET 'Quantity' = ?, LastUpdatedDateTime = ? WHERE Id = 7", query);
             Assert.Equal(new object[] { 5, 42L }, args);
+        }
+
+        [Fact]
+        public async Task AnEntryWithNoLaterOneIsSavedOnceTheFilterWindowEnds()
+        {
+            var handler = new Handler(new Database());
+
+            // The window's wait may end a little early by the wall clock; each entry is saved all the same.
+            var entries = Enumerable.Range(0, 40).Select(async i =>
+            {
+                await Task.Delay(i);
+                return (await handler.ShouldPerformValueSave(1, 2, Quantity(i + 1))).Item1;
+            });
+            Assert.DoesNotContain(true, await Task.WhenAll(entries));
         }
 
         [Fact]

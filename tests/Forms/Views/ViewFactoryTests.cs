@@ -76,6 +76,8 @@ namespace ServicePro.Tests.Forms.Views
             var page = ViewFactory.CreatePage(viewModel);
 
             Assert.Same(viewModel, page.BindingContext);
+            // Released as the app releases a closed page's: a sync page stops listening to the sync.
+            (viewModel as IDisposable)?.Dispose();
         }
 
         /// <summary>A page info the view model is opened with (an empty one), else nothing or the default.</summary>
