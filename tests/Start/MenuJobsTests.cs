@@ -26,7 +26,7 @@ namespace ServicePro.Tests.Start
         }
 
         [Fact]
-        public void MyOrdersListsTheTechniciansOpenOrdersAndOpensOne()
+        public void MyOrdersListsTheTechniciansOpenOrdersAndOpensOneAndMyAppointmentsListsTheirs()
         {
             var phone = SignIn();
             Menu(phone, "My Orders");
@@ -36,6 +36,9 @@ namespace ServicePro.Tests.Start
 
             DoAndWaitFor(phone, "tap Freezer alarm", "Check alarm");
             Assert.Contains("Order Number 1002", phone.Render());
+
+            Menu(phone, "My Appointments");
+            DoAndWaitFor(phone, "tap My Appointments", "Order Number: 1001, Appointment: A-1");
         }
 
         [Fact]
