@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.App;
+using Forms.Controls;
 using Pelravel.CustomForms;
 using SignaturePad.Forms;
 using Xamarin.Forms;
@@ -377,6 +378,11 @@ namespace Launcher
                     case CanvasView canvas:
                         Canvas = canvas;
                         Line("(signature canvas: draw x1,y1 x2,y2 …)");
+                        return;
+                    case CustomMap map:
+                        Line($"(map: {map.MapType})");
+                        foreach (var pin in map.MapPins ?? Enumerable.Empty<CustomPin>())
+                            Line($"(pin: {pin.Label} - {pin.Address})");
                         return;
                     case ListView listView:
                         ListView(listView, inactive);

@@ -156,6 +156,8 @@ namespace Xamarin.Forms.Platform.Android
             var left = appeared.Except(onScreen).Reverse().ToList();
             var came = onScreen.Except(appeared).ToList();
             appeared = onScreen;
+            // The window gives its root the screen's size, as Android lays out the activity's content.
+            Root()?.Layout(new Rectangle(0, 0, 360, 640));
             foreach (var page in left)
                 page.SendDisappearing();
             foreach (var page in came)

@@ -23,10 +23,13 @@ namespace ServicePro.Tests.Start
         WebApplication _server;
         Autofac.IContainer _previousContainer;
 
+        /// <summary>The server's seed; null for the one shipped with it.</summary>
+        protected virtual string Seed => null;
+
         public async Task InitializeAsync()
         {
             Directory.CreateDirectory(_folder);
-            _server = await ServerHost.Start(0);
+            _server = await ServerHost.Start(0, Seed);
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", ServerHost.Url(_server));
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);

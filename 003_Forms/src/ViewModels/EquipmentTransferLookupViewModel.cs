@@ -123,9 +123,9 @@ namespace Forms.ViewModels
                 ShowActivityIndicator = false;
             });
 
-            // Base appearing logic runs only after the first load; before that, LoadData has not
-            // yet built the sections.
-            return Initialized ? base.OnViewAppearing() : Task.CompletedTask;
+            // Base appearing logic (the first load, which builds the sections) runs only once, so
+            // a later appearing keeps the form and the search results.
+            return !Initialized ? base.OnViewAppearing() : Task.CompletedTask;
         }
 
         public override Task OnViewDisappearing()

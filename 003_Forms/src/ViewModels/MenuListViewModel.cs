@@ -281,13 +281,9 @@ namespace Forms.ViewModels
                         CreateCell(ImagesHelper.Instance.SyncTab, title, () => new SyncFailureListViewModel());
                 }
 
-                // This is checked again because a freshly created cell is never in the list yet. A
-                // cell whose add is still queued can also be missed here and added a second time
-                // if this runs twice before the dispatch.
-                if (!Contents.Contains(_syncErrorsCell))
-                {
-                    Device.BeginInvokeOnMainThread(() => { Contents.Add(_syncErrorsCell); });
-                }
+                // This is checked on the main thread, after any pending add or remove has run, so
+                // the cell is added once and a queued removal doesn't leave it out.
+                Device.BeginInvokeOnMainThread(() => { if (!Contents.Contains(_syncErrorsCell)) Contents.Add(_syncErrorsCell); });
             }
         }
 

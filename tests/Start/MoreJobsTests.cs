@@ -1,0 +1,68 @@
+using System;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.Models.Generated;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
+using Xunit;
+using ServerHost = Server.ServerHost;
+using Task = System.Threading.Tasks.Task;
+
+namespace ServicePro.Tests.Start
+{
+    /// <summary>A company that opens on the dashboard and shows the technician's map.</summary>
+    public class MoreJobsTests : PhoneTests
+    {
+        protected override string Seed
+        {
+            get
+            {
+                var seed = JsonNode.Parse(ServerHost.DefaultSeed());
+                var sets = seed["Sets"];
+                var options = sets["Options"].AsArray();
+                options.Add(new JsonObject { ["Id"] = 91, ["OptionNumber"] = "MainPageSlotConfiguration", ["Value"] = "4" });
+                options.Add(new JsonObject { ["Id"] = 92, ["OptionNumber"] = "MobileMapEnabled", ["Value"] = "true" });
+                options.Add(new JsonObject { ["Id"] = 93, ["OptionNumber"] = "MobileAllowEquipmentTransfer", ["Value"] = "true" });
+                sets["Settings"][0]["MobileRepairItemsEnabled"] = true;
+                foreach (var order in sets["Order"].AsArray())
+                {
+                    order["Latitude"] = 39.78;
+                    order["Longitude"] = -89.65;
+                }
+                return seed.ToJsonString();
+            }
+        }
+
+        static Launcher.Phone Start()
+        {
+            var phone = new Launcher.Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("Today's Appointments", TimeSpan.FromSeconds(60)), phone.Render());
+            return phone;
+        }
+
+        /// <summary>A numeric slot configuration opens the dashboard: today's count and the current appointment.</summary>
+        [Fact]
+        public void ANumericSlotConfigurationOpensTheDashboard()
+        {
+            var phone = Start();
+            var screen = phone.Render();
+            Assert.Contains("Current Appointment", screen);
+            Assert.Contains(":A-1", screen);
+            Assert.DoesNotContain("My Appointments", screen);
+        }
+
+        /// <summary>My Map pins the technician's appointments of today and tomorrow at their orders.</summary>
+        [Fact]
+        public async Task MyMapPinsTheTechniciansAppointments()
+        {
+            var phone = Start();
+            // The technician allowed the app their location when the phone asked.
+            await CrossPermissions.Current.RequestPermissionsAsync(Permission.Location);
+            DoAndWaitFor(phone, "tap menu", "My Map");
+            DoAndWaitFor(phone, "tap My Map", "(pin: 1001 - Rooftop unit not cooling)");
+            Assert.Contains("(pin: 1003 - Quarterly maintenance)", phone.Render());
+        }
+    }
+}
