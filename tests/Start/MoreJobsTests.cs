@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Common.Database;
+using Common.Models;
 using Common.Models.Generated;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
@@ -11,8 +13,38 @@ using Task = System.Threading.Tasks.Task;
 
 namespace ServicePro.Tests.Start
 {
-    /// <summary>A company that opens on the dashboard and shows the technician's map.</summary>
     public class MoreJobsTests : PhoneTests
+    {
+        /// <summary>
+        /// An edit the server refuses (the order is not on it) leaves a sync error: the menu gains
+        /// its entry, the failure list shows it, and clearing the log empties both.
+        /// </summary>
+        [Fact]
+        public async Task ARefusedChangeShowsUnderSyncErrorsUntilTheLogIsCleared()
+        {
+            var phone = SignIn();
+            await DM.CDB.SaveLocalChangeAsync(new LocalChange(999, nameof(Order), nameof(Order.Description), null, "No such order")
+            {
+                ValueType = EntityHelpers.GetValueType(nameof(Order), nameof(Order.Description)),
+            });
+
+            DoAndWaitFor(phone, "tap menu", "Tap To Sync");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+            Assert.Contains("Sync  Errors - 1", phone.Render());
+            while (phone.Render().Contains("There was a problem syncing some of the Order data."))
+                phone.Do("tap Ok");
+            DoAndWaitFor(phone, "tap Sync  Errors", "Order 999 was not found.");
+            DoAndWaitFor(phone, "tap Clear", "Are you sure");
+            phone.Do("tap Yes");
+
+            Assert.Equal(0, await DM.CDB.ExecuteScalarAsync<int>("SELECT COUNT(*) FROM SyncError"));
+            DoAndWaitFor(phone, "tap menu", "Log Out");
+            Assert.DoesNotContain("Sync  Errors", phone.Render());
+        }
+    }
+
+    /// <summary>A company that opens on the dashboard and shows the technician's map.</summary>
+    public class ConfiguredCompanyJobsTests : PhoneTests
     {
         protected override string Seed
         {
