@@ -133,8 +133,9 @@ namespace ViewModels
 				lastUpdatedTime = DateTime.UtcNow;
 			}
 
-			// Waits for the filter window so that rapid edits can be compared against it.
-			await Task.Delay(FilterInMilliseconds);
+			// Waits for the filter window so that rapid edits can be compared against it; the timer
+			// counts whole milliseconds, so one more keeps it from ending before the clock's window.
+			await Task.Delay(FilterInMilliseconds + 1);
 
 			lock (this)
 			{

@@ -466,7 +466,7 @@ namespace Launcher
                     for (var group = 0; group < cells.Count; group++)
                     {
                         var groupCells = cells.GetGroup(group);
-                        Cell(groupCells.HeaderContent, null, true);
+                        Cell(groupCells.HeaderContent, null, inactive);
                         for (var row = 0; row < groupCells.Count; row++)
                         {
                             var cell = groupCells[row];

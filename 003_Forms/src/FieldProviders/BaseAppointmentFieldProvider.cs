@@ -491,7 +491,7 @@ namespace Forms.FieldProviders
 
         private Task DisplayWrapUp(AppointmentStatus oldValue, AppointmentStatus newValue)
         {
-            return FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage<AppointmentWrapUpViewModel>(new AppointmentWrapUpViewModel(oldValue, newValue)), false, false);
+            return FormsNavigator.Instance.PushPageAsync(ViewFactory.CreatePage<AppointmentWrapUpViewModel>(new AppointmentWrapUpViewModel(oldValue, newValue)), false, false, true);
         }
         #endregion
         #endregion
