@@ -133,9 +133,8 @@ namespace ViewModels
 				lastUpdatedTime = DateTime.UtcNow;
 			}
 
-			// Waits for the filter window so that rapid edits can be compared against it; the timer
-			// counts whole milliseconds, so one more keeps it from ending before the clock's window.
-			await Task.Delay(FilterInMilliseconds + 1);
+			// Waits for the filter window so that rapid edits can be compared against it.
+			await Task.Delay(FilterInMilliseconds);
 
 			lock (this)
 			{
