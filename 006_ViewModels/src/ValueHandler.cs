@@ -133,8 +133,13 @@ namespace ViewModels
 				lastUpdatedTime = DateTime.UtcNow;
 			}
 
-			// Waits for the filter window so that rapid edits can be compared against it.
+			// Waits for the filter window so that rapid edits can be compared against it. The
+			// delay's timer runs on another clock than DateTime.UtcNow and can end a few
+			// milliseconds short of the window on it, so the wait goes on until the window has
+			// passed on the clock the check below reads.
 			await Task.Delay(FilterInMilliseconds);
+			while (DateTime.UtcNow < lastUpdatedTime.AddMilliseconds(FilterInMilliseconds))
+				await Task.Delay(1);
 
 			lock (this)
 			{

@@ -66,6 +66,7 @@ namespace Forms.ViewModels
             if (segment != null)
             {
                 segment.OrderSegmentStatus = await DM.CDB.GetByIdAsync<OrderSegmentStatus>(segment.OrderSegmentStatusId);
+                Line.OrderSegment = segment;
             }
             var editable = segment?.CanEditAndAddOrderLines() ?? false;
             var baseEditRight = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit);

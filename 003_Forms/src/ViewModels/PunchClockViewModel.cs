@@ -229,7 +229,7 @@ namespace Forms.ViewModels
 			_endTimeCell.ValueChanged += StopTimeChangedAction;
 
             var craftLaborStatusRepairOpSegmentCell = _visibilitySettings.Where(x => x.EntityType == "OrderLine" && x.FieldName == "RepairItemId").FirstOrDefault();
-            if (PermissionManager.Instance.HasRight<RepairItem>(RightAction.Add) && craftLaborStatusRepairOpSegmentCell.GetShowOnMobile(true))
+            if (PermissionManager.Instance.HasRight<RepairItem>(RightAction.View, RightState.InProgress | RightState.New | RightState.Any) && craftLaborStatusRepairOpSegmentCell.GetShowOnMobile(true))
             {
                 _repairItemCell = pcProperties.FirstOrDefault(x => x.PropertyName == "RepairItemId");
                 _repairItemCell.ValueChanged += OrderLineChangedAction;

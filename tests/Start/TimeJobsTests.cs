@@ -1,0 +1,109 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.WebService;
+using Launcher;
+using Xunit;
+using Models = Common.Models.Generated;
+
+namespace ServicePro.Tests.Start
+{
+    /// <summary>The technician's time on an appointment: labour, punch clocks and the order's tasks.</summary>
+    public class TimeJobsTests : PhoneTests
+    {
+        static void Type(Phone phone, string field, DateTime time) => phone.Do($"type {field} {time.ToString(CultureInfo.CurrentCulture)}");
+
+        /// <summary>Waits, as a user does, until what was entered has been saved (the app saves off the main thread).</summary>
+        static async Task Until(Phone phone, Func<Task<bool>> saved)
+        {
+            for (var tries = 0; tries < 60; tries++, await Task.Delay(500))
+                if (await saved())
+                    return;
+            Assert.Fail(phone.Render());
+        }
+
+        static async Task<Models.ActualTime> NewLabour() => (await DM.CDB.Table<Models.ActualTime>().ToListAsync()).Single(x => x.Id < 0);
+
+        /// <summary>
+        /// Labour added on the appointment's Labor tab: an end before the start is refused with the
+        /// app's message; the entry is listed with its type, kept in the company database and sent
+        /// up on the next sync.
+        /// </summary>
+        [Fact]
+        public async Task LabourIsAddedListedStoredAndSynced()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Labor", "13:00-14:30");
+            DoAndWaitFor(phone, "tap Add", "End Time");
+
+            var start = DateTime.Today.AddHours(9);
+            Type(phone, "Start Time", start);
+            await Until(phone, async () => (await NewLabour()).StartDateTime == start.ToUniversalTime());
+            Type(phone, "End Time", start.AddHours(-1));
+            Assert.True(phone.WaitFor("End time cannot be earlier than start time!", TimeSpan.FromSeconds(30)), phone.Render());
+            phone.Do("tap Ok");
+            // The refused end goes back to the start.
+            await Until(phone, async () => (await NewLabour()).EndDateTime == start.ToUniversalTime());
+            phone.Do("type Labor  Type Overtime");
+            await Until(phone, async () => (await NewLabour()).LaborTypeId == 2);
+            Type(phone, "End Time", start.AddHours(1.5));
+            await Until(phone, async () => (await NewLabour()).TotalHours == 1.5);
+
+            DoAndWaitFor(phone, "back", "09:00-10:30 - 1h 30m Overtime");
+            var stored = await NewLabour();
+            Assert.Equal((5, 2, 1.5, start.AddHours(1.5).ToUniversalTime()), (stored.ServiceTechId, stored.LaborTypeId, stored.TotalHours, stored.EndDateTime));
+
+            phone.Do("tap menu");
+            phone.Do("tap Tap To Sync");
+            await Until(phone, async () => (await RENTADEXService.Instance.GetAllFilteredFromServer<Models.ActualTime>("ServiceTechId eq 5 and LaborTypeId eq 2"))
+                .Any(x => x.TotalHours == 1.5 && x.StartDateTime == start.ToUniversalTime()));
+        }
+
+        /// <summary>
+        /// A punch clock added on the appointment's tab is punched in and out: the clock stops,
+        /// its technician's labour is made, and the Punch Clocks menu entry lists it.
+        /// </summary>
+        [Fact]
+        public async Task APunchClockIsPunchedInAndOut()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Punch Clocks", "Search");
+            DoAndWaitFor(phone, "tap Add", "Start Timer");
+            DoAndWaitFor(phone, "tap Start Timer", "Stop Timer");
+            // The started time's cell sends its change on its own; a server without the device's
+            // punch clocks refuses it, and the app says so.
+            for (var warnings = 0; warnings < 3 && phone.WaitFor("problem syncing", TimeSpan.FromSeconds(10)); warnings++)
+                phone.Do("tap Ok");
+            DoAndWaitFor(phone, "tap Stop Timer", "Elapsed Time 00h");
+
+            var clock = (await DM.CDB.Table<Common.Models.PunchClock>().ToListAsync()).Single();
+            Assert.True(clock.TimerStopped && !clock.TimerRunning && clock.EndedTime >= clock.StartedTime, phone.Render());
+            Assert.Contains(await DM.CDB.Table<Models.ActualTime>().ToListAsync(), x => x.Id < 0 && x.ServiceTechId == 5);
+
+            phone.Do("back");
+            phone.Do("tap menu");
+            DoAndWaitFor(phone, "tap Punch Clocks", "Order Number: 1001");
+        }
+
+        /// <summary>
+        /// A task of the order's segment opens from the Tasks tab, shows its status, and the
+        /// technician's note on it is stored on its order line.
+        /// </summary>
+        [Fact]
+        public async Task ATaskLineIsOpenedAndItsNoteStored()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Quarterly maintenance", "Order Info");
+            DoAndWaitFor(phone, "tap Tasks", "1 x Quarterly maintenance");
+            DoAndWaitFor(phone, "tap 1 x Quarterly maintenance", "MAINT - Maintenance");
+            Assert.Contains("Order Line Status", phone.Render());
+
+            phone.Do("type Notes Filters swapped");
+            await Until(phone, async () => (await DM.CDB.GetByIdAsync<Models.OrderLine>(4)).Notes == "Filters swapped");
+        }
+    }
+}
