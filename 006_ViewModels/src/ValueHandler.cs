@@ -143,11 +143,12 @@ namespace ViewModels
 
 			lock (this)
 			{
-				// The save is skipped only when the cell has since recorded a later entry than this
-				// one; the clock is not compared with the wait, which may end a little early.
+				// Example: with a 500 ms filter, the result is true when lastUpdatedTime is later
+				// than now minus 500 ms.
+				var currentTime = DateTime.UtcNow.AddMilliseconds(-FilterInMilliseconds);
 				return new Tuple<bool, DateTime>
 				(
-					propertyInfo.LastUpdated > lastUpdatedTime,
+					lastUpdatedTime > currentTime,
 					lastUpdatedTime
 				);
 			}
