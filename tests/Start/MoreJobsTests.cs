@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Common.Database;
 using Common.Models;
 using Common.Models.Generated;
+using Common.WebService;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Xunit;
@@ -95,6 +96,33 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap menu", "My Map");
             DoAndWaitFor(phone, "tap My Map", "(pin: 1001 - Rooftop unit not cooling)");
             Assert.Contains("(pin: 1003 - Quarterly maintenance)", phone.Render());
+        }
+
+        /// <summary>
+        /// From an order's Repair Items, Add searches the server by serial for equipment at other sites;
+        /// transferring the one found moves it to the order's site on the server and in the company database.
+        /// </summary>
+        [Fact]
+        public async Task EquipmentFoundBySerialIsTransferredToTheOrdersSite()
+        {
+            var phone = Start();
+            DoAndWaitFor(phone, "tap menu", "My Appointments");
+            DoAndWaitFor(phone, "tap My Appointments", "Freezer alarm");
+            DoAndWaitFor(phone, "tap Freezer alarm", "tab Repair Items");
+            DoAndWaitFor(phone, "tap Repair Items", "toolbar: Add");
+            DoAndWaitFor(phone, "tap Add", "Equipment Search");
+            phone.Do("type Serial SN");
+            DoAndWaitFor(phone, "tap Equipment Search", "SN-1001");
+            DoAndWaitFor(phone, "tap Transfer", "S1 (Acme Main Store). Would you like to transfer this equipment to: S2 (Acme Warehouse)?");
+            DoAndWaitFor(phone, "tap Yes", "The Equipment Transfer was completed successfully");
+            phone.Do("tap Ok");
+
+            for (var i = 0; i < 60 && (await DM.CDB.GetByIdAsync<Equipment>(1))?.SiteId != 2; i++)
+            {
+                await Task.Delay(500);
+            }
+            Assert.Equal(2, (await DM.CDB.GetByIdAsync<Equipment>(1)).SiteId);
+            Assert.Equal(2, (await RENTADEXService.Instance.GetEquipmentRecordById(1)).SiteId);
         }
     }
 }
