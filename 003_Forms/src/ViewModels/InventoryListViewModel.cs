@@ -40,7 +40,7 @@ namespace Forms.ViewModels
         /// </summary>
         protected virtual string SelectColumns =>
             "i.Id AS Id, i.Id AS InventoryId, i.InventoryNumber, i.Description, i.ProductCategoryId, i.SubProductCategoryId, " +
-            "i.SortOrder, IFNULL(i.Obsolete, 0) AS Obsolete, i.DefaultChecklistInspectionId";
+            "IFNULL(i.Obsolete, 0) AS Obsolete, i.DefaultChecklistInspectionId";
 
         protected virtual string FromClause => "FROM Inventory AS i WHERE i.IsDeleted = 0 ";
 

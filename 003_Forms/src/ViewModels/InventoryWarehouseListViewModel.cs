@@ -17,7 +17,7 @@ namespace Forms.ViewModels
 
         protected override string SelectColumns =>
             "iw.Id AS Id, iw.Id AS InventoryWarehouseId, i.Id AS InventoryId, i.InventoryNumber, i.Description, i.ProductCategoryId, " +
-            "i.SubProductCategoryId, i.SortOrder, IFNULL(i.Obsolete, 0) AS Obsolete, i.DefaultChecklistInspectionId, " +
+            "i.SubProductCategoryId, IFNULL(i.Obsolete, 0) AS Obsolete, i.DefaultChecklistInspectionId, " +
             "iw.WarehouseId, w.WarehouseName, IFNULL(iw.QuantityOnHand, 0) AS QuantityOnHand, IFNULL(iw.NetAvailable, 0) AS NetAvailable";
 
         protected override string FromClause =>
