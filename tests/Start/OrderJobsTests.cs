@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Common.Database;
 using Xunit;
@@ -83,6 +84,24 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Call", "555-0101");
             phone.Do("tap 1");
             Assert.Equal("555-0101", Xamarin.Essentials.PhoneDialer.LastDialed);
+        }
+
+        /// <summary>
+        /// The order's equipment, opened from the Repair Items tab, takes a reading of its meter.
+        /// </summary>
+        [Fact]
+        public async Task RepairItemsTabReadsTheEquipmentsMeter()
+        {
+            var phone = OpenAppointment();
+            DoAndWaitFor(phone, "tap Repair Items", "CMP-3T Rooftop unit 1 EQ-1");
+            DoAndWaitFor(phone, "tap Rooftop unit 1", "Compressor hours (M-1)");
+            Assert.Contains("Equipment Number: [EQ-1]", phone.Render());
+            phone.Do("type Enter Reading 1250");
+            var meterButton = Regex.Matches(phone.Render(), @"\[(\d+)\] \(check\.png\)$", RegexOptions.Multiline).Last().Groups[1].Value;
+            DoAndWaitFor(phone, "tap " + meterButton, "Last Reading: 1250");
+
+            var reading = Assert.Single(await DM.CDB.Table<Models.EquipmentMeterReading>().ToListAsync());
+            Assert.Equal((1, 1250.0), (reading.MeterId, reading.Reading));
         }
     }
 }

@@ -151,8 +151,16 @@ namespace Common.Database
             return segments;
         }
 
-        public Task<List<RepairItem>> GetRepairItems(int orderId)
-            => QueryAsync<RepairItem>($"SELECT * FROM {nameof(RepairItem)} WHERE {nameof(RepairItem.OrderId)} = ? AND {nameof(RepairItem.IsDeleted)} = 0", orderId);
+        /// <summary>
+        /// The order's repair items, each with its equipment.
+        /// </summary>
+        public async Task<List<RepairItem>> GetRepairItems(int orderId)
+        {
+            var repairItems = await QueryAsync<RepairItem>($"SELECT * FROM {nameof(RepairItem)} WHERE {nameof(RepairItem.OrderId)} = ? AND {nameof(RepairItem.IsDeleted)} = 0", orderId);
+            foreach (var repairItem in repairItems)
+                repairItem.Equipment = await FindAsync<Equipment>(repairItem.EquipmentId);
+            return repairItems;
+        }
 
         /// <summary>
         /// The revenue code of the first revenue rate set for the resource, else for its category,

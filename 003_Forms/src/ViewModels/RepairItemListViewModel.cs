@@ -39,7 +39,7 @@ namespace Forms.ViewModels
 
         protected override async Task LoadDataAction()
         {
-            var repairItems = await DM.CDB.QueryAsync<RepairItem>("SELECT * FROM RepairItem WHERE OrderId = ? AND IsDeleted = 0", _orderId);
+            var repairItems = await DM.CDB.GetRepairItems(_orderId);
             var tmpList = CreateSectionCollection().ToList();
             var section = await GetRepairItemCellsAsync(repairItems);
             if (section != null)

@@ -17,7 +17,7 @@ namespace Forms.Views
                 };
             // The switch follows the view model's IsEnabled, so a read-only question cannot be
             // toggled.
-            Switcher.SetBinding(IsEnabledProperty, "IsEnabled");
+            Switcher.SetBinding(VisualElement.IsEnabledProperty, "IsEnabled");
             // ValueAsBool supplies the toggle state.
             Switcher.SetBinding(Switch.IsToggledProperty, "ValueAsBool");
             AddChild(Switcher);

@@ -39,7 +39,7 @@ namespace Forms.Views
             };
 
             EntryItem.SetBinding(Entry.TextProperty, "Value", BindingMode.TwoWay, new NullableNumberToStringConverter<double>());
-            EntryItem.SetBinding(IsEnabledProperty, "IsEnabled");
+            EntryItem.SetBinding(VisualElement.IsEnabledProperty, "IsEnabled");
 
             EntryItem.TextChanged += EntryItem_TextChanged;
             AddChild(EntryItem);

@@ -24,7 +24,7 @@ namespace Forms.Views
 			}
 
 			EditorItem.SetBinding(Editor.TextProperty, "Value");
-			EditorItem.SetBinding(IsEnabledProperty, "IsEditable");
+			EditorItem.SetBinding(VisualElement.IsEnabledProperty, "IsEditable");
 
 			this.AddChild(this.EditorItem);
 		}

@@ -36,7 +36,7 @@ namespace Forms.Views
             //Bind to the ViewModel
             EntityPicker.SetBinding(Picker.ItemsSourceProperty, "GenericItems", BindingMode.OneWay);
             EntityPicker.SetBinding(Picker.SelectedIndexProperty, "SelectedIndex", BindingMode.TwoWay);
-            EntityPicker.SetBinding(IsEnabledProperty, "IsEnabled");
+            EntityPicker.SetBinding(VisualElement.IsEnabledProperty, "IsEnabled");
 
             // On iOS the selection is committed only when the picker is dismissed. This stops
             // every wheel position from being written to SelectedIndex through the two-way
@@ -100,7 +100,7 @@ namespace Forms.Views
             {
                 EntityPicker.RemoveBinding(Picker.ItemsSourceProperty);
                 EntityPicker.RemoveBinding(Picker.SelectedIndexProperty);
-                EntityPicker.RemoveBinding(IsEnabledProperty);
+                EntityPicker.RemoveBinding(VisualElement.IsEnabledProperty);
             }
 
             base.OnBindingContextChanged();

@@ -15,7 +15,7 @@ namespace Forms.Views
 		{
 			EntryItem = new PelravelEntry();
 
-			EntryItem.SetBinding(IsEnabledProperty, "IsEnabled");
+			EntryItem.SetBinding(VisualElement.IsEnabledProperty, "IsEnabled");
 			EntryItem.SetBinding(Xamarin.Forms.Entry.TextProperty, "Value", BindingMode.TwoWay);
 			// Focus is bound two-way, so the view model can both read focus and give focus to the
 			// entry.

@@ -18,7 +18,7 @@ namespace Forms.Views
             {
                 HorizontalOptions = LayoutOptions.End
             };
-            Switcher.SetBinding(IsEnabledProperty,
+            Switcher.SetBinding(VisualElement.IsEnabledProperty,
                                 "IsEnabled");
             Switcher.SetBinding(Switch.IsToggledProperty,
                                  "Value");

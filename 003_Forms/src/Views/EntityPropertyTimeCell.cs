@@ -27,7 +27,7 @@ namespace Forms.Views
                 TimePicker.HeightRequest = 35;
             }
 
-            TimePicker.SetBinding(IsEnabledProperty,
+            TimePicker.SetBinding(VisualElement.IsEnabledProperty,
                                   "IsEnabled");
             TimePicker.SetBinding(PelravelDateTimePicker.DateTimeProperty,
                                   "Value");

@@ -16,7 +16,7 @@ namespace Forms.Views
         {
             TimePicker = new PelravelTimePicker(LLR.Instance);
 
-            TimePicker.SetBinding(IsEnabledProperty,
+            TimePicker.SetBinding(VisualElement.IsEnabledProperty,
                                   "IsEnabled");
             TimePicker.SetBinding(PelravelTimePicker.TimeSpanProperty,
                                   "Value");

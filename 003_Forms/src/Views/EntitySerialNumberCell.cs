@@ -44,7 +44,7 @@ namespace Forms.Views
 
             ScanButton = new PelravelButton {Text = LLR.Instance.MobileScan, VerticalOptions = LayoutOptions.Center};
 
-            EntryItem.SetBinding(IsEnabledProperty, "IsEnabled");
+            EntryItem.SetBinding(VisualElement.IsEnabledProperty, "IsEnabled");
             // Two-way, so typing and scanning both go through SerialNumberString on the view
             // model.
             EntryItem.SetBinding(Entry.TextProperty, "SerialNumberString", BindingMode.TwoWay);
@@ -54,7 +54,7 @@ namespace Forms.Views
 
             CellButton.SetBinding(Button.CommandProperty, "VerifySerialNumberCommand");
             CellButton.SetBinding(PelravelButton.ImageColorProperty, new Binding("CellButtonEnabled", converter: _disabledColorConverter));
-            CellButton.SetBinding(IsEnabledProperty, "CellButtonEnabled");
+            CellButton.SetBinding(VisualElement.IsEnabledProperty, "CellButtonEnabled");
             CellButton.SetBinding(IsVisibleProperty, "CellButtonVisible");
 
             // The entry takes the remaining width, and the verify and scan buttons in the Auto

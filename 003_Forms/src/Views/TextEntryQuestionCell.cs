@@ -15,7 +15,7 @@ namespace Forms.Views
         {
             _Entry = new PelravelEntry ();
 
-            _Entry.SetBinding (IsEnabledProperty, "IsEnabled");
+            _Entry.SetBinding (VisualElement.IsEnabledProperty, "IsEnabled");
             _Entry.SetBinding (Entry.TextProperty, "Value", BindingMode.TwoWay);
             _Entry.SetBinding (PelravelEntry.CaseSensitivityProperty, "TextCaseSensitivity");
             _Entry.SetBinding (Entry.PlaceholderProperty, "PlaceHolderText");

@@ -21,7 +21,7 @@ namespace Forms.Views
             }
 
             TimePicker.SetBinding (PelravelDateTimePicker.DateTimeProperty, "ValueAsNullableTime");
-            TimePicker.SetBinding (IsEnabledProperty, "IsEnabled");
+            TimePicker.SetBinding (VisualElement.IsEnabledProperty, "IsEnabled");
 
             AddChild (TimePicker);
         }
