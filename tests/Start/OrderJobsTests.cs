@@ -59,8 +59,8 @@ namespace ServicePro.Tests.Start
         public async Task InspectionsTabAnswersAQuestion()
         {
             var phone = OpenAppointment();
-            DoAndWaitFor(phone, "tap Inspections", "Segment: 1");
-            DoAndWaitFor(phone, "tap Segment: 1", "Begin");
+            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
+            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
             DoAndWaitFor(phone, "tap Begin", "Filter condition");
             phone.Do("type Notes Belt worn");
             DoAndWaitFor(phone, "tap 5", "FAIL");
