@@ -98,7 +98,7 @@ namespace ServicePro.Tests.Start
             Assert.Contains("Equipment Number: [EQ-1]", phone.Render());
             phone.Do("type Enter Reading 1250");
             var meterButton = Regex.Matches(phone.Render(), @"\[(\d+)\] \(check\.png\)$", RegexOptions.Multiline).Last().Groups[1].Value;
-            DoAndWaitFor(phone, "tap " + meterButton, "Last Reading: 1250");
+            DoAndWaitFor(phone, "tap " + meterButton, "Type: Run hours, Last Reading: 1250");
 
             var reading = Assert.Single(await DM.CDB.Table<Models.EquipmentMeterReading>().ToListAsync());
             Assert.Equal((1, 1250.0), (reading.MeterId, reading.Reading));
