@@ -133,17 +133,17 @@ namespace ViewModels
 				lastUpdatedTime = DateTime.UtcNow;
 			}
 
-			// Waits for the filter window so that rapid edits can be compared against it.
-			await Task.Delay(FilterInMilliseconds);
+			// Waits for the filter window so that rapid edits can be compared against it; the timer
+			// counts whole milliseconds, so one more keeps it from ending before the clock's window.
+			await Task.Delay(FilterInMilliseconds + 1);
 
 			lock (this)
 			{
-				// Example: with a 500 ms filter, the result is true when lastUpdatedTime is later
-				// than now minus 500 ms.
-				var currentTime = DateTime.UtcNow.AddMilliseconds(-FilterInMilliseconds);
+				// The save is skipped only when the cell has since recorded a later entry than this
+				// one; the clock is not compared with the wait, which may end a little early.
 				return new Tuple<bool, DateTime>
 				(
-					lastUpdatedTime > currentTime,
+					propertyInfo.LastUpdated > lastUpdatedTime,
 					lastUpdatedTime
 				);
 			}

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.App;
+using Forms.Controls;
 using Pelravel.CustomForms;
 using SignaturePad.Forms;
 using Xamarin.Forms;
@@ -378,6 +379,11 @@ namespace Launcher
                         Canvas = canvas;
                         Line("(signature canvas: draw x1,y1 x2,y2 …)");
                         return;
+                    case CustomMap map:
+                        Line($"(map: {map.MapType})");
+                        foreach (var pin in map.MapPins ?? Enumerable.Empty<CustomPin>())
+                            Line($"(pin: {pin.Label} - {pin.Address})");
+                        return;
                     case ListView listView:
                         ListView(listView, inactive);
                         return;
@@ -466,7 +472,7 @@ namespace Launcher
                     for (var group = 0; group < cells.Count; group++)
                     {
                         var groupCells = cells.GetGroup(group);
-                        Cell(groupCells.HeaderContent, null, true);
+                        Cell(groupCells.HeaderContent, null, inactive);
                         for (var row = 0; row < groupCells.Count; row++)
                         {
                             var cell = groupCells[row];

@@ -156,6 +156,8 @@ namespace Xamarin.Forms.Platform.Android
             var left = appeared.Except(onScreen).Reverse().ToList();
             var came = onScreen.Except(appeared).ToList();
             appeared = onScreen;
+            // The window gives its root the screen's size, as Android lays out the activity's content.
+            Root()?.Layout(new Rectangle(0, 0, 360, 640));
             foreach (var page in left)
                 page.SendDisappearing();
             foreach (var page in came)
@@ -222,8 +224,9 @@ namespace Xamarin.Forms.Platform.Android
                     url = new Uri(new Uri(url), response.Headers.Location).AbsoluteUri;
                     continue;
                 }
-                page.Address = url;
                 var result = response?.IsSuccessStatusCode == true ? WebNavigationResult.Success : WebNavigationResult.Failure;
+                // As a phone's web view, a page that fails shows the browser's error in its place.
+                page.Address = result == WebNavigationResult.Success ? url : $"{url}: the page could not be loaded";
                 view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
                 return;
             }

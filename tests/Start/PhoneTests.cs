@@ -23,10 +23,13 @@ namespace ServicePro.Tests.Start
         WebApplication _server;
         Autofac.IContainer _previousContainer;
 
+        /// <summary>The server's seed; null for the one shipped with it.</summary>
+        protected virtual string Seed => null;
+
         public async Task InitializeAsync()
         {
             Directory.CreateDirectory(_folder);
-            _server = await ServerHost.Start(0);
+            _server = await ServerHost.Start(0, Seed);
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", ServerHost.Url(_server));
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);
@@ -38,7 +41,9 @@ namespace ServicePro.Tests.Start
         public async Task DisposeAsync()
         {
             DM.Instance.CloseCompanyConnection();
-            DependencyManager.Container = _previousContainer;
+            // The app's container stays when there was none before: pages the app let go still
+            // resolve their services as the finalizer thread releases them.
+            DependencyManager.Container = _previousContainer ?? DependencyManager.Container;
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", null);
             await _server.StopAsync();
             await _server.DisposeAsync();
