@@ -63,7 +63,8 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
             DoAndWaitFor(phone, "tap Begin", "Filter condition");
             phone.Do("type Notes Belt worn");
-            DoAndWaitFor(phone, "tap 5", "FAIL");
+            var picker = Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value;
+            DoAndWaitFor(phone, "tap " + picker, "FAIL");
             DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
             phone.Do("back");
             Assert.True(phone.WaitFor("Continue", TimeSpan.FromSeconds(30)), phone.Render());
