@@ -23,6 +23,14 @@ namespace ServicePro.Tests.Start
         WebApplication _server;
         Autofac.IContainer _previousContainer;
 
+        /// <summary>
+        /// Loads the app's assemblies before any test starts Forms: DependencyService looks for
+        /// [assembly: Dependency] registrations once, in the assemblies loaded then, as a phone
+        /// has all of the app's loaded when it starts.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void LoadAppAssemblies() => System.Reflection.Assembly.Load("ServicePro.FieldProviders");
+
         /// <summary>The server's seed; null for the one shipped with it.</summary>
         protected virtual string Seed => null;
 
@@ -45,6 +53,11 @@ namespace ServicePro.Tests.Start
             // resolve their services as the finalizer thread releases them.
             DependencyManager.Container = _previousContainer ?? DependencyManager.Container;
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", null);
+            // The next test's app is a new process on a phone: this app's pages no longer hear its syncs.
+            var subscribers = typeof(Common.Sync.SyncEngine).GetField("_subscribers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            foreach (var engine in new Common.Sync.SyncEngine[] { Common.Sync.MainSync.Instance, Common.Sync.SyncDataController.Instance })
+                lock (subscribers.GetValue(engine))
+                    ((System.Collections.IList)subscribers.GetValue(engine)).Clear();
             await _server.StopAsync();
             await _server.DisposeAsync();
         }

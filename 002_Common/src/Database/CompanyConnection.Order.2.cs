@@ -306,7 +306,7 @@ namespace Common.Database
         /// <summary>
         /// The segment tasks of the order's segments, of one segment or one repair item when given.
         /// </summary>
-        public Task<List<OrderSegmentTask>> GetOrderSegmentTasks(int orderId, OrderSegment orderSegment = null, RepairItem repairItem = null)
+        public async Task<List<OrderSegmentTask>> GetOrderSegmentTasks(int orderId, OrderSegment orderSegment = null, RepairItem repairItem = null)
         {
             var args = new List<object> { orderId };
             var filter = string.Empty;
@@ -323,9 +323,16 @@ namespace Common.Database
                 args.Add(repairItem.Id);
             }
 
-            return QueryAsync<OrderSegmentTask>($@"SELECT * FROM {nameof(OrderSegmentTask)} WHERE {nameof(OrderSegmentTask.IsDeleted)} = 0
+            var tasks = await QueryAsync<OrderSegmentTask>($@"SELECT * FROM {nameof(OrderSegmentTask)} WHERE {nameof(OrderSegmentTask.IsDeleted)} = 0
                 AND {nameof(OrderSegmentTask.OrderSegmentId)} IN (SELECT {nameof(OrderSegment.Id)} FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = ? AND {nameof(OrderSegment.IsDeleted)} = 0){filter}
                 ORDER BY {nameof(OrderSegmentTask.TaskSort)}, {nameof(OrderSegmentTask.TaskNumber)}", args.ToArray());
+            // The lists group and sort the tasks by their segment, one instance a segment.
+            var segments = await QueryAsync<OrderSegment>($"SELECT * FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.OrderId)} = ?", orderId);
+            foreach (var task in tasks)
+            {
+                task.OrderSegment = segments.FirstOrDefault(x => x.Id == task.OrderSegmentId);
+            }
+            return tasks;
         }
     }
 }

@@ -142,7 +142,9 @@ namespace Common.Sync
         /// </summary>
         public async Task GetAndSaveOrderHistorySerialized(int siteId, CancellationToken ct)
         {
-            var orders = (await RENTADEXService.Instance.GetAllFilteredFromServer<Order>($"{nameof(Order.SiteId)} eq {siteId}").ConfigureAwait(false)).ToList();
+            // With what an earlier order's history page shows: its appointments, lines and segment tasks.
+            var orders = (await RENTADEXService.Instance.GetAllFilteredFromServer<Order>($"{nameof(Order.SiteId)} eq {siteId}",
+                $"{nameof(Order.Appointment)}/{nameof(Appointment.AppointmentStatus)},{nameof(Order.Appointment)}/{nameof(Appointment.AssignedTech)},{nameof(Order.OrderSegment)}/{nameof(OrderSegment.OrderLine)}/{nameof(OrderLine.OrderLineActualTime)},{nameof(Order.OrderSegment)}/{nameof(OrderSegment.OrderSegmentTask)}").ConfigureAwait(false)).ToList();
             if (ct.IsCancellationRequested)
                 return;
 

@@ -43,6 +43,9 @@ namespace Forms.ViewModels
             EquipmentId = equipmentId;
             _isNew = showSave;
             _showMakeRepairItemButton = showMakeRepairItemButton;
+            // The page places the button's row only if it is asked for when the page is bound,
+            // before the data loads; loading hides it again for an item already on the order.
+            ShowRepairItemButtonView = showMakeRepairItemButton;
             Icon = ImagesHelper.Instance.AssetMenu;
             SearchEnabled = false;
             BarCodeScanEnabled = scanCode && CrossHardwareInfo.Current.HasRearCamera;
