@@ -157,12 +157,12 @@ namespace Forms
         }
 
         /// <summary>
-        /// Forgets the signed-in user: periodic services stop, the tokens and ids are cleared.
+        /// Forgets the signed-in user: the tokens and ids are cleared, periodic services stop.
         /// </summary>
         public async void ClearUserData(IAppSettings appSettings, bool clearLastLoggedIn = true)
         {
-            await StopPeriodicServices();
-
+            // Callers go on without waiting (the sign-in page may sign the user in again), so the
+            // data is cleared at once and the services stopped after.
             appSettings.IdentityToken = string.Empty;
             appSettings.AccessToken = string.Empty;
             appSettings.SessionToken = string.Empty;
@@ -180,6 +180,8 @@ namespace Forms
             CurrentOrderId = 0;
             CurrentAppointmentId = 0;
             LoggedInOffline = false;
+
+            await StopPeriodicServices();
         }
 
         public void ConfirmLogout() => ConfirmLogoutAsync().ConfigureAwait(false);
