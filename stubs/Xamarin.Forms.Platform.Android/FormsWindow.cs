@@ -216,7 +216,8 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     // A page that can't be fetched (no server, a scheme the browser doesn't load) fails to load.
                 }
-                if (page.Loads != load)
+                // A new address stops this load at once, as a phone's web view does when its source is set.
+                if (page.Loads != load || view.Source != source)
                     return;
                 var status = (int?)response?.StatusCode;
                 if (status >= 300 && status < 400 && response.Headers.Location != null)
