@@ -57,7 +57,6 @@ namespace ServicePro.Tests.Start
                 options.Add(new JsonObject { ["Id"] = 91, ["OptionNumber"] = "MainPageSlotConfiguration", ["Value"] = "4" });
                 options.Add(new JsonObject { ["Id"] = 92, ["OptionNumber"] = "MobileMapEnabled", ["Value"] = "true" });
                 options.Add(new JsonObject { ["Id"] = 93, ["OptionNumber"] = "MobileAllowEquipmentTransfer", ["Value"] = "true" });
-                sets["Settings"][0]["MobileRepairItemsEnabled"] = true;
                 foreach (var order in sets["Order"].AsArray())
                 {
                     order["Latitude"] = 39.78;
