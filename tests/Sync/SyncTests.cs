@@ -32,6 +32,17 @@ namespace ServicePro.Tests.Sync
     /// </summary>
     public sealed class SignedInClient : IAsyncLifetime
     {
+        /// <summary>The platform's handler, which the app head registers; here a plain one.</summary>
+        sealed class LoopbackMessageHandler : IPelravelMessageHandler
+        {
+            public HttpMessageHandler GetHandler() => new HttpClientHandler();
+
+            public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) =>
+                new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
+
+            public WebProxy GetProxyInfo() => null;
+        }
+
         public WebApplication Server { get; private set; }
         public string Url { get; private set; }
         public int TechId { get; private set; }
@@ -40,7 +51,7 @@ namespace ServicePro.Tests.Sync
 
         public async Task InitializeAsync()
         {
-            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new ServicePro.Tests.Server.ServerTests.LoopbackMessageHandler()));
+            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new LoopbackMessageHandler()));
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
 
