@@ -63,6 +63,9 @@ namespace ServicePro.Droid
                 builder.RegisterType<ServiceProSupportInformation>().As<ISupportInformation>();
             });
 
+            // The analytics choice the user stored applies from the start.
+            CrossAnalytics.Current.SetEnabled(DependencyManager.GetService<IAppSettings>().UseAnalytics);
+
             var labels = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
             LLR.Instance = labels;
             // The company's settings are read from its database after login; until then, defaults.

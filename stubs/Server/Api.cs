@@ -239,7 +239,14 @@ namespace Server
                     {
                         break;
                     }
-                    return Envelope(_store.Insert(entity, BodyObject(call), call.UserId));
+                    var posted = BodyObject(call);
+                    // An order line belongs to a segment of an order: one without it is refused.
+                    if (entity.Equals("OrderLine", StringComparison.OrdinalIgnoreCase)
+                        && _store.Find("OrderSegment", EntityStore.AsInt(posted["OrderSegmentId"]) ?? 0) == null)
+                    {
+                        throw new ApiException(StatusCodes.Status400BadRequest, "ValidationException", "An order line needs the order segment it belongs to.");
+                    }
+                    return Envelope(_store.Insert(entity, posted, call.UserId));
                 case "PATCH":
                 case "PUT":
                     {

@@ -55,10 +55,9 @@ namespace Common.Models
         {
             get
             {
-                if(_udvs != null)
-                    return JsonConvert.SerializeObject(_udvs);
-                else
-                    return null;
+                // SQLite hands a NULL column to no setter, so a row stored without values reads
+                // as empty values, as the setter below loads null text.
+                return JsonConvert.SerializeObject(UserDefinedValuesFromServer);
             }
             set
             {

@@ -44,6 +44,8 @@ namespace Forms.Helpers
 		private void PerformRemove<TCell>(TCell itemToRemove, bool shouldBypassPlatformHelper = false)
 			where TCell : global::ViewModels.ICellViewModel
 		{
+			// The page in front tells whether it is grouped.
+			GetViewModel<TCell>();
 			var vm = FormsNavigator.Instance.CurrentPage?.BindingContext;
 			// Grouped pages remove the item from their groups; list pages remove it from
 			// ItemCells. Other pages get no UI update.
@@ -55,8 +57,6 @@ namespace Forms.Helpers
 					{
 						taskHelper.DeleteItemFromPunchClockLedger(itemToRemove);
 					}
-					// The grouped list is only updated once GetViewModel has set _isGroupedPage;
-					// nothing in this class clears that flag once it is set.
 					if (!_isGroupedPage)
 					{
 						return;

@@ -330,6 +330,11 @@ namespace Forms.ViewModels
             public bool IsDeleted { get; set; }
 
             public string Value { get; set; }
+
+            /// <summary>
+            /// The picker shows an item, as it shows any item it has no display for, by its text.
+            /// </summary>
+            public override string ToString() => Value;
         }
     }
 }

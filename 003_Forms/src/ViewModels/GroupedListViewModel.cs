@@ -191,6 +191,16 @@ namespace Forms.ViewModels
 
         protected virtual Task OnBaseViewModelSelected(ICellViewModel e) => Task.CompletedTask;
 
+        /// <summary>
+        /// The list shows a section's cells as it read them, so the sections are shown again
+        /// without the removed cell.
+        /// </summary>
+        public override void RemoveFromSection(TCell itemToRemove)
+        {
+            base.RemoveFromSection(itemToRemove);
+            Device.BeginInvokeOnMainThread(() => Contents?.Reset(Contents.ToList()));
+        }
+
         protected virtual Task AfterSelection() => Task.CompletedTask;
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -67,6 +68,11 @@ namespace Forms.ViewModels
             var oldValue = _label.Value;
             _label.Value = value;
             _label.IsDirty = true;
+            // A new label (a negative id) is sent up by the sync as a row created on the device.
+            if (_label.Id < 0 && _label.MobileCreatedDateTime == null)
+            {
+                _label.MobileCreatedDateTime = DateTime.UtcNow;
+            }
             if (string.IsNullOrEmpty(_label.Name) && _cell == null)
             {
                 _label.Name = Title;

@@ -739,7 +739,7 @@ namespace Forms.ViewModels
 
             if (AppSettings.TesterMode)
             {
-                tempCells.Add(CreateCell(ImagesHelper.Instance.AlertTab, "Generate AppCenter Error"));
+                tempCells.Add(CreateCell(ImagesHelper.Instance.AlertTab, "Generate AppCenter Error", new SyncErrorTestViewModel()));
             }
 
             tempCells.Add(CreateCell(ImagesHelper.Instance.AboutMenu, LLR.Instance.AboutServicePro, () => new AboutViewModel(), vm => ViewFactory.CreateAboutPage(vm)));

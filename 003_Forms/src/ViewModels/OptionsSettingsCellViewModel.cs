@@ -1,4 +1,7 @@
 using Common.Helpers;
+using Common.Sync;
+using Common.WebService;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Forms.ViewModels
@@ -31,18 +34,23 @@ namespace Forms.ViewModels
         }
 
         /// <summary>
-        /// The stored value is committed before permissions are switched, and the menu is rebuilt
-        /// before the settings reload. Being async void, any exception thrown here is not observed
-        /// by the caller.
+        /// The stored value is committed and the settings reloaded before permissions are
+        /// switched; roles and rights, which only a sign-in in that mode downloads, are downloaded
+        /// when they are turned on, then the menu is rebuilt. Being async void, any exception
+        /// thrown here is not observed by the caller.
         /// </summary>
         private async void OnUseOptionsAndSettingsChanged(bool newValue)
         {
             await _rrDefinition.CommitValue(newValue.ToString()).ConfigureAwait(true);
+            await SettingsAbstraction.ReloadSettings(null, null).ConfigureAwait(true);
+            if (newValue)
+            {
+                await SyncDataController.Instance.CollectAndSaveRolesRights(RENTADEXService.Instance.CompanyId.GetValueOrDefault(), CancellationToken.None).ConfigureAwait(true);
+            }
             // Turning roles and rights on switches permission checks off the options model, and
             // turning it off switches them back on.
             PermissionManager.Instance.ShouldUseOptions = !newValue;
             MobileApp.CurrentApp.ReplaceMasterPage(true);
-            await SettingsAbstraction.ReloadSettings(null, null).ConfigureAwait(true);
         }
     }
 

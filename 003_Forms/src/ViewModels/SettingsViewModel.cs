@@ -172,7 +172,11 @@ namespace Forms.ViewModels
 			    if (_isLoggedIn)
 			    {
 				    _visibleSettingsWhenLoggedIn.Add(new OptionsSettingsCellViewModel(AppSettings));
-				    _visibleSettingsWhenLoggedIn.Add(new RolesRightsViewerCellViewModel(AppSettings));
+				    // The viewer shows the roles and rights downloaded, which happens in that mode only.
+				    if (!PermissionManager.Instance.ShouldUseOptions)
+				    {
+					    _visibleSettingsWhenLoggedIn.Add(new RolesRightsViewerCellViewModel(AppSettings));
+				    }
 				    _visibleSettingsWhenLoggedIn.Add(new OptionsSettingsEditorCellViewModel(AppSettings));
 				    _visibleSettingsWhenLoggedIn.Add(new AppointmentStatusEditorCellViewModel(AppSettings));
 				    _visibleSettingsWhenLoggedIn.Add(new HiddenFieldsEditorCellViewModel(AppSettings));

@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.Helpers;
+using Models = Common.Models.Generated;
+using Common.WebService;
+using Launcher;
+using Pelravel.MobileServices;
+using Xunit;
+
+namespace ServicePro.Tests.Start
+{
+    /// <summary>
+    /// The settings' developer and tester jobs, each from the start, on a device where developer and
+    /// tester mode were turned on before.
+    /// </summary>
+    public class SettingsJobsTests : PhoneTests
+    {
+        static Phone SignInToSettings()
+        {
+            new AppSettings { DisplayAdditionalSettingsOptions = true, TesterMode = true };
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap menu", "Settings");
+            DoAndWaitFor(phone, "tap Settings", "Tester  Mode");
+            return phone;
+        }
+
+        /// <summary>True once the check holds.</summary>
+        static async Task<bool> Eventually(Func<Task<bool>> check)
+        {
+            for (var i = 0; i < 100 && !await check(); i++)
+                await Task.Delay(100);
+            return await check();
+        }
+
+        [Fact]
+        public async Task ALabelRenamedInDeveloperModeReachesTheServer()
+        {
+            var phone = SignInToSettings();
+            DoAndWaitFor(phone, "tap Edit Label", "Key: Developer Mode");
+            phone.Do("type New Value: Dev Mode");
+            DoAndWaitFor(phone, "tap Save", "Dev Mode");
+
+            DoAndWaitFor(phone, "tap menu", "Tap To Sync");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+            var label = Assert.Single(await RENTADEXService.Instance.GetAllFilteredFromServer<Models.LocalizedLanguage>("Value eq 'Dev Mode'"));
+            Assert.Equal("Developer Mode", label.Name);
+            Assert.NotNull(await DM.CDB.Table<Models.LocalizedLanguage>().FirstOrDefaultAsync(x => x.Id == label.Id && x.Value == "Dev Mode"));
+        }
+
+        [Fact]
+        public async Task TheStatusViewerOpensAndADeletedProgressionLeavesItsList()
+        {
+            var phone = SignInToSettings();
+            DoAndWaitFor(phone, "tap Appointment  Status  Viewer", "DISPATCHED");
+            Assert.Contains("ACKNOWLEDGED Acknowledged", phone.Render());
+
+            // The first progression, Dispatched to Acknowledged.
+            DoAndWaitFor(phone, "tap Delete", "Delete this item?");
+            phone.Do("tap Yes");
+            Assert.True(await Eventually(() => Task.FromResult(!phone.Render().Contains("ACKNOWLEDGED Acknowledged"))), phone.Render());
+            Assert.Contains("ENROUTE En route", phone.Render());
+            Assert.Null(await DM.CDB.Table<Models.AppointmentStatusProgression>().FirstOrDefaultAsync(x => x.AppointmentStatusId == 1));
+        }
+
+        [Fact]
+        public void TheRolesViewerOpensOnceRolesAndRightsAreTurnedOnAndTheMenuFollows()
+        {
+            var phone = SignInToSettings();
+            Assert.DoesNotContain("View Current Assigned Roles/Rights", phone.Render());
+
+            // The menu is built again on the rights: new appointments may be added.
+            DoAndWaitFor(phone, "tap " + LLR.Instance.RolesRightsConfigSubtitle, "New Appointment");
+            DoAndWaitFor(phone, "tap Settings", "View Current Assigned Roles/Rights");
+            DoAndWaitFor(phone, "tap View Current Assigned Roles/Rights", "Raw Value: apzz");
+            Assert.Contains("Roles and Rights Viewer", phone.Render());
+
+            DoAndWaitFor(phone, "tap menu", "Settings");
+            DoAndWaitFor(phone, "tap Settings", "Tester  Mode");
+            DoAndWaitFor(phone, "tap " + LLR.Instance.RolesRightsConfigSubtitle, "Punch Clocks");
+            Assert.DoesNotContain("New Appointment", phone.Render());
+        }
+
+        [Fact]
+        public async Task TheStoredAnalyticsChoiceAppliesAtStart()
+        {
+            // A new process reports nothing until the choice is applied.
+            await CrossAnalytics.Current.SetEnabled(false);
+            new AppSettings { UseAnalytics = true };
+            SignIn();
+            Assert.True(CrossAnalytics.Current.IsEnabled);
+        }
+    }
+}
