@@ -26,7 +26,10 @@ namespace Forms
         /// </summary>
         private static readonly int[] SyncIntervalMinutes = { 0, 10, 15, 30, 60, 120, 480, 1440, 0 };
 
-        private const int NewWorkSecondsDelay = 300;
+        /// <summary>
+        /// What the menu listens for from the new-work check.
+        /// </summary>
+        private const string NewDataAvailableMessage = "NewDataAvailable";
 
         public static MobileApp CurrentApp { get; private set; }
 
@@ -206,32 +209,47 @@ namespace Forms
 
         #region Periodic services
         /// <summary>
-        /// Starts the automatic sync at the interval the settings hold (the new sync's
-        /// transactional and master syncs, or the full sync) and the new-work check.
+        /// Starts the automatic sync at the interval the settings hold (the company's, in seconds,
+        /// unless it leaves the choice to the user: -1 none, 0 on appointment completion) for the
+        /// new sync's transactional and master syncs and its new appointment and order fetch, or
+        /// the full sync; and the new-work check, which tells the menu.
         /// </summary>
         public async Task StartPeriodicServices(int? secondsDelay = null)
         {
             var appSettings = DependencyManager.GetService<IAppSettings>();
-            var seconds = secondsDelay ?? SyncIntervalMinutes.ElementAtOrDefault(appSettings.SyncDuration) * 60;
+            var configured = SettingsAbstraction.Instance.MobileSyncIntervalConfiguration;
+            var seconds = secondsDelay ?? (configured > -2 ? (int)Math.Max(configured, 0) : SyncIntervalMinutes.ElementAtOrDefault(appSettings.SyncDuration) * 60);
+
+            TimedSyncPeriodicService.Instance.IsUserInsideInspection = IsInspectionPageInFront;
+            NewWorkPeriodicService.Instance.UpdateMenuPageAction = () =>
+                Device.BeginInvokeOnMainThread(() => MessagingCenter.Send(NewWorkPeriodicService.Instance, NewDataAvailableMessage));
 
             if (appSettings.UseNewSync)
             {
                 await TimedTransactionalSyncPeriodicService.Instance.Start(CurrentTechId, seconds, appSettings);
                 await TimedMasterSyncPeriodicService.Instance.Start(CurrentTechId, seconds, appSettings);
+                await NewAppointmentAndOrderGetService.Instance.Start(CurrentTechId, SettingsAbstraction.Instance.MobileNewAssignmentRetrievalInterval, appSettings);
             }
             else
             {
                 await TimedSyncPeriodicService.Instance.Start(CurrentTechId, seconds, appSettings);
             }
 
-            await NewWorkPeriodicService.Instance.Start(CurrentTechId, NewWorkSecondsDelay, appSettings);
+            await NewWorkPeriodicService.Instance.Start(CurrentTechId, SettingsAbstraction.Instance.MobileNewDataCheckInterval, appSettings);
         }
+
+        /// <summary>
+        /// Whether the page in front is an inspection being filled in.
+        /// </summary>
+        private static bool IsInspectionPageInFront()
+            => (FormsNavigator.Instance.ModalStack?.LastOrDefault() ?? FormsNavigator.Instance.CurrentPage) is InspectionResultPage;
 
         public async Task StopPeriodicServices()
         {
             await TimedSyncPeriodicService.Instance.Stop();
             await TimedTransactionalSyncPeriodicService.Instance.Stop();
             await TimedMasterSyncPeriodicService.Instance.Stop();
+            await NewAppointmentAndOrderGetService.Instance.Stop();
             await NewWorkPeriodicService.Instance.Stop();
         }
 

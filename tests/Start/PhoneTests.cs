@@ -48,6 +48,9 @@ namespace ServicePro.Tests.Start
 
         public async Task DisposeAsync()
         {
+            // The app's periodic services end with its process.
+            if (global::Forms.MobileApp.CurrentApp != null)
+                await global::Forms.MobileApp.CurrentApp.StopPeriodicServices();
             DM.Instance.CloseCompanyConnection();
             // The app's container stays when there was none before: pages the app let go still
             // resolve their services as the finalizer thread releases them.

@@ -66,15 +66,18 @@ namespace Common.Helpers
         }
 
         /// <summary>
-        /// Returns whether MainSync is still running after the stop request, so it is false when
-        /// nothing ran.
+        /// Returns true when nothing was running, otherwise SyncRunning as read right after
+        /// StopSyncing, as the new sync's services do.
         /// </summary>
         protected override Task<bool> StopAction()
         {
             if (MainSync.Instance.SyncRunning)
+            {
                 MainSync.Instance.StopSyncing();
+                return Task.FromResult(MainSync.Instance.SyncRunning);
+            }
 
-            return Task.FromResult(MainSync.Instance.SyncRunning);
+            return Task.FromResult(true);
         }
     }
 }
