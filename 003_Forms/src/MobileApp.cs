@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Common.Helpers;
 using Common.Sync;
+using Common.WebService;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Forms.Views;
@@ -35,8 +36,22 @@ namespace Forms
             CurrentApp = this;
 
             Resources = GetAppTheme() == AppTheme.Dark ? (ResourceDictionary)new DarkResourceDictionary() : new LightResourceDictionary();
+        }
 
-            MainPage = new PelravelNavigationPage(ViewFactory.CreatePage(new SSOLoginViewModel(DependencyManager.GetService<IAppSettings>())));
+        /// <summary>
+        /// The first page is the sign-in page of the way the user signs in, Auth0's or the web
+        /// sign-in, as LoginHelper.LogoutAsync chooses it; the web service is pointed at the server
+        /// to ask it.
+        /// </summary>
+        protected override async void OnStart()
+        {
+            var appSettings = DependencyManager.GetService<IAppSettings>();
+            Auth0LoginHelper.InitializeRENTADEXService(appSettings.Url, appSettings.SessionToken, appSettings.AccessToken);
+            RENTADEXService.Instance.CreateClient(true);
+
+            MainPage = new PelravelNavigationPage(await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings)
+                ? ViewFactory.CreatePage<LoginPageViewModel>(new LoginPageViewModel(appSettings))
+                : ViewFactory.CreatePage(new SSOLoginViewModel(appSettings)));
         }
 
         public bool IsPickerScreenShowing { get; set; }

@@ -1,5 +1,3 @@
-// Stand-in for the Auth0 sign-in (a sign-in service, not rebuilt here; README): the app's settings
-// keep Auth0 off, and a sign-in asked for anyway ends in an error the login page reports.
 using System.Threading.Tasks;
 using Auth0.OidcClient;
 using Common.Services;
@@ -7,22 +5,21 @@ using IdentityModel.OidcClient;
 
 namespace ServicePro.Droid
 {
+    /// <summary>
+    /// The app's Auth0 sign-in: Auth0's client for the domain and client id that the server's
+    /// configuration names.
+    /// </summary>
     public class Auth0Service : IAuth0Service
     {
         public IAuth0Client Client { get; private set; }
 
         public void Initialize(string domain, string clientId)
         {
+            Client = new Auth0Client(new Auth0ClientOptions { Domain = domain, ClientId = clientId });
         }
 
-        public Task<LoginResult> Login()
-        {
-            return Task.FromResult(new LoginResult("Auth0 sign-in is not available on this device."));
-        }
+        public Task<LoginResult> Login() => Client.LoginAsync();
 
-        public Task Logout()
-        {
-            return Task.CompletedTask;
-        }
+        public Task Logout() => Client.LogoutAsync();
     }
 }

@@ -374,6 +374,7 @@ namespace Launcher
                         return;
                     case WebView webView:
                         Line($"(web page: {FormsWindow.AddressOf(webView) ?? "blank"})");
+                        WebForm(webView, inactive);
                         return;
                     case CanvasView canvas:
                         Canvas = canvas;
@@ -409,6 +410,21 @@ namespace Launcher
             {
                 foreach (var child in ((IElementController)element).LogicalChildren)
                     View(child, inactive);
+            }
+
+            /// <summary>The form on a web page: its texts, its fields to type into and its button to send it.</summary>
+            void WebForm(WebView view, bool inactive)
+            {
+                var form = FormsWindow.FormOf(view);
+                if (form == null)
+                    return;
+                depth++;
+                foreach (var formText in form.Texts)
+                    Line(formText);
+                foreach (var field in form.Fields.Where(field => field.Label != null))
+                    Numbered($"{field.Label}: [{field.Value}]", field.Label, null, value => field.Value = value, inactive);
+                Numbered($"({form.Button})", form.Button, () => FormsWindow.Submit(view), null, inactive);
+                depth--;
             }
 
             void Field(InputView view, string placeholder, string value, Action<string> set, bool inactive)

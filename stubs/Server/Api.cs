@@ -34,9 +34,9 @@ namespace Server
             public JsonNode Body;
             public JsonObject Claims;
 
-            public int? UserId => EntityStore.AsInt(Claims?["uid"]);
+            public int? UserId => EntityStore.AsInt(Claims?["uid"] ?? Claims?["https://lorritro10.com/uid"]);
 
-            public int? CompanyId => EntityStore.AsInt(Claims?["cid"]);
+            public int? CompanyId => SelectedCompany(Context, Claims);
 
             public IEnumerable<string> All(string name) =>
                 Parameters.Where(x => x.Key.Equals(name, StringComparison.OrdinalIgnoreCase)).Select(x => x.Value);
@@ -62,6 +62,10 @@ namespace Server
 
             public string Error { get; }
         }
+
+        /// <summary>The company a call is for: the one the app selected (its CompanyId header), else the token's.</summary>
+        public static int? SelectedCompany(HttpContext context, JsonObject claims) =>
+            EntityStore.AsInt(JsonValue.Create(context.Request.Headers["CompanyId"].ToString())) ?? EntityStore.AsInt(claims?["cid"]);
 
         static ApiException NotFound(string what) => new ApiException(StatusCodes.Status404NotFound, "NotFoundException", $"{what} was not found.");
 
@@ -105,7 +109,7 @@ namespace Server
                 {
                     // The plain answer of IsAuth0Enabled: no envelope.
                     context.Response.ContentType = "application/json";
-                    await context.Response.WriteAsync(SignIn.Auth0Enabled ? "true" : "false");
+                    await context.Response.WriteAsync(_store.Auth0Enabled ? "true" : "false");
                     return;
                 }
 

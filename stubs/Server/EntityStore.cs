@@ -40,8 +40,18 @@ namespace Server
         /// <summary>The sets that Code/GetAllDictionary answers with.</summary>
         public List<string> CodeSets { get; } = new List<string>();
 
+        /// <summary>Whether the app signs in with Auth0 (the seed's Auth0Enabled; off without it).</summary>
+        public bool Auth0Enabled { get; private set; }
+
         /// <summary>Held by every request while it reads or writes the store.</summary>
-        public object Lock { get; } = new object();
+        public object Lock { get; private set; } = new object();
+
+        /// <summary>
+        /// The stores of the companies that have data of their own (the seed's CompanySets: a company's
+        /// id to its sets); each holds those sets in place of this store's and shares the rest, and the
+        /// lock, with it.
+        /// </summary>
+        public Dictionary<int, EntityStore> Companies { get; } = new Dictionary<int, EntityStore>();
 
         public static EntityStore Load(string seedJson)
         {
@@ -51,20 +61,41 @@ namespace Server
             {
                 store.CodeSets.Add(code.GetValue<string>());
             }
-            var now = Now();
+            store.Auth0Enabled = seed["Auth0Enabled"]?.GetValue<bool>() ?? false;
             foreach (var set in seed["Sets"].AsObject())
             {
-                var rows = store.Set(set.Key);
-                foreach (JsonObject row in set.Value.AsArray().Select(x => x.DeepClone()))
+                store.Seed(set.Key, set.Value.AsArray());
+            }
+            foreach (var company in seed["CompanySets"]?.AsObject() ?? new JsonObject())
+            {
+                var own = new EntityStore { Lock = store.Lock, Auth0Enabled = store.Auth0Enabled };
+                own.CodeSets.AddRange(store.CodeSets);
+                foreach (var set in store._sets)
                 {
-                    ResolveDates(row);
-                    row["CreatedDateTime"] ??= now;
-                    row["LastUpdatedDateTime"] ??= now;
-                    row["IsDeleted"] ??= false;
-                    rows.Add(row);
+                    own._sets[set.Key] = set.Value;
                 }
+                foreach (var set in company.Value.AsObject())
+                {
+                    own._sets.Remove(set.Key);
+                    own.Seed(set.Key, set.Value.AsArray());
+                }
+                store.Companies[int.Parse(company.Key, CultureInfo.InvariantCulture)] = own;
             }
             return store;
+        }
+
+        void Seed(string entity, JsonArray seedRows)
+        {
+            var now = Now();
+            var rows = Set(entity);
+            foreach (JsonObject row in seedRows.Select(x => x.DeepClone()))
+            {
+                ResolveDates(row);
+                row["CreatedDateTime"] ??= now;
+                row["LastUpdatedDateTime"] ??= now;
+                row["IsDeleted"] ??= false;
+                rows.Add(row);
+            }
         }
 
         static readonly Regex RelativeDate = new Regex(@"^\{today([+-]\d+)?( \d{1,2}:\d{2})?\}$");

@@ -2,6 +2,7 @@
 // (0 picks a free one), serving the site root, the sign-in stand-in, the CDN files and the API
 // under /service/api/ from one store seeded from seed.json.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -34,7 +35,8 @@ namespace Server
 
             var store = EntityStore.Load(seedJson ?? DefaultSeed());
             var api = new Api(store);
-            app.Run(context => Route(context, store, api));
+            var companies = store.Companies.ToDictionary(x => x.Key, x => new Api(x.Value));
+            app.Run(context => Route(context, store, api, companies));
             return app;
         }
 
@@ -52,18 +54,20 @@ namespace Server
                 ? server.Features.Get<IServerAddressesFeature>().Addresses.First()
                 : null;
 
-        static Task Route(HttpContext context, EntityStore store, Api api)
+        static Task Route(HttpContext context, EntityStore store, Api api, Dictionary<int, Api> companies)
         {
             var path = context.Request.Path.Value ?? "/";
             var segments = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
 
             if (path.StartsWith("/service/api/", StringComparison.OrdinalIgnoreCase))
             {
-                return api.Handle(context, path.Substring("/service/api/".Length));
+                // A company with data of its own answers from its store.
+                var company = Api.SelectedCompany(context, SignIn.Claims(context.Request.Headers.Authorization.ToString()));
+                return (company != null && companies.TryGetValue(company.Value, out var own) ? own : api).Handle(context, path.Substring("/service/api/".Length));
             }
             if (segments.Length == 0)
             {
-                return SignIn.RootPage(context);
+                return SignIn.RootPage(context, store);
             }
             // identity/connect/... and the branded identity/brand/{brand}/connect/...
             if (segments[0].Equals("identity", StringComparison.OrdinalIgnoreCase) && segments.Length >= 3
@@ -72,10 +76,19 @@ namespace Server
                 switch (segments[segments.Length - 1].ToLowerInvariant())
                 {
                     case "authorize":
-                        return SignIn.Authorize(context, store);
+                        return SignIn.Authorize(context, store, false);
                     case "endsession":
                         return SignIn.EndSession(context);
                 }
+            }
+            // Auth0's authorize and logout: this server is Auth0's domain.
+            if (path.Equals("/authorize", StringComparison.OrdinalIgnoreCase))
+            {
+                return SignIn.Authorize(context, store, true);
+            }
+            if (path.Equals("/v2/logout", StringComparison.OrdinalIgnoreCase))
+            {
+                return SignIn.EndSession(context);
             }
             if (segments.Length == 2 && segments[0].Equals("Mobile", StringComparison.OrdinalIgnoreCase)
                 && (segments[1].Equals("Login", StringComparison.OrdinalIgnoreCase) || segments[1].Equals("Logout", StringComparison.OrdinalIgnoreCase)))

@@ -4,7 +4,7 @@
 // phone's browser, which is not part of the stand-in. After each batch of main-thread
 // work it does what a frame does: pages that come on screen appear and those that leave disappear, and a
 // web view whose address changed loads it, fetched over HTTP one redirect at a time with its Navigating
-// (cancellable) and Navigated events. Nothing is drawn.
+// (cancellable) and Navigated events; a loaded page's form can be filled in and sent. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,6 +93,20 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>The address a web view shows: the last page it loaded.</summary>
         public static string AddressOf(WebView view) => webPages.TryGetValue(view, out var page) ? page.Address : null;
+
+        /// <summary>The form on the page a web view shows; null when it shows none.</summary>
+        public static WebForm FormOf(WebView view) => webPages.TryGetValue(view, out var page) ? page.Form : null;
+
+        /// <summary>Sends the form on the page a web view shows, as its submit button does: the page
+        /// that answers loads in its place.</summary>
+        public static void Submit(WebView view)
+        {
+            var page = webPages.GetOrCreateValue(view);
+            var form = page.Form;
+            page.Form = null;
+            page.Loads++;
+            Load(view, page, form.Action, new FormUrlEncodedContent(form.Fields.Select(field => new KeyValuePair<string, string>(field.Name, field.Value))));
+        }
 
         static Page Root()
         {
@@ -192,12 +206,14 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             page.Source = view.Source;
             page.Requested = url;
+            page.Form = null;
             page.Loads++;
             if (!string.IsNullOrEmpty(url))
                 Load(view, page, url);
         }
 
-        static async void Load(WebView view, WebPage page, string url)
+        /// <summary>Loads the address (a form sent there first, then its redirects fetched).</summary>
+        static async void Load(WebView view, WebPage page, string url, HttpContent form = null)
         {
             var load = page.Loads;
             var source = view.Source;
@@ -208,9 +224,12 @@ namespace Xamarin.Forms.Platform.Android
                 if (navigating.Cancel)
                     return;
                 HttpResponseMessage response = null;
+                string html = null;
                 try
                 {
-                    response = await browser.GetAsync(url);
+                    response = form == null ? await browser.GetAsync(url) : await browser.PostAsync(url, form);
+                    form = null;
+                    html = await response.Content.ReadAsStringAsync();
                 }
                 catch (Exception)
                 {
@@ -228,6 +247,7 @@ namespace Xamarin.Forms.Platform.Android
                 var result = response?.IsSuccessStatusCode == true ? WebNavigationResult.Success : WebNavigationResult.Failure;
                 // As a phone's web view, a page that fails shows the browser's error in its place.
                 page.Address = result == WebNavigationResult.Success ? url : $"{url}: the page could not be loaded";
+                page.Form = result == WebNavigationResult.Success ? WebForm.Parse(html, url) : null;
                 view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
                 return;
             }
@@ -238,7 +258,53 @@ namespace Xamarin.Forms.Platform.Android
             public WebViewSource Source;
             public string Requested;
             public string Address;
+            public WebForm Form;
             public int Loads;
+        }
+    }
+
+    /// <summary>A page's form: its texts, its fields (label, name, value; hidden ones unlabelled) and its
+    /// submit button, sent to its action (the page's own address when it names none).</summary>
+    public class WebForm
+    {
+        public class Field
+        {
+            public string Label;
+            public string Name;
+            public string Value;
+        }
+
+        public List<string> Texts { get; } = new List<string>();
+
+        public List<Field> Fields { get; } = new List<Field>();
+
+        public string Button { get; private set; }
+
+        internal string Action { get; private set; }
+
+        internal static WebForm Parse(string html, string url)
+        {
+            var document = new HtmlAgilityPack.HtmlDocument();
+            document.LoadHtml(html ?? "");
+            var node = document.DocumentNode.SelectSingleNode("//form");
+            if (node == null)
+                return null;
+            var action = node.GetAttributeValue("action", "");
+            var form = new WebForm { Action = action.Length == 0 ? url : new Uri(new Uri(url), action).AbsoluteUri };
+            form.Texts.AddRange(node.SelectNodes(".//p")?.Select(p => WebUtility.HtmlDecode(p.InnerText)) ?? Enumerable.Empty<string>());
+            foreach (var input in node.SelectNodes(".//input") ?? Enumerable.Empty<HtmlAgilityPack.HtmlNode>())
+            {
+                var id = input.GetAttributeValue("id", null);
+                var label = id == null ? null : node.SelectSingleNode($".//label[@for='{id}']")?.InnerText;
+                form.Fields.Add(new Field
+                {
+                    Label = input.GetAttributeValue("type", "text") == "hidden" ? null : WebUtility.HtmlDecode(label ?? input.GetAttributeValue("name", "")),
+                    Name = input.GetAttributeValue("name", ""),
+                    Value = WebUtility.HtmlDecode(input.GetAttributeValue("value", "")),
+                });
+            }
+            form.Button = WebUtility.HtmlDecode(node.SelectSingleNode(".//button")?.InnerText ?? "Submit");
+            return form;
         }
     }
 }

@@ -112,8 +112,8 @@ namespace ServicePro.Tests.Start
             var token = settings.AccessToken;
             Menu(phone, "Log Out");
             DoAndWaitFor(phone, "tap Log Out", "Confirm Logout");
-            // The stand-in's sign-in page signs the seeded user in at once.
-            DoAndWaitFor(phone, "tap Yes", "Rooftop unit not cooling");
+            phone.Do("tap Yes");
+            SignInOnPage(phone, "Rooftop unit not cooling");
             Assert.NotEqual(token, settings.AccessToken);
             Assert.True(settings.IsLoggedIn());
         }

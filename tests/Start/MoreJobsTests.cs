@@ -66,13 +66,7 @@ namespace ServicePro.Tests.Start
             }
         }
 
-        static Launcher.Phone Start()
-        {
-            var phone = new Launcher.Phone();
-            phone.Start();
-            Assert.True(phone.WaitFor("Today's Appointments", TimeSpan.FromSeconds(60)), phone.Render());
-            return phone;
-        }
+        static Launcher.Phone Start() => SignIn("Today's Appointments");
 
         /// <summary>A numeric slot configuration opens the dashboard: today's count and the current appointment.</summary>
         [Fact]

@@ -39,7 +39,8 @@ namespace ServicePro.Tests.Start
             Directory.CreateDirectory(_folder);
             _server = await ServerHost.Start(0, Seed);
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", ServerHost.Url(_server));
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", _folder);
+            // As on a phone, the preferences live apart from the app's files.
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_PREFERENCES_DIR", Path.Combine(_folder, "preferences"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);
             // A fresh device: the app head builds the container as it starts.
             _previousContainer = DependencyManager.Container;
@@ -63,15 +64,26 @@ namespace ServicePro.Tests.Start
         }
 
         /// <summary>
-        /// Starts the app, which signs the seeded user in (the stand-in's identity service answers
-        /// for them), and waits for the home page, the seeded technician's appointments.
+        /// Starts the app and signs the seeded user in on the sign-in page (the stand-in's identity
+        /// service fills them in), then waits for the home page, the seeded technician's appointments.
         /// </summary>
-        protected static Phone SignIn()
+        protected static Phone SignIn() => SignIn("Rooftop unit not cooling");
+
+        /// <summary>Starts the app, signs in on the sign-in page and waits for the text of the home page.</summary>
+        protected static Phone SignIn(string home)
         {
             var phone = new Phone();
             phone.Start();
-            Assert.True(phone.WaitFor("Rooftop unit not cooling", TimeSpan.FromSeconds(60)), phone.Render());
+            SignInOnPage(phone, home);
             return phone;
+        }
+
+        /// <summary>Taps Sign in on the sign-in page once it shows, then waits for the text.</summary>
+        protected static void SignInOnPage(Phone phone, string text)
+        {
+            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
+            phone.Do("tap Sign in");
+            Assert.True(phone.WaitFor(text, TimeSpan.FromSeconds(60)), phone.Render());
         }
 
         /// <summary>Does the command, then waits for the text on the screen.</summary>

@@ -55,9 +55,11 @@ namespace ServicePro.Tests.Sync
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
 
-            // The sign-in page's redirect carries the tokens, as the app's web view reads them.
+            // Signing in on the sign-in page (its form, with the seeded user filled in) redirects with the
+            // tokens, as the app's web view reads them.
             using var web = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Url + "/") };
-            using var redirect = await web.GetAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={Url}/Mobile/Login&nonce=n&state=s");
+            using var redirect = await web.PostAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={Url}/Mobile/Login&nonce=n&state=s",
+                new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = "tech@example.test" }));
             var location = redirect.Headers.Location.OriginalString;
             var fragment = location.Substring(location.IndexOf('#') + 1).Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => x[1]);
             var identity = Payload(fragment["id_token"]);

@@ -526,6 +526,8 @@ namespace Forms.Helpers
             DatabaseHelper.Instance.Dispose();
 
             await DM.DeleteDatabases();
+            // The new company's version, which the deletion cleared, as the Auth0 login stores it.
+            appSettings.LastCompanyVersion = swappedCompanyId.CompanyVersionNumber;
             await InitializeCompanySelection(appSettings, userCompany.Id, appSettings.SessionToken, userInfo.Id, userInfo.EmailAddress,
                 userInfo.FirstName, userInfo.LastName);
         }
