@@ -43,8 +43,14 @@ namespace Launcher
         public void Start()
         {
             var type = FindMainActivity();
+            // A phone always has a locale: with none in the environment (unset, C or POSIX) it is en-US.
+            if (CultureInfo.DefaultThreadCurrentCulture == null && CultureInfo.CurrentCulture.Name.Length == 0)
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("en-US");
             main.Invoke(() =>
             {
+                // The device starts online, where PHONE_POSITION ("lat,lon") puts it, else with no fix.
+                Network("on");
+                Position(Environment.GetEnvironmentVariable("PHONE_POSITION") ?? "none");
                 // A new run of the app: no window of an earlier one is left on the screen.
                 Android.App.Dialog.Showing.Clear();
                 urisOpenedBefore = FormsWindow.OpenedUris.Count;
@@ -72,8 +78,9 @@ namespace Launcher
         public string Render() => main.Invoke(() => new Screen(this).Text);
 
         /// <summary>
-        /// Does one command: tap &lt;text or number&gt;, type &lt;field&gt; &lt;text&gt;, back, or
-        /// draw x1,y1 x2,y2 … on the signature canvas; returns once the app waits on the user again.
+        /// Does one command: tap &lt;text or number&gt;, type &lt;field&gt; &lt;text&gt;, back,
+        /// draw x1,y1 x2,y2 … on the signature canvas, network on|off, or position &lt;lat&gt;,&lt;lon&gt;|none;
+        /// returns once the app waits on the user again.
         /// </summary>
         public void Do(string command)
         {
@@ -104,8 +111,14 @@ namespace Launcher
                         var canvas = screen.Canvas ?? throw new CommandException("There is no canvas on the screen.");
                         Parse(() => canvas.AddStroke(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(ParsePoint).ToList()));
                         break;
+                    case "network":
+                        Network(rest.ToLowerInvariant());
+                        break;
+                    case "position":
+                        Parse(() => Position(rest));
+                        break;
                     default:
-                        throw new CommandException($"Unknown command '{verb}': tap, type, back, draw or quit.");
+                        throw new CommandException($"Unknown command '{verb}': tap, type, back, draw, network, position or quit.");
                 }
             });
             main.WaitUntilIdle(Quiet, Patience);
@@ -122,6 +135,22 @@ namespace Launcher
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
+        }
+
+        /// <summary>Switches the phone's network on or off; both connectivity stand-ins follow it.</summary>
+        static void Network(string state)
+        {
+            if (state != "on" && state != "off")
+                throw new CommandException("network on or network off.");
+            Plugin.Connectivity.CrossConnectivity.Current.IsConnected = state == "on";
+            Xamarin.Essentials.Connectivity.SetNetworkAccess(state == "on" ? Xamarin.Essentials.NetworkAccess.Internet : Xamarin.Essentials.NetworkAccess.None);
+        }
+
+        /// <summary>Puts the phone at "lat,lon", the fix Geolocation returns; "none" leaves it with no fix.</summary>
+        static void Position(string position)
+        {
+            var point = position.Trim().ToLowerInvariant() == "none" ? (Point?)null : ParsePoint(position.Replace(" ", ""));
+            Xamarin.Essentials.Geolocation.LastKnownLocation = point == null ? null : new Xamarin.Essentials.Location(point.Value.X, point.Value.Y);
         }
 
         /// <summary>Android's back button: an open dialog closes, else the activity handles it.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the phone (see README): starts the app head's main activity, shows the screen, and takes one
-// command a line on stdin: tap <text or number>, type <field> <text>, back, draw x1,y1 x2,y2 …, quit.
+// command a line on stdin: tap <text or number>, type <field> <text>, back, draw x1,y1 x2,y2 …, network on|off,
+// position <lat>,<lon>|none, quit.
 using System;
 
 namespace Launcher

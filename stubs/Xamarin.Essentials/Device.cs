@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Essentials AppInfo, DeviceInfo and Connectivity: the served build throws on
 // this platform, so the device's values stand in here: the app's name and version from the running
-// program, a light theme, the machine's OS, and a device that is online.
+// program, a light theme, the machine's OS, and a device that is online until the phone's network is
+// switched off.
 using System;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -62,15 +63,25 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        public static NetworkAccess NetworkAccess { get; private set; } = NetworkAccess.Internet;
 
-        // The device stays online, so the network never changes.
-        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+
+        /// <summary>The device's side: the phone's network switched; a change is raised to the app.</summary>
+        public static void SetNetworkAccess(NetworkAccess access)
+        {
+            if (access == NetworkAccess)
+                return;
+            NetworkAccess = access;
+            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
+        }
     }
 
     public class ConnectivityChangedEventArgs : EventArgs
     {
-        public NetworkAccess NetworkAccess => Connectivity.NetworkAccess;
+        public ConnectivityChangedEventArgs(NetworkAccess access) => NetworkAccess = access;
+
+        public NetworkAccess NetworkAccess { get; }
     }
 
     // A phone opens the address in its browser, which this host has none of; opening completes.

@@ -29,15 +29,15 @@ namespace Xamarin.Essentials
 
     public static class Geolocation
     {
-        /// <summary>The device's last fix; null until the device has one.</summary>
+        /// <summary>The device's last fix; null until the device has one (the phone's position sets it).</summary>
         public static Location LastKnownLocation { get; set; }
 
         public static Task<Location> GetLastKnownLocationAsync()
             => Task.FromResult(LastKnownLocation);
 
-        /// <summary>The device answers a fix request with its current fix.</summary>
+        /// <summary>The device answers a fix request with a new fix where it is, or none while it has no position.</summary>
         public static Task<Location> GetLocationAsync(GeolocationRequest request)
-            => Task.FromResult(LastKnownLocation);
+            => Task.FromResult(LastKnownLocation == null ? null : LastKnownLocation = new Location(LastKnownLocation.Latitude, LastKnownLocation.Longitude));
     }
 
     public enum GeolocationAccuracy
