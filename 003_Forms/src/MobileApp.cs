@@ -41,7 +41,8 @@ namespace Forms
         /// <summary>
         /// The first page is the sign-in page of the way the user signs in, Auth0's or the web
         /// sign-in, as LoginHelper.LogoutAsync chooses it; the web service is pointed at the server
-        /// to ask it.
+        /// to ask it. A user signed in on this device has their work beneath it: going back from
+        /// the sign-in page works offline.
         /// </summary>
         protected override async void OnStart()
         {
@@ -49,9 +50,22 @@ namespace Forms
             Auth0LoginHelper.InitializeRENTADEXService(appSettings.Url, appSettings.SessionToken, appSettings.AccessToken);
             RENTADEXService.Instance.CreateClient(true);
 
-            MainPage = new PelravelNavigationPage(await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings)
+            var signInPage = await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings)
                 ? ViewFactory.CreatePage<LoginPageViewModel>(new LoginPageViewModel(appSettings))
-                : ViewFactory.CreatePage(new SSOLoginViewModel(appSettings)));
+                : ViewFactory.CreatePage(new SSOLoginViewModel(appSettings));
+
+            if (await LoginHelper.AttemptToAccessDatabases(appSettings))
+            {
+                // The company's settings from the device's database, as a sign-in collects them.
+                await SettingsAbstraction.ReloadSettings();
+                PermissionManager.Instance.ShouldUseOptions = !SettingsAbstraction.Instance.UseRolesAndRightsConfiguration;
+                await LogInUser(appSettings, false);
+                await GetDetailPage().Navigation.PushAsync(signInPage);
+            }
+            else
+            {
+                MainPage = new PelravelNavigationPage(signInPage);
+            }
         }
 
         public bool IsPickerScreenShowing { get; set; }
@@ -159,13 +173,18 @@ namespace Forms
         }
 
         /// <summary>
-        /// An offline login checks that its saved tokens and server still work.
+        /// An offline login checks that its saved tokens and server still work; asked to, it tells
+        /// the user when they don't.
         /// </summary>
         public async Task<bool> GoOnline(bool showAlert = false)
         {
             if (await LoginHelper.GoOnline(DependencyManager.GetService<IAppSettings>()))
             {
                 LoggedInOffline = false;
+            }
+            else if (showAlert)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.Warning, LLR.Instance.MobileOnlineFunctionalityUnavailable, LLR.Instance.Ok);
             }
 
             return !LoggedInOffline;

@@ -2,9 +2,14 @@ using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Common.Database;
 using Common.Helpers;
+using Common.WebService;
+using Forms;
 using Launcher;
 using Xunit;
+using Models = Common.Models.Generated;
 using ServerHost = Server.ServerHost;
 
 namespace ServicePro.Tests.Start
@@ -86,6 +91,38 @@ namespace ServicePro.Tests.Start
             Assert.True(DependencyManager.GetService<IAppSettings>().IsLoggedIn());
             SignInOnPage(phone, "Boiler inspection");
             Assert.DoesNotContain("Rooftop unit not cooling", phone.Render());
+        }
+
+        /// <summary>
+        /// Started again with the network gone, the sign-in page offers to go online and going back
+        /// works offline on the device's data (the lists offer Go Online): a status set there waits, and
+        /// with the network back, Go Online and a sync send it up.
+        /// </summary>
+        [Fact]
+        public async Task OfflineWorkIsSyncedOnceTheAppIsOnlineAgain()
+        {
+            SignIn();
+            var phone = new Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
+            // The page listens to the network once it has shown (it waits half a second for its web view).
+            await Task.Delay(1000);
+            DoAndWaitFor(phone, "network off", "(Go Online)");
+            DoAndWaitFor(phone, "back", "toolbar: Go Online");
+            Assert.True(MobileApp.CurrentApp.LoggedInOffline);
+
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Work started");
+            DoAndWaitFor(phone, "tap Work started", "No internet connection");
+            phone.Do("tap Ok");
+            Assert.Equal(5, (await DM.CDB.GetByIdAsync<Models.Appointment>(1)).AppointmentStatusId);
+
+            phone.Do("network on");
+            phone.Do("tap Go Online");
+            Assert.False(MobileApp.CurrentApp.LoggedInOffline);
+            DoAndWaitFor(phone, "tap menu", "Tap To Sync");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+            var appointments = await RENTADEXService.Instance.GetAllFromServer<Models.Appointment>(nameof(Models.Appointment), null);
+            Assert.Equal(5, appointments.Single(a => a.Id == 1).AppointmentStatusId);
         }
     }
 
