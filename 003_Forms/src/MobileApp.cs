@@ -41,8 +41,8 @@ namespace Forms
         /// <summary>
         /// The first page is the sign-in page of the way the user signs in, Auth0's or the web
         /// sign-in, as LoginHelper.LogoutAsync chooses it; the web service is pointed at the server
-        /// to ask it. A user signed in on this device has their work beneath it: going back from
-        /// the sign-in page works offline.
+        /// to ask it. A user signed in on this device has their work beneath the web sign-in page,
+        /// whose back continues offline.
         /// </summary>
         protected override async void OnStart()
         {
@@ -50,10 +50,13 @@ namespace Forms
             Auth0LoginHelper.InitializeRENTADEXService(appSettings.Url, appSettings.SessionToken, appSettings.AccessToken);
             RENTADEXService.Instance.CreateClient(true);
 
-            var signInPage = await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings)
-                ? ViewFactory.CreatePage<LoginPageViewModel>(new LoginPageViewModel(appSettings))
-                : ViewFactory.CreatePage(new SSOLoginViewModel(appSettings));
+            if (await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings))
+            {
+                MainPage = new PelravelNavigationPage(ViewFactory.CreatePage<LoginPageViewModel>(new LoginPageViewModel(appSettings)));
+                return;
+            }
 
+            var signInPage = ViewFactory.CreatePage(new SSOLoginViewModel(appSettings));
             if (await LoginHelper.AttemptToAccessDatabases(appSettings))
             {
                 // The company's settings from the device's database, as a sign-in collects them.
