@@ -145,6 +145,14 @@ namespace Server
                 }
                 return Envelope(codes);
             }
+            if (call.Is("GET", "VistaCode", "GetAllDictionary"))
+            {
+                return Envelope(VistaCodes(call, _store.VistaCodeSets));
+            }
+            if (call.Is("GET", "VistaCode", "GetDictionaryWithFilter"))
+            {
+                return Envelope(VistaCodes(call, _store.VistaFilteredCodeSets));
+            }
             if (call.Is("GET", "User", "UserCompanies"))
             {
                 return Envelope(UserCompanies(call));
@@ -176,6 +184,13 @@ namespace Server
                 var id = _store.Insert("InspectionResult", BodyObject(call), call.UserId);
                 var guid = Guid.NewGuid();
                 _executions[guid] = id;
+                return Envelope(guid.ToString());
+            }
+            if (call.Is("GET", "Order", "CalculateTotal"))
+            {
+                // The order is priced at once; the ping then finds its payment under the guid.
+                var guid = Guid.NewGuid();
+                _executions[guid] = PriceOrder(call, int.Parse(call.One("id") ?? "", CultureInfo.InvariantCulture));
                 return Envelope(guid.ToString());
             }
             if (call.Is("POST", "Executing", "Ping"))
@@ -405,6 +420,64 @@ namespace Server
             var orderId = _store.Insert("Order", order, call.UserId);
             _store.Insert("OrderSegment", new JsonObject { ["OrderId"] = orderId, ["SegmentNumber"] = 1 }, call.UserId);
             return _store.Expand("Order", _store.Find("Order", orderId), Expansions(call).Append("OrderSegment").Distinct(StringComparer.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Prices the order from its lines (quantity by unit price) and its tax codes into its open
+        /// payment, made in the default status when it has none; what its earlier payments paid
+        /// counts as paid before. Returns the payment's id.
+        /// </summary>
+        int PriceOrder(Call call, int orderId)
+        {
+            var order = _store.Find("Order", orderId);
+            if (order == null || EntityStore.IsDeleted(order))
+            {
+                throw NotFound($"Order {orderId}");
+            }
+            var segments = Active("OrderSegment").Where(x => EntityStore.AsInt(x["OrderId"]) == orderId).Select(EntityStore.IdOf).ToHashSet();
+            var subtotal = Active("OrderLine").Where(x => segments.Contains(EntityStore.AsInt(x["OrderSegmentId"])))
+                .Sum(x => Number(x["Quantity"]) * Number(x["UnitPrice"]));
+            var taxPercent = Active("OrderTaxCode").Where(x => EntityStore.AsInt(x["OrderId"]) == orderId).Sum(x => Number(x["TaxPercent"]));
+            var tax = Math.Round(subtotal * taxPercent / 100, 2);
+            var payments = Active("Payment").Where(x => EntityStore.AsInt(x["OrderId"]) == orderId).ToList();
+            var paidBefore = payments.Where(x => x["PaymentDateTime"] != null).Sum(x => Number(x["TotalPaidAmount"]));
+            var pricing = new JsonObject
+            {
+                ["OrderId"] = orderId,
+                ["CustomerId"] = order["CustomerId"]?.DeepClone(),
+                ["TotalAmount"] = Math.Round(subtotal, 2) + tax,
+                ["TaxAmount"] = tax,
+                ["DiscountAmount"] = 0,
+                ["PreviousPaidAmount"] = paidBefore,
+                ["PaymentAmount"] = Math.Round(subtotal, 2) + tax - paidBefore,
+            };
+            var open = payments.FirstOrDefault(x => x["PaymentDateTime"] == null);
+            if (open != null)
+            {
+                _store.Update("Payment", EntityStore.IdOf(open).Value, pricing, call.UserId);
+                return EntityStore.IdOf(open).Value;
+            }
+            pricing["PaymentStatusId"] = EntityStore.IdOf(Active("PaymentStatus").FirstOrDefault(x => x["Default"]?.GetValueKind() == JsonValueKind.True));
+            pricing["PendingDateTime"] = EntityStore.Now();
+            return _store.Insert("Payment", pricing, call.UserId);
+        }
+
+        static double Number(JsonNode node) =>
+            double.TryParse(Literal.Text(node), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0;
+
+        /// <summary>
+        /// The Vista code lists as {Key, Value} pairs: each list's rows that the filters keep, save the
+        /// lists the client names to ignore.
+        /// </summary>
+        JsonArray VistaCodes(Call call, IEnumerable<string> sets)
+        {
+            var ignored = (call.One("vistaCodeTableIgnoreString") ?? "").Split('|');
+            var filters = call.All("$filter").Where(x => !string.IsNullOrWhiteSpace(x)).Select(Filter.Parse).ToList();
+            return new JsonArray(sets.Where(x => !ignored.Contains(x, StringComparer.OrdinalIgnoreCase)).Select(set => (JsonNode)new JsonObject
+            {
+                ["Key"] = set,
+                ["Value"] = new JsonArray(Active(set).Where(row => filters.All(f => f.Matches(_store, set, row))).Select(x => x.DeepClone()).ToArray()),
+            }).ToArray());
         }
 
         /// <summary>Puts a completed order back to the open status.</summary>

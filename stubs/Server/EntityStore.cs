@@ -40,6 +40,11 @@ namespace Server
         /// <summary>The sets that Code/GetAllDictionary answers with.</summary>
         public List<string> CodeSets { get; } = new List<string>();
 
+        /// <summary>The sets that VistaCode/GetAllDictionary answers with, and those of VistaCode/GetDictionaryWithFilter.</summary>
+        public List<string> VistaCodeSets { get; } = new List<string>();
+
+        public List<string> VistaFilteredCodeSets { get; } = new List<string>();
+
         /// <summary>Held by every request while it reads or writes the store.</summary>
         public object Lock { get; } = new object();
 
@@ -47,10 +52,9 @@ namespace Server
         {
             var store = new EntityStore();
             var seed = JsonNode.Parse(seedJson, NodeOptions).AsObject();
-            foreach (var code in seed["Codes"].AsArray())
-            {
-                store.CodeSets.Add(code.GetValue<string>());
-            }
+            store.CodeSets.AddRange(seed["Codes"].AsArray().Select(x => x.GetValue<string>()));
+            store.VistaCodeSets.AddRange(seed["VistaCodes"]?.AsArray().Select(x => x.GetValue<string>()) ?? Enumerable.Empty<string>());
+            store.VistaFilteredCodeSets.AddRange(seed["VistaFilteredCodes"]?.AsArray().Select(x => x.GetValue<string>()) ?? Enumerable.Empty<string>());
             var now = Now();
             foreach (var set in seed["Sets"].AsObject())
             {
@@ -172,11 +176,11 @@ namespace Server
             return id;
         }
 
-        /// <summary>Merges the body's fields into the stored row; false when there is no such row.</summary>
+        /// <summary>Merges the body's fields into the stored row; false when there is no such row, or it was deleted.</summary>
         public bool Update(string entity, int id, JsonObject body, int? userId)
         {
             var row = Find(entity, id);
-            if (row == null)
+            if (row == null || IsDeleted(row))
             {
                 return false;
             }
@@ -264,10 +268,21 @@ namespace Server
                 : children.SelectMany(child => ResolvePath(target, child, path, start + 1));
         }
 
-        /// <summary>A copy of the row with the expansions ($expand=A,A/B,C) filled in.</summary>
+        /// <summary>
+        /// A copy of the row with the expansions ($expand=A,A/B,C) filled in, and each of its
+        /// table's user-defined fields, null when the row holds no value, as the web API sends them.
+        /// </summary>
         public JsonObject Expand(string entity, JsonObject row, IEnumerable<string> expansions)
         {
             var copy = (JsonObject)row.DeepClone();
+            foreach (var field in Set("UserDefinedField").Where(x => !IsDeleted(x) && string.Equals(Literal.Text(x["TableName"]), entity, StringComparison.OrdinalIgnoreCase)))
+            {
+                var bindName = Literal.Text(field["BindName"]);
+                if (!string.IsNullOrEmpty(bindName) && !copy.ContainsKey(bindName))
+                {
+                    copy[bindName] = null;
+                }
+            }
             foreach (var group in expansions.Where(x => x.Length > 0).GroupBy(x => x.Split('/')[0], StringComparer.OrdinalIgnoreCase))
             {
                 var deeper = group.Where(x => x.Contains('/')).Select(x => x.Substring(x.IndexOf('/') + 1)).ToList();

@@ -17,10 +17,10 @@ namespace Server
 {
     public static class ServerHost
     {
-        /// <summary>The seed shipped with the server.</summary>
-        public static string DefaultSeed()
+        /// <summary>A seed shipped with the server: seed.json, or another by its file name (seed-vista.json).</summary>
+        public static string DefaultSeed(string name = "seed.json")
         {
-            using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Server.seed.json");
+            using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Server." + name);
             using var reader = new StreamReader(stream);
             return reader.ReadToEnd();
         }
