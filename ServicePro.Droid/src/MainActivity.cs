@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Autofac;
 using Common;
@@ -16,6 +17,7 @@ using Pelravel.CustomForms.Droid;
 using Pelravel.CustomForms.Droid.Helpers;
 using Pelravel.CustomForms.Helpers;
 using Pelravel.MobileServices;
+using Pelravel.MobileServices.Abstractions;
 using Plugin.CurrentActivity;
 using Plugin.Media;
 using Plugin.Permissions;
@@ -31,8 +33,12 @@ namespace ServicePro.Droid
     /// then shows the app.
     /// </summary>
     [Activity(MainLauncher = true)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = AppProtocol)]
     public class MainActivity : CustomFormsAppCompatActivity
     {
+        /// <summary>The app's own address scheme, on which the apps it calls answer.</summary>
+        public const string AppProtocol = "spmthree";
+
         /// <summary>
         /// The server address used while the device has none stored (its URL setting); unset, the
         /// app's default stays.
@@ -62,6 +68,11 @@ namespace ServicePro.Droid
                 builder.RegisterType<Auth0Service>().As<IAuth0Service>();
                 builder.RegisterType<ServiceProSupportInformation>().As<ISupportInformation>();
             });
+
+            // The app's version, which the minimum-version check compares with the company's.
+            DependencyManager.GetService<IAppSettings>().AppVersion = Xamarin.Essentials.AppInfo.Version.ToString();
+            // The payment partner's app takes payment requests at its address and answers on the app's.
+            CrossPayment.Current.Initalize("pay", "payment-reply", "paymentpartner", AppProtocol, "com.paymentpartner.pay");
 
             var labels = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
             LLR.Instance = labels;
@@ -101,6 +112,16 @@ namespace ServicePro.Droid
             if (!CrossFileStorage.Current.Initialized)
             {
                 MobileApp.CurrentApp.PerformInitalizeForFileStorage();
+            }
+        }
+
+        /// <summary>An address of the app's scheme: the payment partner's app answering a payment request.</summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            if (intent.DataString?.StartsWith($"{AppProtocol}://{AbstractPaymentService.ResponseHost}/") == true)
+            {
+                CrossPayment.Current.ProcessResponseUrl(intent.DataString);
             }
         }
     }

@@ -38,6 +38,18 @@ namespace Android.App
             IsFinishing = true;
         }
 
+        protected virtual void OnNewIntent(Intent intent)
+        {
+        }
+
+        /// <summary>An intent of a scheme the activity declares (IntentFilter) reaches it as a new intent.</summary>
+        internal void Receive(Intent intent)
+        {
+            var scheme = intent?.Data?.ToString().Split(':')[0];
+            if (GetType().GetCustomAttributes(typeof(IntentFilterAttribute), true).Cast<IntentFilterAttribute>().Any(x => string.Equals(x.DataScheme, scheme, StringComparison.OrdinalIgnoreCase)))
+                OnNewIntent(intent);
+        }
+
         class WindowManagerImplementation : Java.Lang.Object, Android.Views.IWindowManager
         {
             public Android.Views.Display DefaultDisplay { get; } = new Android.Views.Display();
@@ -442,6 +454,22 @@ namespace Android.App
         protected Instrumentation(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+    }
+
+    /// <summary>Declares the intents an activity takes: those of its actions, categories and address scheme.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions)
+        {
+            Actions = actions;
+        }
+
+        public string[] Actions { get; }
+
+        public string[] Categories { get; set; }
+
+        public string DataScheme { get; set; }
     }
 
     /// <summary>Declares an activity to Android; the one marked MainLauncher is the one the launcher starts.</summary>

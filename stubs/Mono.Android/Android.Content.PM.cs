@@ -10,7 +10,7 @@ namespace Android.Content.PM
         public const string FeatureCameraFront = "android.hardware.camera.front";
 
         /// <summary>Packages with a launcher activity on the device (the device side fills it).</summary>
-        public ISet<string> InstalledPackages { get; } = new HashSet<string>();
+        public ISet<string> InstalledPackages { get; } = new HashSet<string> { Android.App.PaymentPartnerApp.PackageName };
 
         /// <summary>The features the device declares; the stand-in phone has a rear and a front camera.</summary>
         public ISet<string> SystemFeatures { get; } = new HashSet<string> { FeatureCamera, FeatureCameraFront };

@@ -51,9 +51,15 @@ namespace Android.Content
             }
         }
 
-        /// <summary>The stand-in has no other apps or screens to show: the request is taken and dropped.</summary>
+        /// <summary>
+        /// An app on the device opens what is sent to its address (the payment partner's app); an
+        /// address of a scheme this activity declares comes back to it as a new intent. The stand-in
+        /// has no other apps or screens to show: any other request is taken and dropped.
+        /// </summary>
         public virtual void StartActivity(Intent intent)
         {
+            if (!Android.App.PaymentPartnerApp.Open(this, intent))
+                (this as Android.App.Activity)?.Receive(intent);
         }
     }
 
@@ -93,6 +99,7 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         readonly List<string> categories = new List<string>();
@@ -124,6 +131,8 @@ namespace Android.Content
         public string Action { get; private set; }
 
         public Android.Net.Uri Data { get; private set; }
+
+        public string DataString => Data?.ToString();
 
         public string Type { get; private set; }
 

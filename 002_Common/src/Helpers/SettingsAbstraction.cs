@@ -77,6 +77,7 @@ namespace Common.Helpers
 
             //run other global things
             Instance.GetDownTimeWindowInfo();
+            VersionUpdateDialogHelper.CompareVersionsAndSetDisplayWarning();
 
             return Instance;
         }

@@ -174,6 +174,8 @@ namespace Forms.ViewModels
             var response = await CrossPayment.Current.RequestPayment(new PaymentRequest
             {
                 Total = (decimal)due,
+                // The payment app answers on the app's address for payment replies.
+                CallbackUrl = $"{AbstractPaymentService.CurrentAppProtocol}://{AbstractPaymentService.ResponseHost}",
                 Description = string.Format(LLR.Instance.MobilePaymentDescriptionForPayAppTemplate, LLR.Instance.PaymentSummary, order?.OrderNumber, payment.Id)
             });
 
