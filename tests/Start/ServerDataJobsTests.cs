@@ -67,7 +67,7 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Sync  Errors", "Order 2 was not found.");
         }
 
-        /// <summary>In developer mode a field's label is edited where it shows; the label editor then lists it.</summary>
+        /// <summary>In developer mode a field's label is edited where it shows; the label editor then lists it with the company's labels.</summary>
         [Fact]
         public void ALabelIsEditedOnItsScreen()
         {
@@ -82,6 +82,8 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap menu", "Settings");
             DoAndWaitFor(phone, "tap Settings", "Label  Editor");
             DoAndWaitFor(phone, "tap Label  Editor", "Visit status");
+            // The company's own label, from the server, is listed beside it.
+            Assert.Contains("Work order", phone.Render());
         }
     }
 
