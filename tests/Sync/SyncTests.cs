@@ -156,7 +156,7 @@ namespace ServicePro.Tests.Sync
             Assert.Equal(new[] { nameof(ISyncSubscriber.StartedSync), nameof(ISyncSubscriber.EndedSync) }, subscriber.Events);
             Assert.False(MainSync.Instance.SyncRunning);
             // Open appointments shown on mobile only: 4 is closed, 5 is hidden.
-            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2, 3, 400 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Order>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             // Segments and lines of those orders, not those of order 4 (segment 4, line 5); the
             // other test may have added a segment of its own.

@@ -64,6 +64,8 @@ namespace Forms.ViewModels
             _oldStatus = oldStatus;
             _newStatus = newStatus;
             RefreshEnabled = AppSettings.UseNewSync;
+            // Cancel closes the wrap-up, as Confirm does; the status picker was already set back.
+            CancelActionWithToken = (token) => FormsNavigator.Instance.PopModalAsync();
         }
 
         protected override void ReleaseManagedResources()

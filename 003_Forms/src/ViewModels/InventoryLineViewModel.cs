@@ -182,6 +182,9 @@ namespace Forms.ViewModels
                 return;
             }
 
+            // The checklist cell reads the line's inspection and result, as the checklist list loads them.
+            OrderLineItem.Inspection = await DM.CDB.GetByIdAsync<Inspection>(OrderLineItem.InspectionId);
+            OrderLineItem.InspectionResult = await DM.CDB.GetByIdAsync<InspectionResult>(OrderLineItem.InspectionResultId);
             _orderSegment = await DM.CDB.GetByIdAsync<OrderSegment>(OrderLineItem.OrderSegmentId);
             if (_orderSegment != null)
             {

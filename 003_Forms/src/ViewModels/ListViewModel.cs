@@ -74,7 +74,14 @@ namespace Forms.ViewModels
         public IAsyncCommand ScanCommand => _state.Command(ref _state.ScanCommand, ExecuteScanCommand);
         #endregion
 
-        protected virtual Task ExecuteAddCommand(CancellationToken token = default) => ExecuteAddAction();
+        /// <summary>
+        /// Adds, then reloads: the list reloaded as the picker closed, before the new lines were in.
+        /// </summary>
+        protected virtual async Task ExecuteAddCommand(CancellationToken token = default)
+        {
+            await ExecuteAddAction();
+            await Reload();
+        }
 
         protected virtual Task ExecuteAddAction() => Task.CompletedTask;
 

@@ -62,6 +62,9 @@ namespace Forms.ViewModels
                 return;
             }
 
+            // The checklist cell reads the line's inspection and result, as the checklist list loads them.
+            OrderLineData.Inspection = await DM.CDB.GetByIdAsync<Inspection>(OrderLineData.InspectionId);
+            OrderLineData.InspectionResult = await DM.CDB.GetByIdAsync<InspectionResult>(OrderLineData.InspectionResultId);
             _orderSegment = await DM.CDB.GetByIdAsync<OrderSegment>(OrderLineData.OrderSegmentId);
             if (_orderSegment != null)
             {

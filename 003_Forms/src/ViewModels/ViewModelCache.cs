@@ -653,9 +653,9 @@ namespace Forms.ViewModels
 
         public static async Task SaveAppointmentStatusAsync(Appointment appointment, AppointmentStatus status)
         {
-            // Ids for the date changes, uploads and location log come from CurrentAppointment,
-            // which must be set before this is called.
-            var appointmentId = Instance.CurrentAppointment.Id;
+            // The date changes, uploads and location log are the given appointment's: another
+            // appointment put on hold goes up with its own changes.
+            var appointmentId = appointment.Id;
 
             try
             {
