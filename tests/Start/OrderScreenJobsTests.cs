@@ -30,14 +30,15 @@ namespace ServicePro.Tests.Start
             return false;
         }
 
-        /// <summary>A task line whose task carries a checklist opens with the checklist on it.</summary>
+        /// <summary>A task line whose task carries a checklist opens with it, and the checklist opens from there.</summary>
         [Fact]
         public void ATaskLineOpensWithItsChecklist()
         {
             var phone = OpenAppointment("A-3", "Order Info");
             DoAndWaitFor(phone, "tap Tasks", "1 x Quarterly maintenance");
-            DoAndWaitFor(phone, "tap 1 x Quarterly maintenance", "Maintenance checklist");
-            Assert.Contains("Required: No", phone.Render());
+            DoAndWaitFor(phone, "tap 1 x Quarterly maintenance", "Required: No");
+            DoAndWaitFor(phone, "tap Maintenance checklist", "Begin");
+            Assert.Contains("Inspection Name Maintenance checklist", phone.Render());
         }
 
         /// <summary>A part picked from the van is listed on the Inventory tab as the picker closes.</summary>

@@ -37,9 +37,15 @@ namespace Forms.Providers
         /// </summary>
         private readonly string _defaultTextColor = ((Color)MobileApp.CurrentApp.Resources["ServiceProBlue"]).ToHex();
 
-        protected int _entityId;
+        /// <summary>
+        /// The property session is the building flow's own: a page loading beside another (the one
+        /// under a closing picker reloads as the next page builds its cells) keeps its entity.
+        /// </summary>
+        private readonly System.Threading.AsyncLocal<(int Id, string Type)> _session = new System.Threading.AsyncLocal<(int Id, string Type)>();
 
-        protected string _entityType;
+        protected int _entityId { get => _session.Value.Id; set => _session.Value = (value, _entityType); }
+
+        protected string _entityType { get => _session.Value.Type; set => _session.Value = (_entityId, value); }
 
         private readonly DatabaseHelper _db = DatabaseHelper.Instance;
 
