@@ -94,7 +94,7 @@ namespace ServicePro.Tests.Start
             await CrossPermissions.Current.RequestPermissionsAsync(Permission.Location);
             DoAndWaitFor(phone, "tap menu", "My Map");
             DoAndWaitFor(phone, "tap My Map", "(pin: 1001 - Rooftop unit not cooling)");
-            Assert.Contains("(pin: 1003 - Quarterly maintenance)", phone.Render());
+            Assert.Contains("(pin: First visit - Quarterly maintenance)", phone.Render());
         }
 
         /// <summary>
