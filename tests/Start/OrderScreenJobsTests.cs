@@ -91,6 +91,7 @@ namespace ServicePro.Tests.Start
             phone.Do("tap Yes");
             DoAndWaitFor(phone, "tap Save Repair Item", "into a Repair Item?");
             DoAndWaitFor(phone, "tap Ok", "Saving Repair Item.");
+            phone.Do("tap Ok"); // answered, the helper takes the next repair item (it is one for the whole app)
 
             var component = await DM.CDB.Table<Models.Equipment>().Where(x => x.ParentEquipmentId == 1).FirstAsync();
             Assert.Equal(("EQ-1-C1", "FS-501"), (component.EquipmentNumber, component.Serial));

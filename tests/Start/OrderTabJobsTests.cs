@@ -27,6 +27,7 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Air filter 20x20", "Save Repair Item");
             DoAndWaitFor(phone, "tap Save Repair Item", "into a Repair Item?");
             DoAndWaitFor(phone, "tap Ok", "Saving Repair Item.");
+            phone.Do("tap Ok"); // answered, the helper takes the next repair item (it is one for the whole app)
 
             var repairItems = await DM.CDB.Table<Models.RepairItem>().Where(x => x.OrderId == 1).ToListAsync();
             Assert.Equal(2, repairItems.Count);
