@@ -45,6 +45,13 @@ namespace Forms.ViewModels
         protected override async Task LoadDataAction()
         {
             var cellButtons = await DM.CDB.QueryAsync<CellButton>("SELECT * FROM CellButton WHERE TargetPage = ? AND IsDeleted = 0", BulkInspectTarget);
+            // A button's action and its conditions (the inspections it opens) are rows of their own.
+            foreach (var cellButton in cellButtons)
+            {
+                cellButton.CellButtonActionType = await DM.CDB.FindAsync<CellButtonActionType>(x => x.Id == cellButton.CellButtonActionTypeId);
+                cellButton.CellButtonActionCondition = await DM.CDB.QueryAsync<CellButtonActionCondition>(
+                    "SELECT * FROM CellButtonActionCondition WHERE CellButtonId = ? AND IsDeleted = 0", cellButton.Id);
+            }
             var equipmentList = await DM.CDB.QueryAsync<Equipment>(
                 "SELECT DISTINCT e.* FROM Equipment AS e INNER JOIN RepairItem AS ri ON ri.EquipmentId = e.Id " +
                 "WHERE ri.OrderId = ? AND ri.IsDeleted = 0 AND e.IsDeleted = 0", _orderId);
