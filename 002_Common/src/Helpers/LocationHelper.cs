@@ -21,8 +21,8 @@ namespace Common.Helpers
 		private CancellationTokenSource _tracking;
 
 		/// <summary>
-		/// Posts each location; one the server has taken is removed here, a failed one stays for
-		/// the next sync.
+		/// Posts each location; one the server has taken stays here for the map, no longer ready to
+		/// send, a failed one stays ready for the next sync.
 		/// </summary>
 		public static async Task SendLocations(IEnumerable<TechLocation> locations)
 		{
@@ -30,7 +30,10 @@ namespace Common.Helpers
 			{
 				var response = await RENTADEXService.Instance.PostItem(nameof(TechLocation), location).ConfigureAwait(false);
 				if (!response.HasRequestFailed(out _))
-					await CDB.DeleteModelAsync(location).ConfigureAwait(false);
+				{
+					location.IsReadyToSend = false;
+					await CDB.UpdateAsync(location).ConfigureAwait(false);
+				}
 			}
 		}
 

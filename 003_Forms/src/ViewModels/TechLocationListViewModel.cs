@@ -26,8 +26,10 @@ namespace Forms.ViewModels
 {
     /// <summary>
     /// The technician's map: pins for the appointments the map settings show (today's,
-    /// tomorrow's, unscheduled), the technician's location trace over the set number of hours,
-    /// the settings' map type. Next appointment moves to the next pin by scheduled time.
+    /// tomorrow's, earlier days' unfinished, unscheduled), pins for the events logged on the device
+    /// whose layers they show (status changes, punch clocks started and stopped, completed
+    /// inspections, signatures) and the technician's location trace over the set number of hours,
+    /// the settings' map type. Next appointment moves to the next appointment pin by scheduled time.
     /// </summary>
     [ViewType(typeof(TechLocationListPage))]
     public class TechLocationListViewModel : ListViewModel<ICellViewModel>
@@ -38,6 +40,7 @@ namespace Forms.ViewModels
         private MapSpan _mapRegion;
         private CustomPin _selectedPin;
         private ObservableCollection<CustomPin> _mapPins = new ObservableCollection<CustomPin>();
+        private List<CustomPin> _appointmentPins = new List<CustomPin>();
         private ObservableCollection<CustomPolyline> _locationHistory = new ObservableCollection<CustomPolyline>();
         private MapType _currentMapType;
         private ICommand _navigateToNextApptCommand;
@@ -95,10 +98,12 @@ namespace Forms.ViewModels
             CurrentMapType = settings.isSatelliteMapMode ? MapType.Satellite : settings.isHybridMapMode ? MapType.Hybrid : MapType.Street;
 
             var today = DateTime.Today;
+            var closedStatusIds = (await DM.CDB.QueryAsync<AppointmentStatus>("SELECT * FROM AppointmentStatus WHERE Closed = 1")).Select(x => x.Id).ToList();
             var appointments = (await DM.CDB.QueryAsync<Appointment>("SELECT * FROM Appointment WHERE AssignedTechId = ? AND IsDeleted = 0", _techId))
                 .Where(x => x.ScheduledDateTime.HasValue
                     ? (settings.isTodaysAppointmentsVisible && x.ScheduledDateTime.Value.ToLocalTime().Date == today)
                       || (settings.isTommorrowsAppointmentsVisible && x.ScheduledDateTime.Value.ToLocalTime().Date == today.AddDays(1))
+                      || (settings.isUnfinishedAppointmentsVisible && x.ScheduledDateTime.Value.ToLocalTime().Date < today && !closedStatusIds.Contains(x.AppointmentStatusId ?? 0))
                     : settings.isUnscheduledAppointmentsVisible)
                 .OrderBy(x => x.ScheduledDateTime ?? DateTime.MaxValue)
                 .ToList();
@@ -122,21 +127,42 @@ namespace Forms.ViewModels
                     ScheduledDateTime = appointment.ScheduledDateTime,
                 });
             }
+            _appointmentPins = pins.ToList();
+
+            var since = DateTime.UtcNow.AddHours(-settings.amountOfHoursToDisplay);
+            var locations = (await DM.CDB.QueryAsync<TechLocation>("SELECT * FROM TechLocation WHERE ServiceTechId = ? AND Latitude IS NOT NULL AND Longitude IS NOT NULL", _techId))
+                .Where(x => (x.LoggedLocationDateTime ?? x.MobileCreatedDateTime ?? x.CreatedDateTime) >= since)
+                .OrderBy(x => x.LoggedLocationDateTime ?? x.MobileCreatedDateTime ?? x.CreatedDateTime)
+                .ToList();
+
+            // The events LocationHelper logged, one layer for each kind the settings show or hide.
+            var eventLayers = new Dictionary<MapEventType, (bool Visible, string Label)>
+            {
+                [MapEventType.isAppointmentStatusChange] = (settings.isAppointmentStatusChangesVisible, LLR.Instance.MapSettingStatusChanges),
+                [MapEventType.isStartedPunchClock] = (settings.isStartedPunchClocksVisible, $"{LLR.Instance.MobilePunchClock} {LLR.Instance.MapSettingsStarted}"),
+                [MapEventType.isStoppedPunchClock] = (settings.isStoppedPunchClocksVisible, $"{LLR.Instance.MobilePunchClock} {LLR.Instance.MapSettingsStopped}"),
+                [MapEventType.isCompletedInspection] = (settings.isCompletedInspectionsVisible, $"{LLR.Instance.Inspection} {LLR.Instance.MapSettingsCompleted}"),
+                [MapEventType.isCompletedInspectionSignature] = (settings.isCompletedInspectionSignatureVisible, $"{LLR.Instance.Inspection} {LLR.Instance.MapSettingsCompletedSignatures}"),
+                [MapEventType.isCompletedOrderSummarySignature] = (settings.isCompletedOrderSummarySignaturesVisible, $"{LLR.Instance.OrderSummary} {LLR.Instance.MapSettingsCompletedSignatures}"),
+            };
+            foreach (var location in locations.Where(x => eventLayers.TryGetValue(x.EventType, out var layer) && layer.Visible))
+            {
+                pins.Add(new CustomPin
+                {
+                    Label = eventLayers[location.EventType].Label,
+                    Address = (location.LoggedLocationDateTime ?? location.MobileCreatedDateTime)?.ToLocalTime().ToString("g"),
+                    Position = new Position(location.Latitude.Value, location.Longitude.Value),
+                    OrderId = location.OrderId,
+                    AppointmentId = location.AppointmentId,
+                });
+            }
             MapPins = new ObservableCollection<CustomPin>(pins);
 
             var trace = new List<CustomPolyline>();
-            if (settings.isLocationHistoryVisible)
+            if (settings.isLocationHistoryVisible && locations.Count > 1)
             {
-                var since = DateTime.UtcNow.AddHours(-settings.amountOfHoursToDisplay);
-                var locations = (await DM.CDB.QueryAsync<TechLocation>("SELECT * FROM TechLocation WHERE ServiceTechId = ? AND Latitude IS NOT NULL AND Longitude IS NOT NULL", _techId))
-                    .Where(x => (x.LoggedLocationDateTime ?? x.MobileCreatedDateTime ?? x.CreatedDateTime) >= since)
-                    .OrderBy(x => x.LoggedLocationDateTime ?? x.MobileCreatedDateTime ?? x.CreatedDateTime)
-                    .Select(x => new Position(x.Latitude.Value, x.Longitude.Value))
-                    .ToList();
-                if (locations.Count > 1)
-                {
-                    trace.Add(new CustomPolyline(locations, string.IsNullOrEmpty(settings.LocationHistoryTraceColor) ? Color.Blue : Color.FromHex(settings.LocationHistoryTraceColor)));
-                }
+                trace.Add(new CustomPolyline(locations.Select(x => new Position(x.Latitude.Value, x.Longitude.Value)).ToList(),
+                    string.IsNullOrEmpty(settings.LocationHistoryTraceColor) ? Color.Blue : Color.FromHex(settings.LocationHistoryTraceColor)));
             }
             LocationHistory = new ObservableCollection<CustomPolyline>(trace);
 
@@ -149,13 +175,13 @@ namespace Forms.ViewModels
 
         private void NavigateToNextAppointment()
         {
-            if (!MapPins.Any())
+            if (!_appointmentPins.Any())
             {
                 return;
             }
 
-            var index = SelectedPin == null ? -1 : MapPins.IndexOf(SelectedPin);
-            SelectedPin = MapPins[(index + 1) % MapPins.Count];
+            var index = SelectedPin == null ? -1 : _appointmentPins.IndexOf(SelectedPin);
+            SelectedPin = _appointmentPins[(index + 1) % _appointmentPins.Count];
             MapRegion = new MapSpan(SelectedPin.Position, RegionDegrees, RegionDegrees);
         }
     }
