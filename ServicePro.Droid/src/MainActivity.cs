@@ -97,6 +97,9 @@ namespace ServicePro.Droid
                 CrossGraphicTransformer.Current, SettingsAbstraction.Instance.MobileImageQuality, SettingsAbstraction.Instance.MobileMaxImageHeightOrWidth);
 
             LoadApplication(new ServiceProApp());
+            // As it starts, the app asks for the location its manifest declares (My Map, the tech
+            // tracker and location readings only check it).
+            _ = MobileApp.CurrentApp.CheckLocationPermissions();
 
             if (!CrossFileStorage.Current.Initialized)
             {
