@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Common.Helpers;
 using Common.Sync;
+using Common.WebService;
 using Forms.Helpers;
 using Forms.ViewModels;
 using Forms.Views;
@@ -35,8 +36,39 @@ namespace Forms
             CurrentApp = this;
 
             Resources = GetAppTheme() == AppTheme.Dark ? (ResourceDictionary)new DarkResourceDictionary() : new LightResourceDictionary();
+        }
 
-            MainPage = new PelravelNavigationPage(ViewFactory.CreatePage(new SSOLoginViewModel(DependencyManager.GetService<IAppSettings>())));
+        /// <summary>
+        /// The first page is the sign-in page of the way the user signs in, Auth0's or the web
+        /// sign-in, as LoginHelper.LogoutAsync chooses it; the web service is pointed at the server
+        /// to ask it. A user signed in on this device has their work beneath the web sign-in page,
+        /// whose back continues offline.
+        /// </summary>
+        protected override async void OnStart()
+        {
+            var appSettings = DependencyManager.GetService<IAppSettings>();
+            Auth0LoginHelper.InitializeRENTADEXService(appSettings.Url, appSettings.SessionToken, appSettings.AccessToken);
+            RENTADEXService.Instance.CreateClient(true);
+
+            if (await Auth0LoginHelper.CheckIfAuth0Enabled(appSettings))
+            {
+                MainPage = new PelravelNavigationPage(ViewFactory.CreatePage<LoginPageViewModel>(new LoginPageViewModel(appSettings)));
+                return;
+            }
+
+            var signInPage = ViewFactory.CreatePage(new SSOLoginViewModel(appSettings));
+            if (await LoginHelper.AttemptToAccessDatabases(appSettings))
+            {
+                // The company's settings from the device's database, as a sign-in collects them.
+                await SettingsAbstraction.ReloadSettings();
+                PermissionManager.Instance.ShouldUseOptions = !SettingsAbstraction.Instance.UseRolesAndRightsConfiguration;
+                await LogInUser(appSettings, false);
+                await GetDetailPage().Navigation.PushAsync(signInPage);
+            }
+            else
+            {
+                MainPage = new PelravelNavigationPage(signInPage);
+            }
         }
 
         public bool IsPickerScreenShowing { get; set; }
@@ -144,13 +176,18 @@ namespace Forms
         }
 
         /// <summary>
-        /// An offline login checks that its saved tokens and server still work.
+        /// An offline login checks that its saved tokens and server still work; asked to, it tells
+        /// the user when they don't.
         /// </summary>
         public async Task<bool> GoOnline(bool showAlert = false)
         {
             if (await LoginHelper.GoOnline(DependencyManager.GetService<IAppSettings>()))
             {
                 LoggedInOffline = false;
+            }
+            else if (showAlert)
+            {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.Warning, LLR.Instance.MobileOnlineFunctionalityUnavailable, LLR.Instance.Ok);
             }
 
             return !LoggedInOffline;
