@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Common.Database;
 using Common.Models;
 using Forms.Helpers;
-using Xamarin.Essentials;
 using Xunit;
 using Models = Common.Models.Generated;
 using ServerHost = Server.ServerHost;
@@ -69,28 +68,21 @@ namespace ServicePro.Tests.Start
         [Fact]
         public async Task AStatusChangeIsPinnedUntilItsLayerIsTurnedOff()
         {
-            Geolocation.LastKnownLocation = new Location(39.79, -89.64);
-            try
-            {
-                var phone = SignIn();
-                DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
-                DoAndWaitFor(phone, "tap Work started", "Work completed");
-                phone.Do("tap menu");
-                DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
-                DoAndWaitFor(phone, "tap My Map", "(pin: Status Changes -");
+            var phone = SignIn();
+            phone.Do("position 39.79,-89.64");
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Work started", "Work completed");
+            phone.Do("tap menu");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+            DoAndWaitFor(phone, "tap My Map", "(pin: Status Changes -");
 
-                DoAndWaitFor(phone, "tap Settings", "Status Changes");
-                phone.Do("tap " + Regex.Match(phone.Render(), @"\[(\d+)\] \[x\] Status Changes").Groups[1].Value);
-                // The setting is saved on the app's own time; the map reloads its layers as it shows again.
-                for (var i = 0; i < 100 && (await DM.CDB.Table<MapSettings>().FirstAsync()).isAppointmentStatusChangesVisible; i++)
-                    await Task.Delay(100);
-                DoAndWaitFor(phone, "back", "(pin: 1001 - Rooftop unit not cooling)");
-                Assert.DoesNotContain("(pin: Status Changes -", phone.Render());
-            }
-            finally
-            {
-                Geolocation.LastKnownLocation = null;
-            }
+            DoAndWaitFor(phone, "tap Settings", "Status Changes");
+            phone.Do("tap " + Regex.Match(phone.Render(), @"\[(\d+)\] \[x\] Status Changes").Groups[1].Value);
+            // The setting is saved on the app's own time; the map reloads its layers as it shows again.
+            for (var i = 0; i < 100 && (await DM.CDB.Table<MapSettings>().FirstAsync()).isAppointmentStatusChangesVisible; i++)
+                await Task.Delay(100);
+            DoAndWaitFor(phone, "back", "(pin: 1001 - Rooftop unit not cooling)");
+            Assert.DoesNotContain("(pin: Status Changes -", phone.Render());
         }
     }
 }
