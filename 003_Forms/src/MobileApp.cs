@@ -65,6 +65,12 @@ namespace Forms
                 // The company's settings from the device's database, as a sign-in collects them.
                 await SettingsAbstraction.ReloadSettings();
                 PermissionManager.Instance.ShouldUseOptions = !SettingsAbstraction.Instance.UseRolesAndRightsConfiguration;
+                if (!PermissionManager.Instance.ShouldUseOptions)
+                {
+                    // The roles and rights a sign-in downloaded, from the device's database.
+                    await PermissionManager.Instance.Initalize(await Common.Database.DM.CDB.GetRightsForUser(appSettings.LastLoggedInUserId, false,
+                        nameof(Common.Models.Generated.Right.RightName), nameof(Common.Models.Generated.Right.Description)));
+                }
                 await LogInUser(appSettings, false);
                 await GetDetailPage().Navigation.PushAsync(signInPage);
             }
