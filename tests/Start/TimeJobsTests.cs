@@ -36,7 +36,9 @@ namespace ServicePro.Tests.Start
         {
             var phone = SignIn();
             DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
-            DoAndWaitFor(phone, "tap Labor", "13:00-14:30");
+            // The seeded labour, in the device's time format.
+            var pattern = Pelravel.MobileServices.CrossGlobalization.Current.ShortTimePattern;
+            DoAndWaitFor(phone, "tap Labor", DateTime.Today.AddHours(13).ToString(pattern) + "-" + DateTime.Today.AddHours(14.5).ToString(pattern));
             DoAndWaitFor(phone, "tap Add", "End Time");
 
             var start = DateTime.Today.AddHours(9);
@@ -52,7 +54,7 @@ namespace ServicePro.Tests.Start
             Type(phone, "End Time", start.AddHours(1.5));
             await Until(phone, async () => (await NewLabour()).TotalHours == 1.5);
 
-            DoAndWaitFor(phone, "back", "09:00-10:30 - 1h 30m Overtime");
+            DoAndWaitFor(phone, "back", start.ToString(pattern) + "-" + start.AddHours(1.5).ToString(pattern) + " - 1h 30m Overtime");
             var stored = await NewLabour();
             Assert.Equal((5, 2, 1.5, start.AddHours(1.5).ToUniversalTime()), (stored.ServiceTechId, stored.LaborTypeId, stored.TotalHours, stored.EndDateTime));
 
