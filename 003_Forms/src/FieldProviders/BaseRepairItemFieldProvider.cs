@@ -126,9 +126,9 @@ namespace Forms.FieldProviders
 			{
 				// For existing equipment, labor and parts coverage is read from the repair item,
 				// but the expiration dates still come from the equipment.
-				retval.Add(await CreateWarrantyLaborField<RepairItem>(visibilitySettings, 70, hasRightToEditEquipment && !isVista, obj.WarrantyLaborCoverage, LLR.Instance.WarrantyLaborCoverageKey, providerInitalize, providerReset, true));
+				retval.Add(await CreateWarrantyLaborField<RepairItem>(visibilitySettings, 70, hasRightToEditEquipment && !isVista, obj.WarrantyLaborCoverage, LLR.Instance.WarrantyLaborCoverageKey, null, null, true));
 				retval.Add(await CreateWarrantyLaborExpirationDate(visibilitySettings, 71, hasRightToEditEquipment, equipment.WarrantyLaborExpirationDate, null, providerInitalize, providerReset, false));
-				retval.Add(await CreateWarrantyPartsField<RepairItem>(visibilitySettings, 90, hasRightToEditEquipment && !isVista, obj.WarrantyPartsCoverage, LLR.Instance.WarrantyPartsCoverageKey, providerInitalize, providerReset, true));
+				retval.Add(await CreateWarrantyPartsField<RepairItem>(visibilitySettings, 90, hasRightToEditEquipment && !isVista, obj.WarrantyPartsCoverage, LLR.Instance.WarrantyPartsCoverageKey, null, null, true));
 				retval.Add(await CreateWarrantyPartsExpirationDate(visibilitySettings, 91, hasRightToEditEquipment, equipment.WarrantyPartsExpirationDate, null, providerInitalize, providerReset, false));
 			}
 			// Sort order 91 is also used by the parts expiration date.
