@@ -95,6 +95,9 @@ namespace ServicePro.Droid
 
             CrossVisual.Current.Initalize(FormsDialoger.Instance, CrossMedia.Current, CrossPermissions.Current, labels,
                 CrossGraphicTransformer.Current, SettingsAbstraction.Instance.MobileImageQuality, SettingsAbstraction.Instance.MobileMaxImageHeightOrWidth);
+            // The navigation app answers at the address the order header's request names
+            // (spmthree://found-location); Android starts it by its package.
+            CrossExternalNavigator.Current.Initalize(null, "found-location", null, "spmthree");
 
             LoadApplication(new ServiceProApp());
 

@@ -10,6 +10,7 @@ using System.Text;
 using Android.App;
 using Forms.Controls;
 using Pelravel.CustomForms;
+using Pelravel.CustomForms.Extensions;
 using SignaturePad.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -26,7 +27,7 @@ namespace Launcher
         readonly Dictionary<PromptArguments, string> promptTexts = new Dictionary<PromptArguments, string>();
         Activity activity;
         Picker openPicker;
-        int urisOpenedBefore;
+        int[] handedOnBefore;
 
         /// <summary>The app head's activity marked as Android's main launcher.</summary>
         public static Type FindMainActivity()
@@ -48,12 +49,15 @@ namespace Launcher
                 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("en-US");
             main.Invoke(() =>
             {
-                // The device starts online, where PHONE_POSITION ("lat,lon") puts it, else with no fix.
+                // The device starts online, where PHONE_POSITION ("lat,lon") puts it, else with no fix,
+                // with the apps PHONE_APPS names (package names, comma-separated) installed beside this one.
                 Network("on");
                 Position(Environment.GetEnvironmentVariable("PHONE_POSITION") ?? "none");
+                foreach (var package in (Environment.GetEnvironmentVariable("PHONE_APPS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                    Android.App.Application.Context.PackageManager.InstalledPackages.Add(package);
                 // A new run of the app: no window of an earlier one is left on the screen.
                 Android.App.Dialog.Showing.Clear();
-                urisOpenedBefore = FormsWindow.OpenedUris.Count;
+                handedOnBefore = HandedOn().Select(kind => kind.Count).ToArray();
                 activity = (Activity)Activator.CreateInstance(type);
                 Lifecycle("OnCreate", new object[] { null });
                 Lifecycle("OnStart", new object[0]);
@@ -91,7 +95,7 @@ namespace Launcher
             main.Invoke(() =>
             {
                 var screen = new Screen(this);
-                urisOpenedBefore = FormsWindow.OpenedUris.Count;
+                handedOnBefore = HandedOn().Select(kind => kind.Count).ToArray();
                 switch (verb)
                 {
                     case "tap":
@@ -153,6 +157,22 @@ namespace Launcher
             Xamarin.Essentials.Geolocation.LastKnownLocation = point == null ? null : new Xamarin.Essentials.Location(point.Value.X, point.Value.Y);
         }
 
+        /// <summary>What the app handed to the phone's other apps, by kind, oldest first, as the screen tells of it:
+        /// addresses opened in the browser, mails composed, numbers dialed, addresses opened, and activities
+        /// started (a file's view in a viewer, else an app).</summary>
+        static List<string>[] HandedOn() => new[]
+        {
+            FormsWindow.OpenedUris.Select(uri => $"(opened in the browser: {uri})").ToList(),
+            Xamarin.Essentials.Browser.Opened.Select(uri => $"(opened in the browser: {uri})").ToList(),
+            Xamarin.Essentials.Email.Composed.Select(mail => $"(mail composed to {string.Join(", ", mail.To ?? new List<string>())}"
+                + (string.IsNullOrEmpty(mail.Subject) ? "" : $", subject \"{mail.Subject}\"")
+                + string.Concat((mail.Attachments ?? new List<Xamarin.Essentials.EmailAttachment>()).Select(file => ", attached " + System.IO.Path.GetFileName(file.FullPath))) + ")").ToList(),
+            Xamarin.Essentials.PhoneDialer.Dialed.Select(number => $"(dialed: {number})").ToList(),
+            Xamarin.Essentials.Launcher.Opened.Select(uri => $"(opened: {uri})").ToList(),
+            Android.Content.Context.Started.Select(intent => intent.Action == Android.Content.Intent.ActionView && intent.Data != null
+                ? $"(opened in a viewer: {intent.Data} {intent.Type})" : $"(app started: {intent})").ToList(),
+        };
+
         /// <summary>Android's back button: an open dialog closes, else the activity handles it.</summary>
         void Back()
         {
@@ -196,6 +216,19 @@ namespace Launcher
                 throw new CommandException("That can't be read: " + e.Message);
             }
         }
+
+        /// <summary>A duration as the time picker shows it ("1h 30m", "1d 2h 05m"), else as h:mm.</summary>
+        static TimeSpan ParseDuration(string text)
+            => TimeSpan.TryParseExact(text, new[] { "h'h 'mm'm'", "d'd 'h'h 'mm'm'" }, CultureInfo.CurrentUICulture, out var shown) ? shown : TimeSpan.Parse(text, CultureInfo.CurrentCulture);
+
+        /// <summary>The text with each of the app's icon-font glyphs (private-use characters, which only the icon font
+        /// draws) told by the name the app gives it, e.g. "Add icon".</summary>
+        static string Readable(string text) => text == null ? null : string.Concat(text.Select(character => char.GetUnicodeCategory(character) != UnicodeCategory.PrivateUse ? character.ToString()
+            : (IconNames.Value.TryGetValue(character, out var name) ? name : ((int)character).ToString("x4")) + " icon"));
+
+        static readonly Lazy<Dictionary<char, string>> IconNames = new Lazy<Dictionary<char, string>>(() => typeof(Forms.Helpers.FontIconHelper).GetProperties()
+            .Select(property => (property.Name, Glyph: property.GetValue(Forms.Helpers.FontIconHelper.Instance) as string))
+            .Where(icon => icon.Glyph?.Length == 1).GroupBy(icon => icon.Glyph[0]).ToDictionary(icons => icons.Key, icons => icons.First().Name));
 
         static Point ParsePoint(string text)
         {
@@ -252,8 +285,14 @@ namespace Launcher
                     Dialog(dialog, androidDialogs.Count == 0 && dialog == dialogs[dialogs.Count - 1]);
                 foreach (var dialog in androidDialogs)
                     AndroidDialog(dialog, dialog == androidDialogs[androidDialogs.Count - 1]);
-                foreach (var uri in FormsWindow.OpenedUris.Skip(phone.urisOpenedBefore))
-                    Line($"(opened in the browser: {uri})");
+                var handedOn = HandedOn();
+                for (var kind = 0; kind < handedOn.Length; kind++)
+                    foreach (var line in handedOn[kind].Skip(phone.handedOnBefore[kind]))
+                        Line(line);
+                // The notification shade, as the status bar shows it.
+                var shade = (NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+                foreach (var notification in shade.Shown.OrderBy(shown => shown.Key).Select(shown => shown.Value.Extras))
+                    Line($"(notification: {notification.GetString(Notification.ExtraTitle)}: {notification.GetString(Notification.ExtraText)})");
             }
 
             MainThreadLoop main => phone.main;
@@ -264,6 +303,7 @@ namespace Launcher
 
             public Item Find(string name)
             {
+                name = Readable(name);
                 if (int.TryParse(name, out var number) && number >= 1 && number <= items.Count)
                     return items[number - 1];
                 return items.FirstOrDefault(item => string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
@@ -274,7 +314,7 @@ namespace Launcher
             /// <summary>The field a type command names (its number, or the longest name its first words make) and the text.</summary>
             public (Item Field, string Text) FindField(string command)
             {
-                var words = command.Split(' ');
+                var words = Readable(command).Split(' ');
                 for (var count = words.Length; count >= 1; count--)
                 {
                     var name = string.Join(" ", words.Take(count));
@@ -289,7 +329,7 @@ namespace Launcher
 
             void Line(string line)
             {
-                text.Append(' ', depth * 2).AppendLine(line);
+                text.Append(' ', depth * 2).AppendLine(Readable(line));
             }
 
             /// <summary>A numbered line; on a screen under a dialog it shows without a number and does nothing.</summary>
@@ -300,7 +340,7 @@ namespace Launcher
                     Line("    " + line);
                     return;
                 }
-                items.Add(new Item { Name = name, Tap = tap, Type = type });
+                items.Add(new Item { Name = Readable(name), Tap = tap, Type = type });
                 Line($"[{items.Count}] " + line);
             }
 
@@ -361,7 +401,7 @@ namespace Launcher
                         }, inactive);
                         return;
                     case Switch switchView:
-                        Numbered($"[{(switchView.IsToggled ? "on" : "off")}] {lastLabel}", lastLabel, () => switchView.IsToggled = !switchView.IsToggled, null, inactive || !switchView.IsEnabled);
+                        Numbered($"[{(switchView.IsToggled ? "on" : "off")}] {lastLabel}{(switchView.IsEnabled ? "" : " (disabled)")}", lastLabel, () => switchView.IsToggled = !switchView.IsToggled, null, inactive || !switchView.IsEnabled);
                         return;
                     case CheckBox checkBox:
                         Numbered($"[{(checkBox.IsChecked ? "x" : " ")}] {lastLabel}", lastLabel, () => checkBox.IsChecked = !checkBox.IsChecked, null, inactive || !checkBox.IsEnabled);
@@ -378,6 +418,10 @@ namespace Launcher
                         return;
                     case DatePicker datePicker:
                         Numbered($"{lastLabel}: <{datePicker.Date.ToString(datePicker.Format)}>", lastLabel, null, value => datePicker.Date = DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !datePicker.IsEnabled);
+                        return;
+                    case PelravelTimePicker durationPicker:
+                        // As 008's renderer shows it: the duration as "1h 30m", blank with none; typed as shown or as h:mm.
+                        Numbered($"{lastLabel}: <{(durationPicker.TimeSpan.HasValue ? durationPicker.TimeSpan.GetFormat() : "")}>", lastLabel, null, value => durationPicker.TimeSpan = ParseDuration(value), inactive || !durationPicker.IsEnabled);
                         return;
                     case TimePicker timePicker:
                         Numbered($"{lastLabel}: <{DateTime.Today.Add(timePicker.Time).ToString(timePicker.Format)}>", lastLabel, null, value => timePicker.Time = TimeSpan.Parse(value, CultureInfo.CurrentCulture), inactive || !timePicker.IsEnabled);
@@ -424,10 +468,10 @@ namespace Launcher
                 {
                     var name = string.Join(" ", Texts(tappable));
                     if (name.Length == 0)
-                        name = tappable is BoxView box ? "colour " + box.Color.ToHex() : NameOf(tappable, null, null);
+                        name = tappable is BoxView box ? "colour " + box.Color.ToHex() : NameOf(tappable, null, (tappable as Image)?.Source);
                     Numbered("(tap: " + name + ")", name, tap, null, inactive);
                     depth++;
-                    Children(element, true);
+                    Children(element, inactive);
                     depth--;
                     return;
                 }
@@ -457,10 +501,10 @@ namespace Launcher
                 }, inactive || !view.IsEnabled);
             }
 
-            /// <summary>What a user calls a button or menu item: its text, else its image's file, else its automation or style id.</summary>
+            /// <summary>What a user calls a button or menu item: its text, else its image's file or font glyph, else its automation or style id.</summary>
             static string NameOf(Element element, string text, ImageSource image)
             {
-                var name = !string.IsNullOrEmpty(text) ? text : (image as FileImageSource)?.File ?? element.AutomationId ?? element.StyleId;
+                var name = !string.IsNullOrEmpty(text) ? text : (image as FileImageSource)?.File ?? (image as FontImageSource)?.Glyph ?? element.AutomationId ?? element.StyleId;
                 return name ?? "image";
             }
 

@@ -226,16 +226,25 @@ namespace Android.App
         /// <summary>A notification with the same id replaces the one shown.</summary>
         public void Notify(int id, Notification notification)
         {
-            shown[id] = notification;
+            lock (shown)
+                shown[id] = notification;
         }
 
         public void Cancel(int id)
         {
-            shown.Remove(id);
+            lock (shown)
+                shown.Remove(id);
         }
 
-        /// <summary>The notifications in the shade, by id (stand-in only).</summary>
-        public IReadOnlyDictionary<int, Notification> Shown => shown;
+        /// <summary>The notifications in the shade, by id (stand-in only); the phone's screen shows them.</summary>
+        public IReadOnlyDictionary<int, Notification> Shown
+        {
+            get
+            {
+                lock (shown)
+                    return new Dictionary<int, Notification>(shown);
+            }
+        }
     }
 
     /// <summary>A window shown over the activity. Dismissing or cancelling it tells the fragment that showed

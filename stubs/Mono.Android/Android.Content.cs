@@ -1,7 +1,9 @@
 // Stand-in for Mono.Android's Android.Content: only the members the parts call. Contexts share one
 // device: its system services, package manager and resources; intents carry their data for real.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content.PM;
 using Android.Content.Res;
 
@@ -51,9 +53,15 @@ namespace Android.Content
             }
         }
 
-        /// <summary>The stand-in has no other apps or screens to show: the request is taken and dropped.</summary>
+        static readonly ConcurrentQueue<Intent> started = new ConcurrentQueue<Intent>();
+
+        /// <summary>The activities asked for, oldest first (stand-in only): the phone's screen tells of them.</summary>
+        public static IReadOnlyCollection<Intent> Started => started;
+
+        /// <summary>The stand-in has no other apps or screens to show: the request is kept.</summary>
         public virtual void StartActivity(Intent intent)
         {
+            started.Enqueue(intent);
         }
     }
 
@@ -196,6 +204,10 @@ namespace Android.Content
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value as string : null;
 
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var value) && value is bool b ? b : defaultValue;
+
+        /// <summary>What the intent asks for, as the device tells of it: its target, action, data, type and extras.</summary>
+        public override string ToString() => string.Join(" ", new object[] { Component?.PackageName, Action, Data, Type }.Where(part => part != null)
+            .Concat(extras.Select(extra => $"{extra.Key}={extra.Value}")));
 
         /// <summary>The device's system apps handle every settings and view action.</summary>
         public ComponentName ResolveActivity(PackageManager pm) => Component ?? new ComponentName("android", Action);

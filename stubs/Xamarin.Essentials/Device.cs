@@ -3,6 +3,8 @@
 // program, a light theme, the machine's OS, and a device that is online until the phone's network is
 // switched off.
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
 
@@ -84,9 +86,19 @@ namespace Xamarin.Essentials
         public NetworkAccess NetworkAccess { get; }
     }
 
-    // A phone opens the address in its browser, which this host has none of; opening completes.
+    // A phone opens the address in its browser, which this host has none of; opening completes with the
+    // address kept (the phone's screen tells of it).
     public static class Browser
     {
-        public static Task OpenAsync(string uri) => Task.CompletedTask;
+        static readonly ConcurrentQueue<string> opened = new ConcurrentQueue<string>();
+
+        /// <summary>The addresses handed to the browser, oldest first.</summary>
+        public static IReadOnlyCollection<string> Opened => opened;
+
+        public static Task OpenAsync(string uri)
+        {
+            opened.Enqueue(uri);
+            return Task.CompletedTask;
+        }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.Essentials Email: a phone hands the message to its mail app, which this host
-// has none of, so composing completes with the message left as the app built it.
+// has none of, so composing completes with the message kept as the app built it (the phone's screen
+// tells of it).
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -7,7 +9,16 @@ namespace Xamarin.Essentials
 {
     public static class Email
     {
-        public static Task ComposeAsync(EmailMessage message) => Task.CompletedTask;
+        static readonly ConcurrentQueue<EmailMessage> composed = new ConcurrentQueue<EmailMessage>();
+
+        /// <summary>The messages handed to the mail app, oldest first.</summary>
+        public static IReadOnlyCollection<EmailMessage> Composed => composed;
+
+        public static Task ComposeAsync(EmailMessage message)
+        {
+            composed.Enqueue(message);
+            return Task.CompletedTask;
+        }
     }
 
     public class EmailMessage
