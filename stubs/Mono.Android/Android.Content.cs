@@ -55,13 +55,19 @@ namespace Android.Content
 
         static readonly ConcurrentQueue<Intent> started = new ConcurrentQueue<Intent>();
 
-        /// <summary>The activities asked for, oldest first (stand-in only): the phone's screen tells of them.</summary>
+        /// <summary>The activities asked for, oldest first, save those that came back to the app (stand-in only):
+        /// the phone's screen tells of them.</summary>
         public static IReadOnlyCollection<Intent> Started => started;
 
-        /// <summary>The stand-in has no other apps or screens to show: the request is kept.</summary>
+        /// <summary>
+        /// An app on the device opens what is sent to its address (the payment partner's app); an
+        /// address of a scheme this activity declares comes back to it as a new intent. The stand-in
+        /// has no other apps or screens to show: any other request is kept.
+        /// </summary>
         public virtual void StartActivity(Intent intent)
         {
-            started.Enqueue(intent);
+            if (Android.App.PaymentPartnerApp.Open(this, intent) || !((this as Android.App.Activity)?.Receive(intent) ?? false))
+                started.Enqueue(intent);
         }
     }
 
@@ -101,6 +107,7 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         readonly List<string> categories = new List<string>();
@@ -132,6 +139,8 @@ namespace Android.Content
         public string Action { get; private set; }
 
         public Android.Net.Uri Data { get; private set; }
+
+        public string DataString => Data?.ToString();
 
         public string Type { get; private set; }
 

@@ -40,31 +40,68 @@ namespace Server
         /// <summary>The sets that Code/GetAllDictionary answers with.</summary>
         public List<string> CodeSets { get; } = new List<string>();
 
+        /// <summary>Whether the app signs in with Auth0 (the seed's Auth0Enabled; off without it).</summary>
+        public bool Auth0Enabled { get; private set; }
+
+        /// <summary>The sets that VistaCode/GetAllDictionary answers with, and those of VistaCode/GetDictionaryWithFilter.</summary>
+        public List<string> VistaCodeSets { get; } = new List<string>();
+
+        public List<string> VistaFilteredCodeSets { get; } = new List<string>();
+
         /// <summary>Held by every request while it reads or writes the store.</summary>
-        public object Lock { get; } = new object();
+        public object Lock { get; private set; } = new object();
+
+        /// <summary>
+        /// The stores of the companies that have data of their own (the seed's CompanySets: a company's
+        /// id to its sets); each holds those sets in place of this store's and shares the rest, and the
+        /// lock, with it.
+        /// </summary>
+        public Dictionary<int, EntityStore> Companies { get; } = new Dictionary<int, EntityStore>();
 
         public static EntityStore Load(string seedJson)
         {
             var store = new EntityStore();
             var seed = JsonNode.Parse(seedJson, NodeOptions).AsObject();
-            foreach (var code in seed["Codes"].AsArray())
-            {
-                store.CodeSets.Add(code.GetValue<string>());
-            }
-            var now = Now();
+            store.CodeSets.AddRange(seed["Codes"].AsArray().Select(x => x.GetValue<string>()));
+            store.VistaCodeSets.AddRange(seed["VistaCodes"]?.AsArray().Select(x => x.GetValue<string>()) ?? Enumerable.Empty<string>());
+            store.VistaFilteredCodeSets.AddRange(seed["VistaFilteredCodes"]?.AsArray().Select(x => x.GetValue<string>()) ?? Enumerable.Empty<string>());
+            store.Auth0Enabled = seed["Auth0Enabled"]?.GetValue<bool>() ?? false;
             foreach (var set in seed["Sets"].AsObject())
             {
-                var rows = store.Set(set.Key);
-                foreach (JsonObject row in set.Value.AsArray().Select(x => x.DeepClone()))
+                store.Seed(set.Key, set.Value.AsArray());
+            }
+            foreach (var company in seed["CompanySets"]?.AsObject() ?? new JsonObject())
+            {
+                var own = new EntityStore { Lock = store.Lock, Auth0Enabled = store.Auth0Enabled };
+                own.CodeSets.AddRange(store.CodeSets);
+                own.VistaCodeSets.AddRange(store.VistaCodeSets);
+                own.VistaFilteredCodeSets.AddRange(store.VistaFilteredCodeSets);
+                foreach (var set in store._sets)
                 {
-                    ResolveDates(row);
-                    row["CreatedDateTime"] ??= now;
-                    row["LastUpdatedDateTime"] ??= now;
-                    row["IsDeleted"] ??= false;
-                    rows.Add(row);
+                    own._sets[set.Key] = set.Value;
                 }
+                foreach (var set in company.Value.AsObject())
+                {
+                    own._sets.Remove(set.Key);
+                    own.Seed(set.Key, set.Value.AsArray());
+                }
+                store.Companies[int.Parse(company.Key, CultureInfo.InvariantCulture)] = own;
             }
             return store;
+        }
+
+        void Seed(string entity, JsonArray seedRows)
+        {
+            var now = Now();
+            var rows = Set(entity);
+            foreach (JsonObject row in seedRows.Select(x => x.DeepClone()))
+            {
+                ResolveDates(row);
+                row["CreatedDateTime"] ??= now;
+                row["LastUpdatedDateTime"] ??= now;
+                row["IsDeleted"] ??= false;
+                rows.Add(row);
+            }
         }
 
         static readonly Regex RelativeDate = new Regex(@"^\{today([+-]\d+)?( \d{1,2}:\d{2})?\}$");
@@ -172,11 +209,11 @@ namespace Server
             return id;
         }
 
-        /// <summary>Merges the body's fields into the stored row; false when there is no such row.</summary>
+        /// <summary>Merges the body's fields into the stored row; false when there is no such row, or it was deleted.</summary>
         public bool Update(string entity, int id, JsonObject body, int? userId)
         {
             var row = Find(entity, id);
-            if (row == null)
+            if (row == null || IsDeleted(row))
             {
                 return false;
             }
@@ -264,10 +301,21 @@ namespace Server
                 : children.SelectMany(child => ResolvePath(target, child, path, start + 1));
         }
 
-        /// <summary>A copy of the row with the expansions ($expand=A,A/B,C) filled in.</summary>
+        /// <summary>
+        /// A copy of the row with the expansions ($expand=A,A/B,C) filled in, and each of its
+        /// table's user-defined fields, null when the row holds no value, as the web API sends them.
+        /// </summary>
         public JsonObject Expand(string entity, JsonObject row, IEnumerable<string> expansions)
         {
             var copy = (JsonObject)row.DeepClone();
+            foreach (var field in Set("UserDefinedField").Where(x => !IsDeleted(x) && string.Equals(Literal.Text(x["TableName"]), entity, StringComparison.OrdinalIgnoreCase)))
+            {
+                var bindName = Literal.Text(field["BindName"]);
+                if (!string.IsNullOrEmpty(bindName) && !copy.ContainsKey(bindName))
+                {
+                    copy[bindName] = null;
+                }
+            }
             foreach (var group in expansions.Where(x => x.Length > 0).GroupBy(x => x.Split('/')[0], StringComparer.OrdinalIgnoreCase))
             {
                 var deeper = group.Where(x => x.Contains('/')).Select(x => x.Substring(x.IndexOf('/') + 1)).ToList();

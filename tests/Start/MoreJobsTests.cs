@@ -66,13 +66,7 @@ namespace ServicePro.Tests.Start
             }
         }
 
-        static Launcher.Phone Start()
-        {
-            var phone = new Launcher.Phone();
-            phone.Start();
-            Assert.True(phone.WaitFor("Today's Appointments", TimeSpan.FromSeconds(60)), phone.Render());
-            return phone;
-        }
+        static Launcher.Phone Start() => SignIn("Today's Appointments");
 
         /// <summary>A numeric slot configuration opens the dashboard: today's count and the current appointment.</summary>
         [Fact]
@@ -94,7 +88,7 @@ namespace ServicePro.Tests.Start
             await CrossPermissions.Current.RequestPermissionsAsync(Permission.Location);
             DoAndWaitFor(phone, "tap menu", "My Map");
             DoAndWaitFor(phone, "tap My Map", "(pin: 1001 - Rooftop unit not cooling)");
-            Assert.Contains("(pin: 1003 - Quarterly maintenance)", phone.Render());
+            Assert.Contains("(pin: First visit - Quarterly maintenance)", phone.Render());
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Common.Database;
@@ -17,25 +16,6 @@ namespace ServicePro.Tests.Start
     /// </summary>
     public class PhoneJobsTests : PhoneTests
     {
-        /// <summary>The appointment's order has its site's address, phone number and position.</summary>
-        protected override string Seed
-        {
-            get
-            {
-                var seed = JsonNode.Parse(global::Server.ServerHost.DefaultSeed());
-                var order = seed["Sets"]["Order"].AsArray().Single(o => (int)o["Id"] == 1);
-                order["ShipToName"] = "Acme Main Store";
-                order["SiteAddress1"] = "1 Main St";
-                order["SiteCity"] = "Springfield";
-                order["SiteRegion"] = "IL";
-                order["SitePostalCode"] = "62701";
-                order["SitePhone"] = "555-0110";
-                order["Latitude"] = 39.78;
-                order["Longitude"] = -89.65;
-                return seed.ToJsonString();
-            }
-        }
-
         static Phone OpenAppointment()
         {
             var phone = SignIn();
@@ -56,7 +36,7 @@ namespace ServicePro.Tests.Start
         public void TheOrderHeaderCallsTheSite()
         {
             var phone = OpenAppointment();
-            DoAndWaitFor(phone, "tap 555-0110", "(dialed: 555-0110)");
+            DoAndWaitFor(phone, "tap 555-0100", "(dialed: 555-0100)");
         }
 
         /// <summary>The header's location image offers the site's address or position; the one chosen opens in a map.</summary>
@@ -64,8 +44,8 @@ namespace ServicePro.Tests.Start
         public void TheOrderHeaderMapsTheSite()
         {
             var phone = OpenAppointment();
-            DoAndWaitFor(phone, "tap location.png", "Site Address: 1 Main St, Springfield, IL 62701");
-            DoAndWaitFor(phone, "tap Site Address", "(opened in the browser: geo:0,0?q=1+Main+St%2C+Springfield%2C+IL+62701)");
+            DoAndWaitFor(phone, "tap location.png", "Site Address: 1 Market St, Springfield, IL 62701");
+            DoAndWaitFor(phone, "tap Site Address", "(opened in the browser: geo:0,0?q=1+Market+St%2C+Springfield%2C+IL+62701)");
         }
 
         /// <summary>The header's compass starts the navigation app at the site's position.</summary>
@@ -74,7 +54,7 @@ namespace ServicePro.Tests.Start
         {
             Android.App.Application.Context.PackageManager.InstalledPackages.Add("com.brimeto.fsm.navigation.pelravel");
             var phone = OpenAppointment();
-            DoAndWaitFor(phone, "tap " + FontIconHelper.Instance.Compass, $"(app started: com.brimeto.fsm.navigation.pelravel android.intent.action.MAIN latitude={39.78} longitude={-89.65})");
+            DoAndWaitFor(phone, "tap " + FontIconHelper.Instance.Compass, $"(app started: com.brimeto.fsm.navigation.pelravel android.intent.action.MAIN latitude={39.7817} longitude={-89.6501})");
         }
 
         /// <summary>A punch clock's Service Technicians add button lists the technicians not on it; the one picked joins it.</summary>

@@ -55,9 +55,11 @@ namespace ServicePro.Tests.Sync
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
 
-            // The sign-in page's redirect carries the tokens, as the app's web view reads them.
+            // Signing in on the sign-in page (its form, with the seeded user filled in) redirects with the
+            // tokens, as the app's web view reads them.
             using var web = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Url + "/") };
-            using var redirect = await web.GetAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={Url}/Mobile/Login&nonce=n&state=s");
+            using var redirect = await web.PostAsync($"identity/connect/authorize?client_id=spm&response_type=id_token%20token&scope=openid%20profile&redirect_uri={Url}/Mobile/Login&nonce=n&state=s",
+                new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = "tech@example.test" }));
             var location = redirect.Headers.Location.OriginalString;
             var fragment = location.Substring(location.IndexOf('#') + 1).Split('&').Select(x => x.Split('=', 2)).ToDictionary(x => x[0], x => x[1]);
             var identity = Payload(fragment["id_token"]);
@@ -156,7 +158,7 @@ namespace ServicePro.Tests.Sync
             Assert.Equal(new[] { nameof(ISyncSubscriber.StartedSync), nameof(ISyncSubscriber.EndedSync) }, subscriber.Events);
             Assert.False(MainSync.Instance.SyncRunning);
             // Open appointments shown on mobile only: 4 is closed, 5 is hidden.
-            Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2, 3, 400 }, (await DM.CDB.Table<Appointment>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             Assert.Equal(new[] { 1, 2, 3 }, (await DM.CDB.Table<Order>().ToListAsync()).Select(x => x.Id).OrderBy(x => x));
             // Segments and lines of those orders, not those of order 4 (segment 4, line 5); the
             // other test may have added a segment of its own.
