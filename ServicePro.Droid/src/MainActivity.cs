@@ -73,6 +73,9 @@ namespace ServicePro.Droid
             DependencyManager.GetService<IAppSettings>().AppVersion = Xamarin.Essentials.AppInfo.Version.ToString();
             // The payment partner's app takes payment requests at its address and answers on the app's.
             CrossPayment.Current.Initalize("pay", "payment-reply", "paymentpartner", AppProtocol, "com.paymentpartner.pay");
+            // The navigation app answers at the address the order header's request names
+            // (spmthree://found-location); Android starts it by its package.
+            CrossExternalNavigator.Current.Initalize(null, "found-location", null, "spmthree");
 
             var labels = new LocalizedLabelRepository(() => new MemoryCache(new MemoryCacheOptions()));
             LLR.Instance = labels;
