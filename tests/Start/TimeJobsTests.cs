@@ -74,10 +74,7 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Punch Clocks", "Search");
             DoAndWaitFor(phone, "tap Add", "Start Timer");
             DoAndWaitFor(phone, "tap Start Timer", "Stop Timer");
-            // The started time's cell sends its change on its own; a server without the device's
-            // punch clocks refuses it, and the app says so.
-            for (var warnings = 0; warnings < 3 && phone.WaitFor("problem syncing", TimeSpan.FromSeconds(10)); warnings++)
-                phone.Do("tap Ok");
+            await Task.Delay(1000); // the started time's cell saves once its value rests
             DoAndWaitFor(phone, "tap Stop Timer", "Elapsed Time 00h");
 
             var clock = (await DM.CDB.Table<Common.Models.PunchClock>().ToListAsync()).Single();

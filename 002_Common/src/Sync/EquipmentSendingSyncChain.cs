@@ -6,8 +6,9 @@ using Common.WebService;
 namespace Common.Sync
 {
     /// <summary>
-    /// Equipment created or changed on the device goes up; unless the new sync downloads it
-    /// elsewhere, all equipment changed since the last sync is then fetched serially.
+    /// Equipment created or changed on the device goes up, then its new attachments; unless the
+    /// new sync downloads it elsewhere, all equipment changed since the last sync is then fetched
+    /// serially.
     /// </summary>
     public class EquipmentSendingSyncChain : SyncChain
     {
@@ -15,6 +16,8 @@ namespace Common.Sync
         {
             Add(new EquipmentNewEntitySendingComponent(null, usePostDelay));
             Add(new UpdateSendingComponent(typeof(Equipment), x => x.EntityId > 0 && x.IsReadyToSend));
+            // Photos added to an equipment go up once it has the server's id, with their link to it.
+            Add(new EquipmentAttachmentNewEntitySendingComponent());
 
             if (!usingNewSync)
             {

@@ -42,6 +42,14 @@ namespace Common.Sync
                 }
 
                 var lines = await RENTADEXService.Instance.GetItems<OrderLine>(segmentIds, nameof(OrderLine.OrderSegmentId)).ConfigureAwait(false);
+                // A line keeps the link to its inspection result while the result is the device's
+                // own (negative id) and the server's copy has none, as the inspection download does.
+                var pending = (await CDB.QueryAsync<OrderLine>("SELECT Id, InspectionResultId FROM OrderLine WHERE InspectionResultId < 0").ConfigureAwait(false)).ToDictionary(x => x.Id, x => x.InspectionResultId);
+                foreach (var line in lines.Where(x => !x.InspectionResultId.HasValue && pending.ContainsKey(x.Id)))
+                {
+                    line.InspectionResultId = pending[line.Id];
+                }
+
                 await CDB.InsertOrReplaceAllAsync(lines).ConfigureAwait(false);
             }
             catch (Exception e)

@@ -39,12 +39,27 @@ namespace Common.Sync
         }
 
         /// <summary>
+        /// Runs the chain's leading uploads, the components before its first download, so that a
+        /// sync can send what every chain queued before any chain's download prunes the rows it
+        /// belongs to; Execute then runs the rest.
+        /// </summary>
+        public Task ExecuteUploads(CancellationToken ct = default)
+        {
+            _uploadsRun = _components.TakeWhile(x => x.GetType().Name.Contains("Sending") || x.GetType().Name.Contains("Post")).Count();
+            return Run(_components.Take(_uploadsRun).ToArray(), ct);
+        }
+
+        private int _uploadsRun;
+
+        /// <summary>
         /// A component that throws is reported and the next one still runs; cancellation stops
         /// the chain before its next component.
         /// </summary>
-        public async Task Execute(CancellationToken ct = default)
+        public Task Execute(CancellationToken ct = default) => Run(_components.Skip(_uploadsRun).ToArray(), ct);
+
+        private async Task Run(BaseSyncComponent[] components, CancellationToken ct)
         {
-            foreach (var component in _components.ToArray())
+            foreach (var component in components)
             {
                 if (ct.IsCancellationRequested)
                 {

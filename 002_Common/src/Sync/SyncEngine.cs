@@ -74,8 +74,8 @@ namespace Common.Sync
         public void StopSyncing() => _cts?.Cancel();
 
         /// <summary>
-        /// Runs the chosen chains in the repository's order unless a sync is already running;
-        /// StopSyncing ends it before the next chain.
+        /// Runs the chosen chains in the repository's order, every chain's uploads before the rest
+        /// of any chain, unless a sync is already running; StopSyncing ends it before the next chain.
         /// </summary>
         protected async Task RunChains(Func<SyncChainRepository, IEnumerable<SyncChain>> select, int? techId, bool hideNotification, bool isBackgroundSync, CancellationToken ct = default)
         {
@@ -92,12 +92,19 @@ namespace Common.Sync
 
                 using (var repository = new SyncChainRepository())
                 {
-                    foreach (var chain in select(repository).ToList())
+                    var chains = select(repository).ToList();
+                    // What the device queued goes up first: a download prunes what the server no
+                    // longer gives the technician, such as a completed appointment's order, and a
+                    // later chain's upload would find its parent gone.
+                    foreach (var run in new Func<SyncChain, Task>[] { x => x.ExecuteUploads(_cts.Token), x => x.Execute(_cts.Token) })
                     {
-                        if (_cts.IsCancellationRequested)
-                            break;
+                        foreach (var chain in chains)
+                        {
+                            if (_cts.IsCancellationRequested)
+                                break;
 
-                        await chain.Execute(_cts.Token).ConfigureAwait(false);
+                            await run(chain).ConfigureAwait(false);
+                        }
                     }
                 }
             }

@@ -246,6 +246,13 @@ namespace Forms.FieldProviders
             // also have to reset it.
             CellProvider.Instance.ResetPropertySession();
 
+            // A punch clock is the device's own (the web API keeps none; it goes up as labour when
+            // it stops): its cells save their values here and patch nothing.
+            foreach (var cell in retval.Where(x => x?.EntityType == nameof(PunchClock)))
+            {
+                ((global::ViewModels.Infos.IPropertyCellInfo)cell.GetPropertyInfo()).AutoPatch = false;
+            }
+
             // Cell factories return null for hidden fields, and those nulls are dropped here.
             return retval.Where(x => x != null);
         }

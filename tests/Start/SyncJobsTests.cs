@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Common.Database;
+using Common.WebService;
+using Forms.Helpers;
+using Launcher;
+using Plugin.Media;
+using Xunit;
+using Models = Common.Models.Generated;
+
+namespace ServicePro.Tests.Start
+{
+    /// <summary>Changes made on the phone that go up with Tap To Sync, looked for on the server.</summary>
+    public class SyncJobsTests : PhoneTests
+    {
+        static Phone OpenAppointment()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            return phone;
+        }
+
+        static void TapToSync(Phone phone)
+        {
+            phone.Do("tap menu");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+        }
+
+        /// <summary>Waits (up to thirty seconds) until the server holds what the phone sent.</summary>
+        static async Task Until(Phone phone, Func<Task<bool>> onServer)
+        {
+            for (var tries = 0; tries < 60; tries++, await Task.Delay(500))
+                if (await onServer())
+                    return;
+            Assert.Fail(phone.Render());
+        }
+
+        /// <summary>
+        /// The signature taken at the wrap-up of an appointment that is then completed goes up with
+        /// the order's signature field, though the completed order leaves the phone in the same sync.
+        /// </summary>
+        [Fact]
+        public async Task ACompletedAppointmentsSignatureReachesTheServer()
+        {
+            var phone = OpenAppointment();
+            DoAndWaitFor(phone, "tap Work started", "Work completed");
+            DoAndWaitFor(phone, "tap Work completed", "Customer signature");
+            phone.Do("type Full Name Ann Baker");
+            DoAndWaitFor(phone, "tap " + FontIconHelper.Instance.Signature, "signature canvas");
+            phone.Do("draw 10,10 50,40 90,10");
+            DoAndWaitFor(phone, "tap Save", "Change Status");
+            DoAndWaitFor(phone, "tap Change Status", "follow up");
+            DoAndWaitFor(phone, "tap No", "My Appointments");
+
+            TapToSync(phone);
+            await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.Signature>()).SingleOrDefault(x => x.FullName == "Ann Baker") is Models.Signature signature
+                && (await RENTADEXService.Instance.GetItems<Models.Order>(new[] { 1 })).Single().UserDefinedValuesFromServer.TryGetValue("UDF_CustomerSignature", out var value)
+                && $"{value}" == signature.Id.ToString());
+        }
+
+        /// <summary>A completed inspection goes up with its answer, linked to its order line.</summary>
+        [Fact]
+        public async Task ACompletedInspectionsResultReachesTheServer()
+        {
+            var phone = OpenAppointment();
+            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
+            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
+            DoAndWaitFor(phone, "tap Begin", "Filter condition");
+            DoAndWaitFor(phone, "tap " + Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value, "FAIL");
+            DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
+            DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
+            DoAndWaitFor(phone, "tap Yes", "View");
+            phone.Do("back");
+
+            TapToSync(phone);
+            await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.OrderLine>()).Single(x => x.Id == 3).InspectionResultId is int resultId
+                && (await RENTADEXService.Instance.GetAllFromServer<Models.InspectionResult>()).Single(x => x.Id == resultId).CompletedDateTime != null
+                && (await RENTADEXService.Instance.GetAllFromServer<Models.InspectionQuestionChoiceResult>()).Any(x => x.InspectionQuestionChoiceId == 1 && x.Selected == true));
+        }
+
+        /// <summary>A photo added in the equipment's Attachment section goes up with its link to the equipment.</summary>
+        [Fact]
+        public async Task AnEquipmentPhotosLinkReachesTheServer()
+        {
+            var camera = PictureFileMedia.PictureFile;
+            try
+            {
+                PictureFileMedia.PictureFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+                File.WriteAllBytes(PictureFileMedia.PictureFile, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg=="));
+                var phone = OpenAppointment();
+                DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
+                DoAndWaitFor(phone, "tap Rooftop unit 1", "Equipment Number: [EQ-1]");
+                // The add button on the header of the last section, Attachment.
+                var add = Regex.Matches(phone.Render(), $@"\[(\d+)\] \({FontIconHelper.Instance.Add}\)").Last().Groups[1].Value;
+                DoAndWaitFor(phone, "tap " + add, "Camera");
+                DoAndWaitFor(phone, "tap Camera", ".png");
+                phone.Do("back");
+                phone.Do("back");
+
+                TapToSync(phone);
+                await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.EquipmentAttachment>()).Any(x => x.EquipmentId == 1 && x.AttachmentId > 0));
+            }
+            finally
+            {
+                PictureFileMedia.PictureFile = camera;
+            }
+        }
+
+        /// <summary>A started punch clock is the phone's own: starting it and syncing warn of nothing.</summary>
+        [Fact]
+        public async Task AStartedPunchClockSyncsWithNoWarning()
+        {
+            var phone = OpenAppointment();
+            DoAndWaitFor(phone, "tap Punch Clocks", "Search");
+            DoAndWaitFor(phone, "tap Add", "Start Timer");
+            DoAndWaitFor(phone, "tap Start Timer", "Stop Timer");
+            phone.Do("back");
+
+            TapToSync(phone);
+            Assert.DoesNotContain("problem syncing", phone.Render());
+            Assert.Equal(0, await DM.CDB.ExecuteScalarAsync<int>("SELECT COUNT(*) FROM SyncError"));
+        }
+
+        /// <summary>A note deleted on the phone is deleted on the server.</summary>
+        [Fact]
+        public async Task ADeletedNoteIsDeletedOnTheServer()
+        {
+            var phone = OpenAppointment();
+            DoAndWaitFor(phone, "tap Notes", "Customer reports warm air");
+            DoAndWaitFor(phone, "tap Delete", "Delete this order note?");
+            phone.Do("tap Yes");
+
+            TapToSync(phone);
+            await Until(phone, async () => !(await RENTADEXService.Instance.GetAllFromServer<Models.OrderNote>()).Any(x => x.Id == 1));
+        }
+    }
+}
