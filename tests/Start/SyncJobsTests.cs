@@ -73,7 +73,6 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
             DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
             DoAndWaitFor(phone, "tap Yes", "View");
-            phone.Do("back");
 
             TapToSync(phone);
             await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.OrderLine>()).Single(x => x.Id == 3).InspectionResultId is int resultId
@@ -97,8 +96,6 @@ namespace ServicePro.Tests.Start
                 var add = Regex.Matches(phone.Render(), $@"\[(\d+)\] \({FontIconHelper.Instance.Add}\)").Last().Groups[1].Value;
                 DoAndWaitFor(phone, "tap " + add, "Camera");
                 DoAndWaitFor(phone, "tap Camera", ".png");
-                phone.Do("back");
-                phone.Do("back");
 
                 TapToSync(phone);
                 await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.EquipmentAttachment>()).Any(x => x.EquipmentId == 1 && x.AttachmentId > 0));
@@ -117,7 +114,6 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Punch Clocks", "Search");
             DoAndWaitFor(phone, "tap Add", "Start Timer");
             DoAndWaitFor(phone, "tap Start Timer", "Stop Timer");
-            phone.Do("back");
 
             TapToSync(phone);
             Assert.DoesNotContain("problem syncing", phone.Render());
@@ -135,6 +131,45 @@ namespace ServicePro.Tests.Start
 
             TapToSync(phone);
             await Until(phone, async () => !(await RENTADEXService.Instance.GetAllFromServer<Models.OrderNote>()).Any(x => x.Id == 1));
+        }
+
+        /// <summary>
+        /// A reading added on a location meter's page is taken where the phone is, and goes up with
+        /// that position.
+        /// </summary>
+        [Fact]
+        public async Task ALocationReadingReachesTheServerWithThePhonesPosition()
+        {
+            var phone = OpenAppointment();
+            phone.Do("position 39.78,-89.65");
+            DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
+            DoAndWaitFor(phone, "tap Rooftop unit 1", "Unit position (M-2)");
+            DoAndWaitFor(phone, "tap Unit position", "Reading Details");
+            DoAndWaitFor(phone, "tap Add", "Longitude -89.65");
+
+            TapToSync(phone);
+            await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.EquipmentMeterLocationReading>())
+                .Any(x => x.MeterId == 300 && x.Latitude == 39.78 && x.Longitude == -89.65));
+        }
+
+        /// <summary>
+        /// A status change logs the technician's location: none while the phone has no position,
+        /// where the phone is once it has one, and the location goes up.
+        /// </summary>
+        [Fact]
+        public async Task AStatusChangeLogsThePhonesPosition()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Freezer alarm", "Acknowledged");
+            DoAndWaitFor(phone, "tap Acknowledged", "En route");
+            Assert.Equal(0, await DM.CDB.Table<Models.TechLocation>().CountAsync());
+
+            phone.Do("position 39.78,-89.65");
+            DoAndWaitFor(phone, "tap En route", "Arrived");
+
+            TapToSync(phone);
+            await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.TechLocation>())
+                .Any(x => x.AppointmentId == 2 && x.EventId == 3 && x.Latitude == 39.78 && x.Longitude == -89.65));
         }
     }
 }

@@ -11,14 +11,21 @@ using static Common.Database.DM;
 namespace Common.Helpers
 {
 	/// <summary>
-	/// The device's position (as PelravelGeoLocator gives it), the technician locations logged on
-	/// the device for the app's events and by the tech tracker, and their upload.
+	/// The device's position, the technician locations logged on the device for the app's events
+	/// and by the tech tracker, and their upload.
 	/// </summary>
 	public class LocationHelper : PelravelGeoLocator
 	{
 		public new static LocationHelper Instance => (_instance as LocationHelper) ?? (LocationHelper)(_instance = new LocationHelper());
 
 		private CancellationTokenSource _tracking;
+
+		/// <summary>
+		/// The device's fix, or null while it has none (its callers say the location wasn't found,
+		/// or log nothing); the base's all-zero position is no place the technician has been.
+		/// </summary>
+		public override System.Threading.Tasks.Task<Location> GetPosition(GeolocationAccuracy desiredAccuracy = GeolocationAccuracy.Medium, int? timeoutInSeconds = null) =>
+			Geolocation.GetLocationAsync(new GeolocationRequest(desiredAccuracy, TimeSpan.FromSeconds(timeoutInSeconds ?? DefaultTimeoutInSeconds)));
 
 		/// <summary>
 		/// Posts each location; one the server has taken is removed here, a failed one stays for
