@@ -93,7 +93,7 @@ namespace ServicePro.Tests.Start
                 DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
                 DoAndWaitFor(phone, "tap Rooftop unit 1", "Equipment Number: [EQ-1]");
                 // The add button on the header of the last section, Attachment.
-                var add = Regex.Matches(phone.Render(), $@"\[(\d+)\] \({FontIconHelper.Instance.Add}\)").Last().Groups[1].Value;
+                var add = Regex.Matches(phone.Render(), @"\[(\d+)\] \(Add icon\)").Last().Groups[1].Value;
                 DoAndWaitFor(phone, "tap " + add, "Camera");
                 DoAndWaitFor(phone, "tap Camera", ".png");
 
