@@ -42,12 +42,14 @@ namespace Android.App
         {
         }
 
-        /// <summary>An intent of a scheme the activity declares (IntentFilter) reaches it as a new intent.</summary>
-        internal void Receive(Intent intent)
+        /// <summary>An intent of a scheme the activity declares (IntentFilter) reaches it as a new intent; false for any other.</summary>
+        internal bool Receive(Intent intent)
         {
             var scheme = intent?.Data?.ToString().Split(':')[0];
-            if (GetType().GetCustomAttributes(typeof(IntentFilterAttribute), true).Cast<IntentFilterAttribute>().Any(x => string.Equals(x.DataScheme, scheme, StringComparison.OrdinalIgnoreCase)))
-                OnNewIntent(intent);
+            if (!GetType().GetCustomAttributes(typeof(IntentFilterAttribute), true).Cast<IntentFilterAttribute>().Any(x => string.Equals(x.DataScheme, scheme, StringComparison.OrdinalIgnoreCase)))
+                return false;
+            OnNewIntent(intent);
+            return true;
         }
 
         class WindowManagerImplementation : Java.Lang.Object, Android.Views.IWindowManager
@@ -238,16 +240,25 @@ namespace Android.App
         /// <summary>A notification with the same id replaces the one shown.</summary>
         public void Notify(int id, Notification notification)
         {
-            shown[id] = notification;
+            lock (shown)
+                shown[id] = notification;
         }
 
         public void Cancel(int id)
         {
-            shown.Remove(id);
+            lock (shown)
+                shown.Remove(id);
         }
 
-        /// <summary>The notifications in the shade, by id (stand-in only).</summary>
-        public IReadOnlyDictionary<int, Notification> Shown => shown;
+        /// <summary>The notifications in the shade, by id (stand-in only); the phone's screen shows them.</summary>
+        public IReadOnlyDictionary<int, Notification> Shown
+        {
+            get
+            {
+                lock (shown)
+                    return new Dictionary<int, Notification>(shown);
+            }
+        }
     }
 
     /// <summary>A window shown over the activity. Dismissing or cancelling it tells the fragment that showed

@@ -1,7 +1,9 @@
 // Stand-in for Mono.Android's Android.Content: only the members the parts call. Contexts share one
 // device: its system services, package manager and resources; intents carry their data for real.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content.PM;
 using Android.Content.Res;
 
@@ -51,15 +53,21 @@ namespace Android.Content
             }
         }
 
+        static readonly ConcurrentQueue<Intent> started = new ConcurrentQueue<Intent>();
+
+        /// <summary>The activities asked for, oldest first, save those that came back to the app (stand-in only):
+        /// the phone's screen tells of them.</summary>
+        public static IReadOnlyCollection<Intent> Started => started;
+
         /// <summary>
         /// An app on the device opens what is sent to its address (the payment partner's app); an
         /// address of a scheme this activity declares comes back to it as a new intent. The stand-in
-        /// has no other apps or screens to show: any other request is taken and dropped.
+        /// has no other apps or screens to show: any other request is kept.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
-            if (!Android.App.PaymentPartnerApp.Open(this, intent))
-                (this as Android.App.Activity)?.Receive(intent);
+            if (Android.App.PaymentPartnerApp.Open(this, intent) || !((this as Android.App.Activity)?.Receive(intent) ?? false))
+                started.Enqueue(intent);
         }
     }
 
@@ -205,6 +213,10 @@ namespace Android.Content
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value as string : null;
 
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var value) && value is bool b ? b : defaultValue;
+
+        /// <summary>What the intent asks for, as the device tells of it: its target, action, data, type and extras.</summary>
+        public override string ToString() => string.Join(" ", new object[] { Component?.PackageName, Action, Data, Type }.Where(part => part != null)
+            .Concat(extras.Select(extra => $"{extra.Key}={extra.Value}")));
 
         /// <summary>The device's system apps handle every settings and view action.</summary>
         public ComponentName ResolveActivity(PackageManager pm) => Component ?? new ComponentName("android", Action);
