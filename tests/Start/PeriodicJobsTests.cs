@@ -46,8 +46,8 @@ namespace ServicePro.Tests.Start
         [Fact]
         public async Task AnAppointmentAddedOnTheServerShowsOnTheMenuWithoutATap()
         {
-            var shade = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
-            shade.Cancel(5);
+            // A new phone's shade.
+            ((NotificationManager)Application.Context.GetSystemService(Context.NotificationService)).Cancel(5);
             var phone = SignIn();
             var added = await RENTADEXService.Instance.PostItem(nameof(Models.Appointment), JObject.FromObject(new
             {
@@ -57,7 +57,7 @@ namespace ServicePro.Tests.Start
 
             phone.Do("tap menu");
             Assert.True(phone.WaitFor(LLR.Instance.MobileNewData, Wait), phone.Render());
-            Assert.Contains(shade.Shown.Values, x => x.Extras.GetString(Notification.ExtraTitle) == LLR.Instance.MobileNewData);
+            Assert.Contains($"(notification: {LLR.Instance.MobileNewData}: {LLR.Instance.MobileNewDataTimeToSync})", phone.Render());
         }
     }
 
