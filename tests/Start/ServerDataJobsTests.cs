@@ -186,7 +186,11 @@ namespace ServicePro.Tests.Start
         public async Task AResourceIsAddedToTheOrder()
         {
             var phone = SignIn();
-            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "toolbar: Add");
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Resources");
+            // With more of the order's modules on (labour, parts), the order shows each in a tab.
+            if (phone.Render().Contains("tab Resources"))
+                phone.Do("tap Resources");
+            Assert.True(phone.WaitFor("toolbar: Add", TimeSpan.FromSeconds(30)), phone.Render());
             DoAndWaitFor(phone, "tap Add", "Generator");
             phone.Do("tap Generator");
             phone.Do("back");

@@ -7,8 +7,8 @@ using ServerHost = Server.ServerHost;
 
 namespace ServicePro.Tests.Start
 {
-    /// <summary>A Vista company's repair items (the Vista seed).</summary>
-    public class VistaRepairItemJobsTests : PhoneTests
+    /// <summary>A Vista company's order jobs beyond its resources (the Vista seed): repair items, labour, parts, a new order.</summary>
+    public class VistaOrderJobsTests : PhoneTests
     {
         protected override string Seed => ServerHost.DefaultSeed("seed-vista.json");
 
@@ -34,6 +34,54 @@ namespace ServicePro.Tests.Start
             var repairItem = (await DM.CDB.Table<Models.RepairItem>().Where(x => x.OrderId == 1).ToListAsync()).Single(x => x.Id < 0);
             var equipment = await DM.CDB.GetByIdAsync<Models.Equipment>(repairItem.EquipmentId.Value);
             Assert.Equal(("RTU-9", (int?)900, (int?)900, (byte?)1, (int?)1), (equipment.EquipmentNumber, equipment.EquipmentClassId, equipment.EquipmentTypeId, equipment.VistaSMCo, equipment.SiteId));
+        }
+
+        /// <summary>Labour added on the order takes the company's labour code, pay type and labour cost type.</summary>
+        [Fact]
+        public async Task LaborTakesTheCompanysCodes()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Labor");
+            DoAndWaitFor(phone, "tap Labor", "toolbar: Add");
+            DoAndWaitFor(phone, "tap Add", "Labor  Code: <Repair>");
+
+            var line = await DM.CDB.Table<Models.OrderLine>().FirstAsync(x => x.LineType == "ServiceTech");
+            Assert.Equal(((int?)900, (int?)900, (byte?)1), (line.PayTypeId, line.SMCostTypeId, line.VistaSMCo));
+        }
+
+        /// <summary>A part from the technician's van goes on the order with its unit and the material cost type.</summary>
+        [Fact]
+        public async Task APartTakesTheCompanysCostTypeAndItsUnit()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Inventory");
+            DoAndWaitFor(phone, "tap Inventory", "toolbar: Add");
+            DoAndWaitFor(phone, "tap Add", "Warehouse: Van 5");
+            DoAndWaitFor(phone, "tap FLT-20", "(+)");
+            DoAndWaitFor(phone, "back", "1 - Each x FLT-20");
+
+            var line = await DM.CDB.Table<Models.OrderLine>().FirstAsync(x => x.InventoryId == 900);
+            Assert.Equal(((int?)901, (int?)900, (int?)900), (line.SMCostTypeId, line.UnitOfMeasureId, line.SourceWarehouseId));
+        }
+
+        /// <summary>
+        /// New Order on a customer's site asks for the new segment's modifier and call type, then opens
+        /// the order, in the technician's service company.
+        /// </summary>
+        [Fact]
+        public async Task ANewOrderAsksForItsSegmentsModifierAndCallType()
+        {
+            var phone = SignIn();
+            phone.Do("tap menu");
+            DoAndWaitFor(phone, "tap New Order", "Acme Main Store: S1");
+            DoAndWaitFor(phone, "tap Acme Main Store: S1 Acme Foods: C100", "(Use Site Location)");
+            DoAndWaitFor(phone, "tap Use Site Location", "Select Modifier");
+            DoAndWaitFor(phone, "tap [None]", "Select Segment Call Type");
+            DoAndWaitFor(phone, "tap [None]", "New Mobile Order");
+
+            var order = await DM.CDB.Table<Models.Order>().FirstAsync(x => x.Id < 0);
+            var segment = await DM.CDB.Table<Models.OrderSegment>().FirstAsync(x => x.OrderId == order.Id);
+            Assert.Equal(((byte?)1, (int?)1, (byte?)1, (int?)1), (order.VistaSMCo, order.SiteId, segment.VistaSMCo, segment.OrderSegmentStatusId));
         }
     }
 }

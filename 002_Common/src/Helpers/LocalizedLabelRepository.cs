@@ -30,7 +30,10 @@ namespace Common.Helpers
         /// </summary>
         public LocalizedLabelRepository(Func<IMemoryCache> cacheFunc, double? timeLimitInSeconds = null)
         {
-            _cacheFunc = cacheFunc;
+            // Json.NET rebuilds a repository that a dialog carries as its localization (its Android
+            // fragment reads it back from the bundle) through this constructor with no factory: that
+            // one keeps a cache of its own.
+            _cacheFunc = cacheFunc ?? (() => new MemoryCache(new MemoryCacheOptions()));
             _memoryCache = _cacheFunc.Invoke();
             CacheTimeLimitInSeconds = timeLimitInSeconds ?? TimeSpan.FromMinutes(30).TotalSeconds;
         }
