@@ -79,7 +79,26 @@ namespace Launcher
         }
 
         /// <summary>The screen in front as text; the things a user can tap or type into are numbered.</summary>
-        public string Render() => main.Invoke(() => new Screen(this).Text);
+        public string Render() => main.Invoke(() => Draw().Text);
+
+        /// <summary>
+        /// Draws the screen in front. The app may change a list from another thread while a frame is
+        /// drawn (Xamarin.Forms lets it); such a frame is drawn again once the change has ended.
+        /// </summary>
+        Screen Draw()
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    return new Screen(this);
+                }
+                catch (Exception e) when (attempt < 5 && (e is NullReferenceException || e is InvalidOperationException || e is ArgumentException))
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+        }
 
         /// <summary>
         /// Does one command: tap &lt;text or number&gt;, type &lt;field&gt; &lt;text&gt;, back,
@@ -94,7 +113,7 @@ namespace Launcher
             var rest = space < 0 ? "" : command.Substring(space + 1).Trim();
             main.Invoke(() =>
             {
-                var screen = new Screen(this);
+                var screen = Draw();
                 handedOnBefore = HandedOn().Select(kind => kind.Count).ToArray();
                 switch (verb)
                 {

@@ -179,7 +179,19 @@ namespace Xamarin.Forms.Platform.Android
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
             }
-            foreach (var view in onScreen.SelectMany(Views).OfType<WebView>())
+            // Xamarin.Forms lets the app change a page's children from another thread (a push after
+            // ConfigureAwait(false)); a frame that meets such a change reads them again on the next.
+            List<WebView> webViews;
+            try
+            {
+                webViews = onScreen.SelectMany(Views).OfType<WebView>().ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                MainThreadLoop.Main.Post(state => { }, null);
+                return;
+            }
+            foreach (var view in webViews)
                 LoadIfChanged(view);
             if (left.Count > 0 || came.Count > 0)
                 MainThreadLoop.Main.Post(state => { }, null);

@@ -17,6 +17,8 @@ namespace ServicePro.Tests.CustomForms
 {
     /// <summary>A dialog shown from the shared code goes through DialogHelper to 008's DialogService, which
     /// shows its fragment over the current activity; what the user does there comes back to the caller.</summary>
+    // The phone's device state is shared with the start tests, which run one after another in this collection.
+    [Collection(nameof(Common.Helpers.DependencyManager))]
     public class DialogFlowTests
     {
         public DialogFlowTests()

@@ -9,6 +9,8 @@ using Xunit;
 
 namespace ServicePro.Tests.MobileServices
 {
+    // The phone's device state is shared with the start tests, which run one after another in this collection.
+    [Collection(nameof(Common.Helpers.DependencyManager))]
     public class LocalNotifierTests
     {
         private readonly LocalNotifier _notifier = new LocalNotifier();

@@ -86,6 +86,8 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap " + Regex.Match(phone.Render(), @"Components\s+\[(\d+)\] \(").Groups[1].Value, "Air filter 20x20");
             DoAndWaitFor(phone, "tap Air filter 20x20", "Save Repair Item");
             phone.Do("type Equipment Number EQ-1-C1");
+            // The field saves once the typing rests, before the user goes on to the serial.
+            Assert.True(await Eventually(async () => (await DM.CDB.Table<Models.Equipment>().Where(x => x.ParentEquipmentId == 1).FirstOrDefaultAsync())?.EquipmentNumber == "EQ-1-C1"));
             DoAndWaitFor(phone, "type Serial FS-501", "Please verify serial number");
             DoAndWaitFor(phone, "tap check.png", "Would you like to create it?");
             phone.Do("tap Yes");

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Common.Database;
 using Common.Helpers;
@@ -49,17 +51,24 @@ namespace ServicePro.Tests.Start
 
         public async Task DisposeAsync()
         {
-            // The app's periodic services end with its process.
+            // The app ends with its test, as a phone ends the app's process: its periodic services
+            // stop, and a sync it still runs ends before its database closes under it.
             if (global::Forms.MobileApp.CurrentApp != null)
                 await global::Forms.MobileApp.CurrentApp.StopPeriodicServices();
-            DM.Instance.CloseCompanyConnection();
+            var engines = new Common.Sync.SyncEngine[] { Common.Sync.MainSync.Instance, Common.Sync.SyncDataController.Instance };
+            foreach (var engine in engines)
+                engine.StopSyncing();
+            SpinWait.SpinUntil(() => engines.All(engine => !engine.SyncRunning), TimeSpan.FromSeconds(60));
+            // What the app is doing on its database ends before the connection closes.
+            using (DM.CDB?.GetConnection().Lock())
+                DM.Instance.CloseCompanyConnection();
             // The app's container stays when there was none before: pages the app let go still
             // resolve their services as the finalizer thread releases them.
             DependencyManager.Container = _previousContainer ?? DependencyManager.Container;
             Environment.SetEnvironmentVariable("SERVICEPRO_URL", null);
             // The next test's app is a new process on a phone: this app's pages no longer hear its syncs.
             var subscribers = typeof(Common.Sync.SyncEngine).GetField("_subscribers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            foreach (var engine in new Common.Sync.SyncEngine[] { Common.Sync.MainSync.Instance, Common.Sync.SyncDataController.Instance })
+            foreach (var engine in engines)
                 lock (subscribers.GetValue(engine))
                     ((System.Collections.IList)subscribers.GetValue(engine)).Clear();
             await _server.StopAsync();

@@ -1,13 +1,16 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Common.Database;
 using Common.Helpers;
 using Common.WebService;
 using Forms;
 using Launcher;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 using Models = Common.Models.Generated;
 using ServerHost = Server.ServerHost;
@@ -106,7 +109,7 @@ namespace ServicePro.Tests.Start
             phone.Start();
             Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
             // The page listens to the network once it has shown (it waits half a second for its web view).
-            await Task.Delay(1000);
+            Assert.True(SpinWait.SpinUntil(() => MainThreadLoop.Main.Invoke(SignInPageListensToTheNetwork), TimeSpan.FromSeconds(30)), phone.Render());
             DoAndWaitFor(phone, "network off", "(Go Online)");
             DoAndWaitFor(phone, "back", "toolbar: Go Online");
             Assert.True(MobileApp.CurrentApp.LoggedInOffline);
@@ -118,11 +121,19 @@ namespace ServicePro.Tests.Start
 
             phone.Do("network on");
             phone.Do("tap Go Online");
-            Assert.False(MobileApp.CurrentApp.LoggedInOffline);
+            Assert.True(SpinWait.SpinUntil(() => !MobileApp.CurrentApp.LoggedInOffline, TimeSpan.FromSeconds(30)));
             DoAndWaitFor(phone, "tap menu", "Tap To Sync");
             DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
             var appointments = await RENTADEXService.Instance.GetAllFromServer<Models.Appointment>(nameof(Models.Appointment), null);
             Assert.Equal(5, appointments.Single(a => a.Id == 1).AppointmentStatusId);
+        }
+
+        /// <summary>Whether the sign-in page in front handles the device's network changes.</summary>
+        static bool SignInPageListensToTheNetwork()
+        {
+            var changed = (Delegate)typeof(Xamarin.Essentials.Connectivity).GetField(nameof(Xamarin.Essentials.Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var page = FormsWindow.Pages().LastOrDefault();
+            return changed != null && changed.GetInvocationList().Any(handler => handler.Target == page?.BindingContext);
         }
     }
 

@@ -11,6 +11,8 @@ using Xunit;
 
 namespace ServicePro.Tests.ViewModels
 {
+    // The phone's device state is shared with the start tests, which run one after another in this collection.
+    [Collection(nameof(Common.Helpers.DependencyManager))]
     public class ValueHandlerTests
     {
         private class Change : ILocalChange

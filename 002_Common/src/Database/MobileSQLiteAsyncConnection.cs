@@ -30,6 +30,10 @@ namespace Common.Database
         public MobileSQLiteAsyncConnection(SQLiteConnectionString sqlConnectionString)
             : base(sqlConnectionString.DatabasePath, OpenFlags, sqlConnectionString.StoreDateTimeAsTicks)
         {
+            // sqlite-net skips its connection lock for a FullMutex connection, but SQLite's mutex
+            // guards single calls only: the batches and transactions here hold the lock so that
+            // two of them don't interleave on the one connection.
+            this.GetConnection().SkipLock = false;
         }
 
         /// <summary>

@@ -120,7 +120,8 @@ namespace Forms.ViewModels
 
         /// <summary>
         /// Subscribes the page to a message when it is not subscribed, else unsubscribes it, so a
-        /// page turns a message on when it appears and off when it disappears.
+        /// page turns a message on when it appears and off when it disappears. The page's action
+        /// runs on the main thread, which its list belongs to: a sync tells of its end from its own.
         /// </summary>
         public Task Toggle<TSender, TPage>(TPage page, string message, Action<TSender> action) where TSender : class where TPage : class
         {
@@ -131,7 +132,13 @@ namespace Forms.ViewModels
             else if (action != null)
             {
                 _subscribed.Add(message);
-                MessagingCenter.Subscribe(page, message, action);
+                MessagingCenter.Subscribe<TSender>(page, message, sender =>
+                {
+                    if (Device.IsInvokeRequired)
+                        Device.BeginInvokeOnMainThread(() => action(sender));
+                    else
+                        action(sender);
+                });
             }
 
             return Task.CompletedTask;

@@ -76,12 +76,18 @@ namespace Forms.ViewModels
 
         /// <summary>
         /// Adds, then reloads: the list reloaded as the picker closed, before the new lines were in.
+        /// That reload ends first, so that it can't put back the list it read.
         /// </summary>
         protected virtual async Task ExecuteAddCommand(CancellationToken token = default)
         {
             await ExecuteAddAction();
+            await _appearing;
             await Reload();
         }
+
+        private Task _appearing = Task.CompletedTask;
+
+        public override Task OnViewAppearing() => _appearing = base.OnViewAppearing();
 
         protected virtual Task ExecuteAddAction() => Task.CompletedTask;
 
