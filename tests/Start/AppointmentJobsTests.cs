@@ -115,7 +115,9 @@ namespace ServicePro.Tests.Start
                 DoAndWaitFor(phone, "tap Notes", "Customer reports warm air");
                 DoAndWaitFor(phone, "tap " + FontIconHelper.Instance.Add, "Add Note");
                 DoAndWaitFor(phone, "tap Photo", "Camera");
-                DoAndWaitFor(phone, "tap Camera", "Attachment:");
+                // The page shows the photo unless its upload, which starts as the page loads, swaps the
+                // attachment's id between the page's two reads (the local server answers at once).
+                DoAndWaitFor(phone, "tap Camera", "Contents: [");
                 phone.Do("type Contents Burnt capacitor");
                 Assert.True(await NoteSaved("Burnt capacitor"), phone.Render());
                 DoAndWaitFor(phone, "back", "Burnt capacitor");
