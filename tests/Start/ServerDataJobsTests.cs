@@ -175,28 +175,4 @@ namespace ServicePro.Tests.Start
             Assert.True(phone.WaitFor("Customer P O", TimeSpan.FromSeconds(30)), phone.Render());
         }
     }
-
-    /// <summary>A Vista company (the second seed): its codes come from the Vista code lists.</summary>
-    public class VistaJobsTests : PhoneTests
-    {
-        protected override string Seed => ServerHost.DefaultSeed("seed-vista.json");
-
-        /// <summary>Add lists the resources the Vista codes rate; the one picked goes on the order with its revenue code and cost type.</summary>
-        [Fact]
-        public async Task AResourceIsAddedToTheOrder()
-        {
-            var phone = SignIn();
-            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Resources");
-            // With more of the order's modules on (labour, parts), the order shows each in a tab.
-            if (phone.Render().Contains("tab Resources"))
-                phone.Do("tap Resources");
-            Assert.True(phone.WaitFor("toolbar: Add", TimeSpan.FromSeconds(30)), phone.Render());
-            DoAndWaitFor(phone, "tap Add", "Generator");
-            phone.Do("tap Generator");
-            phone.Do("back");
-            Models.OrderLine line = null;
-            Assert.True(await ServerDataJobsTests.Eventually(async () => (line = await DM.CDB.Table<Models.OrderLine>().FirstOrDefaultAsync(x => x.ResourceId == 2)) != null));
-            Assert.Equal((1, 1, 1, "GEN-2"), (line.OrderSegmentId, line.RevenueCodeId, line.SMCostTypeId, line.ItemNumber));
-        }
-    }
 }

@@ -7,10 +7,25 @@ using ServerHost = Server.ServerHost;
 
 namespace ServicePro.Tests.Start
 {
-    /// <summary>A Vista company's order jobs beyond its resources (the Vista seed): repair items, labour, parts, a new order.</summary>
-    public class VistaOrderJobsTests : PhoneTests
+    /// <summary>A Vista company (the second seed): its codes come from the Vista code lists.</summary>
+    public class VistaJobsTests : PhoneTests
     {
         protected override string Seed => ServerHost.DefaultSeed("seed-vista.json");
+
+        /// <summary>Add lists the resources the Vista codes rate; the one picked goes on the order with its revenue code and cost type.</summary>
+        [Fact]
+        public async Task AResourceIsAddedToTheOrder()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Resources");
+            DoAndWaitFor(phone, "tap Resources", "toolbar: Add");
+            DoAndWaitFor(phone, "tap Add", "Generator");
+            phone.Do("tap Generator");
+            phone.Do("back");
+            Models.OrderLine line = null;
+            Assert.True(await ServerDataJobsTests.Eventually(async () => (line = await DM.CDB.Table<Models.OrderLine>().FirstOrDefaultAsync(x => x.ResourceId == 2)) != null));
+            Assert.Equal((1, 1, 1, "GEN-2"), (line.OrderSegmentId, line.RevenueCodeId, line.SMCostTypeId, line.ItemNumber));
+        }
 
         /// <summary>
         /// The repair items tab lists the order's equipment; Add asks for the serviceable item's
