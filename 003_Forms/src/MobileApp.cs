@@ -71,6 +71,9 @@ namespace Forms
                     await PermissionManager.Instance.Initalize(await Common.Database.DM.CDB.GetRightsForUser(appSettings.LastLoggedInUserId, false,
                         nameof(Common.Models.Generated.Right.RightName), nameof(Common.Models.Generated.Right.Description)));
                 }
+                // The stored technician and user go to the web service, as a sign-in hands them on.
+                RENTADEXService.Instance.LoggedInTechId = appSettings.LastLoggedInTechId;
+                RENTADEXService.Instance.LoggedInUserId = appSettings.LastLoggedInUserId;
                 await LogInUser(appSettings, false);
                 await GetDetailPage().Navigation.PushAsync(signInPage);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Common.Database;
 using Common.Helpers;
@@ -8,6 +9,7 @@ using Common.WebService;
 using Launcher;
 using Pelravel.MobileServices;
 using Xunit;
+using ServerHost = Server.ServerHost;
 
 namespace ServicePro.Tests.Start
 {
@@ -24,6 +26,17 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap menu", "Settings");
             DoAndWaitFor(phone, "tap Settings", "Tester  Mode");
             return phone;
+        }
+
+        /// <summary>The shipped seed with a second label beside Order's.</summary>
+        protected override string Seed
+        {
+            get
+            {
+                var seed = JsonNode.Parse(ServerHost.DefaultSeed());
+                seed["Sets"]["LocalizedLanguage"].AsArray().Add(new JsonObject { ["Id"] = 2, ["CompanyId"] = 1, ["Culture"] = "en-us", ["Name"] = "Customer", ["Value"] = "Client" });
+                return seed.ToJsonString();
+            }
         }
 
         /// <summary>True once the check holds.</summary>
@@ -47,6 +60,18 @@ namespace ServicePro.Tests.Start
             var label = Assert.Single(await RENTADEXService.Instance.GetAllFilteredFromServer<Models.LocalizedLanguage>("Value eq 'Dev Mode'"));
             Assert.Equal("Developer Mode", label.Name);
             Assert.NotNull(await DM.CDB.Table<Models.LocalizedLanguage>().FirstOrDefaultAsync(x => x.Id == label.Id && x.Value == "Dev Mode"));
+        }
+
+        [Fact]
+        public async Task TheLabelEditorsSearchListsTheLabelsWhoseKeyItFinds()
+        {
+            var phone = SignInToSettings();
+            DoAndWaitFor(phone, "tap Label  Editor", "Work order");
+            Assert.Contains("Client", phone.Render());
+
+            phone.Do("type Search for text to change. customer");
+            Assert.True(await Eventually(() => Task.FromResult(!phone.Render().Contains("Work order"))), phone.Render());
+            Assert.Contains("Client", phone.Render());
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Common.Helpers;
 using Common.WebService;
 using Forms;
 using Launcher;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 using Models = Common.Models.Generated;
@@ -99,12 +100,20 @@ namespace ServicePro.Tests.Start
         /// <summary>
         /// Started again with the network gone, the sign-in page offers to go online and going back
         /// works offline on the device's data (the lists offer Go Online): a status set there waits, and
-        /// with the network back, Go Online and a sync send it up.
+        /// with the network back, Go Online and a sync send it up and bring down an appointment added
+        /// on the server meanwhile.
         /// </summary>
         [Fact]
         public async Task OfflineWorkIsSyncedOnceTheAppIsOnlineAgain()
         {
             SignIn();
+            var added = await RENTADEXService.Instance.PostItem(nameof(Models.Appointment), JObject.FromObject(new
+            {
+                AppointmentNumber = "A-7", OrderId = 3, AssignedTechId = 5, AppointmentStatusId = 1, Description = "Boiler leaking", Dispatched = true
+            }));
+            Assert.True(added.Data.Results > 0);
+            // The app starts again in a new process, with a new web service.
+            typeof(RENTADEXService).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             var phone = new Phone();
             phone.Start();
             Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
@@ -126,6 +135,7 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
             var appointments = await RENTADEXService.Instance.GetAllFromServer<Models.Appointment>(nameof(Models.Appointment), null);
             Assert.Equal(5, appointments.Single(a => a.Id == 1).AppointmentStatusId);
+            DoAndWaitFor(phone, "tap My Appointments", "Appointment: A-7");
         }
 
         /// <summary>Whether the sign-in page in front handles the device's network changes.</summary>

@@ -130,7 +130,7 @@ namespace Forms.ViewModels
                 return string.Empty;
             }
 
-            // Each distinct word adds its own AND clause, so every word must appear in Key or
+            // Each distinct word adds its own AND clause, so every word must appear in Name or
             // Value. For example, "Save  save'x" becomes two clauses, for save and save''x. Quotes
             // are doubled because the words are placed straight into the SQL text.
             return searchText.ToLower()
@@ -138,7 +138,7 @@ namespace Forms.ViewModels
                               .Where(x => !string.IsNullOrWhiteSpace(x))
                               .Select(x => x.Replace("'", "''"))
                               .Distinct()
-                              .Aggregate(string.Empty, (current, s) => current + $"AND (Key LIKE '%{s}%' OR Value LIKE '%{s}%')");
+                              .Aggregate(string.Empty, (current, s) => current + $"AND (Name LIKE '%{s}%' OR Value LIKE '%{s}%')");
         }
     }
 }
