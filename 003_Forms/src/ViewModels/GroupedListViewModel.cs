@@ -103,10 +103,18 @@ namespace Forms.ViewModels
 
         /// <summary>
         /// Shows the sections with the cells whose text holds the search text (all of them when
-        /// it is empty).
+        /// it is empty). The search runs on the main thread, which the list belongs to: a reload
+        /// started off it (the one after a pop to the list) would search the sections at the same
+        /// time as the page's own load, and a section answers no result while it is searched.
         /// </summary>
         protected override async Task PerformTextSearch()
         {
+            if (Device.IsInvokeRequired)
+            {
+                await Device.InvokeOnMainThreadAsync(PerformTextSearch);
+                return;
+            }
+
             var text = SearchText?.Trim().ToLower();
 
             if (string.IsNullOrEmpty(text))
