@@ -4,7 +4,8 @@
 // phone's browser, which is not part of the stand-in. After each batch of main-thread
 // work it does what a frame does: pages that come on screen appear and those that leave disappear, and a
 // web view whose address changed loads it, fetched over HTTP one redirect at a time with its Navigating
-// (cancellable) and Navigated events; a loaded page's form can be filled in and sent. Nothing is drawn.
+// (cancellable) and Navigated events; a loaded page's form can be filled in and sent. A navigation page on
+// screen has its pops answered on a later turn, as Android's renderer does. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -177,6 +178,11 @@ namespace Xamarin.Forms.Platform.Android
             foreach (var page in came)
             {
                 page.IsPlatformEnabled = true;
+                if (page is INavigationPageController navigationPage)
+                {
+                    navigationPage.PopRequested -= AnswerPop;
+                    navigationPage.PopRequested += AnswerPop;
+                }
                 page.SendAppearing();
             }
             // Xamarin.Forms lets the app change a page's children from another thread (a push after
@@ -195,6 +201,16 @@ namespace Xamarin.Forms.Platform.Android
                 LoadIfChanged(view);
             if (left.Count > 0 || came.Count > 0)
                 MainThreadLoop.Main.Post(state => { }, null);
+        }
+
+        /// <summary>A navigation page's pop request, answered as Android's renderer answers it: its task
+        /// completes on a later turn of the main loop, and only then does the page leave the stack (a
+        /// pop asked for meanwhile waits for this one).</summary>
+        static void AnswerPop(object sender, NavigationRequestedEventArgs e)
+        {
+            var popped = new TaskCompletionSource<bool>();
+            e.Task = popped.Task;
+            MainThreadLoop.Main.Post(state => popped.SetResult(true), null);
         }
 
         /// <summary>The views of a page, without those of the pages it holds.</summary>

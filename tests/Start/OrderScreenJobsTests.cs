@@ -30,6 +30,15 @@ namespace ServicePro.Tests.Start
             return false;
         }
 
+        /// <summary>Back on an appointment's order page returns to My Appointments, and the app runs on.</summary>
+        [Fact]
+        public void BackFromTheOrderPageReturnsToMyAppointments()
+        {
+            var phone = OpenAppointment("A-2", "Check alarm");
+            DoAndWaitFor(phone, "back", "== My Appointments ==");
+            Assert.False(phone.Closed);
+        }
+
         /// <summary>A task line whose task carries a checklist opens with it, and the checklist opens from there.</summary>
         [Fact]
         public void ATaskLineOpensWithItsChecklist()
