@@ -99,6 +99,21 @@ namespace ServicePro.Tests.Start
             Assert.True(await ServerHasStatus(6));
         }
 
+        /// <summary>Of two required order signatures, one taken, completing the work opens the wrap-up for the other.</summary>
+        [Fact]
+        public async Task TheWrapUpAsksForARequiredSignatureStillMissing()
+        {
+            var phone = SignIn();
+            await DM.CDB.InsertAsync(new Models.UserDefinedField { Id = 4, TableName = "Order", BindName = "UDF_TechSignature", FieldName = "Tech signature", DisplayValue = "Tech signature",
+                Type = "SIGNATURE", UserDefinedTypeId = 2, ShowOnMobile = true, SendToMobile = true, ReadOnly = false, Required = true });
+            await DM.CDB.InsertAsync(new Models.Signature { Id = 9, RecordId = 1, AttachmentId = 9 });
+            await DM.CDB.ExecuteAsync("UPDATE \"Order\" SET SerializedUserDefinedValues = '{\"UDF_GateCode\": \"4321\", \"UDF_CustomerSignature\": 9}' WHERE Id = 1");
+            await DM.CDB.ExecuteAsync("UPDATE OrderLine SET IsDeleted = 1 WHERE InspectionId IS NOT NULL");
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Work started", "Work completed");
+            DoAndWaitFor(phone, "tap Work completed", "Tech signature");
+        }
+
         /// <summary>
         /// A photo note takes the camera's picture, stores it as an attachment of the note and lists
         /// the note.

@@ -158,13 +158,13 @@ namespace Common.Database
 				if (signatureUdfs?.Count > 0)
 				{
 					// Only keys naming a required signature field are kept. Example: required Sig1
-					// and Sig2 with stored values {"Sig1": 5} keep one pair, which has no null
-					// values, so the check moves on to signature 5.
+					// and Sig2 with stored values {"Sig1": 5} keep one pair, so Sig2 is missing
+					// and the order counts as incomplete.
 					List<KeyValuePair<string, object>> signaturesOnOrder = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(order.SerializedUserDefinedValues)
 						.Where(x => signatureUdfs.Contains(x.Key)).ToList();
-					// No stored value at all for the required fields, or any one of them null,
-					// already counts as incomplete without touching the Signature table.
-					if (signaturesOnOrder.Count == 0 || signaturesOnOrder.Any(x => x.Value == null))
+					// A required field with no stored value, or with a null value, already counts
+					// as incomplete without touching the Signature table.
+					if (signaturesOnOrder.Count == 0 || signatureUdfs.Any(u => !signaturesOnOrder.Any(x => x.Key == u)) || signaturesOnOrder.Any(x => x.Value == null))
 					{
 						return true;
 					}
@@ -205,9 +205,9 @@ namespace Common.Database
 				{
 					// The values are read from the appointment rather than the order. The local
 					// name is shared with the order block.
-					List<KeyValuePair<string, object>> signaturesOnOrder = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(appointment?.SerializedUserDefinedValues)
+					List<KeyValuePair<string, object>> signaturesOnOrder = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(appointment?.SerializedUserDefinedValues ?? "{}")
 						.Where(x => signatureUdfs.Contains(x.Key)).ToList();
-					if (signaturesOnOrder.Count == 0 || signaturesOnOrder.Any(x => x.Value == null))
+					if (signaturesOnOrder.Count == 0 || signatureUdfs.Any(u => !signaturesOnOrder.Any(x => x.Key == u)) || signaturesOnOrder.Any(x => x.Value == null))
 					{
 						return true;
 					}
