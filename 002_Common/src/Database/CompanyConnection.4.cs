@@ -40,8 +40,8 @@ namespace Common.Database
 
         private async Task<List<int>> GetServiceTechWarehouseIdsAsync(ServiceTech st)
         {
-            // Reads only the first Settings row; a missing row leaves settings null and the check
-            // below throws.
+            // Reads only the first Settings row; a missing row leaves settings null and no
+            // warehouse ids are added.
             var settings = await DM.CDB.FindWithQueryAsync<Settings>("SELECT ServiceTechWarehouseIds FROM Settings LIMIT 1");
             var result = new List<int>();
             // The tech's van comes first in the list when one is assigned.
@@ -49,7 +49,7 @@ namespace Common.Database
             {
                 result.Add(st.VanId.Value);
             }
-            if (settings.ServiceTechWarehouseIds != null && !settings.ServiceTechWarehouseIds.Equals(String.Empty))
+            if (settings?.ServiceTechWarehouseIds != null && !settings.ServiceTechWarehouseIds.Equals(String.Empty))
             {
                 // Ids may be separated by any of these characters, e.g. "3|7, 9" yields 3, 7, 9;
                 // empty or non-numeric pieces are skipped. Duplicates are kept.
