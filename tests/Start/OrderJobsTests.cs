@@ -75,6 +75,24 @@ namespace ServicePro.Tests.Start
             Assert.Equal(1, Assert.Single(choices).InspectionQuestionChoiceId);
         }
 
+        /// <summary>The segment's completed inspection names the technician who completed it, though no line of the order is theirs.</summary>
+        [Fact]
+        public async Task ACompletedInspectionNamesItsTechnicianWithNoLineOfTheirs()
+        {
+            var phone = OpenAppointment();
+            await DM.CDB.ExecuteAsync("UPDATE OrderLine SET ServiceTechId = 100 WHERE ServiceTechId = 5");
+            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
+            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
+            DoAndWaitFor(phone, "tap Begin", "Filter condition");
+            DoAndWaitFor(phone, "tap " + Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value, "FAIL");
+            DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
+            DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
+            DoAndWaitFor(phone, "tap Yes", "View");
+            DoAndWaitFor(phone, "back", "Rooftop unit check Segment: 1");
+            DoAndWaitFor(phone, "tap Order Info", "Diagnose and repair");
+            DoAndWaitFor(phone, "tap Diagnose and repair", "by Tech One");
+        }
+
         /// <summary>The Contacts tab lists the customer's contacts; Call dials the contact's number.</summary>
         [Fact]
         public void ContactsTabCallsACustomerContact()

@@ -127,7 +127,8 @@ namespace Common.Database {
 
                     // Without the labor right, technicians are loaded only to name who completed
                     // each result. With the right, the list is built from the lines' own
-                    // technicians further down and replaces this one.
+                    // technicians and the results' completing technicians further down and replaces
+                    // this one.
                     if (!hasRightToViewLabor) {
                         serviceTechs = await DM.CDB.QueryAsync<ServiceTech>(
                             $"SELECT * FROM `{ ServiceTech.TABLE_NAME }` WHERE { ID } IN (" +
@@ -159,12 +160,14 @@ namespace Common.Database {
                 $")");
             }
 
-            // serviceTechs is reassigned here, so result CompletedTech is resolved only against
-            // technicians that some line references.
+            // serviceTechs is reassigned here, so it holds the technicians that some line
+            // references and those that completed a loaded result.
             if (hasRightToViewLabor) {
                 serviceTechs = await DM.CDB.QueryAsync<ServiceTech>(
                     $"SELECT * FROM `{ ServiceTech.TABLE_NAME }` WHERE { ID } IN (" +
-                    string.Join(", ", lines.WhereSelect(x => x.ServiceTechId.HasValue, x => x.ServiceTechId.Value)) +
+                    string.Join(", ", lines.Where(x => x.ServiceTechId.HasValue).Select(x => x.ServiceTechId.Value)
+                        .Concat((results ?? new List<InspectionResult>()).Where(x => x.CompletedTechId.HasValue).Select(x => x.CompletedTechId.Value))
+                        .Distinct()) +
                 $") ORDER BY {ID}");
                 // Actual time rows are matched by order line id rather than by a foreign key
                 // stored on the line.
