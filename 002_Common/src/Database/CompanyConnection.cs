@@ -414,14 +414,14 @@ namespace Common.Database
 				if (statusIds.Any())
 				{
 					// Only lines with negative ids on the given orders are touched.
-					var lineQuery = $"SELECT Id, OrderLineStatusId FROM OrderLine WHERE Id < 0 AND LineType = '{type}' AND OrderSegmentId IN (SELECT Id FROM OrderSegment WHERE OrderId IN ({string.Join(", ", orderIds)}))";
+					var lineQuery = $"SELECT Id, OrderLineStatusId, InspectionResultId FROM OrderLine WHERE Id < 0 AND LineType = '{type}' AND OrderSegmentId IN (SELECT Id FROM OrderSegment WHERE OrderId IN ({string.Join(", ", orderIds)}))";
 
 					var lines = await DM.CDB.QueryAsync<OrderLine>(lineQuery);
 					foreach (var line in lines)
 					{
 						// A null status is compared as 0 and so gets replaced. A line already
 						// holding any completed status for its type is left as it is.
-						if (!statusIds.Contains(line.OrderLineStatusId ?? 0))
+						if (!statusIds.Contains(line.OrderLineStatusId ?? 0) && (!checkInspectionCompletion || await CheckInspectionCompletion(line)))
 						{
 							await DM.CDB.ExecuteAsync("UPDATE OrderLine SET OrderLineStatusId = ? WHERE Id = ?", statusIds.First(), line.Id);
 						}
