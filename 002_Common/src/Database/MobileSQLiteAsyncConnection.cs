@@ -385,8 +385,9 @@ namespace Common.Database
             }).ContinueWith(t =>
             {
                 // ret is captured and read after the transaction finishes; an exception in the
-                // transaction is not rethrown here, and the last assigned value, possibly null, is
+                // transaction is rethrown here, otherwise the last assigned value, possibly null, is
                 // returned.
+                t.GetAwaiter().GetResult();
                 return ret;
             });
         }
