@@ -199,7 +199,7 @@ namespace Common.Extensions
                     {
                         actualTimes.Add(otherActualTime);
                     }
-                    else if (actualTime.EndDateTime > otherActualEndTime && actualTime.StartDateTime < otherActualStartTime)
+                    else if (actualTime.EndDateTime >= otherActualEndTime && actualTime.StartDateTime <= otherActualStartTime)
                     {
                         actualTimes.Add(otherActualTime);
                     }
