@@ -121,11 +121,13 @@ namespace Common.Extensions
             if (canHoldPunchClock)
             {
                 // Hold uses a single status code rather than a list.
+                SettingsAbstraction.Instance.HoldPunchClockStatus = status.CodeNumber;
                 await UpdateOption("HoldPunchClockStatus", status.CodeNumber);
             }
             else
             {
                 const string optionName = "HoldPunchClockStatus";
+                SettingsAbstraction.Instance.HoldPunchClockStatus = string.Empty;
 
                 // Turning hold off deletes the option row, not just its value, and drops its
                 // pending local changes.
@@ -138,8 +140,8 @@ namespace Common.Extensions
                     {
                         DeleteOption(conn, existingOption.Id);
                         // DeleteOption has already removed the Options changes for this Id; this
-                        // also removes changes for the Id under any entity type.
-                        conn.Execute($"DELETE FROM {nameof(LocalChange)} WHERE {nameof(LocalChange.EntityId)} = {existingOption.Id}");
+                        // removes any Options changes for the Id that remain.
+                        conn.Execute($"DELETE FROM {nameof(LocalChange)} WHERE {nameof(LocalChange.EntityType)} = '{nameof(Options)}' AND {nameof(LocalChange.EntityId)} = {existingOption.Id}");
                     }
                 });
             }

@@ -468,7 +468,12 @@ namespace Common.Helpers
 
         public List<string> StopPunchClockStatuses => GetDelimitedListFromString(ref _stopPunchClockStatuses, nameof(StopPunchClockStatuses), "");
 
-        public string HoldPunchClockStatus => String("HoldPunchClockStatus", string.Empty);
+        string _holdPunchClockStatus;
+        public string HoldPunchClockStatus
+        {
+            get => _holdPunchClockStatus ?? String("HoldPunchClockStatus", string.Empty);
+            set => _holdPunchClockStatus = value;
+        }
 
         public List<string> MobileStatusesHiddenFromSelection => GetDelimitedListFromString(ref _mobileStatusesHiddenFromSelection, nameof(MobileStatusesHiddenFromSelection), "");
         public double MobileSyncDayOffset => Double(nameof(MobileSyncDayOffset), 2, Obsoleted);
