@@ -135,8 +135,7 @@ namespace Common.Extensions
         }
 
         /// <summary>
-        /// When nothing matches, this returns the selector result of the last item, not default;
-        /// only an empty source gives default.
+        /// When nothing matches or the source is empty, this returns default(V).
         /// </summary>
         public static V SelectWhereFirst<T, V>(this IEnumerable<T> items, Func<T, V> selector, Func<V, bool> predicate)
         {
@@ -148,7 +147,7 @@ namespace Common.Extensions
                     return v;
                 }
             }
-            return v;
+            return default;
         }
 
         /// <summary>
