@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 
 namespace Common.Extensions
 {
@@ -32,9 +33,9 @@ namespace Common.Extensions
         /// <returns>The parsed float if valid, otherwise null.</returns>
         public static float? ReadAsFloat(this JsonReader reader)
         {
-            // Parsing uses the current culture, so "1.5" may fail or misread where the decimal
-            // separator is a comma.
-            if (float.TryParse(reader?.ReadAsString(), out float value))
+            // Parsing uses the invariant culture, so "1.5" reads the same whatever the process
+            // culture is.
+            if (float.TryParse(reader?.ReadAsString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float value))
             {
                 return value;
             }
