@@ -438,14 +438,13 @@ namespace Common.Helpers
         /// <param name="signature">The signature.</param>
         public void AddSignatureData(Signature signature)
         {
-            // A null signature adds neither key. This leaves "Attachment.Id" free for a later
-            // AddAttachmentData call only in that case.
+            // A null signature adds neither key.
             if (signature == null)
                 return;
 
-            // This writes the same "Attachment.Id" key that AddAttachmentData writes, so calling
-            // both methods on one collection throws ArgumentException on the second call.
-            Add("Attachment.Id", ConvertToString(signature?.AttachmentId));
+            // This key does not overlap with AddAttachmentData, so both methods can be used on
+            // one instance.
+            Add("Signature.AttachmentId", ConvertToString(signature?.AttachmentId));
             // This entry carries the signature's own id, while the line above holds the id of the
             // attachment it points to.
             Add("Signature.Id", ConvertToString(signature?.Id));
