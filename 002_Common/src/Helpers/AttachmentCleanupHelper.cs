@@ -119,7 +119,7 @@ namespace Common.Helpers
 
                 if (string.IsNullOrWhiteSpace(filename))
                 {
-                    return;
+                    continue;
                 }
 
                 filename = Path.GetFileName(filename);
