@@ -37,8 +37,8 @@ namespace Common.Helpers
                 }
             }
             catch { }
-            // A single object is returned as T rather than as a one-item List<T>.
-            return token.ToObject<T>();
+            // A single object is returned as a one-item List<T>.
+            return new List<T> { token.ToObject<T>() };
         }
 
         /// <summary>
