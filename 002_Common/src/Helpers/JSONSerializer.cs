@@ -49,7 +49,7 @@ namespace Common.Helpers
             // Caps the read buffer at 64 KiB. A seekable stream uses its own length when that is
             // smaller, so a 1,000-byte stream gets a 1,000-byte buffer. An unseekable stream
             // always gets 65,536.
-            var realBufferSize = bufferSize ?? (stream.CanSeek ? (int)Math.Min(65536L, stream.Length) : 65536);
+            var realBufferSize = bufferSize ?? (stream.CanSeek ? (int)Math.Max(1L, Math.Min(65536L, stream.Length)) : 65536);
 
             // UTF-8 is the default, and a byte-order mark overrides it. When shouldLeaveStreamOpen
             // is false, disposing the reader also disposes the caller's stream.
