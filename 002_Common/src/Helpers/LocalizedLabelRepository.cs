@@ -402,12 +402,12 @@ namespace Common.Helpers
         /// Gets the call type key.
         /// </summary>
         /// <value>The call type key.</value>
-        public virtual string CallTypeKey => GetLabel(CallType);
+        public virtual string CallTypeKey => GetKey(nameof(CallTypeKey), "Call Type");
         /// <summary>
         /// Gets the localized label of call type.
         /// </summary>
         /// <value>The call type.</value>
-        public virtual string CallType => GetKey(nameof(CallType), "Call Type");
+        public virtual string CallType => GetLabel(CallTypeKey);
         /// <summary>
         /// Gets the communication type.
         /// </summary>
