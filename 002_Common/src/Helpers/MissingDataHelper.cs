@@ -124,7 +124,7 @@ namespace Common.Helpers
         {
             // The WHERE filter on the joined Site drops unmatched rows, so only a ship-to that a
             // site with this Id points at can be returned.
-            var siteShipTo = await CDB.QueryAsync<ShipTo>($"SELECT * FROM {nameof(ShipTo)} AS st LEFT JOIN {nameof(Site)} AS s ON s.{nameof(Site.ShipToId)} = st.{nameof(ShipTo.Id)} " +
+            var siteShipTo = await CDB.QueryAsync<ShipTo>($"SELECT st.* FROM {nameof(ShipTo)} AS st LEFT JOIN {nameof(Site)} AS s ON s.{nameof(Site.ShipToId)} = st.{nameof(ShipTo.Id)} " +
                                                           $"WHERE s.{nameof(Site.Id)} = {siteId} LIMIT 1");
             // Returns null when the site is not local or its ship-to is not loaded.
             return siteShipTo.FirstOrDefault();
