@@ -133,9 +133,8 @@ namespace Common.Helpers
         public bool? CheckHasRightNullable<TModel>()
             where TModel : class, ISQLiteModel
         {
-            // RightState.Unknown skips the per-state lookup, so this returns true only through the
-            // whole-type check or the default value.
-            return CheckHasRight(typeof(TModel).Name, RightState.Unknown, false);
+            // The type name is used as the entity type, as in the non-generic overload.
+            return CheckHasRightNullable(typeof(TModel).Name);
         }
 
         /// <summary>
@@ -181,7 +180,7 @@ namespace Common.Helpers
             {
                 // Unknown state means the caller asked about no specific state, so only the
                 // default decides.
-                result = state != RightState.Unknown ? CheckRightValue(this, entityType, target, state, checkAnyTarget).Value : DefaultRightValue ?? false;
+                result = state != RightState.Unknown ? CheckRightValue(this, entityType, target, state, checkAnyTarget) ?? false : DefaultRightValue ?? false;
             }
 
             return result;
