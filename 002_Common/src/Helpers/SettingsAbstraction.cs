@@ -647,13 +647,17 @@ namespace Common.Helpers
         }
 
         /// <summary>
-        /// Throws when there is no Settings row, because settings is dereferenced without a check.
+        /// Returns an empty list when there is no Settings row.
         /// The order of entries here is the order shown on the settings screen.
         /// </summary>
         public static async Task<List<SettingOptionDefinition>> GetSettingDefinitions()
         {
             var settings = await DM.CDB.Table<Models.Generated.Settings>().FirstOrDefaultAsync();
             var settingOptionDefinitions = new List<SettingOptionDefinition>();
+            if (settings is null)
+            {
+                return settingOptionDefinitions;
+            }
             var settingId = settings.Id;
 
             settingOptionDefinitions.Add(GetSettingDefinition(settingId, nameof(settings.MobileCreateNewWorkOrder), settings.MobileCreateNewWorkOrder));
