@@ -55,6 +55,15 @@ namespace Common.Models.Generated
                     case nameof(JCCostType.IsDeleted):
                         newObj.IsDeleted = reader.ReadAsBoolean() ?? default(bool);
                         break;
+                    case nameof(JCCostType.LastUpdatedDateTime):
+                        newObj.LastUpdatedDateTime = reader.ReadAsDateTime() ?? default(DateTime);
+                        break;
+                    case nameof(JCCostType.LastUpdatedUserId):
+                        newObj.LastUpdatedUserId = reader.ReadAsInt32() ?? 0;
+                        break;
+                    case nameof(JCCostType.DeletedDateTime):
+                        newObj.DeletedDateTime = reader.ReadAsDateTime();
+                        break;
                     case nameof(JCCostType.SortOrder):
                         newObj.SortOrder = reader.ReadAsInt32() ?? 0;
                         break;
