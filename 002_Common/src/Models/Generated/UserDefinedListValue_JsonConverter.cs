@@ -83,10 +83,8 @@ namespace Common.Models.Generated
                     continue;
 
                 case nameof(UserDefinedListValue.UserDefinedListId):
-                    // The defaulted value is wrapped back into a nullable, so a JSON null is
-                    // stored as 0 and never as null. For example, "UserDefinedListId": null gives
-                    // 0.
-                    val.UserDefinedListId = new int?(reader.ReadAsInt32().GetValueOrDefault());
+                    // A JSON null stays null here, meaning no linked list.
+                    val.UserDefinedListId = reader.ReadAsInt32();
                     continue;
 
                 case nameof(UserDefinedListValue.Value):
