@@ -19,7 +19,11 @@ public class CompanyAppVersionInfo_JsonConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
-        return CompanyAppVersionInfo_JsonConverter.HandleVersionArray(reader, objectType, existingValue, serializer);
+        if (reader.TokenType == JsonToken.StartArray)
+        {
+            throw new JsonSerializationException("Expected a JSON object for CompanyAppVersionInfo.");
+        }
+        return CompanyAppVersionInfo_JsonConverter.ReadJsonStatic(reader, objectType, existingValue, serializer);
     }
     public static List<CompanyAppVersionInfo> HandleVersionArray(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
