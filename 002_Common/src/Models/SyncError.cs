@@ -70,8 +70,8 @@ namespace Common.Models
 
         public string FormattedHeadersString()
         {
-            // Throws when Headers is null, which also makes ToString throw.
-            var headerLines = Headers.Split('|');
+            // A null Headers value is treated as empty.
+            var headerLines = (Headers ?? string.Empty).Split('|');
             var builder = new StringBuilder();
             foreach (var str in headerLines)
             {
