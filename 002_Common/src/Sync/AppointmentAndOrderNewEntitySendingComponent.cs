@@ -196,16 +196,16 @@ namespace Common.Sync
                     // a RecordId value. If no such fields exist the list is empty and the SQL
                     // becomes "IN ()".
                     c.Execute($"UPDATE Signature SET RecordId = ? WHERE RecordId = ? AND UserDefinedFieldId IN ({signatureFieldIds})", newId, oldId);
-                    // Changes recorded against the order are released for sending now that the
-                    // entity exists on the server.
-                    c.Execute("UPDATE LocalChange SET IsReadyToSend = ? WHERE EntityId = ?", 1, newId);
-
                     if (oldSelectedRepairitemId != null)
                     {
                         // The selected repair item is re-sent as a fresh local change, since the
                         // server order was created without it.
                         c.Insert(CreateLocalChangeForRepairItemId(newId, oldSelectedRepairitemId.Value, "Order", "SelectedRepairItemId"));
                     }
+
+                    // Changes recorded against the order, the repair item's included, are released
+                    // for sending now that the entity exists on the server.
+                    c.Execute("UPDATE LocalChange SET IsReadyToSend = ? WHERE EntityId = ?", 1, newId);
                 });
 
                 await RENTADEXService.Instance.GetOrderStandardFieldChanges(order);
@@ -235,9 +235,9 @@ namespace Common.Sync
                     var order = await CDB.GetByIdAsync<Order>(appointment.OrderId);
                     // If the order is still local (negative id) the appointment waits for a later
                     // run.
-                    if (order.Id >= 0)
+                    if (order == null || order.Id >= 0)
                     {
-                        if (order.OrderNumber != LLR.Instance.MobileNewOrder)
+                        if (order != null && order.OrderNumber != LLR.Instance.MobileNewOrder)
                         {
                             appointment.AppointmentName = $"Order Number: {order.OrderNumber}";
                         }
