@@ -446,14 +446,15 @@ namespace Common.Sync
                 }
                 else
                 {
-                    // This is caught by the handler below, which does nothing with it, so the
-                    // caller's task completes normally.
+                    // This is caught by the handler below and passed on to the caller, so the
+                    // caller's task faults.
                     throw new ArgumentException($"The attachment did not successfully sync to back office and receive a new Id value");
                 }
 
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
