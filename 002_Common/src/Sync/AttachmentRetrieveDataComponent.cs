@@ -38,8 +38,8 @@ namespace Common.Sync
 				var currentAttachments = await DM.CDB.QueryAsync<Attachment>("SELECT * FROM Attachment");
 				var serverAttachments = (await RENTADEXService.Instance.GetAllFromServer<Attachment>().ConfigureAwait(false)).ToList();
 
-				// Server rows replace local ones below, so the local-only flags are copied across
-				// first or they would be reset on every sync.
+				// Server rows replace local ones below, so the local-only flags and saved file details
+				// are copied across first or they would be reset on every sync.
 				foreach (var att in serverAttachments)
 				{
 					foreach (var item in currentAttachments)
@@ -49,6 +49,12 @@ namespace Common.Sync
 							att.IsFavorite = item.IsFavorite;
 							att.WasDownloaded = item.WasDownloaded;
 							att.DownloadedDateTime = item.DownloadedDateTime;
+							if (!string.IsNullOrEmpty(item.FilePath))
+							{
+								att.FilePath = item.FilePath;
+								att.FileName = item.FileName;
+								att.MimeType = item.MimeType;
+							}
 						}
 					}
 				}
