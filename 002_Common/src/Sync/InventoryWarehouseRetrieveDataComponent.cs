@@ -69,8 +69,8 @@ namespace Common.Sync
 					await CDB.InsertOrReplaceAllAsync(uploadList).ConfigureAwait(false);
 				}
 
-				// The sync date advances even when the per-id fetch failed, because that method
-				// reports its own exceptions instead of rethrowing.
+				// The sync date advances only when the fetch succeeded, because the per-id method
+				// reports its own exceptions and then rethrows them.
 				await _lsdr.UpdateLastSyncDateAsync<InventoryWarehouse>().ConfigureAwait(false);
 			}
 			catch (Exception e)
@@ -130,6 +130,7 @@ namespace Common.Sync
 			catch (Exception e)
 			{
 				HandleSyncExceptionWithData(e, ids);
+				throw;
 			}
 		}
 	}
