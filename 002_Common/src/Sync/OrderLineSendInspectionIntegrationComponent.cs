@@ -12,8 +12,8 @@ using Common.Extensions;
 namespace Common.Sync
 {
     /// <summary>
-    /// Sends one integration message per queued inspection-result notification, then clears the
-    /// queue.
+    /// Sends one integration message per queued inspection-result notification, then removes the
+    /// notifications whose message went through.
     /// </summary>
     public class OrderLineSendInspectionIntegrationComponent : BaseSyncComponent
     {
@@ -35,7 +35,7 @@ namespace Common.Sync
             if (!olirns.Any())
                 return;
 
-            var tasks = new List<Task>();
+            var tasks = new List<Task<OpenDataResponse<IntegrationResult<bool, int>>>>();
 
             foreach (var item in olirns)
             {
@@ -60,12 +60,12 @@ namespace Common.Sync
                 await Task.Delay((int)(1000 * delay)).ConfigureAwait(false);
             }
 
-            // remove all OrderLineInspectionResultNotification rows
-            tasks.Add(DM.CDB.DeleteAllAsync(olirns));
+            // The rows are deleted only after every send has completed, and only for sends the
+            // server accepted, so a failed send keeps its notification for retry.
+            var responses = await Task.WhenAll(tasks).ConfigureAwait(false);
 
-            // The rows are deleted alongside the sends rather than after them, so a failed send
-            // does not keep its notification for retry.
-            await Task.WhenAll(tasks).ConfigureAwait(false);
+            // remove the OrderLineInspectionResultNotification rows that were sent
+            await DM.CDB.DeleteAllAsync(olirns.Where((x, i) => responses[i] != null && !responses[i].HasGeneralErrors)).ConfigureAwait(false);
         }
 
         #endregion

@@ -570,7 +570,7 @@ namespace Common.WebService
 
         #region RENTADEXPost / Integration
 
-        public Task SendIntegrationUpdateEntity(IntegrationOperation operation)
+        public Task<OpenDataResponse<IntegrationResult<bool, int>>> SendIntegrationUpdateEntity(IntegrationOperation operation)
         {
             if (operation == null || !operation.AllValuesValid)
             {
