@@ -61,9 +61,10 @@ namespace Common.Sync
             }
             catch (System.Exception e)
             {
-                // On failure an empty list is returned, so processing stores nothing and the sync
-                // date still advances.
+                // On failure the exception is reported and rethrown, so the sync date does not
+                // advance.
                 HandleException(e);
+                throw;
             }
 
             return retval;
