@@ -129,11 +129,17 @@ namespace Common.Sync
                 // signature Id.
                 if (wrapper.Id > 0)
                 {
-                    await RENTADEXService.Instance.PatchItem(udf.TableName, new Dictionary<string, object>
+                    var patchResult = await RENTADEXService.Instance.PatchItem(udf.TableName, new Dictionary<string, object>
                     {
                         {nameof(Order.Id), wrapper.Id},
                         {udf.BindName, wrapper.UserDefinedValuesFromServer[udf.BindName]}
                     }).ConfigureAwait(false);
+
+                    // A rejected patch keeps the pending change so it is sent on a later sync.
+                    if (patchResult.HasGeneralErrors)
+                    {
+                        return;
+                    }
                 }
 
                 // We can't revert order signature chain, so keep it until next sync
