@@ -223,6 +223,25 @@ namespace ServicePro.Tests.Sync
         }
 
         [Fact]
+        public async Task ASiteDetailWithNoAttachmentComesDownWithTheTechniciansSite()
+        {
+            await DM.CDB.InsertOrReplaceAsync(await OnServer<Site>(1));
+            await DM.CDB.InsertOrReplaceAsync(await OnServer<Order>(1));
+            await DM.CDB.InsertOrReplaceAsync(await OnServer<Appointment>(1));
+            // Stored with its AttachmentId null, so the web API expands its Attachment as null.
+            var detail = new SiteDetails { SiteId = 1, DetailsId = 1, Comments = "Gate code 1234" }.GetPost();
+            detail[nameof(SiteDetails.AttachmentId)] = null;
+            var detailId = (await RENTADEXService.Instance.PostItem(nameof(SiteDetails), detail, nameof(SiteDetails))).Data.Results;
+
+            using (var chain = new StaticSyncChain<SiteDetails>(SyncChainIdentifier.SiteDetails))
+            {
+                await chain.Execute();
+            }
+
+            Assert.Equal("Gate code 1234", (await DM.CDB.GetByIdAsync<SiteDetails>(detailId)).Comments);
+        }
+
+        [Fact]
         public async Task AChangeTheServerRefusesLeavesASyncErrorRowAndTellsTheSubscribers()
         {
             var change = Change(nameof(Order), 999, nameof(Order.Description), "No such order");

@@ -74,9 +74,9 @@ namespace Common.Sync
                                       $"LEFT JOIN {nameof(Appointment)} AS a ON o.{nameof(Order.Id)}=a.{nameof(Appointment.OrderId)} WHERE a.{nameof(Appointment.AssignedTechId)} = {techID}";
                             var siteIds = await CDB.QueryAsync<Site>(sql).ConfigureAwait(false);
                             var sitedetails = await RENTADEXService.Instance.GetItems<SiteDetails>(siteIds.SelectDistinct(x => x.Id), nameof(SiteDetails.SiteId), new[] { "*" }, new[] { nameof(Attachment) }).ConfigureAwait(false);
-                            // Accesses Attachment on every detail; a detail without an expanded
-                            // attachment would throw here.
-                            var attachments = sitedetails.Select(x => x.Attachment).Where(x => x.Id > 0);
+                            // Accesses Attachment on every detail; details without an expanded
+                            // attachment are skipped.
+                            var attachments = sitedetails.Select(x => x.Attachment).Where(x => x != null && x.Id > 0);
                             await CDB.InsertOrReplaceAllAsync(attachments);
                             return sitedetails;
                         },
