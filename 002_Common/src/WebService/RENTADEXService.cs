@@ -767,9 +767,12 @@ namespace Common.WebService
 
                 var dataResponse = await GetDeleted<SQLiteModel>(entityName, deletedLastSyncDateTime.GetRENTADEXUpdateFormatString());
                 var ids = dataResponse.SelectMany(x => x.Data.Results.Select(y => y.Id)).ToList();
-                // The deleted-sync stamp is written after the server fetch and before any local
-                // rows are changed.
-                await lsdr.UpdateLastSyncDateAsync(entityNameForLastSyncDate);
+                // The deleted-sync stamp is written after a successful server fetch and before any
+                // local rows are changed.
+                if (dataResponse.Any() && !dataResponse.Any(x => x == null || x.HasGeneralErrors))
+                {
+                    await lsdr.UpdateLastSyncDateAsync(entityNameForLastSyncDate);
+                }
                 if (!ids.Any()) { return new List<T>(); }
                 string select = properties == null ? "*" : string.Join(", ", properties);
                 // Rows are read before MarkAsDeleted, so the caller receives them as they were
@@ -805,7 +808,10 @@ namespace Common.WebService
             // Unlike the generic overload above, responses carrying general errors are skipped
             // here, so only successful pages contribute ids.
             var ids = dataResponse.Where(x => !x.HasGeneralErrors).SelectMany(x => x.Data.Results.Select(y => y.Id)).ToList();
-            await lsdr.UpdateLastSyncDateAsync(entityNameForLastSyncDate);
+            if (dataResponse.Any() && !dataResponse.Any(x => x == null || x.HasGeneralErrors))
+            {
+                await lsdr.UpdateLastSyncDateAsync(entityNameForLastSyncDate);
+            }
             if (ids.Any())
             {
                 await conn.MarkAsDeleted(entityName, ids);
