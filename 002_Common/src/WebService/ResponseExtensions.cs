@@ -175,9 +175,9 @@ namespace Common.WebService
     {
         public static bool HasRequestFailed<TResult>(this OpenDataResponse<TResult> response, out TResult retval)
         {
-            // Failure means a null response or any general error. When it is not a failure, Data
-            // is non-null because a missing Data would have added a general error.
-            bool fail = response == null || response?.HasGeneralErrors == true;
+            // Failure means a null response, a null Data or any general error. When it is not a
+            // failure, Data is non-null.
+            bool fail = response == null || response?.HasGeneralErrors == true || response.Data == null;
             retval = !fail ? response.Data.Results : default;
             return fail;
         }
