@@ -34,6 +34,10 @@ namespace Forms
                 // Offers only statuses listed as next steps of the current one. The current status
                 // stays in the list only if it names itself as a next step.
                 var currentStatus = items.FirstOrDefault(x => x.Id == currentId) as OrderSegmentStatus;
+                if (currentStatus == null)
+                {
+                    return base.GetFilteredSet(items, currentId);
+                }
                 var nextIds = currentStatus.OrderSegmentStatusProgression.Select(x => x.NextOrderSegmentStatusId);
                 return items.Where(x => nextIds.Contains(x.Id));
             }

@@ -31,9 +31,12 @@ namespace Forms.ViewModels
         {
             if (typeof(TValue) == typeof(AppointmentStatus))
             {
-                // currentId must match a status in items; otherwise match is null and the next
-                // line throws.
+                // A currentId that matches no status in items leaves the base set.
                 var match = items.FirstOrDefault(x => x.Id == currentId) as AppointmentStatus;
+                if (match == null)
+                {
+                    return base.GetFilteredSet(items, currentId);
+                }
 
                 var nextIds = match.AppointmentStatusProgression.Select(x => x.NextAppointmentStatusId);
 
