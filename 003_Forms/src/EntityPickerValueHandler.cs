@@ -44,15 +44,20 @@ namespace Forms
 				var valueIdString = valueAppointment.Id.ToString();
 				var valueNumberString = valueAppointment.CodeNumber;
 
-				// Both the id and the code number are tested as plain substrings of the option
+				// Both the id and the code number are tested as whole entries of the option
 				// text.
-				if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (statusIdString.Contains(valueIdString) || statusIdString.Contains(valueNumberString)))
+				if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (ContainsEntry(statusIdString, valueIdString) || ContainsEntry(statusIdString, valueNumberString)))
 				{
 					flag = true;
 					change.IsReadyToSend = false;
 				}
 			}
 			return flag;
+		}
+
+		private static bool ContainsEntry(string list, string entry)
+		{
+			return list.Split('|', ';', ',').Contains(entry);
 		}
 
 		/// <summary>
@@ -85,7 +90,7 @@ namespace Forms
 
         public override async Task HandleChange<TInfo>(TInfo propertyInfo, T oldValue, T newValue, bool IsRequired)
         {
-            base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
+            await base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
         }
     }
 }

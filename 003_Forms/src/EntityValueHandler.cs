@@ -56,7 +56,7 @@ namespace Forms
                 var valueIdString = valueAppointment.Id.ToString();
                 var valueNumberString = valueAppointment.CodeNumber;
 
-                if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (statusIdString.Contains(valueIdString) || statusIdString.Contains(valueNumberString)))
+                if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (statusIdString.Split('|', ';', ',').Contains(valueIdString) || statusIdString.Split('|', ';', ',').Contains(valueNumberString)))
                 {
                     flag = true;
                     change.IsReadyToSend = false;

@@ -43,5 +43,22 @@ namespace ServicePro.Tests.Forms.ViewModels
             Assert.NotNull(change);
             Assert.Equal(("CustomerName", "Acme", "Acme Ltd"), (change.EntityField, change.OldValue, change.NewValue));
         }
+
+        /// <summary>
+        /// A status syncs at once only when the MobileStatusesTriggeringSync option names it as a
+        /// whole entry: with "12" listed, status 1 is not one of them.
+        /// </summary>
+        [Fact]
+        public async Task AStatusTriggersTheSyncOnlyWhenTheOptionNamesIt()
+        {
+            var db = await _databases.Open("status-sync");
+            DatabaseHelper.Instance.InitalizeConnection(db);
+            await db.InsertAsync(new Common.Models.Generated.Options { Id = 1, OptionNumber = "MobileStatusesTriggeringSync", Value = "12|ONSITE" });
+            var info = new PickerCellInfo<Common.Models.Generated.AppointmentStatus> { EntityId = 1, EntityType = "Appointment", PropertyName = "AppointmentStatusId" };
+            var change = new LocalChange { IsReadyToSend = true };
+
+            Assert.False(await new EntityPickerValueHandler<Common.Models.Generated.AppointmentStatus>().IsPerformingSync(change, info, new Common.Models.Generated.AppointmentStatus { Id = 1, CodeNumber = "SITE" }));
+            Assert.True(change.IsReadyToSend);
+        }
     }
 }
