@@ -93,7 +93,7 @@ namespace Forms
 
         public async override Task HandleChange<TInfo>(TInfo propertyInfo, T oldValue, T newValue, bool IsRequired)
         {
-            base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
+            await base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
         }
     }
 }
