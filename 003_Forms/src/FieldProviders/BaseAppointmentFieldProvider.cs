@@ -57,7 +57,7 @@ namespace Forms.FieldProviders
 
                 // The site is reached through the appointment's order; with no order or site,
                 // orderSite stays null and neither block below runs.
-                orderSite = await DM.CDB.FindWithQueryAsync<Site>($"SELECT Id, SiteNumber, SiteName, Notes, ShipToId " +
+                orderSite = obj.OrderId == null ? null : await DM.CDB.FindWithQueryAsync<Site>($"SELECT Id, SiteNumber, SiteName, Notes, ShipToId " +
                     $"FROM Site WHERE Id IN (SELECT SiteId FROM `Order` " +
                     $"WHERE {nameof(Order.Id)} = {obj.OrderId})");
                 if (orderSite?.ShipToId != null && PermissionManager.Instance.HasRight<ShipTo>(RightAction.View))
@@ -432,7 +432,7 @@ namespace Forms.FieldProviders
                             // When the wrap-up page is shown, the status is not saved here and the
                             // picker is reverted in the else branch below.
                             showWrapUp = false;
-                            await DisplayWrapUp(oldStatus, newStatus).ConfigureAwait(false);
+                            await DisplayWrapUp(oldStatus, newStatus);
                         }
                     }
 
