@@ -194,8 +194,8 @@ namespace Forms.FieldProviders
             // one.
             _currentStatus = picker?.Items[picker.SelectedIndex];
             // Asks only when the inspection result has no completion time and the chosen status is
-            // not a completed one.
-            if (picker != null && _currentStatus.IsCompleted == false && _inspectionResult?.CompletedDateTime == null)
+            // a completed one.
+            if (picker != null && _currentStatus.IsCompleted == true && _inspectionResult?.CompletedDateTime == null)
             {
                 var confirmed = await FormsDialoger.Instance
                     .DisplayAlert(LLR.Instance.MobileInspectionNotComplete,
