@@ -97,7 +97,7 @@ namespace Forms.FieldProviders
 				var laborCodeFVS = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(ActualTime) && x.FieldName == nameof(ActualTime.LaborCodeId));
 				if (laborCodeFVS.GetShowOnMobile())
 				{
-					var additionalCriteria = SettingsAbstraction.Instance.IsVista ? $" AND {nameof(LaborCode.VistaSMCo)} = {vistaSMCo}" : string.Empty;
+					var additionalCriteria = SettingsAbstraction.Instance.IsVista ? $" AND {nameof(LaborCode.VistaSMCo)} = {vistaSMCo?.ToString() ?? "NULL"}" : string.Empty;
 					var laborCodes = await DM.CDB.QueryAsync<LaborCode>($"SELECT * FROM {nameof(LaborCode)} WHERE {nameof(LaborCode.IsDeleted)} = 0{additionalCriteria}");
 
 					list.Add(CellBuilder.Build(laborCodeFVS, () => CellProvider.Instance.GetPicker<LaborCode>(nameof(ActualTime.LaborCodeId), obj.LaborCodeId, laborCodes,

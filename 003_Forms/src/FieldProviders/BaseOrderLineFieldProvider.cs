@@ -240,12 +240,12 @@ namespace Forms.FieldProviders
                 }
                 else
                 {
-                    // When orderSegmentId is null the interpolation leaves nothing after the
-                    // equals sign; only the listed columns are loaded, which is enough for the
+                    // When orderSegmentId is null the comparison is against NULL and matches no
+                    // row; only the listed columns are loaded, which is enough for the
                     // display string.
                     var currentSegment = await DM.CDB.FindWithQueryAsync<OrderSegment>(string.Concat(
                         $"SELECT {nameof(OrderSegment.Id)},{nameof(OrderSegment.SegmentNumber)}, {nameof(OrderSegment.Description)}, {nameof(OrderSegment.LastIntegratedDateTime)} ",
-                        $"FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.Id)} = {orderSegmentId}"));
+                        $"FROM {nameof(OrderSegment)} WHERE {nameof(OrderSegment.Id)} = {(orderSegmentId.HasValue ? orderSegmentId.Value.ToString() : "NULL")}"));
 
                     return Forms.ViewModels.CellBuilder.Build(segmentFVS, () =>
                         CellProvider.Instance.GetDisplayString("OrderSegmentId", DisplayStringHelper.Instance.GetDisplayString(currentSegment)), sortOrder);
@@ -355,8 +355,8 @@ namespace Forms.FieldProviders
             var payTypeFVS = GetPayTypeFVS(visibilitySettings);
             // Pay types are loaded before the visibility check, so the query runs even when the
             // field ends up hidden. Under Vista they are filtered by company; a null company
-            // yields an empty value in the filter.
-            var payTypes = await DM.CDB.GetAllCodesForListAsync<PayType>(SettingsAbstraction.Instance.IsVista ? $"{nameof(PayType.VistaSMCo)} = {vistaSMCo}" : string.Empty);
+            // is compared against NULL and matches no pay types.
+            var payTypes = await DM.CDB.GetAllCodesForListAsync<PayType>(SettingsAbstraction.Instance.IsVista ? $"{nameof(PayType.VistaSMCo)} = {(vistaSMCo.HasValue ? vistaSMCo.Value.ToString() : "NULL")}" : string.Empty);
 
             // Hidden by default: the field shows only when a setting row explicitly turns it on.
             if (payTypeFVS.GetShowOnMobile(false))

@@ -92,9 +92,9 @@ namespace Forms.FieldProviders
             var laborCodeFVS = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(ActualTime) && x.FieldName == nameof(ActualTime.LaborCodeId));
             if (laborCodeFVS.GetShowOnMobile())
             {
-                // For the ERP variant the codes are limited to the current company. If the company
-                // number is null, the interpolated value is empty.
-                var extraWhere = SettingsAbstraction.Instance.IsVista ? $" AND {nameof(LaborCode.VistaSMCo)} = {vistaSMCo}" : string.Empty;
+                // For the ERP variant the codes are limited to the current company. A null company
+                // number is compared against NULL and matches no codes.
+                var extraWhere = SettingsAbstraction.Instance.IsVista ? $" AND {nameof(LaborCode.VistaSMCo)} = {vistaSMCo?.ToString() ?? "NULL"}" : string.Empty;
                 var laborCodes = await DM.CDB.QueryAsync<LaborCode>($"SELECT * FROM {nameof(LaborCode)} WHERE IsDeleted = 0" + extraWhere);
                 retval.Add(CellBuilder.Build(
                     laborCodeFVS,
