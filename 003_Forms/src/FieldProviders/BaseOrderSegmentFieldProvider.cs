@@ -222,6 +222,8 @@ namespace Forms.FieldProviders
 		private void SegmentFlatRateCellValueChanged(object sender, EventArgs e)
 		{
 			var isLineFlatRate = !IsValidValue(_standardFlatRateCell?.GetPropertyValue());
+			if (_inventoryFlatRateCell == null)
+				return;
 			_inventoryFlatRateCell.IsEditable = isLineFlatRate;
 			_serviceTechFlatRateCell.IsEditable = isLineFlatRate;
 			if (_inspectionFlatRateCell != null)
@@ -240,6 +242,8 @@ namespace Forms.FieldProviders
 				|| IsValidValue(_serviceTechFlatRateCell?.GetPropertyValue())
 				|| IsValidValue(_inspectionFlatRateCell?.GetPropertyValue())
 				|| IsValidValue(_taskFlatRateCell?.GetPropertyValue()));
+			if (_standardFlatRateCell == null)
+				return;
 			_standardFlatRateCell.IsEditable = isSegmentFlatRate;
 		}
 
