@@ -113,9 +113,8 @@ namespace Forms.FieldProviders
 				providerInitalize?.Invoke();
 				retval.Add(await CreateWarrantyLaborField<Equipment>(visibilitySettings, 70, hasRightToEditEquipment && !isVista, equipment.WarrantyLaborCovered, default(string), providerInitalize, providerReset, true));
 				retval.Add(await CreateWarrantyLaborExpirationDate(visibilitySettings, 71, hasRightToEditEquipment, equipment.WarrantyLaborExpirationDate, null, providerInitalize, providerReset, false));
-				// This cell gets no initializer or reset. It relies on the session opened just
-				// above still pointing at the equipment.
-				retval.Add(await CreateWarrantyPartsField<Equipment>(visibilitySettings, 90, hasRightToEditEquipment && !isVista, equipment.WarrantyPartsCovered, default(string), default(Action), default(Action), true));
+				// This cell switches the session to the equipment itself, like the cells around it.
+				retval.Add(await CreateWarrantyPartsField<Equipment>(visibilitySettings, 90, hasRightToEditEquipment && !isVista, equipment.WarrantyPartsCovered, default(string), providerInitalize, providerReset, true));
 				retval.Add(await CreateWarrantyPartsExpirationDate(visibilitySettings, 91, hasRightToEditEquipment, equipment.WarrantyPartsExpirationDate, null, providerInitalize, providerReset, false));
 				retval.Add(await CreateIsCriticalField(visibilitySettings, 93, hasRightToEditEquipment, equipment.IsCritical, default(string), providerInitalize, providerReset, true));
 				retval.Add(await CreateExtPartsField(visibilitySettings, 95, hasRightToEditEquipment, equipment.ExtendedPartsPeriod, default(string), providerInitalize, providerReset, true));
