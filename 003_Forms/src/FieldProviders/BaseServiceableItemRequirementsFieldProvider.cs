@@ -16,8 +16,8 @@ namespace Forms.FieldProviders
         }
         public async Task<global::ViewModels.IPropertyCellViewModel> GetItemNumberField(Equipment obj, int sortOrder, bool hasEditRights, string ItemNumber)
         {
-           // Sort order 10 and editable are fixed here, whatever the caller passes in.
-           return await CreateStringField<Equipment>(null, 10, true, nameof(obj.EquipmentNumber), ItemNumber, maxLength: 20);
+           // Sort order and editability come from the caller.
+           return await CreateStringField<Equipment>(null, sortOrder, hasEditRights, nameof(obj.EquipmentNumber), ItemNumber, maxLength: 20);
         }
 
         /// <summary>
