@@ -68,9 +68,8 @@ namespace Forms.Helpers
                 MaxDimension = SettingsAbstraction.Instance.MobileMaxImageHeightOrWidth
             };
 
-            // Runs after the canvas has been saved. The background file is resized into the
-            // annotated file's path, so the saved annotation is replaced by the resized background
-            // under the same name.
+            // Runs after the canvas has been saved. The background photo's EXIF is copied onto
+            // the annotated file, which is then resized in place under the same name.
             async Task AfterImageTrans(FileInfo finalFile)
             {
                 // Capture passes null when the save was cancelled, so nothing is resized and
@@ -244,6 +243,7 @@ namespace Forms.Helpers
         private static async Task Capture(CanvasEditPage canvasPage, Func<FileInfo, Task> afterImageFunctionality,
             bool isJpeg = false)
         {
+            var pagePushed = false;
             try
             {
                 // Configure canvas
@@ -273,6 +273,7 @@ namespace Forms.Helpers
                 MobileApp.CurrentApp.SetIsGestureEnabled(false);
 
                 await FormsNavigator.Instance.PushPageAsync(canvasPage, FormsNavigator.Instance.ShowingModal, false, false);
+                pagePushed = true;
 
                 // This is a fresh token that can never be cancelled. Cancellation therefore
                 // reaches the OperationCanceledException handler only if GetStream or the save
@@ -306,12 +307,16 @@ namespace Forms.Helpers
                     await afterImageFunctionality(fileData);
                 }
 
-                // The page is popped only on the success path. After an exception the canvas page
-                // stays on the navigation stack.
+                // The page is popped here on the success path. After an exception the finally
+                // block pops the canvas page.
+                pagePushed = false;
                 await FormsNavigator.Instance.PopPageAsync(false);
             }
             catch (OperationCanceledException)
             {
+                // The capture is cancelled when the canvas page is left (back), so it is no
+                // longer on the stack to pop.
+                pagePushed = false;
                 // Callers receive null on cancellation and must handle it, as AfterImageTrans
                 // does.
                 await afterImageFunctionality(null);
@@ -334,6 +339,11 @@ namespace Forms.Helpers
                 GC.Collect();
 
                 MobileApp.CurrentApp.SetIsGestureEnabled(true);
+
+                if (pagePushed)
+                {
+                    await FormsNavigator.Instance.PopPageAsync(false);
+                }
             }
         }
 
