@@ -191,10 +191,14 @@ namespace Forms.Helpers
 
         private void SetupDisplayNameTapGesture(Label displayName)
         {
-            // A label with any tap recognizer is left alone, so the handler is never attached
-            // twice even when label and FVS editing both register the same label.
-            if (displayName.GestureRecognizers.Any(x => x is TapGestureRecognizer))
+            // A label that already has a tap recognizer reuses it, and the handler is detached
+            // before being attached, so it is never attached twice even when label and FVS
+            // editing both register the same label.
+            var existingRecognizer = displayName.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+            if (existingRecognizer != null)
             {
+                existingRecognizer.Tapped -= OnCellTapped;
+                existingRecognizer.Tapped += OnCellTapped;
                 return;
             }
 
