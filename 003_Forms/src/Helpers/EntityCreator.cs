@@ -1173,7 +1173,7 @@ namespace Forms.Helpers
 			// Resource lines take the first cost type in category 'E', with no company filter.
 			int? defaultSMCostTypeId = await Database.DM.CDB.GetFirstCodeId(nameof(SMCostType), $"{nameof(SMCostType.Category)} = 'E'")
 					.ConfigureAwait(false);
-			var ols = await resources.SelectAsync(resource => CreateResourceOrderLine(factory, segmentId, resource, repairItemId, defaultStatus?.Id, emco, defaultSMCostTypeId)).ConfigureAwait(false);
+			var ols = await resources.SelectAsync(resource => CreateResourceOrderLine(factory, segmentId, resource, repairItemId, defaultStatus?.Id, smco, defaultSMCostTypeId)).ConfigureAwait(false);
 
 			await Database.DM.CDB.InsertAllAsync(ols).ConfigureAwait(false);
 		}
