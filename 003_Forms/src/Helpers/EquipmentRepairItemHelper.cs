@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -374,8 +375,8 @@ namespace Forms.Helpers
 
             var orderLinePriceQuery =
             $"UPDATE OrderLine " +
-                $"SET {nameof(OrderLine.UnitPrice)} = {coveredPrice}, " +
-                $"{nameof(OrderLine.SuggestedPrice)} = {coveredPrice}, {nameof(OrderLine.DiscountPercent)} = {discountPercent} " +
+                $"SET {nameof(OrderLine.UnitPrice)} = {coveredPrice.ToString(CultureInfo.InvariantCulture)}, " +
+                $"{nameof(OrderLine.SuggestedPrice)} = {coveredPrice.ToString(CultureInfo.InvariantCulture)}, {nameof(OrderLine.DiscountPercent)} = {discountPercent.ToString(CultureInfo.InvariantCulture)} " +
                 strNotCoveredSql +
                 $"WHERE {nameof(RepairItem.Id)} = {orderLineId}";
             await CDB.QueryAsync<OrderLine>(orderLinePriceQuery);
@@ -588,7 +589,7 @@ namespace Forms.Helpers
                     // An ACTIVE group whose latest expiry is before today is shown as expired. Its
                     // status text comes from the ContractStatus row with code EXPIRED, or unknown
                     // if that row is absent.
-                    if (expirationDate.Value.Subtract(DateTime.Today).Days < 0)
+                    if (expirationDate.HasValue && expirationDate.Value.Subtract(DateTime.Today).Days < 0)
                     {
                         isCovered = false;
                         var expiredContractStatus = await CDB.FindWithQueryAsync<ContractStatus>("SELECT Value FROM ContractStatus WHERE CodeNumber == 'EXPIRED'");
