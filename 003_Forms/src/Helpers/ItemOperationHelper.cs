@@ -267,7 +267,7 @@ namespace Forms.Helpers
                     {
                         userFieldAndValue[drariraCustomFields.IndexOf(nameof(RepairItem.SerialNumber))] = repairItem.SerialNumber;
 
-                        var udfs = await DM.CDB.QueryAsync<UserDefinedField>($"SELECT FieldName, Id FROM UserDefinedField WHERE {sqlFieldFilter.ToString()}");
+                        var udfs = await DM.CDB.QueryAsync<UserDefinedField>($"SELECT FieldName, BindName, Id FROM UserDefinedField WHERE {sqlFieldFilter.ToString()}");
                         if (udfs == null || udfs.Count == 0)
                         {
                             // When no matching user fields exist, or the repair item has no
@@ -335,7 +335,7 @@ namespace Forms.Helpers
                 {
                     // Loads the equipment by EquipmentId when the navigation property is not
                     // populated.
-                    equipment = await DM.CDB.FindWithQueryAsync<Equipment>($"SELECT Id FROM Equipment WHERE Id = {item.EquipmentId}");
+                    equipment = await DM.CDB.FindWithQueryAsync<Equipment>($"SELECT * FROM Equipment WHERE Id = {item.EquipmentId}");
                 }
 
                 if (equipment != null)
