@@ -114,7 +114,7 @@ namespace Forms.Helpers
             // The returned state must equal the value generated in the last GenerateURL call. If
             // it differs, or if the app restarted and the static token is null, the response is
             // rejected and the user is logged out. A missing "state" key makes the indexer throw.
-            if (authorizeResponse.Values["state"] != _currentCSRFToken)
+            if (authorizeResponse.IsError || authorizeResponse.Values["state"] != _currentCSRFToken)
             {
                 await LogoutAsync();
                 return;
