@@ -284,10 +284,10 @@ namespace Forms.Helpers
             if (currentPayment != null)
             {
                 previouslyPaid = currentPayment.PreviousPaidAmount ?? 0;
-                // If TotalPaidAmount is null, the nullable sum is null and nothing is subtracted,
-                // not even previouslyPaid. For example, subtotal 100 at 0.1 tax gives 110; with 20
+                // If TotalPaidAmount is null, only previouslyPaid is subtracted. For example,
+                // subtotal 100 at 0.1 tax gives 110; with 20
                 // paid before and 30 now, the total becomes 60.
-                calculatedTotal -= (previouslyPaid + currentPayment.TotalPaidAmount) ?? 0;
+                calculatedTotal -= previouslyPaid + (currentPayment.TotalPaidAmount ?? 0);
 
                 // With no earlier payment, the amount paid now is reported as previously paid,
                 // although it was already subtracted above.
