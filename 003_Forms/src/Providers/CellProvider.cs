@@ -280,7 +280,7 @@ namespace Forms.Providers
             var status = await _cdb.GetByIdAsync<AppointmentStatus>(appointment.AppointmentStatusId);
             return GetEntityCellViewModel(appointment.Id, lineOne, status?.CodeNumber ?? Common.Helpers.LLR.Instance.UnknownStatus, ImagesHelper.Instance.TripGps, ecvm =>
             {
-                ecvm.ImageColor = status.Color;
+                ecvm.ImageColor = status?.Color;
                 ecvm.LineThree = appointment.Notes;
                 ecvm.CanDelete = false;
                 ecvm.ItemTypeString = "history";
@@ -897,7 +897,7 @@ namespace Forms.Providers
                         // flag.
                         var priority = os.UserDefinedValuesFromServer.FirstOrDefault(x => x.Key == "UDF_Priority");
                         var priorityCodeNumber = !string.IsNullOrWhiteSpace(priority.Value?.ToString()) ?
-                                    (await _cdb.FindWithQueryAsync<UserDefinedListValue>($@"SELECT {nameof(UserDefinedListValue.CodeNumber)} FROM {nameof(UserDefinedListValue)} WHERE {nameof(UserDefinedListValue.Id)} = ?", priority.Value).ConfigureAwait(false)).CodeNumber
+                                    (await _cdb.FindWithQueryAsync<UserDefinedListValue>($@"SELECT {nameof(UserDefinedListValue.CodeNumber)} FROM {nameof(UserDefinedListValue)} WHERE {nameof(UserDefinedListValue.Id)} = ?", priority.Value).ConfigureAwait(false))?.CodeNumber
                                     : (object)null;
                         // Only a code number equal to "HIGH" (compared after upper-casing) raises
                         // the red flag. Any other code, or a missing row, leaves the flag unset.
