@@ -81,6 +81,10 @@ namespace Forms
 
         protected Task<int> SaveEntityProperty()
         {
+            // A cell built without a model has nothing to write to.
+            if (_model == null)
+                return Task.FromResult(0);
+
             // The stored text is null when the date is unset or of Unspecified kind.
             var updatedValue = Unparse(Value);
             var punchClock = _model as PunchClock;
