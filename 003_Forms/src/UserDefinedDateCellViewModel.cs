@@ -35,16 +35,16 @@ namespace Forms
         }
 
         /// <summary>
-        /// Null or unparseable text gives null. A general parse is tried first, then the exact app
-        /// format in the current culture.
+        /// Null or unparseable text gives null. The exact app format in the current culture is
+        /// tried first, then a general parse.
         /// </summary>
         public static DateTime? Parse(string value)
         {
             if (value == null) return null;
-            var isSuccessful = DateTime.TryParse(value, out var result);
+            var isSuccessful = DateTime.TryParseExact(value, CrossGlobalization.Current.StandardPELRAVELDateTimeFormat, CrossGlobalization.Current.CurrentCultureInfo, System.Globalization.DateTimeStyles.None, out var result);
 
             if (!isSuccessful)
-                isSuccessful = DateTime.TryParseExact(value, CrossGlobalization.Current.StandardPELRAVELDateTimeFormat, CrossGlobalization.Current.CurrentCultureInfo, System.Globalization.DateTimeStyles.None, out result);
+                isSuccessful = DateTime.TryParse(value, out result);
 
             if (!isSuccessful)
                 return null;
@@ -74,7 +74,7 @@ namespace Forms
             if (!value.HasValue || value.Value.Kind == DateTimeKind.Unspecified)
                 return null;
 
-            // Written in the exact format that Parse falls back to, so the saved text can be read
+            // Written in the exact format that Parse tries first, so the saved text can be read
             // back.
             return value.LocalToUtc().ToString(CrossGlobalization.Current.StandardPELRAVELDateTimeFormat);
         }

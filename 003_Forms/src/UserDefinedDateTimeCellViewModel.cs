@@ -41,14 +41,14 @@ namespace Forms
             if (value == null)
                 return null;
 
-            // Culture-dependent parsing is tried first; the fixed app format is only the fallback
+            // The fixed app format is tried first; culture-dependent parsing is only the fallback
             // when that fails.
-            var returnValue = DateTime.TryParse(value, out var date);
+            var returnValue = DateTime.TryParseExact(value,
+                CrossGlobalization.Current.StandardPELRAVELDateTimeFormat, CrossGlobalization.Current.CurrentCultureInfo,
+                DateTimeStyles.None, out var date);
 
             if (!returnValue)
-                returnValue = DateTime.TryParseExact(value,
-                    CrossGlobalization.Current.StandardPELRAVELDateTimeFormat, CrossGlobalization.Current.CurrentCultureInfo,
-                    DateTimeStyles.None, out date);
+                returnValue = DateTime.TryParse(value, out date);
 
             // Unparseable text yields null rather than throwing, so a bad stored value shows as an
             // empty cell.
