@@ -47,9 +47,8 @@ namespace Forms
 
         public override Task HandleChange<TInf>(TInf propertyInfo, T oldValue, T newValue, bool IsRequired)
         {
-            // Convert.ChangeType throws unless propertyInfo already is TInfo or converts to it
-            // through IConvertible.
-            return HandleChangeOperation == null ? base.HandleChange(propertyInfo, oldValue, newValue, IsRequired) : HandleChangeOperation.Invoke((TInfo)Convert.ChangeType(propertyInfo, typeof(TInfo)), oldValue, newValue, IsRequired);
+            // The cast throws unless propertyInfo is a TInfo.
+            return HandleChangeOperation == null ? base.HandleChange(propertyInfo, oldValue, newValue, IsRequired) : HandleChangeOperation.Invoke((TInfo)(object)propertyInfo, oldValue, newValue, IsRequired);
         }
     }
 }
