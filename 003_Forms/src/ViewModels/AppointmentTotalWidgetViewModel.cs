@@ -59,6 +59,8 @@ namespace Forms.ViewModels
                 OnPropertyChanged(nameof(RemainingAppointmentCount));
                 OnPropertyChanged(nameof(CompletedAppointmentCount));
                 OnPropertyChanged(nameof(TotalAppointmentCount));
+                OnPropertyChanged(nameof(RemainingAppointmentCountString));
+                OnPropertyChanged(nameof(CompletedAppointmentCountString));
                 OnPropertyChanged(nameof(AppointmentGaugeRanges));
             }
         }
@@ -116,17 +118,18 @@ namespace Forms.ViewModels
 
             // The two bound values fill the two "?" placeholders in CreateWhereSection, in this
             // order.
-            Appointments = await DM.CDB.QueryAsync<Appointment>(CreateQuery(), todayStart, todayEnd);
+            var appointments = await DM.CDB.QueryAsync<Appointment>(CreateQuery(), todayStart, todayEnd);
 
             // The status IDs are joined straight into the SQL text. They are integers taken from
             // the rows just loaded. With no appointments the list becomes "IN ()".
-            apptStats = await DM.CDB.QueryAsync<AppointmentStatus>($@"SELECT {string.Join(",", AppStatColums)} FROM AppointmentStatus WHERE Id IN ({string.Join(",", Appointments.Select(a => a.AppointmentStatusId))})");
-            foreach (var appt in Appointments)
+            apptStats = await DM.CDB.QueryAsync<AppointmentStatus>($@"SELECT {string.Join(",", AppStatColums)} FROM AppointmentStatus WHERE Id IN ({string.Join(",", appointments.Select(a => a.AppointmentStatusId))})");
+            foreach (var appt in appointments)
             {
                 // SingleOrDefault leaves the status null when no match is found, and it throws if
                 // two loaded statuses share an Id.
                 appt.AppointmentStatus = apptStats.SingleOrDefault(stat => stat.Id == appt.AppointmentStatusId);
             }
+            Appointments = appointments;
 
             await Task.Delay(1500).ContinueWith(t => ExecuteChangeView());
         }
