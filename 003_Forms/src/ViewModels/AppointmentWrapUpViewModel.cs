@@ -469,8 +469,9 @@ namespace Forms.ViewModels
                 await DM.CDB.UpdateAsync(ViewModelCache.Instance.CurrentAppointment);
                 await ViewModelCache.Instance.HandleAppointmentStatusChangeAsync(ViewModelCache.Instance.CurrentAppointment, _newStatus, _oldStatus);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await FormsDialoger.Instance.DisplayAlert(LLR.Instance.Warning, ex.Message, LLR.Instance.Ok);
             }
             finally
             {
