@@ -111,10 +111,9 @@ namespace Forms.ViewModels
                     ActionButtonText = LLR.Instance.Downloading;
 
                     await DownloadAttachment(CurrentAttachment);
-                    // Called even when DownloadAttachment returned early without a file (failed
-                    // request, empty body, blank name), so the cell can show View for a file that
-                    // is not on disk. The re-check in the View branch covers that case.
-                    updateButtonsAndAttachmentOffActionButton(true);
+                    // DownloadAttachment can return early without a file (failed request, empty
+                    // body, blank name), so the cell follows what is actually on disk.
+                    updateButtonsAndAttachmentOffActionButton(CheckIfDownloaded(CurrentAttachment));
                 }
                 else
                 {
