@@ -107,14 +107,14 @@ namespace Forms.ViewModels
             {
                 if (!Result.Task.IsCompleted)
                 {
-                    SetResult(_addedInventory.Cast<AddedInventoryCellViewModel>().FirstOrDefault());
+                    SetResult((_addedInventory.IsCollapsed ? _addedList : _addedInventory.ToList()).Cast<AddedInventoryCellViewModel>().FirstOrDefault());
                 }
             }
             else
             {
                 if (!Results.Task.IsCompleted)
                 {
-                    SetResults(_addedInventory.Cast<AddedInventoryCellViewModel>().ToList());
+                    SetResults((_addedInventory.IsCollapsed ? _addedList : _addedInventory.ToList()).Cast<AddedInventoryCellViewModel>().ToList());
                 }
             }
             await base.OnViewDisappearing();
@@ -314,12 +314,13 @@ namespace Forms.ViewModels
             if (newValue == 0)
             {
                 IsSubProductCategoryVisible = false;
+                SubProductCategorySelectedIndex = 0;
                 ExecuteSearchCommand().ConfigureAwait(false);
                 return;
             }
-            // The newValue < 1 test never holds here because 0 has already returned, so visibility
-            // depends only on whether the link list is loaded.
-            if (ProductSubProductCategories == null || (AllSubProductCategories == null && newValue < 1))
+            // Visibility depends on whether both the link list and the full sub-category list are
+            // loaded.
+            if (ProductSubProductCategories == null || AllSubProductCategories == null)
             {
                 IsSubProductCategoryVisible = false;
             }
@@ -541,11 +542,11 @@ namespace Forms.ViewModels
                 }
 
                 var newItem = new AddedInventoryCellViewModel(item.Data, AppSettings);
-                // The new item is added only while the section is expanded. A collapsed section
-                // keeps the list unchanged.
+                // The new item is always stored in the list; the rows are refreshed only while the
+                // section is expanded.
+                _addedList.Add(newItem);
                 if (!_addedInventory.IsCollapsed)
                 {
-                    _addedList.Add(newItem);
                     _addedInventory.Reset(_addedList);
                 }
                 _addedInventory.Subtitle = string.Format("{0} {1}", _addedInventory.Count(), LLR.Instance.MobileItems);
