@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
@@ -40,7 +41,7 @@ namespace Forms.ViewModels
             HasLocation = hasLocation;
             // Stored as "lat,lon", for example "47.6,-122.3", and URL-encoded before it goes into
             // the map link.
-            CurrentLocation = hasLocation ? string.Join(",", equipment.Latitude, equipment.Longitude) : string.Empty;
+            CurrentLocation = hasLocation ? string.Join(",", equipment.Latitude.Value.ToString(CultureInfo.InvariantCulture), equipment.Longitude.Value.ToString(CultureInfo.InvariantCulture)) : string.Empty;
 
             ButtonText = LLR.Instance.ActionItemButton;
             // iOS uses the single-line label text in place of the default one.
