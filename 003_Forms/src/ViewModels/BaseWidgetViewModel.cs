@@ -415,7 +415,7 @@ namespace Forms.ViewModels
 		public bool IsBackPressed { get; }
 		public object GetPageInfo() => this.Info;
 		public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo =>
-			(TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
+			GetPageInfo() is TResultInfo ? (TResultInfo)GetPageInfo() : (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
 
 		/// <summary>
 		/// The phone normal default state

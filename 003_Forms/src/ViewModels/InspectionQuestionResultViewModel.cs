@@ -574,9 +574,9 @@ namespace Forms.ViewModels
 
         public object GetPageInfo() { return this.Info; }
         /// <summary>
-        /// Fails at runtime unless Info converts to TResultInfo.
+        /// Fails at runtime unless Info is or converts to TResultInfo.
         /// </summary>
-        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
+        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => GetPageInfo() is TResultInfo ? (TResultInfo)GetPageInfo() : (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
 
         #endregion
     }

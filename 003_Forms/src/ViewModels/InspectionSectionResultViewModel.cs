@@ -419,7 +419,7 @@ namespace Forms.ViewModels
             return Info;
         }
 
-        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
+        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => GetPageInfo() is TResultInfo ? (TResultInfo)GetPageInfo() : (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
 
         #endregion
     }
