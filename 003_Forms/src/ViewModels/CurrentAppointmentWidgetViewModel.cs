@@ -37,15 +37,14 @@ namespace Forms.ViewModels
         {
             get
             {
-                // Returns null when there is no schedule; CurrentAppointment itself is
-                // dereferenced without a null check here.
-                if (ViewModelCache.Instance.CurrentAppointment.ScheduledDateTime.HasValue == false)
+                // Returns null when there is no appointment or no schedule.
+                if (ViewModelCache.Instance.CurrentAppointment?.ScheduledDateTime.HasValue != true)
                     return null;
                 DateTime localSchedDT = ViewModelCache.Instance.CurrentAppointment.ScheduledDateTime.Value;
 
-                // The date test compares the raw stored value against the UTC date, while the
-                // displayed time is converted to local.
-                return localSchedDT.Date == DateTime.UtcNow.Date
+                // The date test compares the local date of the schedule against today's local date,
+                // matching the displayed local time.
+                return localSchedDT.ToLocalTime().Date == DateTime.Now.Date
                     ? $"Scheduled: Today {localSchedDT.ToLocalTime().ToString("t")}"
                     : $"Scheduled: {localSchedDT.ToLocalTime().ToString("g")}";
             }

@@ -213,8 +213,8 @@ namespace Forms.ViewModels
 
         public string createAppointmentString(DateTime datetime)
         {
-            // The date is compared with the UTC date, so it treats the stored time as UTC.
-            if (datetime.Date == DateTime.UtcNow.Date)
+            // The local date of the stored UTC time is compared with today's local date.
+            if (datetime.ToLocalTime().Date == DateTime.Now.Date)
             {
                 return "Current Appointment";
             }
@@ -236,9 +236,9 @@ namespace Forms.ViewModels
         }
         public string createScheduledDateTimeString(DateTime datetime)
         {
-            // A same-day UTC date shows only the local short time ("t"); any other date shows the
-            // local date and time ("g").
-            if (datetime.Date == DateTime.UtcNow.Date)
+            // A same-day local date shows only the local short time ("t"); any other date shows
+            // the local date and time ("g").
+            if (datetime.ToLocalTime().Date == DateTime.Now.Date)
             {
                 return "Scheduled: Today " + datetime.ToLocalTime().ToString("t");
             }
