@@ -713,7 +713,7 @@ namespace Forms.ViewModels
 			{
 				_previewHtml = value;
 				// Change is raised for PreviewSource, not PreviewHtml, because the view binds the
-				// web source, which is replaced right after in PerformFormat.
+				// web source; PerformFormat raises it again once the source is replaced.
 				OnPropertyChanged(nameof(PreviewSource));
 			}
 		}
@@ -827,6 +827,7 @@ namespace Forms.ViewModels
 				{
 					Html = PreviewHtml
 				};
+				OnPropertyChanged(nameof(PreviewSource));
 			}
 		}
 	}
