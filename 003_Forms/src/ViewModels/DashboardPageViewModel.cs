@@ -201,7 +201,7 @@ namespace Forms.ViewModels
             // are considered.
             string section = $"WHERE appStat.Closed = 0 " +
             $"AND app.IsDeleted = 0 " +
-            $"AND appStat.IsDeleted = 0";
+            $"AND appStat.IsDeleted = 0 ";
             return section;
         }
         public string CreateHeaderOrderBySection()
