@@ -28,11 +28,10 @@ namespace Forms.ViewModels
         {
             await base.OnValueChangedAsync(newValue);
 
-            // Parses in the current culture; on failure result is DateTime.MinValue, so bad
-            // non-null text becomes that date rather than null.
-            DateTime.TryParseExact(newValue, DateFormat, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result);
+            // Parses in the current culture; text that does not parse becomes null.
+            var parsed = DateTime.TryParseExact(newValue, DateFormat, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result);
 
-            ValueAsNullableDate = newValue != null ? result : default(DateTime?);
+            ValueAsNullableDate = parsed ? result : default(DateTime?);
         }
 
         public DateTime? ValueAsNullableDate
