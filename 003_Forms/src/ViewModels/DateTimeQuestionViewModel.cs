@@ -25,11 +25,10 @@ namespace Forms.ViewModels
         {
             await base.OnValueChangedAsync(newValue);
 
-            // Free parse in the current culture; failed non-null text becomes DateTime.MinValue,
-            // not null.
-            DateTime.TryParse(newValue, out var result);
+            // Free parse in the current culture; text that fails to parse becomes null.
+            var parsed = DateTime.TryParse(newValue, out var result);
 
-            ValueAsNullableDateTime = newValue != null ? result : default(DateTime?);
+            ValueAsNullableDateTime = parsed ? result : default(DateTime?);
         }
 
         public DateTime? ValueAsNullableDateTime
