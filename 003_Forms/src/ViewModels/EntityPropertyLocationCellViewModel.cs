@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
@@ -47,8 +48,8 @@ namespace Forms.ViewModels
       {
         // Latitude is set before Longitude, so its change handler still sees an empty Longitude
         // and writes the no-location text; the Longitude setter then builds the pair.
-        Latitude = latitude.ToString();
-        Longitude = longitude.ToString();
+        Latitude = latitude.Value.ToString(CultureInfo.InvariantCulture);
+        Longitude = longitude.Value.ToString(CultureInfo.InvariantCulture);
         ShowViewLocationButton = true;
       } else
       {
@@ -248,12 +249,12 @@ namespace Forms.ViewModels
         equipment.Latitude = position.Latitude;
         equipment.Longitude = position.Longitude;
         // Location is stored without a space, unlike the displayed "lat, long" text.
-        equipment.Location = $"{position.Latitude},{position.Longitude}";
+        equipment.Location = string.Format(CultureInfo.InvariantCulture, "{0},{1}", position.Latitude, position.Longitude);
 
         // The display is updated before the saves, so it shows the new position even if a save
         // then fails.
-        Latitude = equipment.Latitude.ToString();
-        Longitude = equipment.Longitude.ToString();
+        Latitude = equipment.Latitude.Value.ToString(CultureInfo.InvariantCulture);
+        Longitude = equipment.Longitude.Value.ToString(CultureInfo.InvariantCulture);
 
         await DatabaseHelper.Instance
           .InsertOrUpdateAsync(equipment);
