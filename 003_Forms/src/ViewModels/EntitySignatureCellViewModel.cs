@@ -56,13 +56,21 @@ namespace Forms.ViewModels
         }
 
         /// <summary>
-        /// Wraps an already loaded signature; no database load runs and Initialized is left false.
+        /// Wraps an already loaded signature; the signature row is not reloaded and Initialized is set to true.
         /// </summary>
         public EntitySignatureCellViewModel(Signature signature) :
             base(signature.Id, CellProvider.Instance.CreateHandler<int?>(), DependencyManager.GetInfo<PropertyCellInfo<int?>>(x => x.CreateProperty<int?>()))
         {
             _signature = signature;
             _attachment = signature.Attachment;
+            _attachmentId = signature.AttachmentId;
+            _fullName = signature.FullName;
+            _email = signature.Email;
+            if (_attachment == null && _attachmentId.HasValue)
+                AsyncHelper.RunAsync(OnAttachmentIdChangedAsync, _attachmentId.Value);
+            else
+                FileName = _attachment?.FileName;
+            Initialized = true;
         }
 
         public int Quality { get; set; }
