@@ -90,18 +90,14 @@ namespace Forms.ViewModels
 
                 response = await RENTADEXService.Instance.PerformEquipmentTransfer(eqTransfer);
 
-                // A null response is treated as success, so the success alert and the refresh both
-                // run.
-                if (response != null)
+                // A null response is treated as a failure, the same as a response with errors.
+                if (response == null || response.HasGeneralErrors || response.HasValidationErrors)
                 {
-                    if (response.HasGeneralErrors || response.HasValidationErrors)
-                    {
-                        await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileGeneralError,
-                            LLR.Instance.MobileEquipmentTransferFailedMessage,
-                            LLR.Instance.Ok);
-                        MessagingCenter.Send(this, "TransferEnded");
-                        return;
-                    }
+                    await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileGeneralError,
+                        LLR.Instance.MobileEquipmentTransferFailedMessage,
+                        LLR.Instance.Ok);
+                    MessagingCenter.Send(this, "TransferEnded");
+                    return;
                 }
 
                 await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileEquipmentTransferSuccess,
