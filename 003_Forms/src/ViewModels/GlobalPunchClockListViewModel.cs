@@ -214,6 +214,7 @@ namespace Forms.ViewModels
             // Resetting the count to 0 makes any running loop see tmp > _timerCount and stop on
             // its next pass.
             _timerCount = 0;
+            _timerRunning = false;
             pcDictionary.Clear();
             MessagingCenter.Unsubscribe<PunchClockCellViewModel, PunchClock>(this, "TimerStarted");
             MessagingCenter.Unsubscribe<PunchClockCellViewModel>(this, "TimerStopped");
