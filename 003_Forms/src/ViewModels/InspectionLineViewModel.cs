@@ -325,13 +325,14 @@ namespace Forms.ViewModels
             if (!shouldRemoveData)
             {
                 var questionResultViewModels = new List<InspectionQuestionResultViewModel>();
-                // The attachment variable is shared across iterations, so a result without an
-                // AttachmentId is built with the attachment of the previous result that had one.
+                // The attachment variable is reset on each iteration, so a result without an
+                // AttachmentId is built with no attachment.
                 Attachment attachment = null;
                 InspectionQuestionResultViewModel questionResultViewModel = null;
                 foreach (var iiqr in invalidInspectionQuestionResults)
                 {
                     var iq = inspectionQuestions.FirstOrDefault(x => iiqr.InspectionQuestionId == x.Id);
+                    attachment = null;
                     if (iiqr.AttachmentId.HasValue)
                     {
                         attachment = attachments.FirstOrDefault(x => iiqr.AttachmentId == x.Id);
