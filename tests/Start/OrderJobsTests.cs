@@ -11,6 +11,9 @@ namespace ServicePro.Tests.Start
     /// <summary>The tabs of an appointment opened from the appointment list.</summary>
     public class OrderJobsTests : PhoneTests
     {
+        protected override string Seed => global::Server.ServerHost.DefaultSeed().Replace(
+            "\"QuestionLabel\": \"Filter condition\",", "\"QuestionLabel\": \"Filter condition\", \"CommentLabel\": \"Remarks\",");
+
         static Launcher.Phone OpenAppointment()
         {
             var phone = SignIn();
@@ -54,7 +57,7 @@ namespace ServicePro.Tests.Start
             Assert.Contains($"Inventory {25:C}", screen);
         }
 
-        /// <summary>An inspection begun from the Inspections tab keeps the answers given.</summary>
+        /// <summary>An inspection begun from the Inspections tab keeps the answers given, and a comment cleared stays cleared.</summary>
         [Fact]
         public async Task InspectionsTabAnswersAQuestion()
         {
@@ -63,6 +66,8 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
             DoAndWaitFor(phone, "tap Begin", "Filter condition");
             phone.Do("type Notes Belt worn");
+            phone.Do("type Remarks Dirty filter");
+            phone.Do("type Remarks");
             var picker = Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value;
             DoAndWaitFor(phone, "tap " + picker, "FAIL");
             DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
@@ -71,6 +76,7 @@ namespace ServicePro.Tests.Start
 
             var answers = await DM.CDB.Table<Models.InspectionQuestionResult>().ToListAsync();
             Assert.Contains(answers, a => a.InspectionQuestionId == 2 && a.Value == "Belt worn");
+            Assert.Equal("", answers.Single(a => a.InspectionQuestionId == 1).Comment);
             var choices = await DM.CDB.Table<Models.InspectionQuestionChoiceResult>().Where(x => x.Selected == true).ToListAsync();
             Assert.Equal(1, Assert.Single(choices).InspectionQuestionChoiceId);
         }

@@ -177,12 +177,12 @@ namespace Forms.ViewModels
 
         private string _oldCommentValue;
         /// <summary>
-        /// _commentValue already holds the new value when this runs from the setter, so
-        /// _oldCommentValue equals the new value in that case. Null is stored as an empty string.
+        /// _oldCommentValue is taken from the stored comment on CurrentIQR, because _commentValue
+        /// already holds the new value when this runs from the setter. Null is stored as an empty string.
         /// </summary>
         public virtual async Task OnCommentValueChangedAsync(string newCommentValue)
         {
-            _oldCommentValue = _commentValue;
+            _oldCommentValue = CurrentIQR?.Comment;
             _commentValue = newCommentValue ?? string.Empty;
             OnPropertyChanged(nameof(CommentValue));
 
@@ -190,7 +190,7 @@ namespace Forms.ViewModels
             // initial assignment from being logged as a user edit.
             if (Initialized && !CurrentIQR.IsPreview)
             {
-                await SaveCommentValue(newCommentValue);
+                await SaveCommentValue(_commentValue);
                 // The id is translated again after the save so the LocalChange refers to the same
                 // id the database row now uses.
                 CurrentIQR.Id = 
@@ -208,12 +208,12 @@ namespace Forms.ViewModels
         }
 
         /// <summary>
-        /// A blank or whitespace comment is never written, so clearing a comment leaves the old
-        /// text in the database row.
+        /// A null comment is never written; a blank or whitespace comment replaces the old text in
+        /// the database row.
         /// </summary>
         public async Task SaveCommentValue(string value)
         {
-            if (!string.IsNullOrWhiteSpace(value))
+            if (value != null)
             {
                 var query = $@"UPDATE {nameof(InspectionQuestionResult)}
                     SET Comment = ?
