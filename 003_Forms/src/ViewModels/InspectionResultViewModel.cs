@@ -146,13 +146,18 @@ namespace Forms.ViewModels
         protected override void OnIsEnabledChanged(bool newValue)
         {
             base.OnIsEnabledChanged(newValue);
-            // With the new layout every built page is updated. The old layout only updates the
-            // single page shown, and it assumes CurrentPage is not null.
+            // With the new layout every built page and the page shown are updated. The old layout
+            // only updates the single page shown, and it assumes CurrentPage is not null.
             if (SettingsAbstraction.Instance.MobileEnableNewInspection)
             {
                 foreach (var page in PageResultViewModels)
                 {
                     page.IsEnabled = newValue;
+                }
+
+                if (CurrentPage != null)
+                {
+                    CurrentPage.IsEnabled = newValue;
                 }
             }
             else
