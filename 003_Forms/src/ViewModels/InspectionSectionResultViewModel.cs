@@ -162,12 +162,12 @@ namespace Forms.ViewModels
         #region Inspection Result View Model Methods
 
         /// <summary>
-        /// The new state is pushed to every question currently in Source.
+        /// The new state is pushed to every question in Source and to those saved at collapse.
         /// </summary>
         protected override void OnIsEnabledChanged(bool newValue)
         {
             base.OnIsEnabledChanged(newValue);
-            foreach (var item in Source)
+            foreach (var item in Source.Concat(_visibleQuestions ?? Enumerable.Empty<InspectionQuestionResultViewModel>()))
             {
                 item.IsEnabled = newValue;
             }
