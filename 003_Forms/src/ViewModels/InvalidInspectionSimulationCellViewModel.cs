@@ -75,6 +75,11 @@ namespace Forms.ViewModels
 
             Order order = await DM.CDB.GetByIdAsync<Order>(orderId);
             OrderSegment segment = await order.GetFirstOpenOrderSegment();
+            if (segment == null)
+            {
+                await FormsDialoger.Instance.AlertNoOpenSegment();
+                return;
+            }
             int segmentId = segment.Id;
 
             // Stays null unless the app runs in Vista mode, so the order line gets no default cost
