@@ -72,7 +72,7 @@ namespace Forms.ViewModels
 
             localizedLanguage.CompanyId = RENTADEXService.Instance.CompanyId;
 
-            var labelCellViewModel = new LabelCellViewModel(localizedLanguage, AppSettings);
+            var labelCellViewModel = new LabelCellViewModel(localizedLanguage, AppSettings) { IsEditable = localizedLanguage.isEditable };
 
             return DisplayDetailPage(labelCellViewModel);
         }
@@ -119,7 +119,7 @@ namespace Forms.ViewModels
                 return Task.CompletedTask;
             }
 
-            var page = new LabelDetailPage { BindingContext = entityCellViewModel, IsReadOnly = true};
+            var page = new LabelDetailPage { BindingContext = entityCellViewModel, IsReadOnly = false};
             return FormsNavigator.Instance.PushModalAsync(page);
         }
 
