@@ -95,6 +95,7 @@ namespace Forms.ViewModels
     private ICommand _filterCommmand;
     private bool _isFilteringExecuting;
     private List<ActualTime> _actualTimes;
+    private readonly SemaphoreSlim _loadLock = new SemaphoreSlim(1, 1);
 
     public override Task OnViewAppearing()
     {
@@ -207,6 +208,19 @@ namespace Forms.ViewModels
 
     private async Task LoadActualTimes()
     {
+      await _loadLock.WaitAsync();
+      try
+      {
+        await LoadActualTimesCore();
+      }
+      finally
+      {
+        _loadLock.Release();
+      }
+    }
+
+    private async Task LoadActualTimesCore()
+    {
       // Rechecks that the order line still exists; if it was removed, OrderLineId becomes null and
       // the list falls back to the filtered order-wide view from then on.
       OrderLineId = (OrderLineId != null
@@ -235,7 +249,7 @@ namespace Forms.ViewModels
         }
       }
 
-      CreateDateSections();
+      await BuildDateSections();
     }
 
     /// <summary>
@@ -243,6 +257,11 @@ namespace Forms.ViewModels
     /// total hours; entries without a start fall under the default date converted to local time.
     /// </summary>
     public async void CreateDateSections()
+    {
+      await BuildDateSections();
+    }
+
+    private async Task BuildDateSections()
     {
       var sections = CreateSectionCollection().ToList();
 
