@@ -148,14 +148,27 @@ namespace Forms.ViewModels
 
 			techPicker.IsEnabled = false;
 
+			var tech = techPicker.GetItems()?.Cast<ServiceTech>().ElementAtOrDefault(techPicker.SelectedIndex);
+			if (tech == null)
+			{
+				techPicker.IsEnabled = true;
+				return;
+			}
+			int techId = tech.Id;
+
 			if (SettingsAbstraction.Instance.MobileCheckLaborOverlap)
 			{
-				var overlappingLabor = (await (await DM.CDB.GetByIdAsync<ActualTime>(techPicker.EntityId)).GetOverlappingLabor());
+				var timeToCheck = await DM.CDB.GetByIdAsync<ActualTime>(techPicker.EntityId);
+				timeToCheck.ServiceTechId = techId;
+				var overlappingLabor = (await timeToCheck.GetOverlappingLabor());
 				if (overlappingLabor.Any())
 				{
 					// An overlap rejects the change. The picker goes back to the last accepted
 					// technician, and the entry keeps its current line.
+					techPicker.SelectedIndexChanged -= TPicker_OnSelectedIndexChanged;
 					techPicker.SelectedIndex = CurrentTechIndex;
+					techPicker.SelectedIndexChanged += TPicker_OnSelectedIndexChanged;
+					techPicker.IsEnabled = true;
 					await LaborHelper.DisplayLaborConflictAlert(Line.Id, overlappingLabor);
 					return;
 				}
@@ -164,8 +177,6 @@ namespace Forms.ViewModels
 			CurrentTechIndex = techPicker.SelectedIndex;
 
 			OrderSegment segment = await ViewModelCache.Instance.CurrentOrder.GetFirstOpenOrderSegment();
-			var tech = techPicker.GetItems()?.Cast<ServiceTech>().ElementAtOrDefault(techPicker.SelectedIndex);
-			int techId = tech.Id;
 
 			var time = await DM.CDB.FindAsync<ActualTime>(_actualTimeId);
 			var line = await DM.CDB.GetByIdAsync<OrderLine>(time.ActualOrderLineId);
