@@ -78,9 +78,8 @@ namespace Forms.ViewModels
             potentialButNotStartedInspections = await DM.CDB.QueryAsync<Inspection>("SELECT * FROM " + nameof(Inspection) + " WHERE " + nameof(Inspection.Id) + " IN (" + string.Join(", ", inspectionIds) + ") " + inspectionFilterString);
             if (inspectionResults != null && inspectionResults.Any())
             {
-                // LIMIT equals the number of results, so with two completed results only the first
-                // two answers by question SortOrder across both are read.
-                inspectionQuestionResults = await DM.CDB.QueryAsync<InspectionQuestionResult>("SELECT iqr.* FROM " + nameof(InspectionQuestionResult) + " AS iqr " + "INNER JOIN " + nameof(InspectionQuestion) + " AS iq ON iq.Id = iqr." + nameof(InspectionQuestionResult.InspectionQuestionId) + " " + "WHERE iqr." + nameof(InspectionQuestionResult.InspectionResultId) + " IN (" + string.Join(", ", inspectionResults.Select(x => x.Id)) + ") " + "ORDER BY iq." + nameof(InspectionQuestion.SortOrder) + " " + $"LIMIT {inspectionResults.Count()}");
+                // Every answer of the completed results is read, ordered by question SortOrder.
+                inspectionQuestionResults = await DM.CDB.QueryAsync<InspectionQuestionResult>("SELECT iqr.* FROM " + nameof(InspectionQuestionResult) + " AS iqr " + "INNER JOIN " + nameof(InspectionQuestion) + " AS iq ON iq.Id = iqr." + nameof(InspectionQuestionResult.InspectionQuestionId) + " " + "WHERE iqr." + nameof(InspectionQuestionResult.InspectionResultId) + " IN (" + string.Join(", ", inspectionResults.Select(x => x.Id)) + ") " + "ORDER BY iq." + nameof(InspectionQuestion.SortOrder));
             }
 
             foreach (var ol in inspectionOrderLines.Where(x => x.InspectionResultId.HasValue))
