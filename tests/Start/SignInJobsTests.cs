@@ -138,6 +138,32 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap My Appointments", "Appointment: A-7");
         }
 
+        /// <summary>
+        /// Started again offline, Tap To Sync syncs with the network back, and so does the next tap:
+        /// an appointment added on the server after the first sync comes down with the second.
+        /// </summary>
+        [Fact]
+        public async Task TapToSyncAfterAnOfflineStartSyncsAgainOnTheNextTap()
+        {
+            SignIn();
+            typeof(RENTADEXService).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            var phone = new Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
+            Assert.True(SpinWait.SpinUntil(() => MainThreadLoop.Main.Invoke(SignInPageListensToTheNetwork), TimeSpan.FromSeconds(30)), phone.Render());
+            DoAndWaitFor(phone, "network off", "(Go Online)");
+            DoAndWaitFor(phone, "back", "toolbar: Go Online");
+            phone.Do("network on");
+            DoAndWaitFor(phone, "tap menu", "Tap To Sync");
+            DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
+            Assert.True((await RENTADEXService.Instance.PostItem(nameof(Models.Appointment), JObject.FromObject(new
+            {
+                AppointmentNumber = "A-7", OrderId = 3, AssignedTechId = 5, AppointmentStatusId = 1, Description = "Boiler leaking", Dispatched = true
+            }))).Data.Results > 0);
+            phone.Do("tap Last Sync");
+            Assert.True(SpinWait.SpinUntil(() => DM.CDB.Table<Models.Appointment>().CountAsync(a => a.AppointmentNumber == "A-7").Result == 1, TimeSpan.FromSeconds(30)), phone.Render());
+        }
+
         /// <summary>Whether the sign-in page in front handles the device's network changes.</summary>
         static bool SignInPageListensToTheNetwork()
         {

@@ -96,7 +96,7 @@ namespace Forms.ViewModels
 
             if (AppSettings.UseNewSync)
             {
-                SyncDataController.Instance.Subscribe(this);
+                SyncDataController.Instance.Unsubscribe(this);
             }
             else
             {
@@ -159,7 +159,7 @@ namespace Forms.ViewModels
                 }
 
                 // After an offline login, a manual sync first has to log in. The flag blocks
-                // further taps until SyncException clears it.
+                // further taps until the attempt ends or fails.
                 if (MobileApp.CurrentApp.LoggedInOffline)
                 {
                     _attemptingLogin = true;
@@ -182,6 +182,7 @@ namespace Forms.ViewModels
                 if (!ConnectivityHelper.Instance.EnableManualSyncDuringDownTime)
                 {
                     await FormsDialoger.Instance.DisplayMaintenanceAlert().ConfigureAwait(false);
+                    _attemptingLogin = false;
                     return;
                 }
 
@@ -225,13 +226,14 @@ namespace Forms.ViewModels
         }
 
         /// <summary>
-        /// The sync engine calls this back when a run starts. The bad-request flag is reset here,
+        /// The sync engine calls this back when a run starts. The failure flags are reset here,
         /// so only a failure in this run marks the status as failed.
         /// </summary>
         public void StartedSync()
         {
             IsSyncing = true;
             _failedBadRequest = false;
+            _failedBadToken = false;
 
             // The start time is kept in UTC and converted to local time only for display. The
             // duration in GetSyncStatus is the difference of two UTC stamps.
@@ -307,6 +309,7 @@ namespace Forms.ViewModels
         public void EndedSync(bool hideNotification = false)
         {
             IsSyncing = false;
+            _attemptingLogin = false;
             _finishedDate = DateTime.UtcNow;
 
             SyncColor = (Color)MobileApp.CurrentApp.Resources["ServiceProLabelGray"];
@@ -436,7 +439,7 @@ namespace Forms.ViewModels
             var analyticsData = new AnalyticsDataCollection { { "Error Message", message } };
             CrossAnalytics.Current.Report(e, analyticsData);
 
-            var dataType = GetReadableTypeName(e?.RequestAttempt);
+            var dataType = e?.RequestAttempt == null ? null : GetReadableTypeName(e.RequestAttempt);
 
             // The error count is refreshed even when no dialog follows, so the menu cell reflects
             // every failed request.
@@ -801,7 +804,7 @@ namespace Forms.ViewModels
 
             // All pages between the root and the new appointment page are removed, so Back returns
             // straight to the root. Index 0 and the top page are kept.
-            for (int i = 1; i < currentPage.Navigation.NavigationStack.Count - 1; i++)
+            for (int i = currentPage.Navigation.NavigationStack.Count - 2; i >= 1; i--)
             {
                 currentPage.Navigation.RemovePage(currentPage.Navigation.NavigationStack[i]);
             }
@@ -841,7 +844,7 @@ namespace Forms.ViewModels
 
             if (shouldCleanupNavigation)
             {
-                for (int i = 1; i < currentPage.Navigation.NavigationStack.Count - 1; i++)
+                for (int i = currentPage.Navigation.NavigationStack.Count - 2; i >= 1; i--)
                 {
                     currentPage.Navigation.RemovePage(currentPage.Navigation.NavigationStack[i]);
                 }
