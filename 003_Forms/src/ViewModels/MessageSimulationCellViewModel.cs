@@ -111,22 +111,28 @@ namespace Forms.ViewModels
             // spaces out their start times rather than their completions. With 10 requests and a
             // delay of 2 seconds, the last request starts about 18 seconds after the first,
             // whether or not earlier ones have answered.
-            for (int i = 0; i < _actualAmountOfRequests; i++)
+            try
             {
-                tasks.Add(CreateMessage(TableNameChoices[SelectedTableNameIndex], selectArguments));
-
-                // A zero or negative delay skips the await, so all requests are started back to
-                // back.
-                if (_actualDelayBetweenRequests > 0)
+                for (int i = 0; i < _actualAmountOfRequests; i++)
                 {
-                    await Task.Delay(_actualDelayBetweenRequests);
-                }
-            }
+                    tasks.Add(CreateMessage(TableNameChoices[SelectedTableNameIndex], selectArguments));
 
-            // The busy flag is cleared only after every started request has finished, so taps that
-            // arrive during a run return at the busy check and never start a second batch.
-            await Task.WhenAll(tasks);
-            _isSendingMessages = false;
+                    // A zero or negative delay skips the await, so all requests are started back to
+                    // back.
+                    if (_actualDelayBetweenRequests > 0)
+                    {
+                        await Task.Delay(_actualDelayBetweenRequests);
+                    }
+                }
+
+                // The busy flag is cleared only after every started request has finished, so taps that
+                // arrive during a run return at the busy check and never start a second batch.
+                await Task.WhenAll(tasks);
+            }
+            finally
+            {
+                _isSendingMessages = false;
+            }
         }
 
 
