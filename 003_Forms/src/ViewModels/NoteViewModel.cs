@@ -71,9 +71,12 @@ namespace Forms.ViewModels {
 
         /// <summary>
         /// Records the timestamp as a LocalChange for syncing and also writes it straight to the
-        /// OrderNote row; the row update is used even for call notes.
+        /// OrderNote row. A call note has no such field, so nothing is written for it.
         /// </summary>
         private void UpdateLastUpdatedDateTime() {
+            if (this is CallNoteViewModel) {
+                return;
+            }
             var entityType = "OrderNote";
             var entityField = "MobileLastUpdatedDateTime";
             var change = new LocalChange {
@@ -101,7 +104,7 @@ namespace Forms.ViewModels {
         private bool _isImageAttachment = true;
 
         private static readonly List<string> _imageExtensions =
-            new List<string> { ".jpg", ".jpe", ".bmp", ".gif", ".png" };
+            new List<string> { ".jpg", ".jpeg", ".jpe", ".bmp", ".gif", ".png" };
 
         public bool ShouldEnableAnnotationFunctionality { get; protected set; } = true;
         public int Quality { get; set; } = SettingsAbstraction.Instance?.MobileImageQuality ?? 80; // default to 80 if null
@@ -155,8 +158,8 @@ namespace Forms.ViewModels {
                 return;
             }
             // Only the extension decides whether the attachment counts as an image, and the list
-            // match is case-sensitive, so "photo.JPG" is not treated as one.
-            _fileExtension = Path.GetExtension(attachment.FileName);
+            // match ignores case, so "photo.JPG" is treated as one.
+            _fileExtension = Path.GetExtension(attachment.FileName)?.ToLowerInvariant();
             _isImageAttachment = _imageExtensions.Contains(_fileExtension);
             string type = string.Empty;
 
