@@ -41,7 +41,8 @@ namespace Forms.ViewModels
         /// </summary>
         private async void OnUseOptionsAndSettingsChanged(bool newValue)
         {
-            await _rrDefinition.CommitValue(newValue.ToString()).ConfigureAwait(true);
+            if (_rrDefinition != null)
+                await _rrDefinition.CommitValue(newValue.ToString()).ConfigureAwait(true);
             await SettingsAbstraction.ReloadSettings(null, null).ConfigureAwait(true);
             if (newValue)
             {
