@@ -265,9 +265,8 @@ namespace Forms.ViewModels
             // of M" label; it must be taken before the capped data query.
             var count = await CountItems(SearchText, limit);
             PlaceHolderText = string.Format("{0} {1} items", LLR.Instance.Search, count);
-            UpdateResultsLabel(SearchText, count, limit);
-
             var items = await SearchForItems(SearchText, limit);
+            UpdateResultsLabel(SearchText, count, items.Count < count ? items.Count : limit);
             await ResetAsync(items);
         }
 
