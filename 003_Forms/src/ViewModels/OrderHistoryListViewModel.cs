@@ -90,22 +90,33 @@ namespace Forms.ViewModels
 
         private async Task PullToRefresh(CancellationToken token = default(CancellationToken))
         {
-            if (await SyncHelper.InitiatePullToRefresh(this))
+            try
             {
-                // The current order is read to get its site, whose history is then fetched;
-                // SiteId.Value throws if the order has no site.
-                var sd = await DM.CDB.GetByIdAsync<Order>(_orderId);
-                await SyncDataController.Instance.GetAndSaveOrderHistorySerialized(sd.SiteId.Value, token);
-                SyncDataController.Instance.FinishPullToRefresh();
+                if (await SyncHelper.InitiatePullToRefresh(this))
+                {
+                    try
+                    {
+                        // The current order is read to get its site, whose history is then fetched;
+                        // SiteId.Value throws if the order has no site.
+                        var sd = await DM.CDB.GetByIdAsync<Order>(_orderId);
+                        await SyncDataController.Instance.GetAndSaveOrderHistorySerialized(sd.SiteId.Value, token);
+                    }
+                    finally
+                    {
+                        SyncDataController.Instance.FinishPullToRefresh();
+                    }
 
-                // Marks the repository stale so the next LoadData reads the freshly saved history.
-                _repository.Dirty();
+                    // Marks the repository stale so the next LoadData reads the freshly saved history.
+                    _repository.Dirty();
+                }
             }
-
-            // Runs whether or not the sync started, so the refresh indicator is always cleared and
-            // the list reloaded.
-            SyncHelper.ResetPullToRefresh(this);
-            await LoadData();
+            finally
+            {
+                // Runs whether or not the sync started, so the refresh indicator is always cleared and
+                // the list reloaded.
+                SyncHelper.ResetPullToRefresh(this);
+                await LoadData();
+            }
         }
 
     }
