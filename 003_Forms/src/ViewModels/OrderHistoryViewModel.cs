@@ -163,7 +163,7 @@ namespace Forms.ViewModels
             einfo.AddObject(segmentTask.Description);
 
             var tech = new LineBuilder(" - ");
-            tech.AddObject(segmentTask.IsCompleted.Value ? LLR.Instance.MobileComplete : LLR.Instance.MobileIncomplete);
+            tech.AddObject(segmentTask.IsCompleted == true ? LLR.Instance.MobileComplete : LLR.Instance.MobileIncomplete);
 
             var lines = new List<object>()
                     {
@@ -235,7 +235,7 @@ namespace Forms.ViewModels
                 notes
             };
 
-            var cell = new HistoryEntityCellViewModel(e.Item2.StartDateTime.UtcToLocal(), lines, AppSettings);
+            var cell = new HistoryEntityCellViewModel(e.Item2.StartDateTime, lines, AppSettings);
             cell.Icon = ImagesHelper.Instance.HourMenu;
             return cell;
         }
