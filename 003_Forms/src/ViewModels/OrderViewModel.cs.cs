@@ -401,10 +401,9 @@ namespace Forms.ViewModels
 
                     // The same clamp as in OnCurrentAppointmentIndexChangedAsync: -1 means no
                     // current appointment, so the first entry is used. ElementAtOrDefault returns
-                    // null on an empty list, so this depends on Appointments holding at least one
-                    // item.
+                    // null on an empty list, and then the cached appointment id is kept.
                     int index = CurrentAppointmentIndex < 0 ? 0 : CurrentAppointmentIndex;
-                    int newAppointmentId = Appointments.ElementAtOrDefault(index).Id;
+                    int newAppointmentId = Appointments.ElementAtOrDefault(index)?.Id ?? ViewModelCache.Instance.AppointmentId;
                     await ViewModelCache.Instance.Initialize(ViewModelCache.Instance.OrderId, newAppointmentId);
                 }
 
