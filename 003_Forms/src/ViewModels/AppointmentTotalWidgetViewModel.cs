@@ -105,10 +105,11 @@ namespace Forms.ViewModels
 
         protected override async Task LoadDataAction()
         {
-            // The bounds cover the current UTC calendar day. todayEnd is one tick before the next
-            // UTC midnight, and the query compares with "<", so the final tick is excluded.
-            var todayStart = DateTime.UtcNow.Date;
-            var todayEnd = DateTime.UtcNow.AddDays(1).Date.AddTicks(-1);
+            // The bounds cover the current local calendar day, expressed in UTC. todayEnd is one
+            // tick before the next local midnight, and the query compares with "<", so the final
+            // tick is excluded.
+            var todayStart = DateTime.Now.Date.ToUniversalTime();
+            var todayEnd = DateTime.Now.AddDays(1).Date.AddTicks(-1).ToUniversalTime();
 
             var apptStats = new List<AppointmentStatus>();
             var AppStatColums = new List<string>()

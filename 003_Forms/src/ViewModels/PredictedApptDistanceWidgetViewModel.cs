@@ -91,11 +91,11 @@ namespace Forms.ViewModels
 
         protected override async Task LoadDataAction()
         {
-            // The day window is the UTC date, from midnight up to one tick before the next
-            // midnight.
-            DateTime now = DateTime.UtcNow;
-            DateTime startOfDay = now.Date;
-            DateTime endOfDay = now.Date.AddDays(1).Date.AddTicks(-1);
+            // The day window is the local date, from midnight up to one tick before the next
+            // midnight, expressed in UTC.
+            DateTime now = DateTime.Now;
+            DateTime startOfDay = now.Date.ToUniversalTime();
+            DateTime endOfDay = now.Date.AddDays(1).Date.AddTicks(-1).ToUniversalTime();
 
             var orderProperties = new List<string> { "Id", "Latitude", "Longitude", "ShipToName", "SiteAddress1", "SiteAddress2", "SiteAddress3", "SiteCity", "SiteCountry", "SiteRegion", "SitePostalCode" };
             var orders = Enumerable.Empty<Order>();
@@ -202,7 +202,15 @@ namespace Forms.ViewModels
                 return new Location((double)lat, (double)lon);
 
             var addressQuery = ((appt?.Order)).ToString();
-            var locations = await Geocoding.GetLocationsAsync(addressQuery);
+            IEnumerable<Location> locations;
+            try
+            {
+                locations = await Geocoding.GetLocationsAsync(addressQuery);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
             var address = locations?.FirstOrDefault();
             // The first geocoding result is used, and a 0,0 result counts as no location.
             return address == null || (address.Latitude == 0 && address.Longitude == 0) ? null : address;
