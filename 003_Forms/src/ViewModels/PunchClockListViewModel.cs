@@ -193,6 +193,7 @@ namespace Forms.ViewModels
 				return Task.CompletedTask;
 
 			_timerCount = 0; //to kill the timer thread
+			_timerRunning = false;
 
 			pcDictionary.Clear();
 			MessagingCenter.Unsubscribe<PunchClockCellViewModel, PunchClock>(this, "TimerStarted");
