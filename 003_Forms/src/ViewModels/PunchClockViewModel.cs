@@ -528,10 +528,10 @@ namespace Forms.ViewModels
 			}
 			else if (!pc.TimerRunning && !pc.TimerStopped)
 			{
-				// The continuation runs only when starting completed without a fault. When other
+				// The block below runs only when starting completed without a fault. When other
 				// clocks were stopped to start this one, their list cells are moved to stopped and
 				// the shared id list is cleared.
-				await StartPunchClock(pc).ContinueWith(async t =>
+				await StartPunchClock(pc);
 				{
 					if (pc.TimerRunning)
 					{
@@ -560,7 +560,7 @@ namespace Forms.ViewModels
 							_recentlyClosedPunchClockIds = null;
 						}
 					}
-				}, TaskContinuationOptions.OnlyOnRanToCompletion);
+				}
 			}
 		}
 
@@ -1001,9 +1001,9 @@ namespace Forms.ViewModels
 			{
 				OrderLine ol = ols.FirstOrDefault(x => x.Id == at.ActualOrderLineId);
 
-				// Only the time of day is compared, so a change of date alone to the same clock
-				// time is not recorded or copied to the time entry.
-				if (at.StartDateTime.HasValue && at.StartDateTime.Value.TimeOfDay != pc.StartedTime.Value.TimeOfDay)
+				// The full date and time are compared, so a change of date alone is also recorded
+				// and copied to the time entry.
+				if (at.StartDateTime.HasValue && at.StartDateTime.Value != pc.StartedTime.Value)
 				{
 					// Values stored with Unspecified kind are marked as UTC before being written
 					// to the change record, so both old and new values go out with a UTC kind.
@@ -1013,7 +1013,7 @@ namespace Forms.ViewModels
 					at.StartDateTime = pc.StartedTime;
 				}
 
-				if (at.EndDateTime.HasValue && at.EndDateTime.Value.TimeOfDay != pc.EndedTime.Value.TimeOfDay)
+				if (at.EndDateTime.HasValue && at.EndDateTime.Value != pc.EndedTime.Value)
 				{
 					DateTime? oldEndDateTime = at.EndDateTime?.Kind == DateTimeKind.Unspecified ? (DateTime?)DateTime.SpecifyKind(at.EndDateTime.Value, DateTimeKind.Utc) : (DateTime?)at.EndDateTime;
 					DateTime? newEnd = pc.EndedTime?.Kind == DateTimeKind.Unspecified ? (DateTime?)DateTime.SpecifyKind(pc.EndedTime.Value, DateTimeKind.Utc) : (DateTime?)pc.EndedTime;
@@ -1292,10 +1292,10 @@ namespace Forms.ViewModels
 			}
 
             // With no order in the cache, the order of the clock is loaded first. The query uses
-            // the selected cell's entity id, which is the id of a tech entry.
+            // the punch clock id of the selected tech entry.
             if ((ViewModelCache.Instance.OrderId <= 0))
             {
-                PunchClock pc = await DM.CDB.FindWithQueryAsync<PunchClock>($"SELECT {nameof(PunchClock.OrderId)} FROM {nameof(PunchClock)} WHERE {nameof(PunchClock.Id)} = {ecvm.EntityId}");
+                PunchClock pc = await DM.CDB.FindWithQueryAsync<PunchClock>($"SELECT {nameof(PunchClock.OrderId)} FROM {nameof(PunchClock)} WHERE {nameof(PunchClock.Id)} = {pcll.PunchClockId}");
                 await ViewModelCache.Instance.UpdateOrder(pc.OrderId);
             }
 
@@ -1751,14 +1751,13 @@ namespace Forms.ViewModels
                 {
                     // The start status is added to line notes only when the log target is OL.
                     AppointmentStatus apptStatus = SettingsAbstraction.Instance.MobileAppointmentStatusLogTarget == "OL" ? statusThatStartedPunchClock : null;
-                    await CreateLaborItems(pc, techList, apptStatus)
-                        .ContinueWith(t =>
+                    await CreateLaborItems(pc, techList, apptStatus);
                     {
                         if (displayAlerts)
                         {
                             PunchClockLocalNotification(8, LLR.Instance.MobilePunchClockShortStopped, LLR.Instance.MobilePunchClockStopped).ConfigureAwait(false);
                         }
-                    });
+                    }
                 }
                 return true;
             }
