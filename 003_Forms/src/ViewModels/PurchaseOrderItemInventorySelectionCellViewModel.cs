@@ -218,7 +218,7 @@ namespace Forms.ViewModels
             }
             catch (Exception)
             {
-
+                throw;
             }
 
             Value = PoItem.ItemNumber;
