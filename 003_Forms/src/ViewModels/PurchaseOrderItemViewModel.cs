@@ -143,7 +143,7 @@ namespace Forms.ViewModels
             // index 0 is never titled as lump sum at this step.
             string currCode = (selectedUnitOfMeasureIndex > 0) ? (string)_unitOfMeasureCell.Items[selectedUnitOfMeasureIndex].CodeNumber : null;
             var curLS = currCode?.Equals("LS", StringComparison.InvariantCultureIgnoreCase);
-            _unitCostCell.SetTitle(GetUnitCostTitle(PoItem.Inventory?.CostECM ?? string.Empty, curLS));
+            _unitCostCell?.SetTitle(GetUnitCostTitle(PoItem.Inventory?.CostECM ?? string.Empty, curLS));
             _inventoryCostECM = PoItem?.Inventory?.CostECM;
 
             // ValueChanged is subscribed only for open orders, so a completed order never triggers
@@ -333,7 +333,7 @@ namespace Forms.ViewModels
                         cells.Remove(_unitCountCell);
                         _totalCostCell.Value = PoItem.TotalCost.ToString("C", CultureInfo.CurrentCulture);
                         cells.Remove(_totalCostCell);
-                        _unitCostCell.SetTitle(GetUnitCostTitle(null, true));
+                        _unitCostCell?.SetTitle(GetUnitCostTitle(null, true));
                     }
                 }
             }
@@ -343,7 +343,7 @@ namespace Forms.ViewModels
                 {
                     _lumpSumMode = false;
                     _unitCountCell.IsEnabled = !PoItem.PurchaseOrder.Completed.Value;
-                    _unitCostCell.SetTitle(GetUnitCostTitle(_inventoryCostECM, false));
+                    _unitCostCell?.SetTitle(GetUnitCostTitle(_inventoryCostECM, false));
                     // Re-inserting at the stored indexes only lands each cell back in place if the
                     // lower index goes in first. Inserting the higher one first would shift it
                     // when the lower one is inserted in front of it. For example, with unit count
