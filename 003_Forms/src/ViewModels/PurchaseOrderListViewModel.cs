@@ -216,7 +216,7 @@ namespace Forms.ViewModels
 
         private static string GetSearchQuerySection(string searchText)
         {
-            if (string.IsNullOrWhiteSpace(searchText)) return string.Empty;
+            if (string.IsNullOrWhiteSpace(searchText)) return "AND po.IsDeleted = 0 ";
 
             // Search text is lowercased and split on single spaces, and empty or repeated tokens
             // are dropped. "ab  ab cd" gives the tokens "ab" and "cd", and each one must match the
@@ -224,7 +224,7 @@ namespace Forms.ViewModels
             var searchTokens = searchText.ToLower().Split(' ').Where(x => !string.IsNullOrWhiteSpace(x)).Distinct();
 
             // Single quotes are doubled so that a token stays inside its SQL string literal. The
-            // deleted-row filter is added only when there is search text.
+            // deleted-row filter is added whether or not there is search text.
             var section = "AND po.IsDeleted = 0 " + searchTokens
                             .Aggregate(string.Empty, (current, s) => current + $"AND (po.PurchaseOrderNumber LIKE '%{s.Replace("'", "''")}%' OR v.VendorName LIKE '%{s.Replace("'", "''")}%')");
 
