@@ -96,10 +96,10 @@ namespace Forms.ViewModels
 
         private async Task OnSelectedChangedAsync(bool newValue)
         {
-            // The model is updated before the save, and the visibility flags are set before it as
-            // well. SubLinkVisible and SubHintVisible are never both true, and both are false when
-            // there is no sub inspection.
-            ChoiceResult.Selected = newValue;
+            // The model is updated here when not initialized, and by SaveSelected otherwise. The
+            // visibility flags are set before the save. SubLinkVisible and SubHintVisible are never
+            // both true, and both are false when there is no sub inspection.
+            if (!Initialized) ChoiceResult.Selected = newValue;
             SubLinkVisible = newValue && HasSubInspection;
             SubHintVisible = !newValue && HasSubInspection;
 
@@ -120,13 +120,14 @@ namespace Forms.ViewModels
         private async Task SaveSelected(bool selected, int choiceResultId)
         {
             // The local change is logged only for rows with a positive Id and only when the stored
-            // value differs. ChoiceResult.Selected has already been set to newValue in
-            // OnSelectedChangedAsync, so on that path this condition is false and no change is
-            // logged. Only the UPDATE below runs.
+            // value differs. ChoiceResult.Selected still holds the old value here and is set to
+            // the new value after the check.
             if (ChoiceResult.Id > 0 && ChoiceResult.Selected != selected)
             {
                 await DM.CDB.SaveLocalChange(new LocalChange(ChoiceResult, "Selected") { OldValue = ChoiceResult?.Selected == null ? null : ChoiceResult.Selected.ToString(), NewValue = selected.ToString() });
             }
+
+            ChoiceResult.Selected = selected;
 
             // The UPDATE always runs, even when no local change was logged, so the database row
             // follows the in-memory selection.
@@ -358,6 +359,7 @@ namespace Forms.ViewModels
                 await FormsNavigator.Instance.PushPageAsync(inspectPage, false);
 
                 navCount = inspectPage.Navigation.NavigationStack.Count;
+                inspectPage.Disappearing += ListPage_Disappearing;
             }
             finally
             {
@@ -386,9 +388,10 @@ namespace Forms.ViewModels
             {
                 if (SubInspectionResultViewModel == null)
                 {
-                    // Unlike PushSubInspectionAsync, this path has no null check, so it relies on
-                    // the load succeeding.
+                    // Unlike PushSubInspectionAsync, this path shows no alert; a failed load gives
+                    // an empty list.
                     var subInspectionResult = await LoadSubInspectionResult(factory, SubInspectionId, QuestionResultId, ChoiceResult.Id);
+                    if (subInspectionResult == null) return questions;
                     SubInspectionResultViewModel = new InspectionResultViewModel(SubInspectionId, subInspectionResult.Id);
                     if (!SubInspectionResultViewModel.Initialized) await SubInspectionResultViewModel.Initialize();
                 }
@@ -407,6 +410,7 @@ namespace Forms.ViewModels
                 if (SubInspectionResultViewModel == null)
                 {
                     var subInspectionResult = await LoadSubInspectionResult(factory, SubInspectionId, QuestionResultId, ChoiceResult.Id);
+                    if (subInspectionResult == null) return null;
                     SubInspectionResultViewModel = new InspectionResultViewModel(SubInspectionId, subInspectionResult.Id);
                     if (!SubInspectionResultViewModel.Initialized) await SubInspectionResultViewModel.Initialize();
                 }
@@ -426,6 +430,7 @@ namespace Forms.ViewModels
                 if (SubInspectionResultViewModel == null)
                 {
                     var subInpsectionRes = await LoadSubInspectionResult(factory, SubInspectionId, QuestionResultId, ChoiceResult.Id);
+                    if (subInpsectionRes == null) return reviewResults;
                     SubInspectionResultViewModel = new InspectionResultViewModel(SubInspectionId, subInpsectionRes.Id);
                     if (!SubInspectionResultViewModel.Initialized) await SubInspectionResultViewModel.Initialize();
                 }
@@ -457,6 +462,7 @@ namespace Forms.ViewModels
                 if (SubInspectionResultViewModel == null)
                 {
                     var subInspectionResult = await LoadSubInspectionResult(factory, SubInspectionId, QuestionResultId, ChoiceResult.Id);
+                    if (subInspectionResult == null) return results;
                     SubInspectionResultViewModel = new InspectionResultViewModel(SubInspectionId, subInspectionResult.Id);
                     if (!SubInspectionResultViewModel.Initialized) await SubInspectionResultViewModel.Initialize();
                 }
