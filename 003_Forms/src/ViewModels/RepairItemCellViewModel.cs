@@ -68,9 +68,9 @@ namespace Forms.ViewModels
             // marker.
             if (SettingsAbstraction.Instance.IsVista)
             {
-                var model = equipment.UserDefinedValuesFromServer.FirstOrDefault(X => X.Key == "UDF_Model").Value?.ToString();
-                LineThree = $"{LLR.Instance.Model}: {model} - {LLR.Instance.Manufacturer}: {equipment.ManufacturerName}";
-                LineFour = equipment.IsActive == true ? LLR.Instance.Active : LLR.Instance.Inactive;
+                var model = equipment?.UserDefinedValuesFromServer.FirstOrDefault(X => X.Key == "UDF_Model").Value?.ToString();
+                LineThree = $"{LLR.Instance.Model}: {model} - {LLR.Instance.Manufacturer}: {equipment?.ManufacturerName}";
+                LineFour = equipment?.IsActive == true ? LLR.Instance.Active : LLR.Instance.Inactive;
             }
 
             // Init runs last so it sees every field set above.
