@@ -187,9 +187,12 @@ namespace Forms.ViewModels
             int? repairItemId = null;
             if (value != null)
             {
-                // The order is read through order.Id, so GetOrder must find an order for this
-                // EntityType.
+                // When GetOrder finds no order for this EntityType, nothing is saved.
                 var order = await GetOrder();
+                if (order == null)
+                {
+                    return 0;
+                }
                 var currentRepairItem = await DM.CDB.FindWithQueryAsync<RepairItem>(
                     $"SELECT {nameof(RepairItem.Id)} FROM {nameof(RepairItem)} WHERE {nameof(RepairItem.EquipmentId)} = {value.Id} AND {nameof(RepairItem.OrderId)} = {order.Id}");
                 // Reuse the repair item already attached to the order, otherwise create a new one.
