@@ -88,7 +88,7 @@ namespace Forms.ViewModels
                 // the title and its id filters the attachment queries below.
                 _equipment = await DM.CDB.GetByIdAsync<Equipment>(EquipmentId);
 
-                SetTitle(_equipment.InventoryNumber);
+                SetTitle(_equipment?.InventoryNumber);
 
                 await SetupSegmentId();
 
@@ -182,13 +182,13 @@ namespace Forms.ViewModels
 
                 // Only links and attachments not flagged deleted are shown; inventory attachments
                 // of the equipment's inventory item are appended to the same list.
-                var attachments = await DM.CDB.QueryAsync<Attachment>("SELECT a.* From Attachment AS a " +
+                var attachments = _equipment == null ? new List<Attachment>() : await DM.CDB.QueryAsync<Attachment>("SELECT a.* From Attachment AS a " +
                                                              "INNER JOIN EquipmentAttachment AS ea " +
                                                              "ON a.Id = ea.AttachmentId " +
                                                             $"WHERE {_equipment.Id} = ea.{nameof(EquipmentAttachment.EquipmentId)} " +
                                                             $"AND ea.{nameof(EquipmentAttachment.IsDeleted)} = 0 " +
                                                              "AND a.IsDeleted = 0");
-                if (_equipment.InventoryId != null)
+                if (_equipment?.InventoryId != null)
                 {
                     var iAttachments = await DM.CDB.QueryAsync<Attachment>("SELECT a.* From Attachment AS a " +
                                                              "INNER JOIN InventoryAttachment AS ia " +
@@ -206,7 +206,7 @@ namespace Forms.ViewModels
                 // The section header carries two actions: the trash icon deletes every listed
                 // attachment, the add icon takes a new photo.
                 attachCells.Icon = FontIconHelper.Instance.TrashCan;
-                attachCells.PrimaryCommand = new AsyncRelayCommand(async x => { await DeleteAllAttachments(_equipmentAttachments); });
+                attachCells.PrimaryCommand = new AsyncRelayCommand(async x => { await DeleteEquipmentAttachments(_equipmentAttachments); });
                 attachCells.SecondaryIcon = FontIconHelper.Instance.Add;
                 attachCells.SecondaryCommand = new AsyncRelayCommand(async x => { await AddEquipmentAttachmentAsync(); });
 
