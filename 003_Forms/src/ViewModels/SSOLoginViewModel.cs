@@ -189,7 +189,7 @@ namespace Forms.ViewModels
             {
                 // The URL is regenerated unless it is already an end-session URL on the configured
                 // server.
-                if (CurrentURL?.Contains("endsession") == false || CurrentURL?.StartsWith(AppSettings.Url) == false)
+                if (CurrentURL?.Contains("endsession") != true || CurrentURL?.StartsWith(AppSettings.Url) != true)
                 {
                     CurrentURL = LoginHelper.GenerateURL(AppSettings);
                 }
