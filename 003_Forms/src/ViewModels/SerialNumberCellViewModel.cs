@@ -93,6 +93,7 @@ namespace Forms.ViewModels
             OrderLineStatus defaultTaskStatus = await CDB.GetDefaultOrderLineStatus("Task");
             EquipmentStatus equipmentStatus = await CDB.GetDefaultEquipmentStatus();
 
+            OrderLine orderLine = null;
             await CDB.RunInTransactionAsync(conn =>
             {
                 // Updating the inventory serial number associated with this cell
@@ -158,14 +159,18 @@ namespace Forms.ViewModels
                     // null when there are none.
                     int? assignedCoverage = conn.Query<SMCostType>("SELECT Id FROM SMCostType WHERE IsDeleted = 0 ORDER BY SortOrder LIMIT 1").FirstOrDefault()?.Id;
 
-                    var orderLine = EntityCreator.CreateTaskOrderLine(DependencyManager.GetService<IModelFactory>(),
+                    orderLine = EntityCreator.CreateTaskOrderLine(DependencyManager.GetService<IModelFactory>(),
                         segmentId, repItem.Id, defaultTask, defaultTaskStatus?.Id, assignedCoverage);
-                    // This call is not awaited, so the insert on the next line can run before it
-                    // has finished.
-                    EntityCreator.CheckCoverage(orderLine, Coverage.Labor).ConfigureAwait(false);
-                    conn.Insert(orderLine);
                 }
             });
+
+            // The coverage check reads the database, so it runs once the transaction has
+            // finished, and the order line is inserted after it.
+            if (orderLine != null)
+            {
+                await EntityCreator.CheckCoverage(orderLine, Coverage.Labor);
+                await CDB.InsertAsync(orderLine);
+            }
 
             // Set only after the transaction returns, so the install button hides just when every
             // write has run; setting InstallDate also raises ShouldDisplayInstall.
