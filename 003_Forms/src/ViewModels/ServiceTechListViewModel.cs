@@ -59,6 +59,7 @@ namespace Forms.ViewModels {
                 return;
             }
             _isSelectingTech = true;
+            try {
 
             // A wipe happens only when a different technician signed in before; -1 means nobody
             // has, so the first selection skips it.
@@ -100,7 +101,9 @@ namespace Forms.ViewModels {
             RENTADEXService.Instance.LoggedInUserId = _userId;
             RENTADEXService.Instance.DeveloperModeIsEnabled = AppSettings.DisplayAdditionalSettingsOptions;
             await LoginHelper.LoginAsync(AppSettings, _companyId);
-            _isSelectingTech = false;
+            } finally {
+                _isSelectingTech = false;
+            }
         }
 
         public override async Task LoadData() {
