@@ -243,7 +243,7 @@ namespace Forms.ViewModels
             // An inspection whose ConditionValue matches the equipment type wins; otherwise the
             // first condition with an empty value is used, and 0 means none. int.Parse throws on a
             // condition value that is not numeric.
-            return cellButton.CellButtonActionCondition?.FirstOrDefault(lrl => int.Parse(lrl.ConditionValue ?? "0") == CurrentEquipment.EquipmentTypeId)?.LinkedObjectId ??
+            return cellButton.CellButtonActionCondition?.FirstOrDefault(lrl => !string.IsNullOrEmpty(lrl.ConditionValue) && int.Parse(lrl.ConditionValue) == CurrentEquipment.EquipmentTypeId)?.LinkedObjectId ??
                    cellButton.CellButtonActionCondition?.FirstOrDefault(lrl => string.IsNullOrEmpty(lrl.ConditionValue))?.LinkedObjectId ?? 0;
         }
 
@@ -446,7 +446,7 @@ namespace Forms.ViewModels
                 {
                     //Undo Action
                     undoPressed = await FormsDialoger.Instance.DisplayAlert(LLR.Instance.UndoStatusTitle, LLR.Instance.UndoStatusBody,
-                                                                            LLR.Instance.Yes, LLR.Instance.No).ConfigureAwait(false);
+                                                                            LLR.Instance.Yes, LLR.Instance.No);
                 }
                 else
                 {
@@ -525,7 +525,7 @@ namespace Forms.ViewModels
                         secondaryReading = CreateReading(secondaryMeter, qtySecondary);
                     }
 
-                    if (secondaryReading != null)
+                    if (secondaryReading != null && qtySecondary > 0)
                     {
                         conn.Insert(secondaryReading);
                         newQuantity += secondaryReading.Reading ?? 0;
@@ -544,8 +544,8 @@ namespace Forms.ViewModels
                 EquipmentMeterReading changedReading = qtyPrimary > 0 ? primaryReading : secondaryReading;
 
                 // secondaryMeter.MeterType is set only when CreateMeterOfType built the meter in
-                // this call, and is not guaranteed on a meter loaded from the database.
-                CellButtonViewModel cbToSelect = qtyPrimary > 0 ? cbvm : ButtonViewModels.FirstOrDefault(x => x.CellButton.CodeNumber == secondaryMeter.MeterType.CodeNumber);
+                // this call, so the secondary meter type loaded above is used instead.
+                CellButtonViewModel cbToSelect = qtyPrimary > 0 ? cbvm : ButtonViewModels.FirstOrDefault(x => x.CellButton.CodeNumber == secondaryMeterType.CodeNumber);
 
                 UpdateButtonColors(cbToSelect, changedReading);
 
@@ -643,7 +643,7 @@ namespace Forms.ViewModels
             List<int?> inspectionIds = linkedInspectionIds.ToList();
             // The result ids come first in the parameter list and the inspection ids second,
             // matching the placeholder order in the SQL.
-            var inspectionResults = conn.Query<InspectionResult>("SELECT " + $"Id FROM {nameof(InspectionResult)} WHERE {nameof(InspectionResult.Id)} IN (" +
+            var inspectionResults = conn.Query<InspectionResult>("SELECT " + $"Id, {nameof(InspectionResult.CompletedDateTime)} FROM {nameof(InspectionResult)} WHERE {nameof(InspectionResult.Id)} IN (" +
                                                                  string.Join(",", inspectionResultIds.Select(id => "?")) + ") " + $"AND {nameof(OrderLine.InspectionId)} IN (" +
                                                                  string.Join(", ", inspectionIds.Select(id => "?")) + ")",
                                                                  inspectionResultIds.Cast<object>().Concat(inspectionIds.Cast<object>()).ToArray());
