@@ -248,7 +248,7 @@ namespace Forms.ViewModels
             {
                 // Uses the same round-then-sum rule as the per-section subtitles, so the grand
                 // total matches the sum of the section subtotals shown.
-                double total = sections.SelectMany(x => x.Items.SelectWhere(y => y as EntityCellViewModel, y => y != null && y.OrderLinePrice != null)).Sum(x => Math.Round(x.OrderLinePrice, 2));
+                double total = sections.Where(x => x != null).SelectMany(x => x.Items.SelectWhere(y => y as EntityCellViewModel, y => y != null && y.OrderLinePrice != null)).Sum(x => Math.Round(x.OrderLinePrice, 2));
                 _totalPrice = Convert.ToDecimal(total);
                 totalString = string.Format("{0:C}", total);
             }
