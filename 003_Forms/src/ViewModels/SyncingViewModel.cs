@@ -52,8 +52,8 @@ namespace Forms.ViewModels
         
         /// <summary>
         /// The after-sync task is started, not awaited, after a successful sync, so it must be
-        /// passed in unstarted; a started task would throw on Start and the empty catch would
-        /// swallow it.
+        /// passed in unstarted; a started task would throw on Start and be reported as a sync
+        /// failure.
         /// </summary>
         public SyncingViewModel(Task afterSyncTask, bool isDismissAvailable, Task preliminaryTask = null, string message = null) : this(preliminaryTask)
         {
@@ -184,6 +184,7 @@ namespace Forms.ViewModels
                 }
                 catch (Exception)
                 {
+                    HandleSyncIssue();
                 }
             }
             else
