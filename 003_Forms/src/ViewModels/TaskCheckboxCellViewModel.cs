@@ -46,7 +46,7 @@ namespace Forms.ViewModels {
 			OnPropertyChanged(nameof(IsChecked));
 		}
 
-		void OnIsCheckedChanged(bool newValue)
+		async void OnIsCheckedChanged(bool newValue)
 		{
 			var entityType = nameof(OrderLine);
 			var entityField = nameof(OrderLine.OrderLineStatusId);
@@ -65,7 +65,7 @@ namespace Forms.ViewModels {
 			};
 			// The status update and its recorded local change are written in one transaction, so
 			// neither is saved without the other.
-			DM.CDB.RunInTransactionAsync((SQLiteConnection conn) =>
+			await DM.CDB.RunInTransactionAsync((SQLiteConnection conn) =>
 			{
 				var currentOrderLine = conn.FindWithQuery<OrderLine>($"SELECT {entityField} FROM {entityType} WHERE {nameof(OrderLine.Id)} = {_associatedOrderlineId}");
 				// The old value is read inside the transaction, before the update, so the local
