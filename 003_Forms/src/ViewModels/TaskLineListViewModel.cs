@@ -88,8 +88,8 @@ namespace Forms.ViewModels
                 var order = await DM.CDB.GetByIdAsync<Order>(_orderId);
                 // The lookup can return a record whose id differs from the requested one; when it
                 // does, the later line query and the pull-to-refresh use that record's id. A null
-                // order is not guarded here.
-                if (order?.Id != _orderId)
+                // order keeps the requested id.
+                if (order != null && order.Id != _orderId)
                 {
                     _orderId = order.Id;
                 }
