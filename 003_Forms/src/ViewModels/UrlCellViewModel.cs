@@ -260,6 +260,10 @@ namespace Forms.ViewModels
                 {
                     showMessage = true;
                 }
+                else
+                {
+                    exception = hre;
+                }
             }
             catch (Exception e)
             {
