@@ -24,7 +24,7 @@ namespace Forms.ViewModels
             _model = modelEntity;
             _bindName = field.BindName;
             PropertyName = field.BindName;
-            Info.UserDefinedTable = field.Type;
+            Info.UserDefinedTable = field.TableName;
             Info.UserDefinedType = field.Type;
             Info.UserDefinedFieldId = field.Id;
             EntityType = modelEntity.GetType().Name;
