@@ -12,6 +12,13 @@ namespace Forms.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddedInventoryCell : CustomViewCell
     {
+        private Label _lineFiveLabel;
+        private RowDefinition _lineFiveRow;
+        private Thickness _descriptionMargin;
+        private int _quantityRowSpan;
+        private int _plusRowSpan;
+        private int _minusRowSpan;
+
         #region Constructors
 
         public AddedInventoryCell()
@@ -49,10 +56,26 @@ namespace Forms.Views
             MinusButton.Command = viewModel.MinusCommand;
             PlusButton.Command = viewModel.PlusCommand;
 
+            if (_lineFiveLabel != null)
+            {
+                GridLayout.Children.Remove(_lineFiveLabel);
+                GridLayout.RowDefinitions.Remove(_lineFiveRow);
+                Grid.SetRowSpan(QuantityLabel, _quantityRowSpan);
+                Grid.SetRowSpan(PlusButton, _plusRowSpan);
+                Grid.SetRowSpan(MinusButton, _minusRowSpan);
+                DescriptionLabel.Margin = _descriptionMargin;
+                _lineFiveLabel = null;
+                _lineFiveRow = null;
+            }
+
             // An extra line needs a third auto-height row, so the quantity and both buttons are
             // spread over all three rows.
             if (!string.IsNullOrWhiteSpace(viewModel.LineFive))
             {
+                _descriptionMargin = DescriptionLabel.Margin;
+                _quantityRowSpan = Grid.GetRowSpan(QuantityLabel);
+                _plusRowSpan = Grid.GetRowSpan(PlusButton);
+                _minusRowSpan = Grid.GetRowSpan(MinusButton);
                 var label = new Label
                 {
                     Text = viewModel.LineFive,
@@ -61,7 +84,9 @@ namespace Forms.Views
                     LineBreakMode = LineBreakMode.TailTruncation,
                     FontSize = 14,
                 };
-                GridLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                _lineFiveRow = new RowDefinition { Height = GridLength.Auto };
+                _lineFiveLabel = label;
+                GridLayout.RowDefinitions.Add(_lineFiveRow);
                 GridLayout.Children.Add(label, 1, 2);
                 Grid.SetRowSpan(QuantityLabel, 3);
                 Grid.SetRowSpan(PlusButton, 3);
