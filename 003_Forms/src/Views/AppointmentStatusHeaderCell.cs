@@ -148,9 +148,9 @@ namespace Forms.Views
 				ViewLayout.Resources.Clear();
 			}
 
-			// Icons are only ever added and never removed, so a binding context that changes more
-			// than once adds icons again. Icon order is fixed: hidden, sync, start, stop, hold,
-			// then the button.
+			// Icons from a previous binding context are removed before the icons are added again.
+			// Icon order is fixed: hidden, sync, start, stop, hold, then the button.
+			LeftIcons.Children.Clear();
 			if (!statusCell.ShowOnMobile)
 			{
 				LeftIcons.Children.Add(HiddenImage);
@@ -185,11 +185,14 @@ namespace Forms.Views
 				}
 			}
 
-			// Editable statuses show the settings image. Otherwise the info image set in the
-			// constructor stays.
+			// Editable statuses show the settings image, others the info image.
 			if (statusCell.CanEdit)
 			{
 				LeftButton.Image = ImagesHelper.Instance.SettingTab;
+			}
+			else
+			{
+				LeftButton.Image = ImagesHelper.Instance.InfoMenu;
 			}
 			LeftButton.Command = statusCell.ViewOrEditCommand;
 			// The button is always added last, even when there is no status icon, so the status
