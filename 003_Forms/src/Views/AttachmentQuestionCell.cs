@@ -134,11 +134,16 @@ namespace Forms.Views
             // NotFoundText to the title below a blank line.
             if (!aqvm.IsEnabled && !aqvm.HasImage)
             {
-                // Nothing here restores 160 when the context changes again, so a reused cell stays
-                // collapsed.
+                // The else branch restores 160 when the context changes again, so a reused cell
+                // shows its thumbnail.
                 AttachmentImage.HeightRequest = 0;
                 AttachmentImage.WidthRequest = 0;
                 SetQuestionLabel(aqvm.Title + "\n\n" + NotFoundText);
+            }
+            else
+            {
+                AttachmentImage.HeightRequest = 160;
+                AttachmentImage.WidthRequest = 160;
             }
         }
     }
