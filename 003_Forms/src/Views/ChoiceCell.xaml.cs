@@ -97,7 +97,7 @@ namespace Forms.Views
             {
                 Padding = new Thickness(20, 0, 0, 0),
                 ColumnSpacing = 10,
-                ColumnDefinitions = new ColumnDefinitionCollection() { new ColumnDefinition() { Width = 30 }, new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) }, new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Auto) }, new ColumnDefinition() { Width = new GridLength(75) } },
+                ColumnDefinitions = new ColumnDefinitionCollection() { new ColumnDefinition() { Width = 30 }, new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) }, new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Auto) }, new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Auto) } },
                 RowDefinitions = new RowDefinitionCollection() { new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) } }
             };
             // Column 0 is fixed at 30 wide, so the selection mark keeps the text column still
@@ -106,8 +106,8 @@ namespace Forms.Views
             
             this.CellLayout.Children.Add(val1, 1, 0);
             this.CellLayout.Children.Add(ImportantImage, 2, 0);
-            // The last column is fixed at 75, one button's width. With both buttons visible the
-            // button grid asks for about 150, more than the column gives.
+            // The last column is auto-sized, so it takes the width of whichever buttons are
+            // visible in the button grid.
             this.CellLayout.Children.Add(SubInspectionButtonGrid, 3, 0);
 
             this.View = CellLayout;
