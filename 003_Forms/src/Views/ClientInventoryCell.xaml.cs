@@ -63,6 +63,7 @@ namespace Forms.Views
                     GridLayout.ForceLayout();
             }
 
+            ContextActions?.Clear();
             MenuItem deleteMenu;
             if (context.CanDelete)
             {
@@ -86,7 +87,7 @@ namespace Forms.Views
 
             // This also removes the delete action. It is reached only when the repair-item
             // transition is allowed and the item is not already a repair item, because the return
-            // on line 77 skips it otherwise.
+            // above skips it otherwise.
             if (context.IsDataMissing)
                 ContextActions?.Clear();
         }
