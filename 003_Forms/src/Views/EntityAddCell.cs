@@ -134,14 +134,20 @@ namespace Forms.Views
             DescriptionLabel.TextColor = GetColor(viewModel.SubtitleColor, ((Color) MobileApp.CurrentApp.Resources["DefaultTextColor"]).ToHex());
                 
             // The third row is changed from auto to star height only when a third line is shown.
-            // Nothing in this method hides the label again or sets the row back, so a recycled
-            // cell keeps the third line visible.
+            // Otherwise the label is hidden and the row set back to auto height, so a recycled
+            // cell does not keep an earlier third line.
             if (viewModel.LineThreeVisible)
             {
                 Description2Label.IsVisible = viewModel.LineThreeVisible;
                 Description2Label.Text = viewModel.LineThree;
 
                 GridLayout.RowDefinitions[2] = new RowDefinition {Height = GridLength.Star};
+            }
+            else
+            {
+                Description2Label.IsVisible = false;
+                Description2Label.Text = null;
+                GridLayout.RowDefinitions[2] = new RowDefinition {Height = GridLength.Auto};
             }
 
             Image.Source = viewModel.Icon;
