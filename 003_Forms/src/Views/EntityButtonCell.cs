@@ -63,7 +63,7 @@ namespace Forms.Views {
             Grd.Children.Add(DisplayImage, 1, 2, 0, 5);
             // Stops one short of the list's end so the appended button is not placed in the
             // content column.
-            for (int ii = 0; ii < children.Count; ii++) {
+            for (int ii = 0; ii < children.Count - 1; ii++) {
                 Grd.Children.Add(children[ii], 2, ii);
             }
             // Spans all five rows so the button stays vertically centred whatever lines are
