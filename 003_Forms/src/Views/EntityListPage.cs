@@ -262,9 +262,12 @@ namespace Forms.Views
         /// </summary>
         ~EntityListPage()
         {
-            EntityListView?.EndRefresh();
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                EntityListView?.EndRefresh();
 
-            UnapplyBindings();
+                UnapplyBindings();
+            });
         }
 
         protected override void OnAppearing()
@@ -341,6 +344,10 @@ namespace Forms.Views
             // Clearing drops every item, including add, delete, refresh and cancel added by
             // earlier contexts; they come back only through the property changes below.
             ToolbarItems.Clear();
+            IsAddVisible = false;
+            IsDeleteVisible = false;
+            ShowCancel = false;
+            IsRefreshVisible = false;
 
             if (MobileApp.CurrentApp.LoggedInOffline && ShowGoOnlineButton && !ToolbarItems.Contains(OfflineToolbarItem))
             {
@@ -363,8 +370,8 @@ namespace Forms.Views
             BarcodeButton.IsVisible = viewModel.BarCodeScanEnabled;
             HeaderView.IsVisible = viewModel.DisplayOrderHeader;
             // The add, delete, cancel and refresh setters add their item only when the value
-            // changes to true. If it is already true, the cleared item is not re-added for the new
-            // context.
+            // changes to true. They were reset to false above, so each cleared item is re-added
+            // for the new context.
             IsAddVisible = viewModel.AddEnabled;
             IsDeleteVisible = viewModel.DeleteEnabled;
             ShowCancel = viewModel.ShowCancel;
