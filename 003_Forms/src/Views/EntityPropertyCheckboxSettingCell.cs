@@ -74,6 +74,9 @@ namespace Forms.Views
             // With no icon and no centring, the icon column collapses to width 0 and the title
             // aligns left, so the text starts at the 15 padding instead of after a 40-wide blank
             // column.
+            DisplayImage.Source = null;
+            ViewLayout.ColumnDefinitions[0].Width = new GridLength(40);
+            TitleLabel.HorizontalOptions = LayoutOptions.Center;
             if (vm.Icon != null)
                 DisplayImage.Source = vm.Icon;
             else if (!vm.ShouldCenterText)
