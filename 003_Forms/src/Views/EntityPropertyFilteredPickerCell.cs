@@ -67,7 +67,7 @@ namespace Forms.Views
 
                 // Removes only the buttons so StatusLabel stays in place. Dropping row 1 then
                 // collapses the 60-high button row.
-                if (newList.Count == 0 && picker.ButtonGrid?.ColumnDefinitions?.Count > 0)
+                if ((newList == null || newList.Count == 0) && picker.ButtonGrid?.ColumnDefinitions?.Count > 0)
                 {
                     picker.CleanupButtonGrid(false);
 
