@@ -92,10 +92,10 @@ namespace Forms.Views
             base.OnBindingContextChanged();
             EntityImageCellViewModel vm = this.BindingContext as EntityImageCellViewModel;
             // With no image, the height collapses to 0 so the cell holds only the buttons instead
-            // of a blank 300-high area. The height is not set back to 300 if a later context has
+            // of a blank 300-high area. The height is set back to 300 when a later context has
             // an image.
-            if (vm != null && vm.Value == null)
-                Image.HeightRequest = 0;
+            if (vm != null)
+                Image.HeightRequest = vm.Value == null ? 0 : 300;
         }
     }
 }
