@@ -49,6 +49,10 @@ namespace Forms.Views
 
             // Maximum is set before Minimum so that raising both above the old range never leaves
             // Minimum above Maximum for a moment.
+            if (bindingContext.MaxValue <= SliderItem.Minimum)
+            {
+                SliderItem.Minimum = bindingContext.MinValue;
+            }
             SliderItem.Maximum = bindingContext.MaxValue;
             SliderItem.Minimum = bindingContext.MinValue;
 
