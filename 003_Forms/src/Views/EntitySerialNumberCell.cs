@@ -86,11 +86,15 @@ namespace Forms.Views
             }
 
             // MaxLength is applied only to an enabled cell with a positive limit; zero or less
-            // means no limit is set. A value set earlier is never reset, so a recycled cell keeps
-            // its old limit.
+            // means no limit is set. Otherwise the entry is reset to no limit, so a recycled cell
+            // does not keep its old limit.
             if (bindingContext.IsEnabled && bindingContext.MaxLength > 0)
             {
                 EntryItem.MaxLength = bindingContext.MaxLength;
+            }
+            else
+            {
+                EntryItem.MaxLength = int.MaxValue;
             }
         }
     }
