@@ -21,8 +21,8 @@ namespace Forms.Views.Equipment
         }
 
         /// <summary>
-        /// Runs on every binding context change, so the repair item button is built again each time
-        /// a new EquipmentViewModel is bound.
+        /// Runs on every binding context change; the repair item button is built once and its bindings
+        /// follow each new EquipmentViewModel that is bound.
         /// </summary>
         protected override void OnBindingContextChanged()
         {
@@ -35,10 +35,14 @@ namespace Forms.Views.Equipment
                 return;
             }
 
-            SetupButtonView();
+            if (this.MakeRepairItemButton == null)
+            {
+                SetupButtonView();
+            }
             // The button row is placed in the grid only outside modal navigation and only when the
             // view model asks for it. It spans column 0 and row 4.
-            if ((!FormsNavigator.Instance.ShowingModal) && bindingContext.ShowRepairItemButtonView)
+            if ((!FormsNavigator.Instance.ShowingModal) && bindingContext.ShowRepairItemButtonView
+                && !ContentLayout.Children.Contains(this.ButtonLayout))
             {
                 ContentLayout.Children.Add(this.ButtonLayout, 0, 1, 4, 5);
             }
