@@ -12,6 +12,8 @@ namespace Forms.Views
 
         private static BoolToLineBreakModeConverter _wrapConverter = new BoolToLineBreakModeConverter();
 
+        private TapGestureRecognizer _labelTap;
+
         protected Grid Grid => GridLayout;
 
         public InspectionQuestionCell()
@@ -77,9 +79,13 @@ namespace Forms.Views
                 Comment.IsVisible = viewModel.HasComment;
                 Comment.Placeholder = viewModel.InspectionQuestion.CommentLabel;
 
-                // A new tap recognizer is added on every binding-context change, so a recycled
-                // cell gathers one recognizer per view model it has shown.
-                QuestionLabel.GestureRecognizers.Add(new TapGestureRecognizer() { Command = viewModel.LabelCommand });
+                // One tap recognizer is kept per cell; its command follows the current view model.
+                if (_labelTap == null)
+                {
+                    _labelTap = new TapGestureRecognizer();
+                    QuestionLabel.GestureRecognizers.Add(_labelTap);
+                }
+                _labelTap.Command = viewModel.LabelCommand;
             }
         }
 
