@@ -20,6 +20,9 @@ namespace Forms.Views
             PositiveColor = ((Color)MobileApp.CurrentApp.Resources["ServiceProSearchGray"]).ToHex(),
         };
 
+        TapGestureRecognizer _labelTapRecognizer;
+        TapGestureRecognizer _tapRecognizer;
+
         public InspectionSectionCell()
         {
             InitializeComponent();
@@ -46,15 +49,21 @@ namespace Forms.Views
             // The title is set once here, not bound, so later changes to Title are not shown.
             SectionLabel.Text = vm.Title;
 
-            var labelTapRecognizer = new TapGestureRecognizer();
-            labelTapRecognizer.Command = vm.LabelCommand;
-            SectionLabel.GestureRecognizers.Add(labelTapRecognizer);
+            if (_labelTapRecognizer == null)
+            {
+                _labelTapRecognizer = new TapGestureRecognizer();
+                SectionLabel.GestureRecognizers.Add(_labelTapRecognizer);
+            }
+            _labelTapRecognizer.Command = vm.LabelCommand;
 
             InfoButton.Command = vm.NoteCommand;
 
-            var tapRecognizer = new TapGestureRecognizer();
-            tapRecognizer.Command = vm.CollapseCommand;
-            GridLayout.GestureRecognizers.Add(tapRecognizer);
+            if (_tapRecognizer == null)
+            {
+                _tapRecognizer = new TapGestureRecognizer();
+                GridLayout.GestureRecognizers.Add(_tapRecognizer);
+            }
+            _tapRecognizer.Command = vm.CollapseCommand;
         }
     }
 }
