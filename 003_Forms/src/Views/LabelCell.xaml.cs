@@ -8,6 +8,8 @@ namespace Forms.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LabelCell : Forms.Controls.CustomViewCell
     {
+        MenuItem menuDeleteItem;
+
         public LabelCell()
         {
             InitializeComponent();
@@ -30,6 +32,12 @@ namespace Forms.Views
             // the XAML binding.
             EditButton.Command = vm.EditCommand;
 
+            if (menuDeleteItem != null)
+            {
+                ContextActions?.Remove(menuDeleteItem);
+                menuDeleteItem = null;
+            }
+
             if (vm.CanDelete)
             {
                 var menuDelete = new MenuItem()
@@ -40,6 +48,7 @@ namespace Forms.Views
                 };
 
                 AddContextAction(menu: menuDelete);
+                menuDeleteItem = menuDelete;
             }
         }
 
