@@ -38,8 +38,8 @@ namespace Forms.Views
 
         private static bool Validated(string entry)
         {
-            // Null text counts as invalid, so a change to null is undone.
-            if (entry == null) return false;
+            // Null text counts as empty, so reverting to it ends the cycle.
+            if (entry == null) return true;
             return numericOnly.IsMatch(entry);
         }
     }
