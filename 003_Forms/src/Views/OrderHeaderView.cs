@@ -232,12 +232,15 @@ namespace Forms.Views
             ChangeHeaderState(ViewModelCache.Instance.HeaderCollapsed);
 
 
-            // Runs on every binding context change, so each change adds another column and re-adds
-            // the nav image.
+            // Runs on every binding context change; the column and nav image are added only the
+            // first time.
             if (SettingsAbstraction.Instance?.MobileDisplayNavigationButton == true)
             {
-                (HeaderGrid.ColumnDefinitions).Add(new ColumnDefinition {Width = new GridLength(50)});
-                HeaderGrid.Children.Add(NavButtonImage, 2, 3, 0, 4);
+                if (!HeaderGrid.Children.Contains(NavButtonImage))
+                {
+                    (HeaderGrid.ColumnDefinitions).Add(new ColumnDefinition {Width = new GridLength(50)});
+                    HeaderGrid.Children.Add(NavButtonImage, 2, 3, 0, 4);
+                }
                 NavButtonTapgestureRecognizer.Command = ViewModelCache.Instance.NavigationCommand;
             }
 			
