@@ -112,6 +112,7 @@ namespace Forms.Views
             // list stays.
             if (!(BindingContext is PickListQuestionViewModel bindingContext)) return;
 
+            var selectedChoiceIndex = bindingContext.SelectedChoiceIndex;
             Items.Clear();
             if (bindingContext != null)
             {
@@ -122,7 +123,7 @@ namespace Forms.Views
 
                 // Set after the items are filled, since an index is only meaningful once the
                 // matching item exists.
-                SelectedIndex = bindingContext.SelectedChoiceIndex;
+                SelectedIndex = selectedChoiceIndex;
             }
         }
     }
