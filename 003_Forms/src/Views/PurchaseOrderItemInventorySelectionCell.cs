@@ -30,12 +30,12 @@ namespace Forms.Views
 				},
 				ColumnDefinitions = new ColumnDefinitionCollection {
 					new ColumnDefinition {
-						// The second column is 5 units wide yet holds the label and search box,
-						// while the star column holds the button.
-						Width = new GridLength (1, GridUnitType.Star)
+						// The first column sizes to the button, while the star column holds
+						// the label and search box.
+						Width = GridLength.Auto
 					},
 					new ColumnDefinition {
-						Width = new GridLength (5, GridUnitType.Absolute)
+						Width = new GridLength (1, GridUnitType.Star)
 					}
 				}
 			};
