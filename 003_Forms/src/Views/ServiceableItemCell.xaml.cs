@@ -27,6 +27,8 @@ namespace Forms.Views
             // are dropped first and the action columns rebuilt for this item.
             if (GridLayout.ColumnDefinitions.Count > 2)
             {
+                foreach (var child in GridLayout.Children.Where(c => Grid.GetColumn(c) > 1).ToList())
+                    GridLayout.Children.Remove(child);
                 for (int i = GridLayout.ColumnDefinitions.Count - 1; i > 1; i--)
                 {
                     GridLayout.ColumnDefinitions.RemoveAt(i);
