@@ -40,6 +40,7 @@ namespace Forms.Views
                     Grid.SetRowSpan(TitleLabel, 2);
                     TitleLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
                 }
+                ContextActions?.Clear();
                 if (viewmodel.CanDelete)
                 {
                    var delete = new MenuItem

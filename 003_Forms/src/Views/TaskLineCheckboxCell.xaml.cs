@@ -41,6 +41,7 @@ namespace Forms.Views
                 Grid.SetColumn(ExtraTextLabel, 2);
             }
 
+            ContextActions?.Clear();
             if (item.CanDelete)
             {
                 var menu = new MenuItem()
