@@ -24,8 +24,9 @@ namespace Pelravel.MobileServices.Abstractions
             var strings = fileName.Split('.')
                 .ToList();
 
-            // A name with no dot splits into one element, so removing it returns an empty string.
-            strings.RemoveAt(strings.Count - 1);
+            // A name with no dot splits into one element, which is kept as it is.
+            if (strings.Count > 1)
+                strings.RemoveAt(strings.Count - 1);
 
             return string.Join(string.Empty, strings);
         }
