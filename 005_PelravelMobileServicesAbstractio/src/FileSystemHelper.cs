@@ -215,12 +215,12 @@ namespace Pelravel.MobileServices.Abstractions
             if (transformer == null)
                 throw new ArgumentNullException(nameof(transformer), $"You need to have a valid {nameof(IGraphicTransformer)} class to properly create thumbnail(s).");
 
-            // FileInfo.Extension includes the leading dot and the comparison is case-sensitive, so
-            // ".JPG" is skipped.
+            // FileInfo.Extension includes the leading dot and the comparison ignores case, so
+            // ".JPG" is accepted.
             var supportedExtensions = new[] { "jpg", "png", "bmp", "gif", ".jpg", ".png", ".bmp", ".gif" };
 
             // Ignore if the file is not the correct extension.
-            if (!supportedExtensions.Contains(baseFileInfo.Extension)) return null;
+            if (!supportedExtensions.Contains(baseFileInfo.Extension, StringComparer.OrdinalIgnoreCase)) return null;
 
             var thumbnailPath = GetThumbnailFilePath(baseFileInfo.Name);
 
@@ -233,7 +233,7 @@ namespace Pelravel.MobileServices.Abstractions
 
             var transformSettings = new TransformSettings
             {
-                IsJpeg = baseFileInfo.Extension != ".png",
+                IsJpeg = !string.Equals(baseFileInfo.Extension, ".png", StringComparison.OrdinalIgnoreCase),
                 Quality = 70,
                 MaxDimension = 200
             };
@@ -313,11 +313,11 @@ namespace Pelravel.MobileServices.Abstractions
 
             var imageFilters = new[] { "jpg", "png", "bmp", "gif" };
             var whichExt = baseFilename.Split('.');
-            // The part after the last dot is compared case-sensitively without the dot; an image
+            // The part after the last dot is compared ignoring case without the dot; an image
             // name is returned as it is and anything else gives an empty string.
             var fileExt = whichExt[whichExt.Length - 1];
 
-            if (!imageFilters.Contains(fileExt)) return string.Empty;
+            if (!imageFilters.Contains(fileExt, StringComparer.OrdinalIgnoreCase)) return string.Empty;
 
             return baseFilename;
         }

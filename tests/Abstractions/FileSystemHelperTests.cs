@@ -52,6 +52,16 @@ namespace ServicePro.Tests.Abstractions
         }
 
         [Fact]
+        public async Task AnUppercaseImageExtensionGetsAJpegThumbnail()
+        {
+            await _storage.SaveAsAttachmentAsync(new byte[] { 1 }, "IMG_0001.JPG", _transformer);
+
+            Assert.True(_storage.ThumbnailExists("IMG_0001.JPG"));
+            Assert.True(Assert.Single(_transformer.Resized).Settings.IsJpeg);
+            Assert.Equal("IMG_0001.JPG", _storage.GetThumbnailFilename("IMG_0001.JPG"));
+        }
+
+        [Fact]
         public async Task DocumentsGetNoThumbnail()
         {
             await _storage.SaveAsAttachmentAsync(new byte[] { 1 }, "report.pdf", _transformer);
