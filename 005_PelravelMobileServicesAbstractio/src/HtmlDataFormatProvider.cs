@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -114,10 +115,9 @@ namespace Pelravel.MobileServices.Abstractions
                     dataClass = "DataBody";
                 }
             }
-            // Label, prefix and data are written without HTML encoding, so any markup in them
-            // becomes part of the page.
-            _builder.Append("<div class=\"" + labelClass + "\">" + (!string.IsNullOrEmpty(dataInput.LabelPrefix) ? dataInput.LabelPrefix + " " : string.Empty) + dataInput.Label + "</div>");
-            _builder.Append("<div class=\"" + dataClass + "\">" + dataInput.Data + "</div>");
+            // Label, prefix and data are HTML encoded, so any markup in them is shown as text.
+            _builder.Append("<div class=\"" + labelClass + "\">" + (!string.IsNullOrEmpty(dataInput.LabelPrefix) ? WebUtility.HtmlEncode(dataInput.LabelPrefix) + " " : string.Empty) + WebUtility.HtmlEncode(dataInput.Label) + "</div>");
+            _builder.Append("<div class=\"" + dataClass + "\">" + WebUtility.HtmlEncode(dataInput.Data) + "</div>");
             _builder.Append("</div>");
         }
 
