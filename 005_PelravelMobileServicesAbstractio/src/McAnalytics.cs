@@ -74,8 +74,8 @@ namespace Pelravel.MobileServices.Abstractions
             }
 
             var dictionary = CreateOrUpdateUserDataInDictionary();
-            // Add throws if key equals a stored user property key.
-            dictionary.Add(key, value);
+            // The passed key takes priority over a stored user property key.
+            dictionary[key] = value;
 
             Crashes.TrackError(e, dictionary);
         }
@@ -123,7 +123,7 @@ namespace Pelravel.MobileServices.Abstractions
             }
 
             var dictionary = CreateOrUpdateUserDataInDictionary();
-            dictionary.Add(key, value);
+            dictionary[key] = value;
 
             Track(id, dictionary);
 
@@ -160,7 +160,7 @@ namespace Pelravel.MobileServices.Abstractions
             }
 
             var dictionary = CreateOrUpdateUserDataInDictionary();
-            dictionary.Add(key, value);
+            dictionary[key] = value;
 
             return new McTrackHandle(id, dictionary, (source, args) =>
             {
