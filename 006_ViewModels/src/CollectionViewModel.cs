@@ -520,6 +520,7 @@ namespace ViewModels
             var toDispose = Source.ToList();
 
             Source.Clear();
+            _backupSourceForSearch = null;
             SetLinkedItems();
 
             PerformDisposeForCollection(toDispose);
@@ -567,8 +568,8 @@ namespace ViewModels
         /// <summary>
         /// Search always filters the snapshot taken on the first search, not the live Source, so
         /// repeated searches narrow from the full list rather than from earlier results. The
-        /// snapshot is dropped only when the search text is empty and nothing matched; it then
-        /// returns the full list.
+        /// snapshot is dropped when the collection is cleared, or when the search text is empty
+        /// and nothing matched; in the latter case the search returns the full list.
         /// </summary>
         public virtual Task<IEnumerable<T>> Search(string searchText,
                                                    Func<string, T, bool> searchOperation) => PerformSearching(() => {
@@ -746,10 +747,8 @@ namespace ViewModels
         {
             if (IsItemTypeDisposable && items != null && items.Any())
             {
-                // Cast throws if an item is not a Disposable, so this relies on
-                // IsItemTypeDisposable having been checked first. Null entries are skipped by the
-                // null-conditional call.
-                var itemsToDipose = items.Cast<Disposable>();
+                // Items that are not a Disposable, and null entries, are skipped.
+                var itemsToDipose = items.OfType<Disposable>();
 
                 foreach (var item in itemsToDipose)
                 {
