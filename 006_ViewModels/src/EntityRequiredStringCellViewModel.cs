@@ -61,7 +61,7 @@ namespace ViewModels
 
                 // Cleared value: highlights the error and keeps the old committed value instead of
                 // reporting a change.
-                if (Value == null)
+                if (string.IsNullOrEmpty(Value))
                 {
                     _selected = false;
                     BorderColor = "#FFFF0000";
