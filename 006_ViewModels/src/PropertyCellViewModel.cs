@@ -328,9 +328,9 @@ namespace ViewModels
 
         private void OnValueChanged(T newValue)
         {
-            // Validity is recomputed on every committed change, but only through
-            // PerformValidation, not the handler's IsValid.
-            IsValid = PerformValidation(_oldValue, newValue);
+            // Validity is recomputed on every committed change, through both the handler's
+            // IsValid and PerformValidation.
+            IsValid = (ValueHandler?.IsValid(_oldValue, newValue) ?? true) && PerformValidation(_oldValue, newValue);
             OnPropertyChanged(propertyName: nameof(ShowRequired));
 
             // A ValueChangedAsync delegate replaces the built-in save entirely; either task runs
