@@ -42,6 +42,8 @@ namespace ViewModels
 	{
 		public int FilterInMilliseconds => 500;
 
+		private DateTime lastUpdated;
+
 		/// <summary>
 		/// Example: type Task, property Name and id 7 give UPDATE 'Task' SET 'Name' = ?,
 		/// LastUpdatedDateTime = ? WHERE Id = 7; the two ? take the value and the timestamp.
@@ -130,7 +132,7 @@ namespace ViewModels
 
 			lock (this)
 			{
-				lastUpdatedTime = DateTime.UtcNow;
+				lastUpdated = lastUpdatedTime = DateTime.UtcNow;
 			}
 
 			// Waits for the filter window so that rapid edits can be compared against it. The
@@ -143,6 +145,7 @@ namespace ViewModels
 
 			lock (this)
 			{
+				lastUpdatedTime = lastUpdated;
 				// Example: with a 500 ms filter, the result is true when lastUpdatedTime is later
 				// than now minus 500 ms.
 				var currentTime = DateTime.UtcNow.AddMilliseconds(-FilterInMilliseconds);

@@ -155,15 +155,21 @@ namespace ServicePro.Tests.ViewModels
         [Fact]
         public async Task AnEntryWithNoLaterOneIsSavedOnceTheFilterWindowEnds()
         {
-            var handler = new Handler(new Database());
-
-            // The window's wait may end a little early by the wall clock; each entry is saved all the same.
+            // Each cell has its own handler. The window's wait may end a little early by the wall clock; each cell's
+            // entry is saved all the same.
             var entries = Enumerable.Range(0, 40).Select(async i =>
             {
                 await Task.Delay(i);
-                return (await handler.ShouldPerformValueSave(1, 2, Quantity(i + 1))).Item1;
+                return (await new Handler(new Database()).ShouldPerformValueSave(1, 2, Quantity(i + 1))).Item1;
             });
             Assert.DoesNotContain(true, await Task.WhenAll(entries));
+
+            // A later entry of the same cell within the window skips the earlier one's save.
+            var handler = new Handler(new Database());
+            var first = handler.ShouldPerformValueSave(1, 2, Quantity(1));
+            await Task.Delay(200);
+            Assert.False((await handler.ShouldPerformValueSave(2, 3, Quantity(1))).Item1);
+            Assert.True((await first).Item1);
         }
 
         [Fact]
