@@ -169,9 +169,9 @@ namespace ViewModels
         }
 
         /// <summary>
-        /// Runs the operation only when isOccuring is false. The finally block always calls
-        /// updateOccuringFunction(false), even on the early return, so a skipped call also clears
-        /// the flag.
+        /// Runs the operation only when isOccuring is false. The finally block calls
+        /// updateOccuringFunction(false) only when this call ran the operation, so a skipped call
+        /// leaves the flag set.
         /// </summary>
         protected virtual void OperationOccuredHandler(bool isOccuring, Action runOccuringOperation, Action<bool> updateOccuringFunction, [CallerMemberName]string caller = "")
         {
@@ -195,7 +195,10 @@ namespace ViewModels
             }
             finally
             {
-                updateOccuringFunction(false);
+                if (!isOccuring)
+                {
+                    updateOccuringFunction(false);
+                }
             }
         }
 
@@ -222,7 +225,10 @@ namespace ViewModels
             }
             finally
             {
-                updateOccuringFunction(false);
+                if (!isOccuring)
+                {
+                    updateOccuringFunction(false);
+                }
             }
         }
 
@@ -335,11 +341,10 @@ namespace ViewModels
         }
 
         /// <summary>
-        /// Unlike the async overloads, this one returns the task without awaiting, so the finally
-        /// block clears the flag and logs completion as soon as the task is started, not when it
-        /// ends.
+        /// Like the other async overloads, this one awaits the task, so the flag is cleared and
+        /// completion is logged when it ends, not as soon as it is started.
         /// </summary>
-        protected virtual Task OperationOccuredHandlerAsync(bool isOccuring, Func<Task> runOccuringOperation, Action<bool> updateOccuringFunction, [CallerMemberName]string caller = "")
+        protected virtual async Task OperationOccuredHandlerAsync(bool isOccuring, Func<Task> runOccuringOperation, Action<bool> updateOccuringFunction, [CallerMemberName]string caller = "")
         {
             if (runOccuringOperation == null || updateOccuringFunction == null)
             {
@@ -351,17 +356,20 @@ namespace ViewModels
                 Logger?.Log("Checking if function can perform...", caller: caller);
                 if (isOccuring)
                 {
-                    return Task.CompletedTask;
+                    return;
                 }
 
                 Logger?.Log("Performing the requested operation...", caller: caller);
                 updateOccuringFunction(true);
-                return OperationOccuredHandlerAsync(runOccuringOperation);
+                await OperationOccuredHandlerAsync(runOccuringOperation);
+                Logger?.Log("Operation has been completed...", caller: caller);
             }
             finally
             {
-                Logger?.Log("Operation has been completed...", caller: caller);
-                updateOccuringFunction(false);
+                if (!isOccuring)
+                {
+                    updateOccuringFunction(false);
+                }
             }
         }
 
@@ -392,7 +400,10 @@ namespace ViewModels
             }
             finally
             {
-                updateOccuringFunction(false);
+                if (!isOccuring)
+                {
+                    updateOccuringFunction(false);
+                }
             }
         }
 
