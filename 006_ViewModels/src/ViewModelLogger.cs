@@ -32,14 +32,15 @@ namespace ViewModels
 
         protected virtual void LogOperation(string message, [CallerMemberName] string caller = "")
         {
-            // Frames the message between banner lines naming the calling member; the built text
-            // stays inside this method.
+            // Frames the message between banner lines naming the calling member and writes the
+            // built text to the console.
             var builder = new StringBuilder();
             builder.AppendLine("\n####################");
             builder.AppendLine("####  Data requested from: " + caller);
             builder.AppendLine("####################\n");
             builder.AppendLine(message);
             builder.AppendLine("\n####################\n");
+            Console.Write(builder.ToString());
         }
 
         public virtual void Log(string message, [CallerMemberName] string caller = "")
