@@ -41,6 +41,8 @@ namespace Forms.Views
             // A disabled cell shows a plain label with the short date, or the localized "not set"
             // text when the value is null, instead of the picker.
             DatePicker.IsEnabled = vm.IsEnabled;
+            RemoveView(LabelItem);
+            RemoveView(DatePicker);
 
             if (vm.IsEnabled == false)
             {

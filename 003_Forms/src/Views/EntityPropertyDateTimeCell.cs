@@ -40,6 +40,8 @@ namespace Forms.Views
             base.OnBindingContextChanged();
             var vm = BindingContext as EntityDateTimeCellViewModel;
             if (vm == null) return;
+            RemoveView(LabelItem);
+            RemoveView(DateTimePicker);
 
             // Read-only cells show the value through a converter that handles an empty date-time,
             // rather than a disabled picker.

@@ -44,6 +44,8 @@ namespace Forms.Views
 			{
 				return;
 			}
+			this.RemoveView(this.LabelItem);
+			this.RemoveView(this.EditorItem);
 
 			// Disabled fields show the value as a read-only label, and enabled ones show the
 			// editor.

@@ -101,6 +101,9 @@ namespace Pelravel.CustomForms.Cells
       if (viewModel == null)
         return;
       
+      RemoveView(this.CellGrid);
+      RemoveView(this.LabelItem);
+
       if (viewModel.IsEnabled)
       {
         AddChild(this.CellGrid);
