@@ -9,7 +9,7 @@ namespace Pelravel.CustomForms
         public static DateTime RoundUpToInterval(this DateTime dt, TimeSpan d)
         {
             return new DateTime(
-                dt.Ticks + (d.Ticks - (dt.Ticks % d.Ticks)),
+                dt.Ticks + ((d.Ticks - (dt.Ticks % d.Ticks)) % d.Ticks),
                 dt.Kind
             );
         }
