@@ -93,6 +93,8 @@ namespace Pelravel.CustomForms.Droid.Dialogs
             if (MinutePickerInterval > 1)
             {
                 MinutePickerIntervalIsUsed = TimePickerHelper.SetMinutePickerInterval(TimePicker, MinutePickerInterval);
+                if (MinutePickerIntervalIsUsed)
+                    TimePicker.SetMinute(_minute / MinutePickerInterval);
             }
 
             return _layout;
