@@ -49,6 +49,8 @@ namespace Pelravel.CustomForms.Droid.Dialogs
             {
                 // The hour wheel holds whole hours and the minute wheel holds step indexes, so
                 // with a step of 15 an hour value of 2 and minute index 3 give 2h45m.
+                if (_hourPicker == null || _minutePicker == null)
+                    return _timeSpan;
                 return TimeSpan.FromHours(_hourPicker.Value).Add(TimeSpan.FromMinutes(_minutePicker.Value * _minuteInterval));
             }
             set
@@ -146,7 +148,7 @@ namespace Pelravel.CustomForms.Droid.Dialogs
             // down, so 50 minutes with a step of 15 gives index 3, shown as 45.
             _minutePicker.Value = _timeSpan.Minutes / MinuteInterval;
             _minutePicker.SetOnValueChangedListener(this);
-            _minutePicker.WrapSelectorWheel = _timeSpan.Minutes == _minutePicker.MaxValue ? true : false;
+            _minutePicker.WrapSelectorWheel = _minutePicker.Value == _minutePicker.MaxValue ? true : false;
 
             var minuteLabel = new TextView(Activity)
             {
@@ -227,13 +229,13 @@ namespace Pelravel.CustomForms.Droid.Dialogs
             {
                 // The wrapping selector wheel is hidden when the received hour is 0 so it's not possible to display 
                 // a value of 23hours and 59minutes
-                _minutePicker.WrapSelectorWheel = _hourPicker.Value != _minHour || (oldVal == _maxMinute - 1 && newVal == _maxMinute);
+                _minutePicker.WrapSelectorWheel = _hourPicker.Value != _minHour || (oldVal == _minutePicker.MaxValue - 1 && newVal == _minutePicker.MaxValue);
 
                 // Manually updating position of hour picker in order to have the correct repartition instead of having an automatic 
                 // reset of minutes picker to its minimum value as soon as it reaches its max value.
-                if (oldVal == _minMinute && newVal == _maxMinute && _hourPicker.Value != _minHour)
+                if (oldVal == _minMinute && newVal == _minutePicker.MaxValue && _hourPicker.Value != _minHour)
                     _hourPicker.Value -= 1;
-                else if (newVal == _minMinute && oldVal == _maxMinute)
+                else if (newVal == _minMinute && oldVal == _minutePicker.MaxValue)
                 {
                     _hourPicker.Value += 1;
                     _minutePicker.WrapSelectorWheel = true;
