@@ -82,10 +82,12 @@ namespace Pelravel.CustomForms.Droid.Fragments
 
         public override void Dismiss()
         {
+            var hasDialog = Dialog != null;
             base.Dismiss();
-            // A direct Dismiss call does not go through OnDismiss here, so the service is told
-            // explicitly.
-            CallOnDismissForDialogService();
+            // A direct Dismiss call without a dialog does not go through OnDismiss here, so the
+            // service is told explicitly.
+            if (!hasDialog)
+                CallOnDismissForDialogService();
         }
 
         private void CallOnDismissForDialogService(bool isCancel = false)
