@@ -7,6 +7,7 @@ namespace Android.OS
     {
         Lollipop = 21,
         M = 23,
+        N = 24,
         O = 26,
         Q = 29,
     }

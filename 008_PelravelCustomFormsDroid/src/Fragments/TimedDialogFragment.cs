@@ -116,9 +116,9 @@ namespace Pelravel.CustomForms.Droid.Fragments
             double max = _progressBar.Max;
             var multiplier = totalMilliseconds / 1000.0; ;
 
-            // On API 23 (M) the plain Progress setter is used; every other version uses the
+            // Below API 24 (N) the plain Progress setter is used; API 24 and later use the
             // animated SetProgress overload.
-            Action<int> updateProgressAction = (Build.VERSION.SdkInt == BuildVersionCodes.M) ?
+            Action<int> updateProgressAction = (Build.VERSION.SdkInt < BuildVersionCodes.N) ?
                 (Action<int>)((pc) => { _progressBar.Progress = (pc); }) :
                (pc) => { _progressBar.SetProgress(pc, true); };
 
