@@ -72,6 +72,15 @@ namespace ServicePro.Tests.CustomForms
         }
 
         [Fact]
+        public void MaxAndMinTakeADecimalCommaInACommaCulture()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+
+            Assert.Equal("1,5", Type(NumberField(null, 100, null, true), "1", ",5"));
+            Assert.Equal("5,5", Type(NumberField(null, null, 5, true), "5", ",5"));
+        }
+
+        [Fact]
         public void LowercaseCasingLowersTypedAndSetTextAndReplacesTheUppercaseFilter()
         {
             var renderer = new PelravelEntryRenderer(new Android.App.Activity());

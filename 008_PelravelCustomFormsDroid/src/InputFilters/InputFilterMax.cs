@@ -62,7 +62,7 @@ namespace Pelravel.CustomForms.Droid.InputFilters
                     spellOpMerged = !_allowNegativeNumbers && _max < 0 ? 0.ToString() : _max.ToString();
                 }
                 //try to parse to see if we can parse to double
-                double val = Double.ParseDouble(spellOpMerged);
+                double val = Double.ParseDouble(spellOpMerged.Replace(_decimalSeperator, "."));
                 // If we didnt get an exception and the value is within range we have valid data.
                 if ((val <= _max && _allowNegativeNumbers) || (val <= _max && val >= 0 && !_allowNegativeNumbers))
                 {
