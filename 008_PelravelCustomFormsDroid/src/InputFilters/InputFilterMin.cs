@@ -58,7 +58,7 @@ namespace Pelravel.CustomForms.Droid.InputFilters
                     spellOpMerged = _allowNegativeNumbers ? (_min - 1).ToString() : 0.ToString();
                 }
                 //try to parse to see if we can parse to double
-                double val = Double.ParseDouble(spellOpMerged);
+                double val = Double.ParseDouble(spellOpMerged.Replace(_decimalSeperator, "."));
                 // If we didnt get an exception and the value is within range we have valid data.
                 if ((val >= _min && _allowNegativeNumbers) || (val >= 0 && !_allowNegativeNumbers))
                 {
