@@ -125,6 +125,7 @@ namespace Pelravel.CustomForms.Droid
             }
             else if (Element.PickerMode == DateTimePickerMode.Time)
             {
+                _newDate = date;
                 ShowTimePicker(date.Hour, date.Minute);
             }
         }
@@ -238,8 +239,8 @@ namespace Pelravel.CustomForms.Droid
                 minutes = minutes * timeDialog.MinutePickerInterval;
             }
 
-            // The date comes from _newDate, which is only set by the date step, so in Time mode it
-            // is the date when the renderer was created.
+            // The date comes from _newDate, which is set by the date step, or in Time mode by the
+            // tap to the existing date or the current date.
             Element.DateTime = new DateTime(_newDate.Year,
                 _newDate.Month,
                 _newDate.Day,
