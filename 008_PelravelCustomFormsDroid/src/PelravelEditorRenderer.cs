@@ -95,7 +95,7 @@ namespace Pelravel.CustomForms.Droid
                     // Suggestions are turned off for any non-default case mode, so the keyboard
                     // cannot insert text the case filter would then alter.
                     if (Element.CaseSensitivity != CaseSensitivity.Normal)
-                        Control.InputType = Android.Text.InputTypes.TextFlagNoSuggestions;
+                        Control.InputType |= Android.Text.InputTypes.TextFlagNoSuggestions;
 
                     Control.SetInputFilters(Element.CaseSensitivity, Element.ShouldMonitorCaseSensitivity);
                 }

@@ -62,7 +62,7 @@ namespace Pelravel.CustomForms.Droid
                 // Suggestions are disabled for non-default case modes so predictive text cannot
                 // bypass the case filter.
                 if (Element.CaseSensitivity != CaseSensitivity.Normal)
-                    Control.InputType = Android.Text.InputTypes.TextFlagNoSuggestions;
+                    Control.InputType |= Android.Text.InputTypes.TextFlagNoSuggestions;
 
                 Control.SetTextColor(Element.TextColor.ToAndroid());
                 Control.SetInputFilters(Element.CaseSensitivity, Element.ShouldMonitorCaseSensitivity);
