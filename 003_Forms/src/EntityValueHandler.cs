@@ -56,7 +56,7 @@ namespace Forms
                 var valueIdString = valueAppointment.Id.ToString();
                 var valueNumberString = valueAppointment.CodeNumber;
 
-                if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (statusIdString.Contains(valueIdString) || statusIdString.Contains(valueNumberString)))
+                if (valueAppointment.WorkCompleted == true || !string.IsNullOrEmpty(statusIdString) && (statusIdString.Split('|', ';', ',').Contains(valueIdString) || statusIdString.Split('|', ';', ',').Contains(valueNumberString)))
                 {
                     flag = true;
                     change.IsReadyToSend = false;
@@ -93,7 +93,7 @@ namespace Forms
 
         public async override Task HandleChange<TInfo>(TInfo propertyInfo, T oldValue, T newValue, bool IsRequired)
         {
-            base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
+            await base.HandleChange(propertyInfo, oldValue, newValue, IsRequired);
         }
     }
 }

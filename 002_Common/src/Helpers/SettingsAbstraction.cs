@@ -468,7 +468,12 @@ namespace Common.Helpers
 
         public List<string> StopPunchClockStatuses => GetDelimitedListFromString(ref _stopPunchClockStatuses, nameof(StopPunchClockStatuses), "");
 
-        public string HoldPunchClockStatus => String("HoldPunchClockStatus", string.Empty);
+        string _holdPunchClockStatus;
+        public string HoldPunchClockStatus
+        {
+            get => _holdPunchClockStatus ?? String("HoldPunchClockStatus", string.Empty);
+            set => _holdPunchClockStatus = value;
+        }
 
         public List<string> MobileStatusesHiddenFromSelection => GetDelimitedListFromString(ref _mobileStatusesHiddenFromSelection, nameof(MobileStatusesHiddenFromSelection), "");
         public double MobileSyncDayOffset => Double(nameof(MobileSyncDayOffset), 2, Obsoleted);
@@ -642,13 +647,17 @@ namespace Common.Helpers
         }
 
         /// <summary>
-        /// Throws when there is no Settings row, because settings is dereferenced without a check.
+        /// Returns an empty list when there is no Settings row.
         /// The order of entries here is the order shown on the settings screen.
         /// </summary>
         public static async Task<List<SettingOptionDefinition>> GetSettingDefinitions()
         {
             var settings = await DM.CDB.Table<Models.Generated.Settings>().FirstOrDefaultAsync();
             var settingOptionDefinitions = new List<SettingOptionDefinition>();
+            if (settings is null)
+            {
+                return settingOptionDefinitions;
+            }
             var settingId = settings.Id;
 
             settingOptionDefinitions.Add(GetSettingDefinition(settingId, nameof(settings.MobileCreateNewWorkOrder), settings.MobileCreateNewWorkOrder));

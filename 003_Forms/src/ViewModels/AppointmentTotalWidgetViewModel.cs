@@ -59,6 +59,8 @@ namespace Forms.ViewModels
                 OnPropertyChanged(nameof(RemainingAppointmentCount));
                 OnPropertyChanged(nameof(CompletedAppointmentCount));
                 OnPropertyChanged(nameof(TotalAppointmentCount));
+                OnPropertyChanged(nameof(RemainingAppointmentCountString));
+                OnPropertyChanged(nameof(CompletedAppointmentCountString));
                 OnPropertyChanged(nameof(AppointmentGaugeRanges));
             }
         }
@@ -103,10 +105,11 @@ namespace Forms.ViewModels
 
         protected override async Task LoadDataAction()
         {
-            // The bounds cover the current UTC calendar day. todayEnd is one tick before the next
-            // UTC midnight, and the query compares with "<", so the final tick is excluded.
-            var todayStart = DateTime.UtcNow.Date;
-            var todayEnd = DateTime.UtcNow.AddDays(1).Date.AddTicks(-1);
+            // The bounds cover the current local calendar day, expressed in UTC. todayEnd is one
+            // tick before the next local midnight, and the query compares with "<", so the final
+            // tick is excluded.
+            var todayStart = DateTime.Now.Date.ToUniversalTime();
+            var todayEnd = DateTime.Now.AddDays(1).Date.AddTicks(-1).ToUniversalTime();
 
             var apptStats = new List<AppointmentStatus>();
             var AppStatColums = new List<string>()
@@ -116,17 +119,18 @@ namespace Forms.ViewModels
 
             // The two bound values fill the two "?" placeholders in CreateWhereSection, in this
             // order.
-            Appointments = await DM.CDB.QueryAsync<Appointment>(CreateQuery(), todayStart, todayEnd);
+            var appointments = await DM.CDB.QueryAsync<Appointment>(CreateQuery(), todayStart, todayEnd);
 
             // The status IDs are joined straight into the SQL text. They are integers taken from
             // the rows just loaded. With no appointments the list becomes "IN ()".
-            apptStats = await DM.CDB.QueryAsync<AppointmentStatus>($@"SELECT {string.Join(",", AppStatColums)} FROM AppointmentStatus WHERE Id IN ({string.Join(",", Appointments.Select(a => a.AppointmentStatusId))})");
-            foreach (var appt in Appointments)
+            apptStats = await DM.CDB.QueryAsync<AppointmentStatus>($@"SELECT {string.Join(",", AppStatColums)} FROM AppointmentStatus WHERE Id IN ({string.Join(",", appointments.Select(a => a.AppointmentStatusId))})");
+            foreach (var appt in appointments)
             {
                 // SingleOrDefault leaves the status null when no match is found, and it throws if
                 // two loaded statuses share an Id.
                 appt.AppointmentStatus = apptStats.SingleOrDefault(stat => stat.Id == appt.AppointmentStatusId);
             }
+            Appointments = appointments;
 
             await Task.Delay(1500).ContinueWith(t => ExecuteChangeView());
         }

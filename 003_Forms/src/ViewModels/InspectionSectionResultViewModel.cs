@@ -162,12 +162,12 @@ namespace Forms.ViewModels
         #region Inspection Result View Model Methods
 
         /// <summary>
-        /// The new state is pushed to every question currently in Source.
+        /// The new state is pushed to every question in Source and to those saved at collapse.
         /// </summary>
         protected override void OnIsEnabledChanged(bool newValue)
         {
             base.OnIsEnabledChanged(newValue);
-            foreach (var item in Source)
+            foreach (var item in Source.Concat(_visibleQuestions ?? Enumerable.Empty<InspectionQuestionResultViewModel>()))
             {
                 item.IsEnabled = newValue;
             }
@@ -419,7 +419,7 @@ namespace Forms.ViewModels
             return Info;
         }
 
-        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
+        public TResultInfo GetPageInfo<TResultInfo>() where TResultInfo : IPageInfo => GetPageInfo() is TResultInfo ? (TResultInfo)GetPageInfo() : (TResultInfo)Convert.ChangeType(GetPageInfo(), typeof(TResultInfo));
 
         #endregion
     }
