@@ -87,13 +87,7 @@ namespace ServicePro.Tests.Start
         {
             var phone = OpenAppointment();
             await DM.CDB.ExecuteAsync("UPDATE OrderLine SET ServiceTechId = 100 WHERE ServiceTechId = 5");
-            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
-            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
-            DoAndWaitFor(phone, "tap Begin", "Filter condition");
-            DoAndWaitFor(phone, "tap " + Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value, "FAIL");
-            DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
-            DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
-            DoAndWaitFor(phone, "tap Yes", "View");
+            CompleteTheInspection(phone);
             DoAndWaitFor(phone, "back", "Rooftop unit check Segment: 1");
             DoAndWaitFor(phone, "tap Order Info", "Diagnose and repair");
             DoAndWaitFor(phone, "tap Diagnose and repair", "by Tech One");

@@ -104,5 +104,17 @@ namespace ServicePro.Tests.Start
             phone.Do(command);
             Assert.True(phone.WaitFor(text, TimeSpan.FromSeconds(30)), phone.Render());
         }
+
+        /// <summary>From an open appointment, begins its Rooftop unit check, answers PASS and completes it.</summary>
+        protected static void CompleteTheInspection(Phone phone)
+        {
+            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
+            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
+            DoAndWaitFor(phone, "tap Begin", "Filter condition");
+            DoAndWaitFor(phone, "tap " + System.Text.RegularExpressions.Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value, "FAIL");
+            DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
+            DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
+            DoAndWaitFor(phone, "tap Yes", "View");
+        }
     }
 }

@@ -112,15 +112,7 @@ namespace ServicePro.Tests.Start
                 AppointmentNumber = "A-7", OrderId = 3, AssignedTechId = 5, AppointmentStatusId = 1, Description = "Boiler leaking", Dispatched = true
             }));
             Assert.True(added.Data.Results > 0);
-            // The app starts again in a new process, with a new web service.
-            typeof(RENTADEXService).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            var phone = new Phone();
-            phone.Start();
-            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
-            // The page listens to the network once it has shown (it waits half a second for its web view).
-            Assert.True(SpinWait.SpinUntil(() => MainThreadLoop.Main.Invoke(SignInPageListensToTheNetwork), TimeSpan.FromSeconds(30)), phone.Render());
-            DoAndWaitFor(phone, "network off", "(Go Online)");
-            DoAndWaitFor(phone, "back", "toolbar: Go Online");
+            var phone = StartAgainOffline();
             Assert.True(MobileApp.CurrentApp.LoggedInOffline);
 
             DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Work started");
@@ -146,13 +138,7 @@ namespace ServicePro.Tests.Start
         public async Task TapToSyncAfterAnOfflineStartSyncsAgainOnTheNextTap()
         {
             SignIn();
-            typeof(RENTADEXService).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            var phone = new Phone();
-            phone.Start();
-            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
-            Assert.True(SpinWait.SpinUntil(() => MainThreadLoop.Main.Invoke(SignInPageListensToTheNetwork), TimeSpan.FromSeconds(30)), phone.Render());
-            DoAndWaitFor(phone, "network off", "(Go Online)");
-            DoAndWaitFor(phone, "back", "toolbar: Go Online");
+            var phone = StartAgainOffline();
             phone.Do("network on");
             DoAndWaitFor(phone, "tap menu", "Tap To Sync");
             DoAndWaitFor(phone, "tap Tap To Sync", "Last Sync");
@@ -162,6 +148,23 @@ namespace ServicePro.Tests.Start
             }))).Data.Results > 0);
             phone.Do("tap Last Sync");
             Assert.True(SpinWait.SpinUntil(() => DM.CDB.Table<Models.Appointment>().CountAsync(a => a.AppointmentNumber == "A-7").Result == 1, TimeSpan.FromSeconds(30)), phone.Render());
+        }
+
+        /// <summary>
+        /// Starts the app again as a new process does, with a new web service, and goes back from the sign-in page
+        /// offline.
+        /// </summary>
+        static Phone StartAgainOffline()
+        {
+            typeof(RENTADEXService).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            var phone = new Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("(Sign in)", TimeSpan.FromSeconds(30)), phone.Render());
+            // The page listens to the network once it has shown (it waits half a second for its web view).
+            Assert.True(SpinWait.SpinUntil(() => MainThreadLoop.Main.Invoke(SignInPageListensToTheNetwork), TimeSpan.FromSeconds(30)), phone.Render());
+            DoAndWaitFor(phone, "network off", "(Go Online)");
+            DoAndWaitFor(phone, "back", "toolbar: Go Online");
+            return phone;
         }
 
         /// <summary>Whether the sign-in page in front handles the device's network changes.</summary>

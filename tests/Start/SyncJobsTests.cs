@@ -66,13 +66,7 @@ namespace ServicePro.Tests.Start
         public async Task ACompletedInspectionsResultReachesTheServer()
         {
             var phone = OpenAppointment();
-            DoAndWaitFor(phone, "tap Inspections", "Rooftop unit check Segment: 1");
-            DoAndWaitFor(phone, "tap Rooftop unit check", "Begin");
-            DoAndWaitFor(phone, "tap Begin", "Filter condition");
-            DoAndWaitFor(phone, "tap " + Regex.Match(phone.Render(), @"\[(\d+)\] Filter condition: <").Groups[1].Value, "FAIL");
-            DoAndWaitFor(phone, "tap PASS", "Filter condition: <PASS>");
-            DoAndWaitFor(phone, "tap Complete", "complete this Inspection?");
-            DoAndWaitFor(phone, "tap Yes", "View");
+            CompleteTheInspection(phone);
 
             TapToSync(phone);
             await Until(phone, async () => (await RENTADEXService.Instance.GetAllFromServer<Models.OrderLine>()).Single(x => x.Id == 3).InspectionResultId is int resultId
