@@ -101,16 +101,20 @@ namespace Pelravel.CustomForms.Droid
         }
 
         /// <summary>
-        /// Tints through a wrapped copy of the drawable using the thumb colour list; the wrapped
-        /// drawable is not assigned back to the control here.
+        /// Tints through a wrapped copy of the drawable using the track or thumb colour list; the wrapped
+        /// drawable is assigned back to the control here.
         /// </summary>
         private void UpdateDrawable(Drawable drawable, PorterDuff.Mode mode = null)
         {
-            using (var stateList = new ColorStateList(GetStateList(), GetThumbColorList()))
+            var isTrack = drawable.Equals(Control.TrackDrawable);
+            using (var stateList = new ColorStateList(GetStateList(), isTrack ? GetTrackColorList() : GetThumbColorList()))
             {
                 using(var newDrawable = GetColorerableDrawable(drawable, stateList, mode ?? PorterDuff.Mode.SrcIn))
                 {
-                    drawable = newDrawable;
+                    if (isTrack)
+                        Control.TrackDrawable = newDrawable;
+                    else
+                        Control.ThumbDrawable = newDrawable;
                 }
             }
         }
@@ -184,7 +188,7 @@ namespace Pelravel.CustomForms.Droid
 
             return new int[]
             {
-                onDisabledColor,
+                onEnabledColor,
                 offEnabledColor,
                 onDisabledColor,
                 offDisabledColor,
