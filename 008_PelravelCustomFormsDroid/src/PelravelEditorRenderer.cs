@@ -29,8 +29,11 @@ namespace Pelravel.CustomForms.Droid
         {
             if (disposing)
             {
-                Element.Focused -= OnElementFocusChanged;
-                Element.Unfocused -= OnElementFocusChanged;
+                if (Element != null)
+                {
+                    Element.Focused -= OnElementFocusChanged;
+                    Element.Unfocused -= OnElementFocusChanged;
+                }
 
                 if (Control != null)
                     Control.ClearInputFilters();

@@ -25,7 +25,7 @@ namespace Pelravel.CustomForms.Droid
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && Element != null)
             {
                 Element.TextChanged -= OnElementTextChanged;
             }

@@ -74,9 +74,12 @@ namespace Pelravel.CustomForms.Droid
 
         protected override void Dispose(bool disposing)
         {
-            // Element is used without a null check, so disposing after detach throws here.
-            Element.DeleteAllCookiesEvent -= OnDeleteAllCookies;
-            Element.RefreshEvent          -= OnRefreshWebView;
+            // Handlers are removed only while an element is still attached.
+            if (Element != null)
+            {
+                Element.DeleteAllCookiesEvent -= OnDeleteAllCookies;
+                Element.RefreshEvent          -= OnRefreshWebView;
+            }
             base.Dispose(disposing);
         }
 
@@ -97,12 +100,13 @@ namespace Pelravel.CustomForms.Droid
                     // before scrollHeight is read.
                     await Task.Delay(100);
 
-                    string result = await _renderer.Element.EvaluateJavaScriptAsync(
+                    var element = _renderer.Element;
+                    string result = element == null ? null : await element.EvaluateJavaScriptAsync(
                         "(function(){return document.body.scrollHeight;})()");
 
-                    if (result.Length > 0)
+                    if (element != null && double.TryParse(result, out double height))
                     {
-                        _renderer.Element.HeightRequest = Convert.ToDouble(result);
+                        element.HeightRequest = height;
                     }
                 }
 
