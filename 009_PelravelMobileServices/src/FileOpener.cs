@@ -24,7 +24,7 @@ namespace Pelravel.MobileServices
             intent.SetAction(Intent.ActionView);
             intent.SetDataAndType(uri, mimeType);
 
-            if (isInternal) intent.SetFlags(ActivityFlags.GrantReadUriPermission);
+            if (uri.Scheme == ContentResolver.SchemeContent) intent.SetFlags(ActivityFlags.GrantReadUriPermission);
 
             CrossCurrentActivity.Current.Activity.StartActivity(intent);
             return Task.CompletedTask;
@@ -35,7 +35,7 @@ namespace Pelravel.MobileServices
             var currentActivity = CrossCurrentActivity.Current.Activity;
             using (var file = new File(filepath))
             {
-                if (!isInternal)
+                if (!isInternal && Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.N)
                 {
                     return Uri.FromFile(file);
                 }

@@ -272,5 +272,6 @@ namespace Android.Content
 
     public abstract class ContentResolver : Java.Lang.Object
     {
+        public const string SchemeContent = "content";
     }
 }

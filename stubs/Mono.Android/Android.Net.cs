@@ -18,6 +18,9 @@ namespace Android.Net
         public static Uri WithAppendedPath(Uri baseUri, string pathSegment)
             => new Uri(baseUri.text.TrimEnd('/') + "/" + pathSegment.TrimStart('/'));
 
+        /// <summary>The part before the first ':', null when there is none.</summary>
+        public string Scheme => text.IndexOf(':') > 0 ? text.Substring(0, text.IndexOf(':')) : null;
+
         public override string ToString() => text;
     }
 }
