@@ -70,9 +70,8 @@ namespace Pelravel.MobileServices
                     var largeIconResourceId = GetResourceId(notification.Android_LargeIcon);
                     if (largeIconResourceId > 0)
                     {
-                        // The bitmap is decoded from the current activity's resources, so this
-                        // needs a live activity.
-                        builder.SetLargeIcon(BitmapFactory.DecodeResource(CrossCurrentActivity.Current.Activity.Resources, largeIconResourceId));
+                        // The bitmap is decoded from the given context's resources.
+                        builder.SetLargeIcon(BitmapFactory.DecodeResource(context.Resources, largeIconResourceId));
                     }
                 }
 
@@ -147,7 +146,7 @@ namespace Pelravel.MobileServices
             var protocol = url.Split(new[] { "://" }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
             Intent resultIntent = null;
 
-            switch (protocol)
+            switch (protocol?.ToLowerInvariant())
             {
                 case "http":
                 case "https":
@@ -169,6 +168,9 @@ namespace Pelravel.MobileServices
                     }
             }
 
+            if (resultIntent == null)
+                return GenerateLaunchingPendingIntent(context);
+
             var stackBuilder = Android.App.TaskStackBuilder.Create(context);
             stackBuilder.AddNextIntent(resultIntent);
 
@@ -181,9 +183,9 @@ namespace Pelravel.MobileServices
 
             try
             {
-                // The name is looked up as a drawable in the current activity's package. Any
+                // The name is looked up as a drawable in the application's package. Any
                 // exception leaves the result at -1.
-                resId = CrossCurrentActivity.Current.Activity.Resources.GetIdentifier(resName, "drawable", CrossCurrentActivity.Current.Activity.PackageName);
+                resId = Application.Context.Resources.GetIdentifier(resName, "drawable", Application.Context.PackageName);
             }
             catch (Exception)
             {
