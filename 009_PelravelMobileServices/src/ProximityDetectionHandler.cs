@@ -24,8 +24,8 @@ namespace Pelravel.MobileServices
             var entering = intent.GetBooleanExtra("entering", false);
             var notification = DeserializeNotification(notificationString);
 
-            // When entering but enter detection is off, control falls through to the exit branch,
-            // and an exit notification shows if exit detection is on.
+            // When entering but enter detection is off, no notification is shown;
+            // the exit branch handles only exit events.
             if (entering && notification.ShouldDetectEnter)
             {
                 // Enter-specific text overrides the default title and body only when it is
@@ -42,7 +42,7 @@ namespace Pelravel.MobileServices
 
                 LocalNotifier.ShowNativeNotification(context, notification);
             }
-            else if (notification.ShouldDetectExit)
+            else if (!entering && notification.ShouldDetectExit)
             {
 
                 if (!string.IsNullOrEmpty(notification.ExitTitle))

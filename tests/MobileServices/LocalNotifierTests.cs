@@ -78,5 +78,18 @@ namespace ServicePro.Tests.MobileServices
             Assert.Equal(title, shown.Extras.GetString(Notification.ExtraTitle));
             Assert.Equal(body, shown.Extras.GetString(Notification.ExtraText));
         }
+
+        [Fact]
+        public void EnteringShowsNothingWhenOnlyTheExitIsWatched()
+        {
+            _notifier.AddProximityNotification(new ProximityNotification { Id = 107, Title = "Site", Body = "Nearby", ProximityRadius = 200, ShouldDetectEnter = false, ExitTitle = "Left", ExitBody = "Site left" });
+
+            var locations = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
+            var alert = locations.ProximityAlerts.Single(a => a.Intent.Intent.Action == "LocalProximityIntent107");
+            alert.Intent.Intent.PutExtra("entering", true);
+            alert.Intent.Send();
+
+            Assert.False(Shade.Shown.ContainsKey(107));
+        }
     }
 }
