@@ -60,6 +60,7 @@ namespace SignaturePad.Forms
 
         // Ensure Events / Pointers Removed
         ~CanvasEditPage() {
+            Device.BeginInvokeOnMainThread(() => {
             if (CurrentColorView != null)
             {
                 CurrentColorView.SelectedColorChanged -= ColorView_OnSelectedColorChanged;
@@ -87,6 +88,7 @@ namespace SignaturePad.Forms
             // The canvas strokes are cleared but the view itself is kept, since shouldDispose
             // defaults to false.
             ClearCanvas();
+            });
         }
 
         private void SetColorView()
@@ -282,12 +284,13 @@ namespace SignaturePad.Forms
 
         public void ConfigurePage(bool shouldAllowColorSelection, bool shouldAllowStrokeWidthChange, string backgroundColorHex)
         {
-            ConfigurePage(shouldAllowColorSelection, shouldAllowStrokeWidthChange, backgroundColorHex, true, null, SignatureImageFormat.Jpeg);
+            ConfigurePage(shouldAllowColorSelection, shouldAllowStrokeWidthChange, backgroundColorHex, true, null, _imageFormat);
         }
 
         public void ConfigurePage(bool shouldAllowColorSelection, bool shouldAllowStrokeWidthChange, string backgroundColorHex, bool animationEnabled, uint? animationLength, SignatureImageFormat format)
         {
             _animationEnabled = animationEnabled;
+            _imageFormat = format;
             // A null length falls back to the same 350 milliseconds the field starts with.
             _animationLength = animationLength ?? 350;
 
