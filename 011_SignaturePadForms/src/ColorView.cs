@@ -117,7 +117,8 @@ namespace SignaturePad.Forms
                 var taskList = new List<Task> { boxView.ScaleTo(_selectedScale, _animationLength) };
 
                 if (alreadySelectedColorView != null)                
-                    taskList.Add(alreadySelectedColorView?.ScaleTo(1, _animationLength));
+                    if (alreadySelectedColorView != boxView)
+                        taskList.Add(alreadySelectedColorView?.ScaleTo(1, _animationLength));
 
                 await Task.WhenAll(taskList);
             }
