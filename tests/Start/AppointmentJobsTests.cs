@@ -116,10 +116,12 @@ namespace ServicePro.Tests.Start
 
         /// <summary>
         /// A photo note takes the camera's picture, stores it as an attachment of the note and lists
-        /// the note.
+        /// the note; a line drawn over the photo (annotate) stays in the stored picture.
         /// </summary>
-        [Fact]
-        public async Task APhotoIsTakenAndListed()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task APhotoIsTakenAndListed(bool annotated)
         {
             var camera = PictureFileMedia.PictureFile;
             try
@@ -133,6 +135,12 @@ namespace ServicePro.Tests.Start
                 // The page shows the photo unless its upload, which starts as the page loads, swaps the
                 // attachment's id between the page's two reads (the local server answers at once).
                 DoAndWaitFor(phone, "tap Camera", "Contents: [");
+                if (annotated)
+                {
+                    DoAndWaitFor(phone, "tap Pencil icon", "signature canvas");
+                    phone.Do("draw 0,2 3,2");
+                    DoAndWaitFor(phone, "tap Save", "Undo icon");
+                }
                 phone.Do("type Contents Burnt capacitor");
                 Assert.True(await NoteSaved("Burnt capacitor"), phone.Render());
                 DoAndWaitFor(phone, "back", "Burnt capacitor");
@@ -140,6 +148,8 @@ namespace ServicePro.Tests.Start
                 var note = await DM.CDB.Table<Models.OrderNote>().Where(n => n.Contents == "Burnt capacitor").FirstAsync();
                 var attachment = await DM.CDB.GetByIdAsync<Models.Attachment>(note.AttachmentId);
                 Assert.True(CrossFileStorage.Current.AttachmentExists(attachment.FileName), attachment.FileName);
+                using (var picture = SkiaSharp.SKBitmap.Decode(CrossFileStorage.Current.GetAttachmentFilePath(attachment.FileName)))
+                    Assert.Equal(annotated, picture.GetPixel(1, 2).Red < 128);
             }
             finally
             {
