@@ -438,7 +438,7 @@ namespace Launcher
                         Numbered($"{lastLabel}: <{datePicker.Date.ToString(datePicker.Format)}>", lastLabel, null, value => datePicker.Date = DateTime.Parse(value, CultureInfo.CurrentCulture), inactive || !datePicker.IsEnabled);
                         return;
                     case PelravelTimePicker durationPicker:
-                        // As 008's renderer shows it: the duration as "1h 30m", blank with none; typed as shown or as h:mm.
+                        // As Pelravel.CustomForms.Droid's renderer shows it: the duration as "1h 30m", blank with none; typed as shown or as h:mm.
                         Numbered($"{lastLabel}: <{(durationPicker.TimeSpan.HasValue ? durationPicker.TimeSpan.GetFormat() : "")}>", lastLabel, null, value => durationPicker.TimeSpan = ParseDuration(value), inactive || !durationPicker.IsEnabled);
                         return;
                     case TimePicker timePicker:

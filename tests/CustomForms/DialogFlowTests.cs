@@ -15,7 +15,7 @@ using AlertDialog = Android.App.AlertDialog;
 
 namespace ServicePro.Tests.CustomForms
 {
-    /// <summary>A dialog shown from the shared code goes through DialogHelper to 008's DialogService, which
+    /// <summary>A dialog shown from the shared code goes through DialogHelper to Pelravel.CustomForms.Droid's DialogService, which
     /// shows its fragment over the current activity; what the user does there comes back to the caller.</summary>
     // The phone's device state is shared with the start tests, which run one after another in this collection.
     [Collection(nameof(Common.Helpers.DependencyManager))]

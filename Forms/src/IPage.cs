@@ -5,7 +5,7 @@ namespace Forms
 {
     /// <summary>
     /// The page that the navigator and dialoger act on (PageProxy gives the one in front); not
-    /// 005's IPage, which carries a view model's lifecycle hooks.
+    /// Pelravel.MobileServices.Abstractions' IPage, which carries a view model's lifecycle hooks.
     /// </summary>
     public interface IPage
     {
