@@ -215,11 +215,11 @@ namespace Common.Sync
 
             // Keeps only changes for this component's entity type and drops id-like values that
             // parse as negative.
-            var tmpchanges = changes.Where(x => NoNegativeIds(x) && x.EntityType == _entityType).ToList();
-            foreach (int eid in tmpchanges.SelectDistinct(x => x.EntityId))
+            var entityTypeChanges = changes.Where(x => NoNegativeIds(x) && x.EntityType == _entityType).ToList();
+            foreach (int eid in entityTypeChanges.SelectDistinct(x => x.EntityId))
             {
-                var tmp = tmpchanges.Where(x => x.EntityId == eid);
-                ChangeBundle cb = new ChangeBundle { LocalChanges = tmp, EntityType = _entityType, EntityId = eid, PatchContent = GetContent(tmp, true, true) };
+                var entityChanges = entityTypeChanges.Where(x => x.EntityId == eid);
+                ChangeBundle cb = new ChangeBundle { LocalChanges = entityChanges, EntityType = _entityType, EntityId = eid, PatchContent = GetContent(entityChanges, true, true) };
                 retval.Add(cb);
             }
 
@@ -266,11 +266,11 @@ namespace Common.Sync
             double totalOperations = Math.Ceiling((double)objs.Count() / (double)batchSize);
             for (int i = 0; i < totalOperations; i++)
             {
-                IEnumerable<T> tmp = objs.Skip(batchSize * i).Take(batchSize);
-                if (tmp.Count() > 0)
+                IEnumerable<T> batch = objs.Skip(batchSize * i).Take(batchSize);
+                if (batch.Count() > 0)
                 {
                     // With p "Id" and values 4 and 9 this builds "(Id eq 4 or Id eq 9)".
-                    Values.Add("(" + string.Join(" or ", tmp.Select(x => p + " eq " + x)) + ")");
+                    Values.Add("(" + string.Join(" or ", batch.Select(x => p + " eq " + x)) + ")");
                 }
             }
 

@@ -22,8 +22,8 @@ namespace Common.Sync
             var getData = new Func<Task<IEnumerable<Equipment>>>(() => GetEquipmentWithUdfs());
             var insert = new Func<IEnumerable<Equipment>, Task>(x => ProcessEquipment(x));
 
-            var c1 = new RetrieveDataComponent<Equipment>(getData, insert);
-            Add(c1);
+            var component = new RetrieveDataComponent<Equipment>(getData, insert);
+            Add(component);
         }
 
         async Task<IEnumerable<Equipment>> GetEquipmentWithUdfs()
@@ -105,10 +105,10 @@ namespace Common.Sync
 
             for (int i = 0; i < modelBatches; i++)
             {
-                var temp = objs.Skip(batchSize * i).Take(batchSize);
+                var batch = objs.Skip(batchSize * i).Take(batchSize);
                 // With no ids there are no batches, so no filter and no request is produced.
-                if (temp.Count() > 0)
-                    models.Add($"({string.Join(" or ", temp.Select(x => $"{p } eq {x}"))})");
+                if (batch.Count() > 0)
+                    models.Add($"({string.Join(" or ", batch.Select(x => $"{p } eq {x}"))})");
             }
 
             return models;

@@ -60,10 +60,10 @@ namespace Common.Sync
                 var filtersForComUserRoles = new List<Filter>();
                 filtersForComUserRoles.Add(new Filter(nameof(Right.CompanyId), "eq", RENTADEXService.Instance.CompanyId.ToString()));
                 filtersForComUserRoles.Add(new Filter(nameof(CompanyUserRole.CompanyUserId), "eq", companyUserId.ToString()));
-                var list1 = await RENTADEXService.Instance.GetAllFromServer<CompanyUserRole>(nameof(CompanyUserRole), filtersForComUserRoles).ConfigureAwait(false);
-                if (list1 != null &&  list1.Any()) //Any empty in case things go wrong once in production. We at least won't crash.
+                var companyUserRoles = await RENTADEXService.Instance.GetAllFromServer<CompanyUserRole>(nameof(CompanyUserRole), filtersForComUserRoles).ConfigureAwait(false);
+                if (companyUserRoles != null &&  companyUserRoles.Any()) //Any empty in case things go wrong once in production. We at least won't crash.
                 {
-                    await CDB.InsertOrReplaceAllAsync(list1).ConfigureAwait(false);
+                    await CDB.InsertOrReplaceAllAsync(companyUserRoles).ConfigureAwait(false);
                 }
 
                 var filters = new List<Filter>()
@@ -77,13 +77,13 @@ namespace Common.Sync
                     filters.Add(new Filter($"{nameof(RoleRight.Right)}/{nameof(Right.Integration)}", "ne", Vista));
                 }
                 var expands = new List<string>() { nameof(RoleRight.Right) };
-                var list2 = await RENTADEXService.Instance.GetAllFromServer<RoleRight>(nameof(RoleRight), filters, expands).ConfigureAwait(false);
+                var roleRights = await RENTADEXService.Instance.GetAllFromServer<RoleRight>(nameof(RoleRight), filters, expands).ConfigureAwait(false);
                 // Rights arrive expanded inside RoleRight, and are stored in their own table after
                 // deduplication.
-                var rights = list2.WhereSelect(x => x.Right != null, x => x.Right).Distinct();
-                if (list2 != null && list2.Any())
+                var rights = roleRights.WhereSelect(x => x.Right != null, x => x.Right).Distinct();
+                if (roleRights != null && roleRights.Any())
                 {
-                    await CDB.InsertOrReplaceAllAsync(list2).ConfigureAwait(false);
+                    await CDB.InsertOrReplaceAllAsync(roleRights).ConfigureAwait(false);
                 }
                 if (rights?.Any() == true)
                 {

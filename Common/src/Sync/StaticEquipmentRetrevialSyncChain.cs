@@ -20,12 +20,12 @@ namespace Common.Sync
         {
             {
                 var _lsdr = new LastSyncDateRepo();
-                var c3 = new RetrieveDataComponent<Equipment>(async () =>
+                var component = new RetrieveDataComponent<Equipment>(async () =>
                 {
                     var lastSyncDate = await _lsdr.GetOrCreateLastSyncDate<Equipment>();
                     return await RENTADEXService.Instance.GetAllEntitiesSerial<Equipment>("Equipment/All", null, lastSyncDate, null, new List<string> { nameof(Equipment.SerialNumber) }, new List<string> { "*" }).ConfigureAwait(false);
                 }, x => ProcessEquipment(x), () => _lsdr.UpdateLastSyncDateAsync<Equipment>());
-                Add(c3);
+                Add(component);
             }
 
         }
