@@ -272,23 +272,23 @@ namespace Common.Database
 		/// There is at most one LocalChange per entity type, field and id. A repeat edit overwrites
 		/// NewValue and keeps the first OldValue. A null change is ignored.
 		/// </summary>
-		public async Task SaveLocalChangeAsync(LocalChange tmp)
+		public async Task SaveLocalChangeAsync(LocalChange localChange)
 		{
-			if (tmp == null)
+			if (localChange == null)
 				return;
 
-			var existing = await DM.CDB.FindAsync<LocalChange>(x => x.EntityType == tmp.EntityType &&
-							  x.EntityField == tmp.EntityField &&
-							  x.EntityId == tmp.EntityId);
+			var existing = await DM.CDB.FindAsync<LocalChange>(x => x.EntityType == localChange.EntityType &&
+							  x.EntityField == localChange.EntityField &&
+							  x.EntityId == localChange.EntityId);
 
 			if (existing != null)
 			{
-				existing.NewValue = tmp.NewValue;
+				existing.NewValue = localChange.NewValue;
 				await DM.CDB.UpdateAsync(existing);
 			}
 			else
 			{
-				await DM.CDB.InsertAsync(tmp);
+				await DM.CDB.InsertAsync(localChange);
 			}
 		}
 
@@ -296,27 +296,27 @@ namespace Common.Database
 		/// This is the synchronous form for use inside a transaction; it matches on the same
 		/// entity, field and id key.
 		/// </summary>
-		public void SaveLocalChange(SQLiteConnection conn, LocalChange tmp)
+		public void SaveLocalChange(SQLiteConnection conn, LocalChange localChange)
 		{
-			if (tmp == null)
+			if (localChange == null)
 				return;
 
-			var existing = conn.Find<LocalChange>(x => x.EntityType == tmp.EntityType &&
-							  x.EntityField == tmp.EntityField &&
-							  x.EntityId == tmp.EntityId);
+			var existing = conn.Find<LocalChange>(x => x.EntityType == localChange.EntityType &&
+							  x.EntityField == localChange.EntityField &&
+							  x.EntityId == localChange.EntityId);
 
 			if (existing != null)
 			{
-				if (existing.OldValue == tmp.NewValue)
+				if (existing.OldValue == localChange.NewValue)
 				{
 					conn.Delete<LocalChange>(existing.Id);
 				}
-				existing.NewValue = tmp.NewValue;
+				existing.NewValue = localChange.NewValue;
 				conn.Update(existing);
 			}
 			else
 			{
-				conn.Insert(tmp);
+				conn.Insert(localChange);
 			}
 		}
 

@@ -392,21 +392,21 @@ namespace Common.Database
             });
         }
 
-        public async Task SaveLocalChange(ILocalChange tmp)
+        public async Task SaveLocalChange(ILocalChange localChange)
         {
             //check if there is a candidate to merge with otherwise save the object
             var merge = await DM.CDB.FindAsync<LocalChange>(
-                x => x.EntityType == tmp.EntityType && x.EntityField == tmp.EntityField && x.EntityId == tmp.EntityId);
+                x => x.EntityType == localChange.EntityType && x.EntityField == localChange.EntityField && x.EntityId == localChange.EntityId);
             // Only one change is kept per entity, field and id; a later edit overwrites NewValue
             // so just the latest value is synced.
             if (merge != null)
             {
-                merge.NewValue = tmp.NewValue;
+                merge.NewValue = localChange.NewValue;
                 await DM.CDB.UpdateAsync(merge);
             }
             else
             {
-                await DM.CDB.InsertAsync(tmp);
+                await DM.CDB.InsertAsync(localChange);
             }
         }
 

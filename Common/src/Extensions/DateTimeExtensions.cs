@@ -11,62 +11,62 @@ namespace Common.Extensions
 		/// </summary>
 		public static TimeSpan FromSecondWithDefault(this int seconds) => seconds > 0 ? TimeSpan.FromSeconds(seconds) : TimeSpan.Zero;
 
-		public static string ToShortDateString(this DateTime tmp)
+		public static string ToShortDateString(this DateTime dateTime)
 		{
-			return tmp.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
+			return dateTime.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
 		}
 
-		public static string GetFullDateString(this DateTime tmp)
+		public static string GetFullDateString(this DateTime dateTime)
 		{
-			return tmp.ToString(CrossGlobalization.Current.FullDateTimePattern);
+			return dateTime.ToString(CrossGlobalization.Current.FullDateTimePattern);
 		}
 
-		public static string GetRENTADEXFormatString(this DateTime tmp)
+		public static string GetRENTADEXFormatString(this DateTime dateTime)
 		{
 			// ToUniversalTime treats an Unspecified kind as local, so only Local or Unspecified
 			// input is shifted here.
-			return tmp.ToUniversalTime().ToString("yyyy-MM-dd-HH-mm-ss");
+			return dateTime.ToUniversalTime().ToString("yyyy-MM-dd-HH-mm-ss");
 		}
-		public static string GetRENTADEXUpdateFormatString(this DateTime tmp)
+		public static string GetRENTADEXUpdateFormatString(this DateTime dateTime)
 		{
             // Invariant culture keeps the month/day order and the AM/PM designator fixed whatever
             // the phone's language.
-            return tmp.ToUniversalTime().ToString("MM/dd/yyyy h:mm:ss tt", CultureInfo.InvariantCulture);
+            return dateTime.ToUniversalTime().ToString("MM/dd/yyyy h:mm:ss tt", CultureInfo.InvariantCulture);
 		}
-		public static string GetZuluTimeForRequest(this DateTime tmp)
+		public static string GetZuluTimeForRequest(this DateTime dateTime)
 		{
 			// The value is written as is, with no conversion, so the caller must pass a time
 			// already in UTC for the Z suffix to hold.
-			return tmp.ToString("yyyy-MM-ddTHH:mm:ssZ");
+			return dateTime.ToString("yyyy-MM-ddTHH:mm:ssZ");
 		}		
 
-		public static DateTime LocalToUtc(this DateTime? tmp)
+		public static DateTime LocalToUtc(this DateTime? dateTime)
 		{
-			if (!tmp.HasValue)
+			if (!dateTime.HasValue)
 			{
 				throw new ArgumentException();
 			}
 
 			// The stored kind is overwritten, so a value already marked Utc is still read as local
 			// and shifted.
-			return DateTime.SpecifyKind(tmp.Value, DateTimeKind.Local).ToUniversalTime();
+			return DateTime.SpecifyKind(dateTime.Value, DateTimeKind.Local).ToUniversalTime();
 		}
 
-		public static DateTime UtcToLocal(this DateTime tmp)
+		public static DateTime UtcToLocal(this DateTime dateTime)
 		{
-			return UtcToLocal((DateTime?)tmp);
+			return UtcToLocal((DateTime?)dateTime);
 		}
 
-		public static DateTime UtcToLocal(this DateTime? tmp)
+		public static DateTime UtcToLocal(this DateTime? dateTime)
 		{
-			if (!tmp.HasValue)
+			if (!dateTime.HasValue)
 			{
 				throw new ArgumentException();
 			}
 
 			// Forces Utc kind first; otherwise an Unspecified value would be read as local and not
 			// shifted.
-			return DateTime.SpecifyKind(tmp.Value, DateTimeKind.Utc).ToLocalTime();
+			return DateTime.SpecifyKind(dateTime.Value, DateTimeKind.Utc).ToLocalTime();
 		}
 	}
 }

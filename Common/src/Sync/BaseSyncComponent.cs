@@ -231,16 +231,16 @@ namespace Common.Sync
             return Task.CompletedTask;
         }
 
-        public static bool NoNegativeIds(LocalChange tmp)
+        public static bool NoNegativeIds(LocalChange localChange)
         {
             // Fields not ending in "Id" that have a value type other than SIGNATURE always pass.
             // All others fail only when NewValue parses as a negative integer.
-            if (!tmp.EntityField.EndsWith("Id") && tmp.ValueType != null && !tmp.ValueType.Equals("SIGNATURE"))
+            if (!localChange.EntityField.EndsWith("Id") && localChange.ValueType != null && !localChange.ValueType.Equals("SIGNATURE"))
             {
                 return true;
             }
 
-            return (!int.TryParse(tmp.NewValue, out int id) || id >= 0);
+            return (!int.TryParse(localChange.NewValue, out int id) || id >= 0);
         }
 
         protected IEnumerable<string> GetFilters<T>(IEnumerable<T> objs, string p)

@@ -422,8 +422,8 @@ namespace Common.WebService
             {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            Newtonsoft.Json.Linq.JObject tmp = Newtonsoft.Json.Linq.JObject.FromObject(equipmentTransferVO, JsonSerializer.CreateDefault(settings));
-            return RENTADEXPost<bool>(new RENTADEXRequest(TransferEquipment), () => GetStringContent(tmp), attemptRefresh: 2);
+            Newtonsoft.Json.Linq.JObject transferJson = Newtonsoft.Json.Linq.JObject.FromObject(equipmentTransferVO, JsonSerializer.CreateDefault(settings));
+            return RENTADEXPost<bool>(new RENTADEXRequest(TransferEquipment), () => GetStringContent(transferJson), attemptRefresh: 2);
         }
 
         public async Task<Equipment> GetEquipmentRecordById(int equipmentId)
