@@ -235,9 +235,7 @@ namespace Common.Helpers
             // "CustomerTypeId" becomes "CustomerType" and then "Customer Type". Each capital is
             // split, so "SMCostType" becomes "S M Cost Type".
             var newVal = key.EndsWith("Id", StringComparison.InvariantCulture) ? key.Substring(0, key.Length - 2) : key;
-            var ret = Regex.Replace(newVal, "([A-Z])", " $1").Trim();
-
-            return ret;
+            return Regex.Replace(newVal, "([A-Z])", " $1").Trim();
         }
         /// <summary>
         /// Runs the query under the connection's synchronous lock, so it does not overlap other

@@ -322,8 +322,7 @@ namespace Common.Sync
                 {
                     return null;
                 }
-                int newId = newIds.Data.Results.FirstOrDefault();
-                return newId;
+                return newIds.Data.Results.FirstOrDefault();
             }
         }
 

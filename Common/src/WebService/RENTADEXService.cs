@@ -969,16 +969,14 @@ namespace Common.WebService
             string entityType = $"{entityTypeName}{(includeDeleted ? "/All" : null)}";
             var path = customPath;
             var dt = await get().ConfigureAwait(false);
-            var retval = await GetAllEntities<T>(entityType, path, dt, filters: filters).ConfigureAwait(false);
-            return retval;
+            return await GetAllEntities<T>(entityType, path, dt, filters: filters).ConfigureAwait(false);
         }
 
         public async Task<IEnumerable<T>> GetAllEntities<T>(string entityTypeName, DateTime lastSyncDateTime, bool includeDeleted = false, string customPath = null, List<Filter> filters = null) where T : class, ISQLiteModel
         {
             var entityType = $"{entityTypeName}{(includeDeleted ? "/All" : null)}";
             var path = customPath;
-            var retval = await GetAllEntities<T>(entityType, path, lastSyncDateTime, filters: filters).ConfigureAwait(false);
-            return retval;
+            return await GetAllEntities<T>(entityType, path, lastSyncDateTime, filters: filters).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -991,8 +989,7 @@ namespace Common.WebService
             string entityType = $"{entityTypeName}{(includeDeleted ? "/All" : null)}";
             var path = customPath;
             var dt = await get().ConfigureAwait(false);
-            var retval = await GetAllEntitiesSerial<T>(entityType, path, dt).ConfigureAwait(false);
-            return retval;
+            return await GetAllEntitiesSerial<T>(entityType, path, dt).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -692,8 +692,7 @@ namespace Common.WebService
                                 response.EnsureSuccessStatusCode();
                                 using (var stream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
                                 {
-                                    var obj = await Serializer.GetObjectFromStreamAsync<T>(stream).ConfigureAwait(false);
-                                    return obj; 
+                                    return await Serializer.GetObjectFromStreamAsync<T>(stream).ConfigureAwait(false);
                                 }
                             }
                         }

@@ -51,14 +51,12 @@ namespace Common.Database.Repositories
 
         private static async Task<List<OrderNote>> LoadNotes(int orderId)
         {
-            var temp = await DM.CDB.Table<OrderNote>().Where(x => x.OrderId == orderId && x.IsDeleted == false).ToListAsync();
-            return temp;
+            return await DM.CDB.Table<OrderNote>().Where(x => x.OrderId == orderId && x.IsDeleted == false).ToListAsync();
         }
 
         private static async Task<List<CallNote>> LoadCallNotes(int orderId)
         {
-            var temp = await DM.CDB.Table<CallNote>().Where(x => x.OrderId == orderId && x.IsDeleted == false).ToListAsync();
-            return temp;
+            return await DM.CDB.Table<CallNote>().Where(x => x.OrderId == orderId && x.IsDeleted == false).ToListAsync();
         }
 
         private static async Task<Dictionary<int, Employee>> LoadEmployees(IEnumerable<int> userIds)
