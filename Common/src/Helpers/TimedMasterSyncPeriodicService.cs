@@ -74,7 +74,7 @@ namespace Common.Helpers
         private void ShowLocalNotification()
         {
             if (AppSettings.DisplayOnSyncSkipped)
-                CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(6, LLR.Instance.MobileAutoSyncMasterDataSkippedTitle, LLR.Instance.MobileAutoSyncSkippedBody, androidLargeImage: ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
+                CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(LocalNotificationIds.AutoSyncSkipped, LLR.Instance.MobileAutoSyncMasterDataSkippedTitle, LLR.Instance.MobileAutoSyncSkippedBody, androidLargeImage: ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Common.Helpers
             if (!ConnectivityHelper.Instance.CanSendAPIRequests)
             {
                 if (AppSettings.DisplayOnSyncSkipped)
-                    CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(6, LLR.Instance.MobileAutoSyncSkippedTitle, LLR.Instance.MobileAutoSyncSkippedBody, androidLargeImage: ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
+                    CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(LocalNotificationIds.AutoSyncSkipped, LLR.Instance.MobileAutoSyncSkippedTitle, LLR.Instance.MobileAutoSyncSkippedBody, androidLargeImage: ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
             }
             else if (!(IsUserInsideInspection?.Invoke() ?? true))
             {
