@@ -215,11 +215,11 @@ namespace Common.Sync
 
             // Keeps only changes for this component's entity type and drops id-like values that
             // parse as negative.
-            var tmpchanges = changes.Where(x => NoNegativeIds(x) && x.EntityType == _entityType).ToList();
-            foreach (int eid in tmpchanges.SelectDistinct(x => x.EntityId))
+            var entityTypeChanges = changes.Where(x => NoNegativeIds(x) && x.EntityType == _entityType).ToList();
+            foreach (int eid in entityTypeChanges.SelectDistinct(x => x.EntityId))
             {
-                var tmp = tmpchanges.Where(x => x.EntityId == eid);
-                ChangeBundle cb = new ChangeBundle { LocalChanges = tmp, EntityType = _entityType, EntityId = eid, PatchContent = GetContent(tmp, true, true) };
+                var entityChanges = entityTypeChanges.Where(x => x.EntityId == eid);
+                ChangeBundle cb = new ChangeBundle { LocalChanges = entityChanges, EntityType = _entityType, EntityId = eid, PatchContent = GetContent(entityChanges, true, true) };
                 retval.Add(cb);
             }
 
@@ -231,16 +231,16 @@ namespace Common.Sync
             return Task.CompletedTask;
         }
 
-        public static bool NoNegativeIds(LocalChange tmp)
+        public static bool NoNegativeIds(LocalChange localChange)
         {
             // Fields not ending in "Id" that have a value type other than SIGNATURE always pass.
             // All others fail only when NewValue parses as a negative integer.
-            if (!tmp.EntityField.EndsWith("Id") && tmp.ValueType != null && !tmp.ValueType.Equals("SIGNATURE"))
+            if (!localChange.EntityField.EndsWith("Id") && localChange.ValueType != null && !localChange.ValueType.Equals("SIGNATURE"))
             {
                 return true;
             }
 
-            return (!int.TryParse(tmp.NewValue, out int id) || id >= 0);
+            return (!int.TryParse(localChange.NewValue, out int id) || id >= 0);
         }
 
         protected IEnumerable<string> GetFilters<T>(IEnumerable<T> objs, string p)
@@ -266,11 +266,11 @@ namespace Common.Sync
             double totalOperations = Math.Ceiling((double)objs.Count() / (double)batchSize);
             for (int i = 0; i < totalOperations; i++)
             {
-                IEnumerable<T> tmp = objs.Skip(batchSize * i).Take(batchSize);
-                if (tmp.Count() > 0)
+                IEnumerable<T> batch = objs.Skip(batchSize * i).Take(batchSize);
+                if (batch.Count() > 0)
                 {
                     // With p "Id" and values 4 and 9 this builds "(Id eq 4 or Id eq 9)".
-                    Values.Add("(" + string.Join(" or ", tmp.Select(x => p + " eq " + x)) + ")");
+                    Values.Add("(" + string.Join(" or ", batch.Select(x => p + " eq " + x)) + ")");
                 }
             }
 
