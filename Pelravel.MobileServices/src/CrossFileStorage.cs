@@ -12,9 +12,9 @@ namespace Pelravel.MobileServices
         /// Concurrent first reads may each construct an instance, but only the first one published
         /// is returned to everyone.
         /// </summary>
-        static Lazy<Pelravel.MobileServices.Abstractions.IFileStorage> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IFileStorage>(() => CreateAttachments(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
+        static Lazy<Pelravel.MobileServices.Abstractions.IFileStorage> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IFileStorage>(() => CreateFileStorage(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 
-        static Pelravel.MobileServices.Abstractions.IFileStorage CreateAttachments()
+        static Pelravel.MobileServices.Abstractions.IFileStorage CreateFileStorage()
         {
             return new Pelravel.MobileServices.Abstractions.FileSystemHelper();
         }

@@ -12,9 +12,9 @@ namespace Pelravel.MobileServices
         /// PublicationOnly keeps the first published instance. An exception during creation is
         /// retried on the next read.
         /// </summary>
-        static Lazy<Pelravel.MobileServices.Abstractions.IOSSettings> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IOSSettings>(() => CreateExternalNavigatorService(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
+        static Lazy<Pelravel.MobileServices.Abstractions.IOSSettings> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IOSSettings>(() => CreateOSSettings(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 
-        static Pelravel.MobileServices.Abstractions.IOSSettings CreateExternalNavigatorService()
+        static Pelravel.MobileServices.Abstractions.IOSSettings CreateOSSettings()
         {
             return new OSSettings();
         }

@@ -12,9 +12,9 @@ namespace Pelravel.MobileServices
         /// Racing first reads may each construct a PhotoHelper, but only the first one published is
         /// shared.
         /// </summary>
-        static Lazy<Pelravel.MobileServices.Abstractions.IVisualInterface> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IVisualInterface>(() => CreateAnalytics(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
+        static Lazy<Pelravel.MobileServices.Abstractions.IVisualInterface> Implementation = new Lazy<Pelravel.MobileServices.Abstractions.IVisualInterface>(() => CreateVisual(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 
-        static Pelravel.MobileServices.Abstractions.IVisualInterface CreateAnalytics()
+        static Pelravel.MobileServices.Abstractions.IVisualInterface CreateVisual()
         {
             return new Pelravel.MobileServices.Abstractions.PhotoHelper();
         }
