@@ -37,12 +37,12 @@ namespace Pelravel.CustomForms.Droid.InputFilters
             try
             {
                 //get the rest of the entered value
-                var sequenceEnd = dest.ToString();
-                var firstHalf = sequenceEnd.Substring(0, dstart);
+                var spellOpDest = dest.ToString();
+                var firstHalf = spellOpDest.Substring(0, dstart);
                 //get the entered value
                 var ent = source.ToString();
                 //get end half of the entered value.
-                var lastHalf = sequenceEnd.Substring(dend);
+                var lastHalf = spellOpDest.Substring(dend);
                 //merge strings to get full spell operand entered.
                 var spellOpMerged = firstHalf + ent + lastHalf;
                 var isNegativeThisTime = spellOpMerged.Equals("-");

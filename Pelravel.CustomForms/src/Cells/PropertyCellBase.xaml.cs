@@ -42,9 +42,9 @@ namespace Pelravel.CustomForms.Cells
 			// then null, so later code must check it before use.
 			if (Device.RuntimePlatform == "UWP")
 			{
-				var x = FrameLayout.Content;
+				var content = FrameLayout.Content;
 				FrameLayout.Content = null;
-				View = x;
+				View = content;
 				FrameLayout = null;
 			}
 		}

@@ -6,16 +6,16 @@ namespace ViewModels.Extensions
 {
     public static class DateTimeExtensions
     {
-        public static string ToShortDateString(this DateTime tmp)
+        public static string ToShortDateString(this DateTime dateTime)
         {
             // Uses the current culture's short date pattern, so the output changes with the device
             // locale.
-            return tmp.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
+            return dateTime.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
         }
 
-        public static string GetFullDateString(this DateTime tmp)
+        public static string GetFullDateString(this DateTime dateTime)
         {
-            return tmp.ToString(CrossGlobalization.Current.FullDateTimePattern);
+            return dateTime.ToString(CrossGlobalization.Current.FullDateTimePattern);
         }
 
         /// <summary>
