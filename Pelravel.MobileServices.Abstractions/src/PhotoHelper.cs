@@ -250,8 +250,7 @@ namespace Pelravel.MobileServices.Abstractions
                     return null;
                 }
             }
-            var pickedPhoto = await _media.PickPhotoAsync();
-            return pickedPhoto;
+            return await _media.PickPhotoAsync();
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace Pelravel.MobileServices
                 // The authority must match the FileProvider declared in the app manifest as
                 // "<package>.fileprovider".
                 var authority = currentActivity.PackageName + ".fileprovider";
-                var uri = FileProvider.GetUriForFile(currentActivity, authority, file);
-                return uri;
+                return FileProvider.GetUriForFile(currentActivity, authority, file);
             }
         }
     }

@@ -166,16 +166,12 @@ namespace Pelravel.MobileServices
 
         private AlarmManager GetAlarmManager()
         {
-            AlarmManager alarmManager = Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
-
-            return alarmManager;
+            return Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
         }
 
         private LocationManager GetLocationManager()
         {
-            LocationManager locationManager = Application.Context.GetSystemService(Context.LocationService) as LocationManager;
-
-            return locationManager;
+            return Application.Context.GetSystemService(Context.LocationService) as LocationManager;
         }
 
         private string SerializeNotification(LocalNotification notification)
@@ -198,9 +194,7 @@ namespace Pelravel.MobileServices
             // This is 62,135,596,800 seconds. For example, 1970-01-02 00:00 UTC gives 86,400,000
             // ms. Times before 1970 fall below DateTime.MinValue and throw from AddSeconds.
             double totalSeconds = (new DateTime(1970, 1, 1) - DateTime.MinValue).TotalSeconds;
-            long ms = dt.AddSeconds(-totalSeconds).Ticks / TimeSpan.TicksPerMillisecond;
-
-            return ms;
+            return dt.AddSeconds(-totalSeconds).Ticks / TimeSpan.TicksPerMillisecond;
         }
 
         #endregion

@@ -65,8 +65,7 @@ namespace Pelravel.MobileServices
             using (var stringReader = new StringReader(notificationString))
             using (var xmlReader = XmlReader.Create(stringReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
             {
-                var notification = (ProximityNotification)serializer.Deserialize(xmlReader);
-                return notification;
+                return (ProximityNotification)serializer.Deserialize(xmlReader);
             }
         }
     }

@@ -14,8 +14,7 @@ namespace Pelravel.MobileServices
             // The extension is taken from the URI string itself. A URI without a recognizable
             // extension gives an empty extension and a null mime type.
             var extension = MimeTypeMap.GetFileExtensionFromUrl(uri.ToString());
-            var mimeType = MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension);
-            return mimeType;
+            return MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension);
         }
     }
 }

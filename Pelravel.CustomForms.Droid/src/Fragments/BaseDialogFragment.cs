@@ -139,8 +139,7 @@ namespace Pelravel.CustomForms.Droid.Fragments
 
             if (jToken is JValue jValue)
             {
-                var rValue = jValue.Value as IViewLocalization;
-                return rValue;
+                return jValue.Value as IViewLocalization;
             }
 
             // Only objects written with type names can be rebuilt, because the target below is
