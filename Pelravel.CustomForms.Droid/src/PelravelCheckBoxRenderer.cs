@@ -126,7 +126,7 @@ namespace Pelravel.CustomForms.Droid
                 this.GetColorList());
 
             // ReSharper disable once RedundantCast - because this cast is required.
-            if ((int) global::Android.OS.Build.VERSION.SdkInt < 21)
+            if (global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.Lollipop)
             {
                 Control.SupportButtonTintList = colorStateList;
                 Control.SupportButtonTintMode = global::Android.Graphics.PorterDuff.Mode.SrcIn;

@@ -130,7 +130,7 @@ namespace Pelravel.CustomForms.Droid
         {
             // API 21 added the asynchronous RemoveAllCookies; Flush writes the removal to storage
             // now.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 global::Android.Webkit.CookieManager.Instance.RemoveAllCookies(null);
                 global::Android.Webkit.CookieManager.Instance.Flush();

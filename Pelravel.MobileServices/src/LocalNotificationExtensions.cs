@@ -24,8 +24,8 @@ namespace Pelravel.MobileServices
         /// API 21 is Lollipop and API 26 is Oreo. The nullable field is filled on first read, so
         /// later reads skip the lookup.
         /// </summary>
-        public static bool IsLollipopOrNewer => (bool)(_isLollipopOrNewer ?? (_isLollipopOrNewer = ((int)Build.VERSION.SdkInt >= 21)));
-        public static bool IsOreoOrNewer => (bool)(_isOreoOrNewer ?? (_isOreoOrNewer = ((int)Build.VERSION.SdkInt >= 26)));
+        public static bool IsLollipopOrNewer => (bool)(_isLollipopOrNewer ?? (_isLollipopOrNewer = (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)));
+        public static bool IsOreoOrNewer => (bool)(_isOreoOrNewer ?? (_isOreoOrNewer = (Build.VERSION.SdkInt >= BuildVersionCodes.O)));
 
         /// <summary>
         /// Both Title and Body must be non-empty, or this throws ArgumentException before any

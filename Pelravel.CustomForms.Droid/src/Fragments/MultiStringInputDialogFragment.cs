@@ -275,7 +275,7 @@ namespace Pelravel.CustomForms.Droid.Fragments
         {
             // BackgroundTintList exists only from API 21, so older devices keep their default
             // underline colour.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop)
             {
                 control.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(desiredColor);
             }
