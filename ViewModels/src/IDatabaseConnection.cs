@@ -30,7 +30,7 @@ namespace ViewModels
         /// <summary>
         /// Persists an offline change so it can be uploaded later.
         /// </summary>
-        Task SaveLocalChange(ILocalChange tmp);
+        Task SaveLocalChange(ILocalChange localChange);
         Task<List<T>> QueryAsync<T>(string sql, params object[] args) where T : new();
         /// <summary>
         /// The object must be identifiable so an existing row can be updated rather than

@@ -47,9 +47,9 @@ namespace ServicePro.Tests.ViewModels
                 return Task.FromResult(1);
             }
 
-            public Task SaveLocalChange(ILocalChange tmp)
+            public Task SaveLocalChange(ILocalChange localChange)
             {
-                Saved.Add(tmp);
+                Saved.Add(localChange);
                 return Task.CompletedTask;
             }
 
