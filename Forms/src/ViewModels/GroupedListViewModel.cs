@@ -13,7 +13,7 @@ using Xamarin.Forms;
 namespace Forms.ViewModels
 {
     /// <summary>
-    /// Base of the app's grouped list pages: the 006 grouped page (its type parameters in this
+    /// Base of the app's grouped list pages: GroupedPageViewModel (its type parameters in this
     /// app's order) with the list page's commands and flags (as ListViewModel), sections built
     /// from their title and cells, and a text search over the sections' cells.
     /// </summary>

@@ -12,7 +12,7 @@ using Xamarin.Forms;
 namespace Forms.ViewModels
 {
     /// <summary>
-    /// Base of the app's flat list pages (EntityListPage binds to it): the 006 collection page
+    /// Base of the app's flat list pages (EntityListPage binds to it): CollectionPageViewModel
     /// with the list page's commands and flags, the tapped cell handed to
     /// OnBaseViewModelSelected, and a text search over the cells.
     /// </summary>
