@@ -257,7 +257,7 @@ namespace Forms.Helpers
                 // Coverage runs through the end date itself. For example, a parts period of 365
                 // plus an extended period of 30 gives start + 395 days, and the equipment is
                 // covered while today is on or before that day.
-                isCovered = totalPeriod != -1 && (TimeSpan)warrantyEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
+                isCovered = totalPeriod != -1 && warrantyEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
             }
 
             // Only a positive result is written to the order line. A false result leaves any
@@ -316,7 +316,7 @@ namespace Forms.Helpers
                     // Days drops the fraction toward zero, so an expiry up to a day before today
                     // still yields 0 and counts as covered. For example, an expiry four hours
                     // before midnight gives -4h, and Days is 0.
-                    isCovered = (maxExpirationDate != null) && ((TimeSpan)maxExpirationDate.Value.Subtract(DateTime.Today)).Days >= 0;
+                    isCovered = (maxExpirationDate != null) && maxExpirationDate.Value.Subtract(DateTime.Today).Days >= 0;
                 }
             }
 
@@ -467,9 +467,9 @@ namespace Forms.Helpers
                 // Status follows whichever of the parts and labor end dates is later. Equipment
                 // stays Covered while either warranty kind is running.
                 if (DateTime.Compare(warrantyEndDate, warrantyLaborEndDate) >= 0)
-                    isCovered = (TimeSpan)warrantyEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
+                    isCovered = warrantyEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
                 else
-                    isCovered = (TimeSpan)warrantyLaborEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
+                    isCovered = warrantyLaborEndDate.Subtract(DateTime.Today) >= TimeSpan.Zero;
 
                 retVal["Status"] = isCovered ? LLR.Instance.Covered : LLR.Instance.NotCovered;
                 retVal["StartDate"] = warrantyStartDate.Value.ToShortDateString();

@@ -141,7 +141,7 @@ namespace Forms.ViewModels
             int selectedUnitOfMeasureIndex = _unitOfMeasureCell.SelectedIndex;
             // Index 0 is excluded here, while UnitOfMeasureAdjustments accepts 0. So an item at
             // index 0 is never titled as lump sum at this step.
-            string currCode = (selectedUnitOfMeasureIndex > 0) ? (string)_unitOfMeasureCell.Items[selectedUnitOfMeasureIndex].CodeNumber : null;
+            string currCode = (selectedUnitOfMeasureIndex > 0) ? _unitOfMeasureCell.Items[selectedUnitOfMeasureIndex].CodeNumber : null;
             var curLS = currCode?.Equals("LS", StringComparison.InvariantCultureIgnoreCase);
             _unitCostCell?.SetTitle(GetUnitCostTitle(PoItem.Inventory?.CostECM ?? string.Empty, curLS));
             _inventoryCostECM = PoItem?.Inventory?.CostECM;
@@ -304,7 +304,7 @@ namespace Forms.ViewModels
             var selectedIndex = _unitOfMeasureCell.SelectedIndex;
             // When nothing is selected in the picker, the code is looked up from the stored unit
             // of measure.
-            var unitOfMeasureCode = (selectedIndex >= 0) ? (string)_unitOfMeasureCell.Items[selectedIndex].CodeNumber : await GetUnitOfMeasureCodeFromDB();
+            var unitOfMeasureCode = (selectedIndex >= 0) ? _unitOfMeasureCell.Items[selectedIndex].CodeNumber : await GetUnitOfMeasureCodeFromDB();
             var isLumpSum = unitOfMeasureCode?.Equals("LS", StringComparison.InvariantCultureIgnoreCase);
             if (isLumpSum == true)
             {

@@ -74,7 +74,7 @@ namespace Forms.ViewModels
             string url = args.Url;
 
             // Null for Navigated events; only Navigating events can be cancelled.
-            var candidate = (WebNavigatingEventArgs)(args as WebNavigatingEventArgs);
+            var candidate = args as WebNavigatingEventArgs;
 
             // The login redirect is intercepted so the page never loads it; the URL is handed to
             // LoginHelper instead.

@@ -132,9 +132,8 @@ namespace Forms.ViewModels
                 return udfValue;
             }
 
-            // The cast throws if the UDF values are not a Dictionary<string, object>. Keys are
-            // compared against the trimmed name with exact case.
-            var udfObject = ((Dictionary<string, object>)CurrentEquipment.UserDefinedValuesFromServer).FirstOrDefault(X => X.Key == udfName.Trim()).Value?.ToString();
+            // Keys are compared against the trimmed name with exact case.
+            var udfObject = CurrentEquipment.UserDefinedValuesFromServer.FirstOrDefault(X => X.Key == udfName.Trim()).Value?.ToString();
             if (udfObject != null)
             {
                 udfValue += udfObject;

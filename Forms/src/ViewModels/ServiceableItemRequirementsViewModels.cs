@@ -212,8 +212,8 @@ namespace Forms.ViewModels
                 ItemNumberValid = true;
                 // Both the equipment number and the inventory number take the accepted value, so
                 // the uniqueness query on inventory number also covers this field.
-                _equipment.EquipmentNumber = (string)newValue;
-                _equipment.InventoryNumber = (string)newValue;
+                _equipment.EquipmentNumber = newValue;
+                _equipment.InventoryNumber = newValue;
             }
 
             SaveEnabled = _itemNumberValid && equipmentClassCell?.Value != null && equipmentTypeCell?.Value != null;

@@ -167,11 +167,11 @@ namespace Forms.Views
             // RowDefinitions.
             ContentLayout = new Grid {IsClippedToBounds = true, Padding = 0, RowSpacing = 0, RowDefinitions = new RowDefinitionCollection
                 {
-                    (RowDefinition) (OrderHeaderRD = new RowDefinition { Height = GridLength.Auto }),
-                    (RowDefinition) (SecondItemRD = new RowDefinition{ Height = GridLength.Auto}),
-                    (RowDefinition) (SearchBarRD = new RowDefinition{ Height = GridLength.Auto}),
-                    (RowDefinition) (EntityListViewRD = new RowDefinition{ Height = GridLength.Star}),
-                    (RowDefinition) (ButtonLayoutRD = new RowDefinition{ Height = GridLength.Auto}),
+                    (OrderHeaderRD = new RowDefinition { Height = GridLength.Auto }),
+                    (SecondItemRD = new RowDefinition{ Height = GridLength.Auto}),
+                    (SearchBarRD = new RowDefinition{ Height = GridLength.Auto}),
+                    (EntityListViewRD = new RowDefinition{ Height = GridLength.Star}),
+                    (ButtonLayoutRD = new RowDefinition{ Height = GridLength.Auto}),
                 }
             };
 
