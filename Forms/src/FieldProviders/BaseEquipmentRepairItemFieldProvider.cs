@@ -718,32 +718,27 @@ namespace Forms.FieldProviders
 		/// </summary>
 		protected string GetWarrantyLaborString<TModel>() where TModel : class, ISQLiteModel
 		{
-			string returnString = GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.WarrantyLaborCovered), nameof(RepairItem.WarrantyLaborCoverage));
-			return returnString;
+			return GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.WarrantyLaborCovered), nameof(RepairItem.WarrantyLaborCoverage));
 		}
 
 		protected string GetWarrantyPartsString<TModel>() where TModel : class, ISQLiteModel
 		{
-			string returnString = GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.WarrantyPartsCovered), nameof(RepairItem.WarrantyPartsCoverage));
-			return returnString;
+			return GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.WarrantyPartsCovered), nameof(RepairItem.WarrantyPartsCoverage));
 		}
 
 		protected string GetInventoryNumberString<TModel>() where TModel : class, ISQLiteModel
 		{
-			string returnString = GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.InventoryNumber), nameof(RepairItem.InventoryNumber));
-			return returnString;
+			return GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.InventoryNumber), nameof(RepairItem.InventoryNumber));
 		}
 
 		protected string GetNotesString<TModel>() where TModel : class, ISQLiteModel
 		{
-			string returnString = GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.Notes), nameof(RepairItem.Notes));
-			return returnString;
+			return GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.Notes), nameof(RepairItem.Notes));
 		}
 
 		protected string GetDescriptionString<TModel>() where TModel : class, ISQLiteModel
 		{
-			string returnString = GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.Description), nameof(RepairItem.Description));
-			return returnString;
+			return GetCorrectPropertyName<TModel, Equipment, RepairItem>(nameof(Equipment.Description), nameof(RepairItem.Description));
 		}
 		#endregion Helper Methods for CreateWarrantyLaborField, CreateWarrantyPartsField, and CreateInventoryNumberField
 

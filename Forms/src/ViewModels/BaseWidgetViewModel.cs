@@ -351,8 +351,7 @@ namespace Forms.ViewModels
 			TryAppend(queryBuilder, CreateGroupBySection);
 			TryAppend(queryBuilder, CreateOrderBySection);
 			TryAppend(queryBuilder, CreateLimitSection);
-			string resultQuery = queryBuilder.ToString();
-			return resultQuery;
+			return queryBuilder.ToString();
 		}
 
 		/// <summary>
@@ -371,8 +370,7 @@ namespace Forms.ViewModels
 			// A null or empty property list selects every column. Names are joined with commas as
 			// given, with no quoting.
 			string selectString = desiredProperties != null && desiredProperties.Any() ? $"{string.Join(",", desiredProperties)}" : "*";
-			string result = $@"SELECT {selectString} ";
-			return result;
+			return $@"SELECT {selectString} ";
 		}
 
 		/// <summary>
@@ -381,8 +379,7 @@ namespace Forms.ViewModels
 		public virtual string CreateFromSection()
 		{
 			// The table name is the model's type name.
-			string result = $@"FROM {typeof(TModel).Name} ";
-			return result;
+			return $@"FROM {typeof(TModel).Name} ";
 		}
 
 		/// <summary>

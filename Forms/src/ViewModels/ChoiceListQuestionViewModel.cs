@@ -161,9 +161,7 @@ namespace Forms.ViewModels
 
         private QuestionChoiceViewModel GetChoiceViewModel(InspectionQuestionChoice choice, InspectionQuestionChoiceResult choiceResult)
         {
-            var qc = new QuestionChoiceViewModel(choice, choiceResult, AppSettings) { IsEnabled = IsEnabled };
-
-            return qc;
+            return new QuestionChoiceViewModel(choice, choiceResult, AppSettings) { IsEnabled = IsEnabled };
         }
 
         public override async Task<List<ModelEntity>> GetResults(IModelFactory factory)

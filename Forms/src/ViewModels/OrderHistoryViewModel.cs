@@ -380,8 +380,7 @@ namespace Forms.ViewModels
 
             // The result is the localized RepairItem label plus the text, for example "<label>:
             // Pump (SN1)".
-            var result = LLR.Instance.RepairItem + ": " + line;
-            return result;
+            return LLR.Instance.RepairItem + ": " + line;
         }
     }
 }
