@@ -478,9 +478,9 @@ namespace Forms.ViewModels
 			bool labelEditable = true
 			)
 		{
-			var tmp = await f();
-			Build(sortOrder, tmp, required, editable, maxLength, labelEditable);
-			return tmp;
+			var cell = await f();
+			Build(sortOrder, cell, required, editable, maxLength, labelEditable);
+			return cell;
 		}
 
 		public static IPropertyCellViewModel Build(
@@ -492,9 +492,9 @@ namespace Forms.ViewModels
 			bool labelEditable = true
 			)
 		{
-			var tmp = f();
-			Build(sortOrder, tmp, required, editable, maxLength, labelEditable);
-			return tmp;
+			var cell = f();
+			Build(sortOrder, cell, required, editable, maxLength, labelEditable);
+			return cell;
 		}
 
 		/// <summary>
@@ -519,10 +519,10 @@ namespace Forms.ViewModels
 			bool allowFVSEdit = true,
 			bool canEdit = true)
 		{
-			var tmp = getPropertyCellViewModel();
-			Build(sortOrder, tmp, false, canEdit, additionalEmpty, true);
-			tmp.AllowFVSEditing = allowFVSEdit;
-			return tmp;
+			var cell = getPropertyCellViewModel();
+			Build(sortOrder, cell, false, canEdit, additionalEmpty, true);
+			cell.AllowFVSEditing = allowFVSEdit;
+			return cell;
 		}
 
 		public static async Task<IPropertyCellViewModel> Build(FieldVisibilitySettings fvs,
@@ -537,7 +537,7 @@ namespace Forms.ViewModels
 			bool canEdit = true,
 			bool isReadOnly = false)
 		{
-			var tmp = await f();
+			var cell = await f();
 
 			DependencyManager.Get<IAppSettings>(x =>
 			{
@@ -545,8 +545,8 @@ namespace Forms.ViewModels
 				{
 					// The warning is shown only when settings say the field is hidden on mobile;
 					// missing settings count as shown.
-					tmp.ShouldDisplayShowOnMobileWarning = !(fvs?.ShowOnMobile ?? true);
-					tmp.ShouldDisplaySortOrder = !x.SalesMode;
+					cell.ShouldDisplayShowOnMobileWarning = !(fvs?.ShowOnMobile ?? true);
+					cell.ShouldDisplaySortOrder = !x.SalesMode;
 				}
 			});
 
@@ -562,11 +562,11 @@ namespace Forms.ViewModels
 
 			// Missing data or a global switch always wins and disables editing, after the
 			// conditional has been applied.
-			if (!isEditable || !canEdit || isReadOnly || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || isReadOnly || cell.IsDataMissing)
 				isEditableMobile = false;
 
-			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile, maxLength, labelEditable);
-			return tmp;
+			Build(fvs.GetMobileSortOrder(defaultSortOrder), cell, fvs.GetRequired(isRequired), isEditableMobile, maxLength, labelEditable);
+			return cell;
 		}
 
 		public static IPropertyCellViewModel Build(FieldVisibilitySettings fvs,
@@ -582,16 +582,16 @@ namespace Forms.ViewModels
 			bool isReadOnly = false,
 			bool allowEditableToChange = false)
 		{
-			var tmp = f();
+			var cell = f();
 			if (allowEditableToChange)
-				tmp.AllowEditableToChange = true;
+				cell.AllowEditableToChange = true;
 
 			DependencyManager.Get<IAppSettings>(x =>
 			{
 				if (x.DisplayAdditionalSettingsOptions)
 				{
-					tmp.ShouldDisplayShowOnMobileWarning = !(fvs?.ShowOnMobile ?? true);
-					tmp.ShouldDisplaySortOrder = !x.SalesMode;
+					cell.ShouldDisplayShowOnMobileWarning = !(fvs?.ShowOnMobile ?? true);
+					cell.ShouldDisplaySortOrder = !x.SalesMode;
 				}
 			});
 
@@ -602,49 +602,49 @@ namespace Forms.ViewModels
 				isEditableMobile = isEditableMobile || isEditableConditional.Value;
 			}
 
-			if (!isEditable || !canEdit || isReadOnly || tmp.IsDataMissing)
+			if (!isEditable || !canEdit || isReadOnly || cell.IsDataMissing)
 				isEditableMobile = false;
 
-			Build(fvs.GetMobileSortOrder(defaultSortOrder), tmp, fvs.GetRequired(isRequired), isEditableMobile,
+			Build(fvs.GetMobileSortOrder(defaultSortOrder), cell, fvs.GetRequired(isRequired), isEditableMobile,
 				maxLength, labelEditable);
-			return tmp;
+			return cell;
 		}
 
 		private static void Build(
 			int sortOrder,
-			IPropertyCellViewModel f,
+			IPropertyCellViewModel cell,
 			bool required,
 			bool editable,
 			int maxLength,
 			bool labelEditable
 			)
 		{
-			var locKeyIsNull = string.IsNullOrEmpty(f.LocalizationKey);
+			var locKeyIsNull = string.IsNullOrEmpty(cell.LocalizationKey);
 
 			// The non-short-circuit & evaluates both sides; the property name becomes the
 			// localization key only for editable titles with no key yet.
-			if (f.IsTitleEditable & locKeyIsNull)
+			if (cell.IsTitleEditable & locKeyIsNull)
 			{
-				f.LocalizationKey = f.PropertyName;
+				cell.LocalizationKey = cell.PropertyName;
 			}
 
-			f.Required = required;
-			f.IsEditable = editable;
-			f.SortOrder = sortOrder;
+			cell.Required = required;
+			cell.IsEditable = editable;
+			cell.SortOrder = sortOrder;
 
 			// The title is localized after the key may have been filled in, so the fallback key is
 			// the one used.
-			f.SetTitleLocalized();
-			f.AddOnToTitle(f.Title);
+			cell.SetTitleLocalized();
+			cell.AddOnToTitle(cell.Title);
 
-			f.AllowFVSEditing = true;
+			cell.AllowFVSEditing = true;
 
 			// The exact types are compared, so subclasses of these two string cells still get the
 			// max length applied; these two keep their own length.
-			if (f.GetType() != typeof(EntityStringCellViewModel)
-					&& f.GetType() != typeof(EntityParsableStringCellViewModel))
+			if (cell.GetType() != typeof(EntityStringCellViewModel)
+					&& cell.GetType() != typeof(EntityParsableStringCellViewModel))
 			{
-				f.MaxLength = maxLength;
+				cell.MaxLength = maxLength;
 			}
 		}
 
