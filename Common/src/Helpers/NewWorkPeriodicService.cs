@@ -56,7 +56,7 @@ namespace Common.Helpers
                     if (!appointmentIds.SequenceEqual(activeAppointmentIds))
                     {
                         if (AppSettings.DisplayOnNewData)
-                            CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(5, LLR.Instance.MobileNewData, LLR.Instance.MobileNewDataTimeToSync));
+                            CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(LocalNotificationIds.NewData, LLR.Instance.MobileNewData, LLR.Instance.MobileNewDataTimeToSync));
 
                         UpdateMenuPageAction?.Invoke();
                         cachedAppointmentIds.Clear();

@@ -335,18 +335,18 @@ namespace Forms.ViewModels
                     {
                         // On UWP the previous completion toast with the same id is cancelled
                         // before a new one is shown, so only one stays visible.
-                        CrossLocalNotifier.Current.CancelNotification(0);
+                        CrossLocalNotifier.Current.CancelNotification(LocalNotificationIds.SyncCompleted);
                     }
 
-                    CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(0,
+                    CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(LocalNotificationIds.SyncCompleted,
                         LLR.Instance.MobileSyncingCompletedTitle,
                         $"{AppInfo.Name} - {LLR.Instance.MobileSyncingCompletedBody}",
                         ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
 
                     // Cancel the reminder after we sync the forst time
-                    CrossLocalNotifier.Current.CancelNotification(4);
+                    CrossLocalNotifier.Current.CancelNotification(LocalNotificationIds.SyncReminder);
 
-                    // The reminder uses notification id 4, the same id cancelled just above. At
+                    // The reminder uses the SyncReminder id, the same id cancelled just above. At
                     // most one reminder is scheduled at a time, and each completed sync moves it
                     // forward.
                     if (AppSettings.DisplayOnSyncReminder)
@@ -365,7 +365,7 @@ namespace Forms.ViewModels
                             }
 
                             CrossLocalNotifier.Current.ScheduleNotification(AppSettings.GeneratePELRAVELLocalNotification(
-                                4,
+                                LocalNotificationIds.SyncReminder,
                                 LLR.Instance.MobileSyncReminderTitle,
                                 $"{AppInfo.Name} - {LLR.Instance.MobileSyncReminderBody}",
                                 DateTime.Now.AddHours(hoursFromNow),
@@ -400,7 +400,7 @@ namespace Forms.ViewModels
             // sync" rather than showing a last-sync time.
             IsSyncing = false;
 
-            CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(2, LLR.Instance.GenericSyncErrorTitle, $"{AppInfo.Name} - {LLR.Instance.GenericSyncErrorBody}", ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
+            CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(LocalNotificationIds.SyncException, LLR.Instance.GenericSyncErrorTitle, $"{AppInfo.Name} - {LLR.Instance.GenericSyncErrorBody}", ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));
 
             // The offline-login attempt from ExecuteSyncCommand is released here, so the next tap
             // can try again.
@@ -532,12 +532,12 @@ namespace Forms.ViewModels
         private void DislaySyncFailedAlert()
         {
             // When either setting asks for notifications, failure is reported as a local
-            // notification with id 1. Otherwise a blocking dialog is shown.
+            // notification with the SyncFailed id. Otherwise a blocking dialog is shown.
             if (AppSettings.DisplayOnFailedSync ||
                 SettingsAbstraction.Instance.DisplaySyncPageOnStatusChangeSync)
             {
                 CrossLocalNotifier.Current.ShowNotification(AppSettings.GeneratePELRAVELLocalNotification(
-                    1,
+                    LocalNotificationIds.SyncFailed,
                     LLR.Instance.MobileCannotAccessServer,
                     $"{AppInfo.Name} - {LLR.Instance.MobileCannotSync}",
                     ImagesHelper.Instance.SyncLocalNotificationIcon.TrimFileExtension()));

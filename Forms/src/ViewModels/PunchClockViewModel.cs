@@ -451,7 +451,7 @@ namespace Forms.ViewModels
 
                 if (PermissionManager.Instance.HasRight<PunchClock>(RightAction.Edit, "ACTUAL_TIME"))
                 {
-                    await PunchClockLocalNotification(8, LLR.Instance.MobilePunchClockStopped, LLR.Instance.MobilePunchClockModifyStartAndEndTime);
+                    await PunchClockLocalNotification(LocalNotificationIds.PunchClockEnd, LLR.Instance.MobilePunchClockStopped, LLR.Instance.MobilePunchClockModifyStartAndEndTime);
                 }
 
 				// The value -1 stops the elapsed time timer on its next tick, because its hash is
@@ -1405,7 +1405,7 @@ namespace Forms.ViewModels
                 // fix.
                 AsyncHelper.RunAsync(LogPunchClockInGPS, pc);
 
-                await PunchClockLocalNotification(7, LLR.Instance.Started, LLR.Instance.PunchClockStarted);
+                await PunchClockLocalNotification(LocalNotificationIds.PunchClockStart, LLR.Instance.Started, LLR.Instance.PunchClockStarted);
             }
             return pc;
         }
@@ -1755,7 +1755,7 @@ namespace Forms.ViewModels
                     {
                         if (displayAlerts)
                         {
-                            PunchClockLocalNotification(8, LLR.Instance.MobilePunchClockShortStopped, LLR.Instance.MobilePunchClockStopped).ConfigureAwait(false);
+                            PunchClockLocalNotification(LocalNotificationIds.PunchClockEnd, LLR.Instance.MobilePunchClockShortStopped, LLR.Instance.MobilePunchClockStopped).ConfigureAwait(false);
                         }
                     }
                 }
