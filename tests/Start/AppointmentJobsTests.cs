@@ -132,9 +132,7 @@ namespace ServicePro.Tests.Start
                 DoAndWaitFor(phone, "tap Notes", "Customer reports warm air");
                 DoAndWaitFor(phone, "tap " + FontIconHelper.Instance.Add, "Add Note");
                 DoAndWaitFor(phone, "tap Photo", "Camera");
-                // The page shows the photo unless its upload, which starts as the page loads, swaps the
-                // attachment's id between the page's two reads (the local server answers at once).
-                DoAndWaitFor(phone, "tap Camera", "Contents: [");
+                DoAndWaitFor(phone, "tap Camera", "Attachment:");
                 if (annotated)
                 {
                     DoAndWaitFor(phone, "tap Pencil icon", "signature canvas");

@@ -53,7 +53,7 @@ namespace Forms.ViewModels
 
         async Task LoadAttachment()
         {
-            var result = CurrentCallNote?.AttachmentId == null ? null : await DM.CDB.FindAsync<Attachment>(CurrentCallNote?.AttachmentId ?? 0);
+            var result = CurrentCallNote?.AttachmentId == null ? null : await DM.CDB.GetByIdAsync<Attachment>(CurrentCallNote?.AttachmentId);
 
             await LoadAttachment(result);
         }

@@ -76,7 +76,7 @@ namespace Forms.ViewModels
 		{
 			var attachment = CurrentOrderNote?.AttachmentId == null
 				                 ? null
-				                 : await DM.CDB.FindAsync<Attachment>(CurrentOrderNote.AttachmentId ?? 0);
+				                 : await DM.CDB.GetByIdAsync<Attachment>(CurrentOrderNote.AttachmentId);
 			await LoadAttachment(attachment);
 		}
 
