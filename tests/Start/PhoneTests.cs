@@ -90,6 +90,19 @@ namespace ServicePro.Tests.Start
             return phone;
         }
 
+        /// <summary>
+        /// In developer mode the sign-in page, half a second after it shows, is loaded again asking to sign in
+        /// anew (prompt=login), as no token is stored; a sign-in begun on the first is refused. Signs in on the second.
+        /// </summary>
+        protected static Phone SignInInDeveloperMode()
+        {
+            var phone = new Phone();
+            phone.Start();
+            Assert.True(phone.WaitFor("prompt=login", TimeSpan.FromSeconds(30)), phone.Render());
+            SignInOnPage(phone, "Rooftop unit not cooling");
+            return phone;
+        }
+
         /// <summary>Taps Sign in on the sign-in page once it shows, then waits for the text.</summary>
         protected static void SignInOnPage(Phone phone, string text)
         {

@@ -72,7 +72,7 @@ namespace ServicePro.Tests.Start
         public void ALabelIsEditedOnItsScreen()
         {
             Xamarin.Essentials.Preferences.Set("DISPLAY_ADDITIONAL_OPTIONS", true);
-            var phone = SignIn();
+            var phone = SignInInDeveloperMode();
             DoAndWaitFor(phone, "tap Freezer alarm", "Edit Label");
             DoAndWaitFor(phone, "tap Edit Label", "Key: ");
             phone.Do("type New Value: Visit status");

@@ -22,7 +22,7 @@ namespace ServicePro.Tests.Start
         static Phone SignInToSettings()
         {
             new AppSettings { DisplayAdditionalSettingsOptions = true, TesterMode = true };
-            var phone = SignIn();
+            var phone = SignInInDeveloperMode();
             DoAndWaitFor(phone, "tap menu", "Settings");
             DoAndWaitFor(phone, "tap Settings", "Tester  Mode");
             return phone;
