@@ -66,6 +66,7 @@ namespace ServicePro.Tests.CustomForms
         public void MinPutsTheMinimumInAnEmptyFieldForALowerValue()
         {
             Assert.Equal("5", Type(NumberField(null, null, 5, true), "", "3"));
+            Assert.Equal("5", Type(NumberField(null, null, 5, false), "", "3"));
             Assert.Equal("7", Type(NumberField(null, null, 5, true), "", "7"));
             Assert.Equal("-", Type(NumberField(null, null, 5, true), "", "-"));
             Assert.Equal("1", Type(NumberField(null, null, 5, true), "1", "x"));

@@ -60,7 +60,7 @@ namespace Pelravel.CustomForms.Droid.InputFilters
                 //try to parse to see if we can parse to double
                 double val = Double.ParseDouble(spellOpMerged.Replace(_decimalSeperator, "."));
                 // If we didnt get an exception and the value is within range we have valid data.
-                if ((val >= _min && _allowNegativeNumbers) || (val >= 0 && !_allowNegativeNumbers))
+                if ((val >= _min && _allowNegativeNumbers) || (val >= _min && val >= 0 && !_allowNegativeNumbers))
                 {
                     return null;
                 }
