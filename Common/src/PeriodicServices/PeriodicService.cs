@@ -168,7 +168,15 @@ namespace Common.PeriodicServices
                         && !_isFirstTime 
                         && _cts?.IsCancellationRequested == false)
                     {
-                        await RunAction().ConfigureAwait(false);
+                        // A failed run leaves the next one to the following pass; only the
+                        // unauthorized limit ends the loop.
+                        try
+                        {
+                            await RunAction().ConfigureAwait(false);
+                        }
+                        catch (Exception e) when (!(e is UnauthorizedAccessException))
+                        {
+                        }
                     }
                     else
                     {
