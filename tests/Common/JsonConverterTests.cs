@@ -44,5 +44,28 @@ namespace ServicePro.Tests.CommonData
             Assert.Equal((2, "EM", "Emergency"), (callType.Id, callType.CodeNumber, callType.Value));
             Assert.Null(lists[1].Value);
         }
+
+        [Theory]
+        [InlineData(typeof(AppointmentTravelLog), null)]
+        [InlineData(typeof(FieldVisibilitySettings), null)]
+        [InlineData(typeof(GeolocationSource), null)]
+        [InlineData(typeof(LocalizedLanguage), null)]
+        [InlineData(typeof(ShipToTaxCode), null)]
+        [InlineData(typeof(Vendor), null)]
+        [InlineData(typeof(InspectionQuestionChoiceResult), nameof(InspectionQuestionChoiceResult.Selected))]
+        [InlineData(typeof(AppointmentSurveyResult), nameof(AppointmentSurveyResult.Rating))]
+        [InlineData(typeof(JCCostType), nameof(JCCostType.VistaPhaseGroup))]
+        public void KeepsTheServersUpdateAndDeletionStampsAndANullThatMeansNoValue(Type model, string nullField)
+        {
+            var entity = (ModelEntity)Newtonsoft.Json.JsonConvert.DeserializeObject(@"{""Id"":7,""LastUpdatedDateTime"":""2024-05-02T10:00:00"",""LastUpdatedUserId"":9,
+                ""DeletedDateTime"":""2024-05-03T11:00:00""" + (nullField == null ? "" : $@",""{nullField}"":null") + "}", model);
+
+            Assert.Equal((7, new DateTime(2024, 5, 2, 10, 0, 0), 9, (DateTime?)new DateTime(2024, 5, 3, 11, 0, 0)),
+                (entity.Id, entity.LastUpdatedDateTime, entity.LastUpdatedUserId, entity.DeletedDateTime));
+            if (nullField != null)
+            {
+                Assert.Null(model.GetProperty(nullField).GetValue(entity));
+            }
+        }
     }
 }

@@ -32,8 +32,8 @@ namespace  Common.Models.Generated
 
                 string curPropertyName = string.Empty;
 
-                // An absent property keeps the constructor default. A null one falls back to 0,
-                // false or DateTime.MinValue.
+                // An absent property keeps the constructor default. A null one for a non-nullable
+                // property falls back to 0, false or DateTime.MinValue.
                 while (reader.Read() && reader.TokenType == JsonToken.PropertyName)
                 {
                     string property = curPropertyName = reader.Value.ToString();
@@ -52,6 +52,10 @@ namespace  Common.Models.Generated
                             appointmentSurveyResult.CreatedUserId = (reader.ReadAsInt32() ?? default(int));
                             break;
 
+                        case "DeletedDateTime":
+                            appointmentSurveyResult.DeletedDateTime = reader.ReadAsDateTime();
+                            break;
+
                         case "Id":
                             appointmentSurveyResult.Id = (reader.ReadAsInt32() ?? default(int));
                             break;
@@ -60,10 +64,18 @@ namespace  Common.Models.Generated
                             appointmentSurveyResult.IsDeleted = (reader.ReadAsBoolean() ?? default(bool));
                             break;
 
-                        // Rating is not nullable, so a JSON null becomes 0 and cannot be told
-                        // apart from an explicit 0.
+                        case "LastUpdatedDateTime":
+                            appointmentSurveyResult.LastUpdatedDateTime = (reader.ReadAsDateTime() ?? default(DateTime));
+                            break;
+
+                        case "LastUpdatedUserId":
+                            appointmentSurveyResult.LastUpdatedUserId = (reader.ReadAsInt32() ?? default(int));
+                            break;
+
+                        // Rating is nullable, so a JSON null (no rating given) stays null and is
+                        // not read as a rating of 0.
                         case "Rating":
-                            appointmentSurveyResult.Rating = (reader.ReadAsInt32() ?? default(int));
+                            appointmentSurveyResult.Rating = reader.ReadAsInt32();
                             break;
 
                         case "Appointment":

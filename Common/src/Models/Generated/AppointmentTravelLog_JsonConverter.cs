@@ -52,6 +52,10 @@ namespace  Common.Models.Generated
                             appointmentTravelLog.CreatedUserId = (reader.ReadAsInt32() ?? default(int));
                             break;
 
+                        case "DeletedDateTime":
+                            appointmentTravelLog.DeletedDateTime = reader.ReadAsDateTime();
+                            break;
+
                         // The coordinates are nullable doubles, so a JSON null stays null rather
                         // than turning into 0.
                         case "DestinationLatitude":
@@ -88,6 +92,14 @@ namespace  Common.Models.Generated
                         // instead falls back to DateTime.MinValue.
                         case "LastIntegratedDateTime":
                             appointmentTravelLog.LastIntegratedDateTime = reader.ReadAsDateTime();
+                            break;
+
+                        case "LastUpdatedDateTime":
+                            appointmentTravelLog.LastUpdatedDateTime = (reader.ReadAsDateTime() ?? default(DateTime));
+                            break;
+
+                        case "LastUpdatedUserId":
+                            appointmentTravelLog.LastUpdatedUserId = (reader.ReadAsInt32() ?? default(int));
                             break;
 
                         case "Notes":

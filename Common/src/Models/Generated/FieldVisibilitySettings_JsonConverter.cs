@@ -39,6 +39,10 @@ namespace Common.Models.Generated
 						container.CreatedUserId = reader.ReadAsInt32().GetValueOrDefault();
 						break;
 
+					case "DeletedDateTime":
+						container.DeletedDateTime = reader.ReadAsDateTime();
+						break;
+
 					case "DesktopSortOrder":
 						// A missing or null sort order becomes 0, so it cannot be told apart from
 						// a row sent as 0.
@@ -69,6 +73,14 @@ namespace Common.Models.Generated
 
 					case "IsDeleted":
 						container.IsDeleted = reader.ReadAsBoolean().GetValueOrDefault();
+						break;
+
+					case "LastUpdatedDateTime":
+						container.LastUpdatedDateTime = reader.ReadAsDateTime().GetValueOrDefault();
+						break;
+
+					case "LastUpdatedUserId":
+						container.LastUpdatedUserId = reader.ReadAsInt32().GetValueOrDefault();
 						break;
 
 					case "MobileSortOrder":

@@ -45,6 +45,10 @@ namespace Common.Models.Generated
 						container.CreatedUserId = reader.ReadAsInt32().GetValueOrDefault();
 						break;
 
+					case "DeletedDateTime":
+						container.DeletedDateTime = reader.ReadAsDateTime();
+						break;
+
 					case "Description":
 						container.Description = reader.ReadAsString();
 						break;
@@ -55,6 +59,14 @@ namespace Common.Models.Generated
 
 					case "IsDeleted":
 						container.IsDeleted = reader.ReadAsBoolean().GetValueOrDefault();
+						break;
+
+					case "LastUpdatedDateTime":
+						container.LastUpdatedDateTime = reader.ReadAsDateTime().GetValueOrDefault();
+						break;
+
+					case "LastUpdatedUserId":
+						container.LastUpdatedUserId = reader.ReadAsInt32().GetValueOrDefault();
 						break;
 
 					case "Value":

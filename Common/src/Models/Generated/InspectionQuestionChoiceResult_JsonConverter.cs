@@ -51,6 +51,9 @@ public class InspectionQuestionChoiceResult_JsonConverter : JsonConverter
 				case "CreatedUserId":
 					obj.CreatedUserId = reader.ReadAsInt32().GetValueOrDefault();
 					break;
+				case "DeletedDateTime":
+					obj.DeletedDateTime = reader.ReadAsDateTime();
+					break;
 				case "Id":
 					obj.Id = reader.ReadAsInt32().GetValueOrDefault();
 					break;
@@ -63,9 +66,15 @@ public class InspectionQuestionChoiceResult_JsonConverter : JsonConverter
 				case "IsDeleted":
 					obj.IsDeleted = reader.ReadAsBoolean().GetValueOrDefault();
 					break;
+				case "LastUpdatedDateTime":
+					obj.LastUpdatedDateTime = reader.ReadAsDateTime().GetValueOrDefault();
+					break;
+				case "LastUpdatedUserId":
+					obj.LastUpdatedUserId = reader.ReadAsInt32().GetValueOrDefault();
+					break;
 				case "Selected":
-					// A JSON null gives false, so it cannot be told from an explicit false.
-					obj.Selected = reader.ReadAsBoolean().GetValueOrDefault();
+					// A JSON null stays null, so an unanswered choice is not read as an explicit false.
+					obj.Selected = reader.ReadAsBoolean();
 					break;
 				case "CompletedTech":
 					// read sub object

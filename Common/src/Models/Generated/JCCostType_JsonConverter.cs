@@ -71,9 +71,8 @@ namespace Common.Models.Generated
                         newObj.Value = reader.ReadAsString();
                         break;
                     case nameof(JCCostType.VistaPhaseGroup):
-                        // This VistaPhaseGroup is not nullable, so a JSON null becomes 0. JobPhase
-                        // keeps null for its field of the same name.
-                        newObj.VistaPhaseGroup = reader.ReadAsByte() ?? 0;
+                        // A JSON null stays null, as in JobPhase, and is not read as phase group 0.
+                        newObj.VistaPhaseGroup = reader.ReadAsByte();
                         break;
                     case nameof(JCCostType.Inventory):
 						// Moves onto StartArray before handing the reader over, so the serializer

@@ -57,8 +57,7 @@ namespace Common.Models.Generated
                         newObj.PhaseNumber = reader.ReadAsString();
                         break;
                     case nameof(JobPhase.VistaPhaseGroup):
-                        // This field is nullable, so a JSON null stays null here. JCCostType's
-                        // VistaPhaseGroup turns the same input into 0.
+                        // This field is nullable, so a JSON null stays null here, as in JCCostType.
                         newObj.VistaPhaseGroup = reader.ReadAsByte();
                         break;
                     case nameof(JobPhase.Customer):

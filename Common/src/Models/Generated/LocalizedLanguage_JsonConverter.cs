@@ -49,6 +49,15 @@ namespace Common.Models.Generated
                     case nameof(LocalizedLanguage.IsDeleted):
                         newObj.IsDeleted = reader.ReadAsBoolean() ?? default(bool);
                         break;
+                    case nameof(LocalizedLanguage.LastUpdatedDateTime):
+                        newObj.LastUpdatedDateTime = reader.ReadAsDateTime() ?? default(DateTime);
+                        break;
+                    case nameof(LocalizedLanguage.LastUpdatedUserId):
+                        newObj.LastUpdatedUserId = reader.ReadAsInt32() ?? 0;
+                        break;
+                    case nameof(LocalizedLanguage.DeletedDateTime):
+                        newObj.DeletedDateTime = reader.ReadAsDateTime();
+                        break;
                     case nameof(LocalizedLanguage.Name):
                         newObj.Name = reader.ReadAsString();
                         break;

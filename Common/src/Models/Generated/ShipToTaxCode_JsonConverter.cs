@@ -43,6 +43,15 @@ namespace Common.Models.Generated
 					case "IsDeleted":
 						retVal.IsDeleted = reader.ReadAsBoolean().GetValueOrDefault();
 						break;
+					case "LastUpdatedDateTime":
+						retVal.LastUpdatedDateTime = reader.ReadAsDateTime().GetValueOrDefault();
+						break;
+					case "LastUpdatedUserId":
+						retVal.LastUpdatedUserId = reader.ReadAsInt32().GetValueOrDefault();
+						break;
+					case "DeletedDateTime":
+						retVal.DeletedDateTime = reader.ReadAsDateTime();
+						break;
 					case "ShipToId":
 						retVal.ShipToId = reader.ReadAsInt32().GetValueOrDefault();
 						break;

@@ -56,6 +56,9 @@ namespace Common.Models.Generated {
 					case "CreatedUserId":
 						item.CreatedUserId = reader.ReadAsInt32( ) ?? default(int);
 						break;
+					case "DeletedDateTime":
+						item.DeletedDateTime = reader.ReadAsDateTime( );
+						break;
 					case "Email":
 						item.Email = reader.ReadAsString( );
 						break;
@@ -94,6 +97,12 @@ namespace Common.Models.Generated {
 					case "LastIntegratedDateTime":
 						// Unlike CreatedDateTime, this date stays null when the JSON holds null.
 						item.LastIntegratedDateTime = reader.ReadAsDateTime( );
+						break;
+					case "LastUpdatedDateTime":
+						item.LastUpdatedDateTime = reader.ReadAsDateTime( ) ?? default(DateTime);
+						break;
+					case "LastUpdatedUserId":
+						item.LastUpdatedUserId = reader.ReadAsInt32( ) ?? default(int);
 						break;
 					case "LeadTime":
 						// This is a nullable double. A number such as 3 or 2.5 is read as 3.0 or
