@@ -29,6 +29,9 @@ namespace Common.Sync
                 var serials = await GetSerialNumbersByWarehouse().ConfigureAwait(false);
                 if (serials.Count > 0)
                     await CDB.InsertOrReplaceAllAsync(serials.ToList()).ConfigureAwait(false);
+
+                // The sync date is moved forward only after the responses are in and saved.
+                await new LastSyncDateRepo().UpdateLastSyncDateAsync<SerialNumber>().ConfigureAwait(false);
             }
             catch (Exception e)
             {
@@ -65,8 +68,6 @@ namespace Common.Sync
                 serialNumberTasks.Add(RENTADEXService.Instance.GetAllFilteredFromServer<SerialNumber>(filter + $" and {nameof(ModelEntity.LastUpdatedDateTime)} ge '{sndt.GetRENTADEXUpdateFormatString()}'"));
                 await Task.Delay((int)(1000 * secondMultiplier)).ConfigureAwait(false);
             }
-            // The sync date is moved forward before the responses are awaited.
-            await _lsdr.UpdateLastSyncDateAsync<SerialNumber>().ConfigureAwait(false);
 
             IEnumerable<SerialNumber>[] arrayOfSerialList = await Task.WhenAll(serialNumberTasks).ConfigureAwait(false);
             var returnList = new List<SerialNumber>();

@@ -44,14 +44,14 @@ namespace Common.Sync
                     var taxCodes = await GetAllTaxCodes(lastSyncDate)
                         .ConfigureAwait(false);
 
-                    // The last sync date is moved forward before the insert, so if the insert
-                    // throws, those codes are not requested again next run.
-                    await _lsdr.UpdateLastSyncDateAsync<TaxCode>().ConfigureAwait(false);
-
                     if (taxCodes.Any())
                     {
                         await CDB.InsertOrReplaceAllAsync(taxCodes);
                     }
+
+                    // The last sync date is moved forward only after the insert, so if the fetch
+                    // or the insert throws, those codes are requested again next run.
+                    await _lsdr.UpdateLastSyncDateAsync<TaxCode>().ConfigureAwait(false);
                 }
             }
             catch (Exception e)
