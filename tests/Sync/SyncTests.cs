@@ -263,5 +263,24 @@ namespace ServicePro.Tests.Sync
             Assert.Equal("PATCH", error.RequestMethod);
             Assert.Equal(999, ((SyncError)subscriber.FailedRequests.Single().RequestAttempt).EntityId);
         }
+
+        /// <summary>
+        /// A question whose photo has not gone up and that hangs under no section is kept back on
+        /// its own: the other inspections still go up.
+        /// </summary>
+        [Fact]
+        public async Task AQuestionWithAnUnsentPhotoAndNoSectionLetsTheOtherInspectionsGoUp()
+        {
+            await DM.CDB.InsertAsync(new InspectionQuestionResult { Id = -71, InspectionQuestionId = 1, AttachmentId = -72 });
+            var line = await OnServer<OrderLine>(4);
+            line.InspectionResultId = -81;
+            await DM.CDB.InsertOrReplaceAsync(line);
+            await DM.CDB.InsertAsync(new InspectionResult { Id = -81, InspectionId = 400, CompletedDateTime = DateTime.UtcNow });
+
+            await new InspectionResultPostComponent().Run(CancellationToken.None);
+
+            var resultId = (await DM.CDB.GetByIdAsync<OrderLine>(4)).InspectionResultId.GetValueOrDefault();
+            Assert.Equal(400, (await OnServer<InspectionResult>(resultId))?.InspectionId);
+        }
     }
 }

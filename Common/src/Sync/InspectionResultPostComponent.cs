@@ -724,8 +724,8 @@ namespace Common.Sync
 
             InspectionPageResult inspectionPageResult = null;
 
-            InspectionSectionResult inspectionSectionResult = await DM.CDB.FindWithQueryAsync<InspectionSectionResult>($"SELECT {nameof(InspectionSectionResult.InspectionPageResultId)} FROM {nameof(InspectionSectionResult)} WHERE {nameof(ModelEntity.Id)} = {iqr.InspectionSectionResultId}");
-            inspectionPageResult = await DM.CDB.FindWithQueryAsync<InspectionPageResult>($"SELECT {nameof(InspectionPageResult.InspectionResultId)} FROM {nameof(InspectionPageResult)} WHERE {nameof(ModelEntity.Id)} = {inspectionSectionResult.InspectionPageResultId}");
+            InspectionSectionResult inspectionSectionResult = await DM.CDB.FindWithQueryAsync<InspectionSectionResult>($"SELECT {nameof(InspectionSectionResult.InspectionPageResultId)} FROM {nameof(InspectionSectionResult)} WHERE {nameof(ModelEntity.Id)} = ?", iqr.InspectionSectionResultId);
+            inspectionPageResult = await DM.CDB.FindWithQueryAsync<InspectionPageResult>($"SELECT {nameof(InspectionPageResult.InspectionResultId)} FROM {nameof(InspectionPageResult)} WHERE {nameof(ModelEntity.Id)} = ?", inspectionSectionResult?.InspectionPageResultId);
 
             retval.ResultId = inspectionPageResult?.InspectionResultId;
             retval.PageResultId = inspectionSectionResult?.InspectionPageResultId;
