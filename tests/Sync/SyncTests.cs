@@ -32,13 +32,32 @@ namespace ServicePro.Tests.Sync
     /// </summary>
     public sealed class SignedInClient : IAsyncLifetime
     {
-        /// <summary>The platform's handler, which the app head registers; here a plain one.</summary>
+        /// <summary>
+        /// The platform's handler, which the app head registers; here a plain one, save that a
+        /// request the test refuses is answered with a server error, as a failing server does.
+        /// </summary>
         sealed class LoopbackMessageHandler : IPelravelMessageHandler
         {
-            public HttpMessageHandler GetHandler() => new HttpClientHandler();
+            readonly SignedInClient _client;
+
+            public LoopbackMessageHandler(SignedInClient client) => _client = client;
+
+            sealed class Refusing : DelegatingHandler
+            {
+                readonly SignedInClient _client;
+
+                public Refusing(SignedInClient client, HttpMessageHandler inner) : base(inner) => _client = client;
+
+                protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken) =>
+                    _client.Refuse?.Invoke(request) == true
+                        ? Task.FromResult(new HttpResponseMessage(HttpStatusCode.InternalServerError) { RequestMessage = request, Content = new StringContent("{\"Message\":\"Server error\",\"Errors\":{\"General\":[],\"Validation\":[]}}", System.Text.Encoding.UTF8, "application/json") })
+                        : base.SendAsync(request, cancellationToken);
+            }
+
+            public HttpMessageHandler GetHandler() => new Refusing(_client, new HttpClientHandler());
 
             public HttpMessageHandler GetHandler(bool shouldAutoRedirect, int? maxConnectionPerServer = null) =>
-                new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect };
+                new Refusing(_client, new HttpClientHandler { AllowAutoRedirect = shouldAutoRedirect });
 
             public WebProxy GetProxyInfo() => null;
         }
@@ -47,11 +66,13 @@ namespace ServicePro.Tests.Sync
         public string Url { get; private set; }
         public int TechId { get; private set; }
         public int UserId { get; private set; }
+        /// <summary>Requests the server is to fail while this is set.</summary>
+        public Func<HttpRequestMessage, bool> Refuse { get; set; }
         CompanyDatabase _database;
 
         public async Task InitializeAsync()
         {
-            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new LoopbackMessageHandler()));
+            _database = new CompanyDatabase(b => b.RegisterInstance<IPelravelMessageHandler>(new LoopbackMessageHandler(this)));
             Server = await ServerHost.Start(0);
             Url = ServerHost.Url(Server);
 
@@ -262,6 +283,33 @@ namespace ServicePro.Tests.Sync
             Assert.Equal(nameof(Order), error.EntityType);
             Assert.Equal("PATCH", error.RequestMethod);
             Assert.Equal(999, ((SyncError)subscriber.FailedRequests.Single().RequestAttempt).EntityId);
+        }
+
+        /// <summary>
+        /// An inspection posted while its order line's check fails (the server errs on it after the
+        /// ping gave the new id) is linked on the next run to that server id, not to its local one.
+        /// </summary>
+        [Fact]
+        public async Task AnInspectionWhoseLineCheckFailedIsLinkedToItsServerIdOnTheNextRun()
+        {
+            var line = await OnServer<OrderLine>(3);
+            line.InspectionResultId = -61;
+            await DM.CDB.InsertOrReplaceAsync(line);
+            await DM.CDB.InsertAsync(new InspectionResult { Id = -61, InspectionId = 1, CompletedDateTime = DateTime.UtcNow });
+
+            _client.Refuse = x => x.Method == HttpMethod.Get && x.RequestUri.AbsolutePath.EndsWith("/OrderLine/3");
+            try
+            {
+                await new InspectionResultPostComponent().Run(CancellationToken.None);
+            }
+            finally
+            {
+                _client.Refuse = null;
+            }
+            await new InspectionResultPostComponent().Run(CancellationToken.None);
+
+            var resultId = (await DM.CDB.GetByIdAsync<OrderLine>(3)).InspectionResultId.GetValueOrDefault();
+            Assert.Equal(1, (await OnServer<InspectionResult>(resultId))?.InspectionId);
         }
 
         /// <summary>

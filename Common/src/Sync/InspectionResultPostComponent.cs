@@ -414,7 +414,12 @@ namespace Common.Sync
                 // existing line. Any other value gets a cloned line that points at the new result.
                 if (orderLine.Id > 0 && (linkedLineId = await RENTADEXService.Instance.CheckInspectionOrderLineForResult(orderLine.Id)) < 0)
                 {
-                    // Mark as attempted
+                    // Mark as attempted. The guid is already cleared, so the server id the ping
+                    // gave is recorded as an id change for the next run to translate.
+                    if (!inspectionResult.AttemptedOrderLineCheckDateTime.HasValue)
+                    {
+                        await DM.CDB.InsertAsync(new IdChanges { EntityType = nameof(InspectionResult), OldId = localInspectionResultId.Value, NewId = newId });
+                    }
                     await UpdateAttemptedOrderLineCheckDateTime(localInspectionResultId.Value, DateTime.Now);
                     return;
                 }
