@@ -105,4 +105,31 @@ namespace ServicePro.Tests.Start
             await Until(phone, async () => (await DM.CDB.GetByIdAsync<Models.OrderLine>(4)).Notes == "Filters swapped");
         }
     }
+
+    /// <summary>A company that checks the technician's labour for overlaps.</summary>
+    public class LabourOverlapJobsTests : PhoneTests
+    {
+        protected override string Seed => ServerDataJobsTests.WithOptions(global::Server.ServerHost.DefaultSeed(), ("MobileCheckLaborOverlap", "true"));
+
+        /// <summary>
+        /// Open labour whose start another entry of the technician took meanwhile (one the back office
+        /// entered) opens with its start moved past it, the start it is stored with.
+        /// </summary>
+        [Fact]
+        public async Task OpenLabourWhoseStartWasTakenShowsItsMovedStart()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Labor", "1h 30m Regular time");
+            DoAndWaitFor(phone, "tap Add", "End Time");
+            var start = (await DM.CDB.Table<Models.ActualTime>().FirstAsync(x => x.Id < 0)).StartDateTime.Value;
+            await DM.CDB.ExecuteAsync("INSERT INTO ActualTime (Id, ServiceTechId, ActualOrderLineId, StartDateTime, EndDateTime, IsDeleted) VALUES (900, 5, 2, ?, ?, 0)", start, start.AddHours(1));
+
+            DoAndWaitFor(phone, "back", "0h 00m Regular time");
+            DoAndWaitFor(phone, "tap 0h 00m Regular time", "End Time");
+            var moved = (await DM.CDB.Table<Models.ActualTime>().FirstAsync(x => x.Id < 0)).StartDateTime.Value;
+            Assert.Equal(start.AddMinutes(1), moved);
+            Assert.Contains($"Start Time: <{moved.ToLocalTime().ToString(CultureInfo.CurrentCulture)}>", phone.Render());
+        }
+    }
 }

@@ -56,6 +56,12 @@ namespace Forms.FieldProviders
 				// When the order line is not found locally, the raw ActualOrderLineId is used as a
 				// fallback, or 0 when it is null.
 				_orderLineId = line?.Id ?? obj.ActualOrderLineId.GetValueOrDefault();
+				// A new, still-open entry may have its start moved before the cells show it.
+				if (obj.Id < 0 && obj.EndDateTime == null && SettingsAbstraction.Instance.MobileCheckLaborOverlap)
+				{
+					TimeSpan interval2 = TimeSpan.FromMinutes(SettingsAbstraction.Instance.MobilePunchClockRoundingInterval);
+					await obj.EnsureStartTimeDoesNotConflict(interval2);
+				}
 				// The stored times are UTC. The Current* values hold local times, because the
 				// rejection paths write them back into the cells.
 				CurrentStartDate = obj.StartDateTime?.ToLocalTime();
@@ -113,15 +119,6 @@ namespace Forms.FieldProviders
 				_startTimeCell = (EntityDateTimeCellViewModel)CellBuilder.Build(startDateTimeFVS, () => CellProvider.Instance.GetDateTimeWithInterval(nameof(ActualTime.StartDateTime), obj.StartDateTime, LLR.Instance.StartTimeKey, interval), 10, null, true, true, canEdit: canEditTab && canEditRepairTime);
 				_startTimeCell.ValueChanged += StartTimeValueChanged;
 				list.Add(_startTimeCell);
-
-				// A new, still-open entry may have its start moved before the cells show it. The
-				// start cell above already took obj.StartDateTime, so any change here does not
-				// reach that cell.
-				if (obj.Id < 0 && obj.EndDateTime == null && SettingsAbstraction.Instance.MobileCheckLaborOverlap)
-				{
-					TimeSpan interval2 = TimeSpan.FromMinutes(interval);
-					await obj.EnsureStartTimeDoesNotConflict(interval2);
-				}
 
 				var endDateTimeFVS = visibilitySettings.FirstOrDefault(x => x.EntityType == nameof(ActualTime) && x.FieldName == nameof(ActualTime.EndDateTime));
 				_endTimeCell = (EntityDateTimeCellViewModel)CellBuilder.Build(endDateTimeFVS, () => CellProvider.Instance.GetDateTimeWithInterval(nameof(ActualTime.EndDateTime), obj.EndDateTime, LLR.Instance.EndTimeKey, interval),
