@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Common.Database;
 using Xunit;
@@ -97,6 +98,42 @@ namespace ServicePro.Tests.Start
             var order = await DM.CDB.Table<Models.Order>().FirstAsync(x => x.Id < 0);
             var segment = await DM.CDB.Table<Models.OrderSegment>().FirstAsync(x => x.OrderId == order.Id);
             Assert.Equal(((byte?)1, (int?)1, (byte?)1, (int?)1), (order.VistaSMCo, order.SiteId, segment.VistaSMCo, segment.OrderSegmentStatusId));
+        }
+    }
+
+    /// <summary>A Vista company whose order's segment the back office closed; the technician holds the parts' pricing rights.</summary>
+    public class ClosedSegmentVistaJobsTests : PhoneTests
+    {
+        protected override string Seed
+        {
+            get
+            {
+                var seed = JsonNode.Parse(ServerHost.DefaultSeed("seed-vista.json"));
+                var sets = seed["Sets"];
+                foreach (var (id, name) in new[] { (950, "ivvipr"), (951, "ivedpr") })
+                {
+                    sets["Right"].AsArray().Add(new JsonObject { ["Id"] = id, ["CompanyId"] = 1, ["RightName"] = name, ["IsMobileRight"] = true });
+                    sets["RoleRight"].AsArray().Add(new JsonObject { ["Id"] = id, ["CompanyId"] = 1, ["RoleId"] = 1, ["RightId"] = id });
+                }
+                sets["OrderSegmentStatus"].AsArray().Add(new JsonObject { ["Id"] = 2, ["CodeNumber"] = "CLOSED", ["Value"] = "Closed", ["IsClosedStatus"] = true, ["ShowOnMobile"] = true });
+                sets["OrderSegment"][0]["OrderSegmentStatusId"] = 2;
+                sets["OrderLine"] = new JsonArray(new JsonObject { ["Id"] = 1, ["OrderSegmentId"] = 1, ["LineNumber"] = 1, ["LineType"] = "Inventory", ["InventoryId"] = 900,
+                    ["ItemNumber"] = "FLT-20", ["Description"] = "Air filter 20x20", ["Quantity"] = 2, ["UnitPrice"] = 12.5, ["UnitCost"] = 5.0, ["VistaSMCo"] = 1 });
+                return seed.ToJsonString();
+            }
+        }
+
+        /// <summary>A part line of the closed segment opens read-only, its price and cost as well.</summary>
+        [Fact]
+        public void APartOfAClosedSegmentOpensReadOnly()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Inventory");
+            DoAndWaitFor(phone, "tap Inventory", "2 x FLT-20");
+            DoAndWaitFor(phone, "tap FLT-20", "Unit Cost");
+            Assert.DoesNotContain("Unit Price: [", phone.Render());
+            Assert.DoesNotContain("Unit Cost: [", phone.Render());
+            Assert.Contains("- Unit Price 12.5", phone.Render());
         }
     }
 }

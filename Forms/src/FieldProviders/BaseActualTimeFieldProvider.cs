@@ -165,8 +165,8 @@ namespace Forms.FieldProviders
 
 			if (PermissionManager.Instance.HasRight<ActualTime>(RightAction.View, "PRICING", RightState.Any))
 			{
-				var canEditPricing = PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.Any) ||
-					(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.New) && line.Id < 0);
+				var canEditPricing = allowEditWithRights && (PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.Any) ||
+					(PermissionManager.Instance.HasRight<ActualTime>(RightAction.Edit, "PRICING", RightState.New) && line.Id < 0));
 
 				list.Add(await CreateUnitPriceField(visibilitySettings, 1, canEditPricing, line.UnitPrice, null, true));
 				list.Add(await CreateUnitCostField(visibilitySettings, 5, canEditPricing, line.UnitCost, null, true));

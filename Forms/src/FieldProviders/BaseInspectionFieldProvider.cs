@@ -161,10 +161,10 @@ namespace Forms.FieldProviders
             // follows the same all/new rule.
             if (PermissionManager.Instance.HasRight<Inspection>(RightAction.View, "PRICING", RightState.Any))
             {
-                var hasRightToEditInspectionUnitPriceCost =
-                    PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.Any) ||
+                var hasRightToEditInspectionUnitPriceCost = allowEditWithRights &&
+                    (PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.Any) ||
                     PermissionManager.Instance.HasRight<Inspection>(RightAction.Edit, "PRICING", RightState.New) &&
-                    obj.Id < 0;
+                    obj.Id < 0);
                 retval.Add(await base.CreateUnitPriceField(visibilitySettings, 50, hasRightToEditInspectionUnitPriceCost,
                     obj.UnitPrice, null, true));
                 retval.Add(await base.CreateUnitCostField(visibilitySettings, 60, hasRightToEditInspectionUnitPriceCost,

@@ -57,11 +57,10 @@ namespace Forms.FieldProviders
 
       retval.Add(await CreateSMCostTypeField(visibilitySettings, 80, hasRightToEditInventory, obj.SMCostTypeId, obj.VistaSMCo, "M"));
 
-      // Price and cost cells appear only with the PRICING read right, and their edit check ignores
-      // allowEditWithRights.
+      // Price and cost cells appear only with the PRICING read right.
       if(PermissionManager.Instance.HasRight<Inventory>(RightAction.View, "PRICING"))
       {
-        bool hasRightToEditInventoryUnitPriceCost = PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING") || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING", RightState.Any) && obj.Id < 0);
+        bool hasRightToEditInventoryUnitPriceCost = allowEditWithRights && (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING") || (PermissionManager.Instance.HasRight<Inventory>(RightAction.Edit, "PRICING", RightState.Any) && obj.Id < 0));
 
         retval.Add(await CreateUnitPriceField(visibilitySettings, 91, hasRightToEditInventoryUnitPriceCost, obj.UnitPrice));
 

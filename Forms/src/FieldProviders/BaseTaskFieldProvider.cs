@@ -57,9 +57,9 @@ namespace Forms.FieldProviders
             // rule, apart from the general task edit right.
             if (PermissionManager.Instance.HasRight<Task>(RightAction.View, "PRICING"))
             {
-                bool hasRightToEditTaskUnitPriceCost =
-                    PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING") ||
-                    (PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING", RightState.New) && obj.Id < 0);
+                bool hasRightToEditTaskUnitPriceCost = allowEditWithRights &&
+                    (PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING") ||
+                    (PermissionManager.Instance.HasRight<Task>(RightAction.Edit, "PRICING", RightState.New) && obj.Id < 0));
 
                 retval.Add(await CreateUnitPriceField(visibilitySettings, 51, hasRightToEditTaskUnitPriceCost, obj.UnitPrice));
                 retval.Add(await CreateUnitCostField(visibilitySettings, 52, hasRightToEditTaskUnitPriceCost, obj.UnitCost));
