@@ -37,7 +37,7 @@ namespace Forms.FieldProviders
                 10, hasRightToEdit, nameof(obj.CustomerName), obj?.CustomerName, 100));
 
             retval.Add(await CreateCustomerTypeField(new FieldVisibilitySettings {Required = true, ShowOnMobile = true},
-                20, hasRightToEdit));
+                20, hasRightToEdit, customerTypeId: obj?.CustomerTypeId));
 
             // FirstOrDefault gives null when no setting matches this entity and field, so
             // CreateStringField receives null settings in that case.
@@ -78,29 +78,28 @@ namespace Forms.FieldProviders
 
         /// <summary>
         /// Offers a picker of all locally stored customer types when the user may edit and the
-        /// settings allow editing on mobile; otherwise it shows one type as read-only text.
+        /// settings allow editing on mobile; otherwise it shows the customer's type as read-only text.
         /// </summary>
         protected async Task<IPropertyCellViewModel> CreateCustomerTypeField(FieldVisibilitySettings fvs, int sortOrder,
-            bool hasRightToEdit, bool defaultFVSShow = true)
+            bool hasRightToEdit, bool defaultFVSShow = true, int? customerTypeId = null)
         {
             if (hasRightToEdit && fvs.GetEditableOnMobile())
             {
                 var customerTypes =
                     await ((SQLiteAsyncConnection)DM.CDB).QueryAsync<CustomerType>(
                         "SELECT Id, CodeNumber, Value FROM CustomerType");
-                // The first stored type becomes the default. With no stored types the default is
-                // null, and the last picker argument then evaluates true.
-                var defaultCustomerId = customerTypes.FirstOrDefault()?.Id;
+                // The customer's type is selected, or else the first stored type. With neither the
+                // default is null, and the last picker argument then evaluates true.
+                var defaultCustomerId = customerTypeId ?? customerTypes.FirstOrDefault()?.Id;
                 return Forms.ViewModels.CellBuilder.Build(fvs,
                     () => Providers.CellProvider.Instance.GetPicker("CustomerTypeId", defaultCustomerId, customerTypes,
                         false, false, false, LLR.Instance.CustomerType, null, () => !defaultCustomerId.HasValue), sortOrder);
             }
             else
             {
-                // Read-only path shows the first row of the table with LIMIT 1, not a type looked
-                // up for a particular customer. With an empty table customerType is null.
+                // Read-only path shows the customer's type. Without one customerType is null.
                 var customerType = await ((MobileSQLiteAsyncConnection)DM.CDB).FindWithQueryAsync<CustomerType>(
-                    "SELECT Id, CodeNumber, Value FROM CustomerType LIMIT 1");
+                    "SELECT Id, CodeNumber, Value FROM CustomerType WHERE Id = ?", customerTypeId);
                 return Forms.ViewModels.CellBuilder.Build(fvs,
                     () => Providers.CellProvider.Instance.GetDisplayString("CustomerTypeId",
                         Forms.Helpers.DisplayStringHelper.Instance.GetDisplayString(customerType), LLR.Instance.CustomerType)
