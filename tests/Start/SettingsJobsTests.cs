@@ -107,6 +107,37 @@ namespace ServicePro.Tests.Start
             Assert.DoesNotContain("New Appointment", phone.Render());
         }
 
+        /// <summary>
+        /// The invalid inspection simulation puts an inspection that cannot sync on two orders; the first's
+        /// repair, completed, removes its placeholder attachment and keeps the second's.
+        /// </summary>
+        [Fact]
+        public async Task RepairingOneInvalidInspectionKeepsAnothersAttachment()
+        {
+            var phone = SignInToSettings();
+            void Simulate(string order)
+            {
+                DoAndWaitFor(phone, "tap Invalid Inspection Simulation", order + ":");
+                DoAndWaitFor(phone, "tap " + order + ":", "has been added to the order: " + order);
+                phone.Do("tap Ok");
+            }
+            Simulate("1001");
+            var repaired = Assert.Single(await DM.CDB.Table<Models.Attachment>().ToListAsync()).Id;
+            Simulate("1002");
+            var other = (await DM.CDB.Table<Models.Attachment>().ToListAsync()).Single(x => x.Id != repaired).Id;
+
+            DoAndWaitFor(phone, "tap menu", "My Appointments");
+            DoAndWaitFor(phone, "tap My Appointments", "Rooftop unit not cooling");
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Inspections");
+            DoAndWaitFor(phone, "tap Inspections", "PLEASE FIX THE DATA");
+            DoAndWaitFor(phone, "tap INS-1", "(Fix)");
+            DoAndWaitFor(phone, "tap Fix", "Repair Data");
+            DoAndWaitFor(phone, "tap Repair Data", "(Done)");
+            phone.Do("tap Done");
+            Assert.True(await Eventually(async () => await DM.CDB.Table<Models.Attachment>().CountAsync(x => x.Id == repaired) == 0), phone.Render());
+            Assert.Equal(1, await DM.CDB.Table<Models.Attachment>().CountAsync(x => x.Id == other));
+        }
+
         [Fact]
         public async Task TheStoredAnalyticsChoiceAppliesAtStart()
         {

@@ -352,7 +352,7 @@ namespace Forms.ViewModels
             }
             else
             {
-                // clear the attachments of the flagged InspectionQuestionResults, then delete the auto-generated attachments
+                // clear the attachments of the flagged InspectionQuestionResults, then delete the auto-generated attachments no question result still holds
                 await DM.CDB.RunInTransactionAsync(conn =>
                 {
                     foreach (var qr in invalidInspectionQuestionResults)
@@ -367,7 +367,7 @@ namespace Forms.ViewModels
                 // reported as invalid again.
                 await ((MobileSQLiteAsyncConnection)DM.CDB).DeleteAllAsync(flaggedInvalidQuestionResults);
 
-                await DM.CDB.ExecuteAsync("DELETE FROM Attachment WHERE FileName LIKE '%AUTO_GENERATED%'");
+                await DM.CDB.ExecuteAsync("DELETE FROM Attachment WHERE FileName LIKE '%AUTO_GENERATED%' AND Id NOT IN (SELECT AttachmentId FROM InspectionQuestionResult WHERE AttachmentId IS NOT NULL)");
 
                 // Reloads whatever page is on top of the stack so it shows the cleared data; this
                 // assumes that page's binding context is an IAsyncPageViewModel.

@@ -63,9 +63,9 @@ namespace Forms.ViewModels
             // This reloads the view model of the top page in the stack before this page is popped.
             await (((Xamarin.Forms.BindableObject)FormsNavigator.Instance.NavigationStack.LastOrDefault()).BindingContext as IAsyncPageViewModel).Reload(false);
 
-            // Every attachment whose file name contains AUTO_GENERATED is removed, not just those
-            // for these questions.
-            await DM.CDB.ExecuteAsync($"DELETE FROM {nameof(Attachment)} WHERE {nameof(Attachment.FileName)} LIKE '%AUTO_GENERATED%'");
+            // The attachments whose file name contains AUTO_GENERATED are removed, save those that
+            // question results outside this list still hold.
+            await DM.CDB.ExecuteAsync($"DELETE FROM {nameof(Attachment)} WHERE {nameof(Attachment.FileName)} LIKE '%AUTO_GENERATED%' AND Id NOT IN (SELECT {nameof(InspectionQuestionResult.AttachmentId)} FROM {nameof(InspectionQuestionResult)} WHERE {nameof(InspectionQuestionResult.AttachmentId)} IS NOT NULL AND Id NOT IN ({string.Join(",", ids.Select(x => "?"))}))", ids.Cast<object>().ToArray());
             await FormsNavigator.Instance.PopPageAsync(false);
 
             // The alert is not awaited, so the sync starts while it is still on screen.
