@@ -38,7 +38,7 @@ namespace Common.Sync
                 // order, records on lines that are themselves still local (negative line Id) are
                 // skipped, since the server could not resolve that line yet.
                 string sql = _orderId == null
-                    ? $"SELECT * FROM ActualTime WHERE Id < 0 AND (ActualOrderLineId IS NULL OR ActualOrderLineId > 0)"
+                    ? $"SELECT * FROM ActualTime at WHERE Id < 0 AND (ActualOrderLineId IS NULL OR ActualOrderLineId > 0)"
                     : $@"SELECT at.* FROM {typeof( ActualTime ).Name} at INNER JOIN {typeof( OrderLine ).Name} ol ON at.{nameof( ActualTime.ActualOrderLineId )} = ol.{nameof( ActualTime.Id )}
                         INNER JOIN {typeof( OrderSegment ).Name} os ON ol.{nameof( OrderLine.OrderSegmentId )} = os.{nameof( ActualTime.Id )}
                         WHERE at.{nameof( ActualTime.Id )} < 0 AND os.{nameof( OrderSegment.OrderId )} = {_orderId} ";
@@ -47,7 +47,7 @@ namespace Common.Sync
                 // unless a record is flagged to bypass the delay.
                 if( postDelayMinutes > 0 )
                 {
-                    sql += $@"AND ({nameof( ActualTime.LastUpdatedDateTime )} < {postComparisonTime.GetValueOrDefault().Ticks} OR {nameof( ActualTime.IgnorePostDelay )} = 1) ";
+                    sql += $@"AND (at.{nameof( ActualTime.LastUpdatedDateTime )} < {postComparisonTime.GetValueOrDefault().Ticks} OR at.{nameof( ActualTime.IgnorePostDelay )} = 1) ";
                 }
 
                 var actualTimes = await CDB.QueryAsync<ActualTime>( sql );
