@@ -64,6 +64,20 @@ namespace ServicePro.Tests.Start
                 .Any(x => x.TotalHours == 1.5 && x.StartDateTime == start.ToUniversalTime()));
         }
 
+        /// <summary>Labour deleted on the server is deleted on the phone by the next sync.</summary>
+        [Fact]
+        public async Task LabourDeletedOnTheServerIsDeletedOnThePhoneBySync()
+        {
+            var phone = SignIn();
+            Assert.False((await DM.CDB.GetByIdAsync<Models.ActualTime>(1)).IsDeleted);
+            using (var request = new RENTADEXRequest("ActualTime/1"))
+                Assert.Equal(1, (await RENTADEXService.Instance.RENTADEXDelete<int>(request)).Data.Results);
+
+            phone.Do("tap menu");
+            phone.Do("tap Tap To Sync");
+            await Until(phone, async () => (await DM.CDB.GetByIdAsync<Models.ActualTime>(1)).IsDeleted);
+        }
+
         /// <summary>
         /// A punch clock added on the appointment's tab is punched in and out: the clock stops,
         /// its technician's labour is made, and the Punch Clocks menu entry lists it.

@@ -101,6 +101,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.RepairItem, new RepairItemSyncChain(SyncChainIdentifier.RepairItem));
             Add(SyncChainIdentifier.InspectionData, new InspectionResultSyncChain(SyncChainIdentifier.InspectionData, false));
             Add(SyncChainIdentifier.OrderLines, new OrderLinesSyncChain(SyncChainIdentifier.OrderLines, false));
+            Add(SyncChainIdentifier.ActualTime, new ActualTimeSyncChain(SyncChainIdentifier.ActualTime, false));
             Add(SyncChainIdentifier.EquipmentMeter, new EquipmentMeterSyncChain(SyncChainIdentifier.EquipmentMeter, false));
             Add(SyncChainIdentifier.EquipmentMeterReading, new EquipmentMeterReadingsSyncChain(SyncChainIdentifier.EquipmentMeterReading, false));
             Add(SyncChainIdentifier.PurchaseOrder, new PurchaseOrderSyncChain(SyncChainIdentifier.PurchaseOrder, false));
