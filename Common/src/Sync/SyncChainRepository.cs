@@ -152,6 +152,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.Vendor, new StaticSyncChain<Vendor>(SyncChainIdentifier.Vendor, false));
             Add(SyncChainIdentifier.EquipmentPricing, new StaticSyncChain<EquipmentPricing>(SyncChainIdentifier.EquipmentPricing, false));
             Add(SyncChainIdentifier.Contracts, new StaticSyncChain<EquipmentContract>(SyncChainIdentifier.Contracts, false));
+            Add(SyncChainIdentifier.AppointmentStatusProgression, new StaticSyncChain<AppointmentStatusProgression>(SyncChainIdentifier.AppointmentStatusProgression, false));
         }
 
         /// <summary>
