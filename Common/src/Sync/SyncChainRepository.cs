@@ -101,6 +101,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.RepairItem, new RepairItemSyncChain(SyncChainIdentifier.RepairItem));
             Add(SyncChainIdentifier.InspectionData, new InspectionResultSyncChain(SyncChainIdentifier.InspectionData, false));
             Add(SyncChainIdentifier.OrderLines, new OrderLinesSyncChain(SyncChainIdentifier.OrderLines, false));
+            Add(SyncChainIdentifier.ActualTime, new ActualTimeSyncChain(SyncChainIdentifier.ActualTime, false));
             Add(SyncChainIdentifier.EquipmentMeter, new EquipmentMeterSyncChain(SyncChainIdentifier.EquipmentMeter, false));
             Add(SyncChainIdentifier.EquipmentMeterReading, new EquipmentMeterReadingsSyncChain(SyncChainIdentifier.EquipmentMeterReading, false));
             Add(SyncChainIdentifier.PurchaseOrder, new PurchaseOrderSyncChain(SyncChainIdentifier.PurchaseOrder, false));
@@ -151,6 +152,7 @@ namespace Common.Sync
             Add(SyncChainIdentifier.Vendor, new StaticSyncChain<Vendor>(SyncChainIdentifier.Vendor, false));
             Add(SyncChainIdentifier.EquipmentPricing, new StaticSyncChain<EquipmentPricing>(SyncChainIdentifier.EquipmentPricing, false));
             Add(SyncChainIdentifier.Contracts, new StaticSyncChain<EquipmentContract>(SyncChainIdentifier.Contracts, false));
+            Add(SyncChainIdentifier.AppointmentStatusProgression, new StaticSyncChain<AppointmentStatusProgression>(SyncChainIdentifier.AppointmentStatusProgression, false));
         }
 
         /// <summary>
