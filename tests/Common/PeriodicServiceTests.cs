@@ -9,7 +9,7 @@ namespace ServicePro.Tests.CommonData
 {
     public class PeriodicServiceTests
     {
-        /// <summary>A periodic job whose first run fails, as a run does when the network drops mid-call.</summary>
+        /// <summary>A periodic job whose first run throws.</summary>
         class FirstRunFails : PeriodicService
         {
             public int Runs;
