@@ -330,5 +330,38 @@ namespace ServicePro.Tests.Sync
             var resultId = (await DM.CDB.GetByIdAsync<OrderLine>(4)).InspectionResultId.GetValueOrDefault();
             Assert.Equal(400, (await OnServer<InspectionResult>(resultId))?.InspectionId);
         }
+
+        /// <summary>
+        /// A sync stopped once an inspection has gone up, while its server id is still awaited,
+        /// ends quietly; and an order's inspection whose fetch back fails stays linked to its
+        /// server id, the run ending quietly too.
+        /// </summary>
+        [Fact]
+        public async Task AnInspectionRunStoppedOrWhoseFetchBackFailsEndsQuietly()
+        {
+            await DM.CDB.InsertOrReplaceAsync(await OnServer<OrderSegment>(1));
+            await DM.CDB.InsertAsync(new OrderLine { Id = -91, OrderSegmentId = 1, LineType = "Inspection", InspectionId = 1, InspectionResultId = -92 });
+            await DM.CDB.InsertAsync(new InspectionResult { Id = -92, InspectionId = 1, CompletedDateTime = DateTime.UtcNow });
+
+            using var stop = new CancellationTokenSource();
+            _client.Refuse = x =>
+            {
+                if (x.RequestUri.AbsolutePath.EndsWith("/InspectionResult/LongRunningPost"))
+                    stop.Cancel();
+                return x.Method == HttpMethod.Get && x.RequestUri.AbsolutePath.EndsWith("/InspectionResult/");
+            };
+            try
+            {
+                Assert.Null(await Record.ExceptionAsync(() => new InspectionResultPostComponent().Run(stop.Token)));
+                Assert.Null(await Record.ExceptionAsync(() => new InspectionResultPostComponent(1).Run(CancellationToken.None)));
+            }
+            finally
+            {
+                _client.Refuse = null;
+            }
+
+            var resultId = (await DM.CDB.GetByIdAsync<OrderLine>(-91)).InspectionResultId.GetValueOrDefault();
+            Assert.Equal(1, (await OnServer<InspectionResult>(resultId))?.InspectionId);
+        }
     }
 }

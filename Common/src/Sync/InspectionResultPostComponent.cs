@@ -292,7 +292,7 @@ namespace Common.Sync
             }
             catch (OperationCanceledException)
             {
-                var test1 = allTasks.Exception.InnerExceptions.Count;
+                var test1 = allTasks.Exception?.InnerExceptions.Count;
                 var test2 = tasks.Count;
             }
             finally
@@ -555,6 +555,12 @@ namespace Common.Sync
             Task<OpenDataResponse<List<InspectionResult>>> odata = RENTADEXService.Instance.RENTADEXGet<List<InspectionResult>>(new RENTADEXRequest(string.Format(InspectionResultRetrieveEndpoint, filter)));
 
             List<InspectionResult> inspectionResults = odata?.Result?.Data?.Results;
+            // A failed request brings no results, so there is nothing to store.
+            if (inspectionResults == null)
+            {
+                return;
+            }
+
             IEnumerable<InspectionPageResult> inspectionPageResults = inspectionResults.SelectNonNull(x => x?.InspectionPageResult).SelectMany(x => x);
             IEnumerable<InspectionSectionResult> inspectionSectionResults = inspectionPageResults.SelectNonNull(x => x?.InspectionSectionResult).SelectMany(x => x);
             IEnumerable<InspectionQuestionResult> inspectionQuestionResults = inspectionSectionResults.SelectNonNull(x => x?.InspectionQuestionResult).SelectMany(x => x);
