@@ -85,6 +85,21 @@ namespace ServicePro.Tests.Start
             // The company's own label, from the server, is listed beside it.
             Assert.Contains("Work order", phone.Render());
         }
+
+        /// <summary>In developer mode an order line field's visibility setting offers the screens it can be shown on.</summary>
+        [Fact]
+        public void AnOrderLineFieldsVisibilitySettingListsItsScreens()
+        {
+            Xamarin.Essentials.Preferences.Set("DISPLAY_ADDITIONAL_OPTIONS", true);
+            var phone = SignInInDeveloperMode();
+            DoAndWaitFor(phone, "tap Quarterly maintenance", "Order Info");
+            DoAndWaitFor(phone, "tap Tasks", "1 x Quarterly maintenance");
+            DoAndWaitFor(phone, "tap 1 x Quarterly maintenance", "MAINT - Maintenance");
+            DoAndWaitFor(phone, "tap Edit FVS", "Entity  Type");
+            var screen = phone.Render();
+            foreach (var name in new[] { "Inspection", "Inventory", "Task", "Labor" })
+                Assert.Contains("- " + name, screen);
+        }
     }
 
     /// <summary>Roles and rights, the technician's role holding the customer add right.</summary>

@@ -84,7 +84,7 @@ namespace Forms.ViewModels
             {
                 new PlatformItem { Value = "Mobile" }, new PlatformItem { Value = "Both (Web & Mobile)" }
             };
-            List<IPropertyCellViewModel> pCells = new List<IPropertyCellViewModel>();
+            List<ICellViewModel> pCells = new List<ICellViewModel>();
             // Platform codes are the first letter of each display value: "Mobile" gives "M" and
             // "Both (Web & Mobile)" gives "B". Any other stored code finds no item, and
             // IndexOf(null) then returns -1, so the picker starts with nothing selected.
@@ -134,6 +134,7 @@ namespace Forms.ViewModels
                         cell.IsAdded = screenNames.Contains($"{cell.Title}{endTag}");
                     }
                 }
+                pCells.AddRange(selectionCells);
             }
 
             pCells.Add(CellBuilder.Build(25, () => Forms.Providers.CellProvider.Instance.GetPicker("Platform", selectedPlatformIndex, healthPlatformItems, false, false, false, LLR.Instance.PlatformFVS, null, null), false, !isOrderlineEntityType, 50, true));
@@ -189,7 +190,7 @@ namespace Forms.ViewModels
                 return;
             }
 
-            await this.SaveChangesAsync(_fvs, true, true);
+            await this.SaveChangesAsync(_fvs, false, true);
         }
 
         public async Task SaveChangesAsync(FieldVisibilitySettings fvs, bool shouldInsert, bool shouldPopPage = true)
@@ -201,15 +202,15 @@ namespace Forms.ViewModels
                 fvs.ScreenName = null;
             }
 
-            // When shouldInsert is false, no row is inserted and only LastUpdatedDateTime is
-            // written.
+            // When shouldInsert is false, no row is inserted and only this record's ScreenName and
+            // LastUpdatedDateTime are written; the screen's cells save its other fields.
             if (shouldInsert)
             {
                 await CDB.InsertAsync(fvs);
             }
             else
             {
-                await CDB.ExecuteAsync($"UPDATE {nameof(FieldVisibilitySettings)} SET LastUpdatedDateTime = ?", DateTime.UtcNow);
+                await CDB.ExecuteAsync($"UPDATE {nameof(FieldVisibilitySettings)} SET {nameof(FieldVisibilitySettings.ScreenName)} = ?, LastUpdatedDateTime = ? WHERE Id = ?", fvs.ScreenName, DateTime.UtcNow, fvs.Id);
             }
 
             if (shouldPopPage)
