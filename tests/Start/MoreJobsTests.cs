@@ -62,13 +62,18 @@ namespace ServicePro.Tests.Start
                     order["Latitude"] = 39.78;
                     order["Longitude"] = -89.65;
                 }
+                // A-2 comes before A-1 today, though stored after it.
+                sets["Appointment"].AsArray().Single(x => (int)x["Id"] == 2)["ScheduledDateTime"] = "{today 07:00}";
                 return seed.ToJsonString();
             }
         }
 
         static Launcher.Phone Start() => SignIn("Today's Appointments");
 
-        /// <summary>A numeric slot configuration opens the dashboard: today's count and the current appointment.</summary>
+        /// <summary>
+        /// A numeric slot configuration opens the dashboard: today's count and the current appointment,
+        /// the earliest open one.
+        /// </summary>
         [Fact]
         public void ANumericSlotConfigurationOpensTheDashboard()
         {
@@ -76,6 +81,7 @@ namespace ServicePro.Tests.Start
             var screen = phone.Render();
             Assert.Contains("Current Appointment", screen);
             Assert.Contains(":A-1", screen);
+            Assert.Contains($"Scheduled: Today {DateTime.Today.AddHours(7):t}", screen);
             Assert.DoesNotContain("My Appointments", screen);
         }
 

@@ -206,9 +206,8 @@ namespace Forms.ViewModels
         }
         public string CreateHeaderOrderBySection()
         {
-            // Rows with a null scheduled time sort last. No other key is given, so the order among
-            // scheduled rows is not set here.
-            return $"ORDER BY CASE WHEN app.ScheduledDateTime IS NULL THEN 1 ELSE 0 END ";
+            // Rows with a null scheduled time sort last; scheduled rows come earliest first.
+            return $"ORDER BY CASE WHEN app.ScheduledDateTime IS NULL THEN 1 ELSE 0 END, app.ScheduledDateTime ";
         }
 
         public string createAppointmentString(DateTime datetime)
