@@ -4,6 +4,9 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Common.Database;
+using Common.Helpers;
+using Common.Models;
+using Common.WebService;
 using Xunit;
 using Models = Common.Models.Generated;
 
@@ -52,6 +55,36 @@ namespace ServicePro.Tests.Start
             DoAndWaitFor(phone, "tap Thermostat replaced", "COMPLETED - Thermostat replaced");
             Assert.Contains("History - 1004", phone.Render());
         }
+
+        /// <summary>
+        /// A repair item's page loads its equipment's history from the site's stored orders: one stored
+        /// without its repair items (as the history sync stores them), and an earlier order of this
+        /// equipment with a part line on no repair item and a labour line without an inspection result.
+        /// </summary>
+        [Fact]
+        public async Task RepairItemPageLoadsTheEquipmentsHistory()
+        {
+            var phone = SignIn();
+            var orders = new[]
+            {
+                new Models.Order { Id = 90, SiteId = 1, OrderSegment = new Models.OrderSegment[0] },
+                new Models.Order
+                {
+                    Id = 91, SiteId = 1, OrderAttachment = new Models.OrderAttachment[0],
+                    RepairItem = new[] { new Models.RepairItem { Id = 91, OrderId = 91, EquipmentId = 1 } },
+                    OrderSegment = new[] { new Models.OrderSegment { Id = 91, OrderId = 91, OrderLine = new[]
+                    {
+                        new Models.OrderLine { Id = 91, LineType = "Inventory" },
+                        new Models.OrderLine { Id = 92, LineType = "ServiceTech", RepairItemId = 91, RepairItem = new Models.RepairItem { Id = 91, EquipmentId = 1 } },
+                    } } },
+                },
+            };
+            await DM.CDB.InsertAsync(new KeyValueStore { Key = HistoryHelper.GetKey(1), Value = await RENTADEXService.Instance.Serializer.GetBodyStringAsync(orders) });
+
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
+            DoAndWaitFor(phone, "tap Rooftop unit 1", "Inspection  Reports");
+        }
     }
 
     /// <summary>
@@ -68,6 +101,14 @@ namespace ServicePro.Tests.Start
             var phone = SignIn();
             DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
             return phone;
+        }
+
+        /// <summary>The repair items tab lists the order's repair items, which the role's repair item right shows.</summary>
+        [Fact]
+        public void RepairItemsTabListsTheOrdersRepairItems()
+        {
+            var phone = OpenOrder();
+            DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
         }
 
         /// <summary>The resources tab lists the order's resource lines and offers adding one.</summary>

@@ -374,7 +374,7 @@ namespace Forms.ViewModels
 
         protected async Task<SectionViewModel> GetRepairItemCellsAsync(List<RepairItem> repairItems)
         {
-            if (!GetHasRightToView())
+            if (!GetHasRightToView<RepairItem>())
                 return null;
 
             var cells = await BuildRepairItemCells(repairItems);
@@ -1137,7 +1137,7 @@ namespace Forms.ViewModels
 
             // Collects the orders of repair items on this equipment; OrderId.Value assumes each
             // such repair item has an order id.
-            var orderIds = _repository.Orders?.SelectMany(x => x.RepairItem)
+            var orderIds = _repository.Orders?.SelectMany(x => x.RepairItem ?? Enumerable.Empty<RepairItem>())
                 .Where(repairItem => repairItem.EquipmentId == id).Select(o => o.OrderId.Value).ToList();
 
             var orderSummaryAttachments = new List<Attachment>();
@@ -1153,8 +1153,8 @@ namespace Forms.ViewModels
 
                     inspectionReportAttachments.AddRange( _repository.Orders?.Where(order => order.Id == orderId).SelectMany(order =>
                         order.OrderSegment.SelectMany(segment => segment.OrderLine)
-                            .SelectWhere(orderLine => orderLine, orderLine => orderLine.RepairItem.EquipmentId == id))
-                            .SelectWhere(orderLine => orderLine.InspectionResult.Attachment,
+                            .SelectWhere(orderLine => orderLine, orderLine => orderLine.RepairItem?.EquipmentId == id))
+                            .SelectWhere(orderLine => orderLine.InspectionResult?.Attachment,
                                 at => at != null && !string.IsNullOrWhiteSpace(at.FileName)).ToList());
                 }
             }
