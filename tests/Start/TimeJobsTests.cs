@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.Database;
 using Common.WebService;
 using Launcher;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 using Models = Common.Models.Generated;
 
@@ -144,6 +147,50 @@ namespace ServicePro.Tests.Start
             var moved = (await DM.CDB.Table<Models.ActualTime>().FirstAsync(x => x.Id < 0)).StartDateTime.Value;
             Assert.Equal(start.AddMinutes(1), moved);
             Assert.Contains($"Start Time: <{moved.ToLocalTime().ToString(CultureInfo.CurrentCulture)}>", phone.Render());
+        }
+    }
+
+    /// <summary>A company whose Work started status starts a punch clock; On hold is its hold status.</summary>
+    public class StatusPunchClockJobsTests : PhoneTests
+    {
+        protected override string Seed => ServerDataJobsTests.WithOptions(global::Server.ServerHost.DefaultSeed(),
+            ("StartStopPunchClockOnStatusChange", "true"), ("StartPunchClockStatuses", "STARTED"));
+
+        /// <summary>
+        /// Work started on the order's second appointment, offline, puts the first, whose clock
+        /// runs, on hold: its clock stops, and the alerts of both status changes are shown from the
+        /// main thread.
+        /// </summary>
+        [Fact]
+        public async Task StartingAnotherAppointmentPutsTheRunningOneOnHold()
+        {
+            var phone = SignIn();
+            DoAndWaitFor(phone, "tap Appointment: A-3", "Appointments: <First visit>");
+            foreach (var (status, next) in new[] { ("En route", "Arrived"), ("Arrived", "Work started"), ("Work started", "Work completed") })
+                DoAndWaitFor(phone, "tap " + status, next);
+            DoAndWaitFor(phone, "tap >", "Appointments: <Second visit>");
+            DoAndWaitFor(phone, "tap En route", "Arrived");
+            DoAndWaitFor(phone, "tap Arrived", "Work started");
+
+            var offMainThread = new List<bool>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(offMainThread, Page.AlertSignalName,
+                (page, alert) => { lock (offMainThread) offMainThread.Add(Device.IsInvokeRequired); });
+            try
+            {
+                phone.Do("network off");
+                DoAndWaitFor(phone, "tap Work started", "No internet connection");
+                phone.Do("tap Ok");
+                Assert.True(await ServerDataJobsTests.Eventually(() => Task.FromResult(offMainThread.Count == 2)), phone.Render());
+                phone.Do("tap Ok");
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(offMainThread, Page.AlertSignalName);
+            }
+
+            Assert.Equal(400, (await DM.CDB.GetByIdAsync<Models.Appointment>(3)).AppointmentStatusId);
+            Assert.True((await DM.CDB.Table<Common.Models.PunchClock>().FirstAsync(x => x.AppointmentId == 3)).TimerStopped);
+            Assert.Equal(new[] { false, false }, offMainThread);
         }
     }
 }

@@ -538,8 +538,7 @@ namespace Forms.ViewModels
 
                 var stoppedTime = punchClocks?.FirstOrDefault()?.EndedTime;
 
-                // From here on this branch may resume off the main thread.
-                await EntityCreator.AddPunchClockForAppointmentStatus(currentAppointment.OrderId ?? Instance.OrderId, currentAppointment.Id, stoppedTime, newStatus).ConfigureAwait(false);
+                await EntityCreator.AddPunchClockForAppointmentStatus(currentAppointment.OrderId ?? Instance.OrderId, currentAppointment.Id, stoppedTime, newStatus);
 
                 if (punchClocks.Any())
                 {
