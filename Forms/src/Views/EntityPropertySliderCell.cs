@@ -56,12 +56,8 @@ namespace Forms.Views
             SliderItem.Maximum = bindingContext.MaxValue;
             SliderItem.Minimum = bindingContext.MinValue;
 
-            // A null or empty title keeps the previous format, "{0}" at first, which shows just
-            // the number.
-            if (!string.IsNullOrEmpty(bindingContext.Title))
-            {
-                _titleFormatString = bindingContext.Title;
-            }
+            // A null or empty title gives the format "{0}", which shows just the number.
+            _titleFormatString = string.IsNullOrEmpty(bindingContext.Title) ? "{0}" : bindingContext.Title;
            
             // Sets the caption once for the new context, since ValueChanged only fires when the
             // value actually changes. The old value of 0 is ignored.

@@ -9,6 +9,7 @@ using Forms;
 using Microsoft.Extensions.Caching.Memory;
 using ServicePro.Tests.CommonData;
 using ViewModels;
+using ViewModels.Infos;
 using Xamarin.Forms;
 using Xunit;
 
@@ -78,6 +79,23 @@ namespace ServicePro.Tests.Forms.Views
             Assert.Same(viewModel, page.BindingContext);
             // Released as the app releases a closed page's: a sync page stops listening to the sync.
             (viewModel as IDisposable)?.Dispose();
+        }
+
+        /// <summary>
+        /// A slider cell, as a list reuses it, given a record with no title after one with a title
+        /// shows just the number.
+        /// </summary>
+        [Fact]
+        public void ASliderCellGivenAnUntitledRecordShowsJustTheNumber()
+        {
+            var titled = new EntitySliderCellViewModel(3, null, new PropertyCellInfo<double?>());
+            titled.SetTitle("{0} hours");
+            var cell = new global::Forms.Views.EntityPropertySliderCell { BindingContext = titled };
+            Assert.Equal("3 hours", cell.DisplayName.Text);
+
+            cell.BindingContext = new EntitySliderCellViewModel(5, null, new PropertyCellInfo<double?>());
+
+            Assert.Equal("5", cell.DisplayName.Text);
         }
 
         /// <summary>A page info the view model is opened with (an empty one), else nothing or the default.</summary>
