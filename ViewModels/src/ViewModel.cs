@@ -17,6 +17,7 @@ namespace ViewModels
     {
         protected string _title;
         private string _icon;
+        private bool _isComparisonStringGiven;
 
         protected IViewModelLocalization Localizer => Info?.Localization;
 
@@ -124,6 +125,7 @@ namespace ViewModels
                 if (!string.IsNullOrEmpty(comparisionString))
                 {
                     viewInfo.ComparisonString = comparisionString;
+                    _isComparisonStringGiven = true;
                     return;
                 }
 
@@ -147,7 +149,17 @@ namespace ViewModels
             }
         }
 
-        public virtual void SetTitle(string title) => Title = title;
+        public virtual void SetTitle(string title)
+        {
+            Title = title;
+
+            // A comparison string built from the old title is dropped, so the next search builds
+            // it from the new one; a given one stays.
+            if (!_isComparisonStringGiven && Info is ViewInfo viewInfo)
+            {
+                viewInfo.ComparisonString = null;
+            }
+        }
 
         public virtual bool InfoContainsString(string innerString)
         {

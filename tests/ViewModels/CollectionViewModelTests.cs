@@ -118,5 +118,25 @@ namespace ServicePro.Tests.ViewModels
             Assert.Equal(new ICellViewModel[] { added }, first.Items);
             Assert.Equal(new ICellViewModel[] { kept }, second.Items);
         }
+
+        /// <summary>
+        /// A cell searched once is found by its new title after a retitle, not by its old one; a
+        /// comparison string given to a cell stays.
+        /// </summary>
+        [Fact]
+        public void SearchFollowsTheCellsTitleUnlessItsComparisonStringWasGiven()
+        {
+            var cell = new Cell("pump");
+            var given = new Cell("valve");
+            given.SetComparisonString("valve a1");
+
+            Assert.True(cell.InfoContainsString("pump"));
+            cell.SetTitle("fan");
+            given.SetTitle("[obsolete] valve");
+
+            Assert.True(cell.InfoContainsString("fan"));
+            Assert.False(cell.InfoContainsString("pump"));
+            Assert.True(given.InfoContainsString("a1"));
+        }
     }
 }
