@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -63,6 +64,19 @@ namespace ServicePro.Tests.Start
 
             var line = await DM.CDB.Table<Models.OrderLine>().FirstAsync(x => x.LineType == "ServiceTech");
             Assert.Equal(((int?)900, (int?)900, (byte?)1), (line.PayTypeId, line.SMCostTypeId, line.VistaSMCo));
+        }
+
+        /// <summary>Labour of a technician the phone does not hold opens, its craft picker listing the crafts of no PR company.</summary>
+        [Fact]
+        public async Task LaborOfATechNotOnThePhoneOpensWithItsCraft()
+        {
+            var phone = SignIn();
+            await DM.CDB.ExecuteAsync("INSERT INTO OrderLine (Id, OrderSegmentId, LineNumber, LineType, ServiceTechId, Description, IsDeleted) VALUES (900, 1, 1, 'ServiceTech', 6, 'Tech Six', 0)");
+            await DM.CDB.ExecuteAsync("INSERT INTO ActualTime (Id, ServiceTechId, ActualOrderLineId, StartDateTime, EndDateTime, IsDeleted) VALUES (900, 6, 900, ?, ?, 0)", DateTime.UtcNow.AddHours(-2), DateTime.UtcNow.AddHours(-1));
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "tab Labor");
+            DoAndWaitFor(phone, "tap Labor", "Segment:");
+            DoAndWaitFor(phone, "tap Segment:", "Description: [Tech Six]");
+            Assert.Contains("Craft: <[None]>", phone.Render());
         }
 
         /// <summary>A part from the technician's van goes on the order with its unit and the material cost type.</summary>

@@ -126,14 +126,14 @@ namespace Common.Database
                 .ToList();
         }
 
-		public Task<List<T>> GetAllCodesForListAsync<T>(string additionalFilter = "") where T : Code, new()
+		public Task<List<T>> GetAllCodesForListAsync<T>(string additionalFilter = "", params object[] args) where T : Code, new()
 		{
 			string tableName = typeof(T).Name;
-			// The filter is raw SQL. For example, "Closed = 1" becomes "AND Closed = 1", and an
-			// empty filter adds nothing.
+			// The filter is raw SQL, its ? marks taking args. For example, "Closed = 1" becomes
+			// "AND Closed = 1", and an empty filter adds nothing.
 			var af = additionalFilter == string.Empty ? string.Empty : $"AND {additionalFilter}";
 			string query = @"SELECT * FROM `{0}` WHERE IsDeleted = 0 AND DeletedDateTime IS NULL " + af + " ORDER BY SortOrder";
-			return QueryAsync<T>(query.Fmt(tableName));
+			return QueryAsync<T>(query.Fmt(tableName), args);
 		}
 
 		public Task<List<T>> GetAllForListAsync<T>() where T : ModelEntity, new()

@@ -196,7 +196,7 @@ namespace Forms.FieldProviders
 
 				// Only crafts that have at least one labor class that is not deleted are offered.
 				var craftList = await DM.CDB.GetAllCodesForListAsync<Craft>(
-					$"Id IN (SELECT CraftId FROM LaborClass WHERE IsDeleted = 0) AND VistaPRCo = {tech?.VistaPRCo.GetValueOrDefault()}");
+					"Id IN (SELECT CraftId FROM LaborClass WHERE IsDeleted = 0) AND VistaPRCo = ?", tech?.VistaPRCo ?? 0);
 
 				_craftCell = (EntityPickerViewModel<Craft>)CellBuilder.Build(GetCraftIdFVS(visibilitySettings), () => CellProvider.Instance.GetPicker<Craft>(nameof(OrderLine.CraftId), line.CraftId, craftList,
 					true, false, false, LLR.Instance.Craft,
