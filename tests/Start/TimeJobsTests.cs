@@ -27,9 +27,9 @@ namespace ServicePro.Tests.Start
         static async Task<Models.ActualTime> NewLabour() => (await DM.CDB.Table<Models.ActualTime>().ToListAsync()).Single(x => x.Id < 0);
 
         /// <summary>
-        /// Labour added on the appointment's Labor tab: an end before the start is refused with the
-        /// app's message; the entry is listed with its type, kept in the company database and sent
-        /// up on the next sync.
+        /// Labour added on the appointment's Labor tab: an end before the start and a cleared end are
+        /// refused with the app's messages; the entry is listed with its type, kept in the company
+        /// database and sent up on the next sync.
         /// </summary>
         [Fact]
         public async Task LabourIsAddedListedStoredAndSynced()
@@ -53,6 +53,11 @@ namespace ServicePro.Tests.Start
             await Until(phone, async () => (await NewLabour()).LaborTypeId == 2);
             Type(phone, "End Time", start.AddHours(1.5));
             await Until(phone, async () => (await NewLabour()).TotalHours == 1.5);
+            // A cleared end is refused with the app's message and put back.
+            phone.Do("type End Time");
+            Assert.True(phone.WaitFor("The End Time is a required value", TimeSpan.FromSeconds(30)), phone.Render());
+            phone.Do("tap Ok");
+            await Until(phone, async () => (await NewLabour()).EndDateTime == start.AddHours(1.5).ToUniversalTime());
 
             DoAndWaitFor(phone, "back", start.ToString(pattern) + "-" + start.AddHours(1.5).ToString(pattern) + " - 1h 30m Overtime");
             var stored = await NewLabour();

@@ -421,9 +421,9 @@ namespace Forms.FieldProviders
 			//This event gets called every change to the datetime value
 			//Make sure that it's finalized before running the below code
 			var endCell = sender as EntityDateTimeCellViewModel;
-			// A null end value is dropped here, so the "end time required" branch below never runs
-			// from this handler.
-			if (_endTimeChangedLock || endCell?.Value == null)
+			// A cleared end goes on to the "end time required" branch below, past the confirmation
+			// of an end that a technician without edit rights sets.
+			if (_endTimeChangedLock || endCell == null)
 				return;
 
 			_endTimeChangedLock = true;
@@ -433,7 +433,7 @@ namespace Forms.FieldProviders
 			// Without the ACTUAL_TIME right, the end time is checked against the cell's start
 			// value and confirmed before it is locked. The overlap check further down is then
 			// skipped, because it also requires that right.
-			if (!canEditActualTime)
+			if (!canEditActualTime && endCell.Value != null)
 			{
 				var oldStart = _startTimeCell?.Value?.ToUniversalTime();
 				var newStart = endCell.Value?.ToUniversalTime();
