@@ -154,5 +154,23 @@ namespace ServicePro.Tests.Start
                 PictureFileMedia.PictureFile = camera;
             }
         }
+
+        /// <summary>
+        /// Deleting a note ends only once the work it passes on has (a photo note's photo is deleted
+        /// so): the notes list reloaded after the deletion finds that work done.
+        /// </summary>
+        [Fact]
+        public async Task ANotesDeletionEndsAfterTheWorkItPassesOn()
+        {
+            OpenAppointment();
+            var passedOn = new TaskCompletionSource<bool>();
+            var cell = global::Forms.Providers.CellProvider.Instance.GetEntityCellViewModel(1, "note", null, null);
+            var deleting = ItemDeletionHelper.Instance.Delete<Models.OrderNote, global::ViewModels.ICellViewModel>(cell, async note => await passedOn.Task);
+
+            Assert.NotSame(deleting, await Task.WhenAny(deleting, Task.Delay(3000)));
+            Assert.Null(await DM.CDB.GetByIdAsync<Models.OrderNote>(1));
+            passedOn.SetResult(true);
+            await deleting;
+        }
     }
 }

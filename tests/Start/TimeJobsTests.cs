@@ -79,6 +79,27 @@ namespace ServicePro.Tests.Start
         }
 
         /// <summary>
+        /// Labour on the repair item whose order line a payment line takes (the back office billed
+        /// it) is not deleted from the repair item's Labor section: the app says it is paid.
+        /// </summary>
+        [Fact]
+        public async Task PaidLabourIsNotDeletedFromTheRepairItem()
+        {
+            var phone = SignIn();
+            // The seeded labour, logged to the order's repair item.
+            await DM.CDB.ExecuteAsync("UPDATE OrderLine SET RepairItemId = 1 WHERE Id = 2");
+            await DM.CDB.InsertAsync(new Models.PaymentLine { Id = 1, PaymentId = 1, OrderLineId = 2 });
+            DoAndWaitFor(phone, "tap Rooftop unit not cooling", "Gate code");
+            DoAndWaitFor(phone, "tap Repair Items", "Rooftop unit 1");
+            DoAndWaitFor(phone, "tap Rooftop unit 1", "Tech One 1h 30m");
+            DoAndWaitFor(phone, "tap Delete", "delete all labor for Tech One");
+            DoAndWaitFor(phone, "tap Ok", "has already been paid");
+
+            Assert.NotNull(await DM.CDB.GetByIdAsync<Models.OrderLine>(2));
+            Assert.NotNull(await DM.CDB.GetByIdAsync<Models.ActualTime>(1));
+        }
+
+        /// <summary>
         /// A punch clock added on the appointment's tab is punched in and out: the clock stops,
         /// its technician's labour is made, and the Punch Clocks menu entry lists it.
         /// </summary>

@@ -99,7 +99,7 @@ namespace Forms.Helpers
 
 		#region Overloads For Tasks That Need To Be Deleted From Non Worker Thread
 
-		public async Task Delete<TResult, TCell>(TCell cvm, Action<TResult> extraOperations)
+		public async Task Delete<TResult, TCell>(TCell cvm, Func<TResult, Task> extraOperations)
 			where TResult : ModelEntity, new()
 			where TCell : global::ViewModels.ICellViewModel
 		{
@@ -111,17 +111,17 @@ namespace Forms.Helpers
 			{
 				return;
 			}
-			await DM.CDB.RunInTransactionAsync(conn => DM.CDB.DeleteModel<TResult>(conn, itemToDelete.Id)).ContinueWith(t =>
+			await DM.CDB.RunInTransactionAsync(conn => DM.CDB.DeleteModel<TResult>(conn, itemToDelete.Id)).ContinueWith(async t =>
 			{
 				if (t.Status != TaskStatus.RanToCompletion)
 				{
 					return;
 				}
 				PerformRemove(cvm);
-				// Async lambdas passed as Action<TResult> become async void. Delete returns before
-				// their database work finishes, and their exceptions never reach the caller.
-				extraOperations?.Invoke(itemToDelete);
-			});
+				// Delete returns once extraOperations' database work has finished, and its
+				// exceptions reach the caller.
+				await (extraOperations?.Invoke(itemToDelete) ?? Task.CompletedTask);
+			}).Unwrap();
 		}
 
 		public async Task Delete<TResult, TSubResult, TCell>(TCell cvm)
@@ -139,7 +139,7 @@ namespace Forms.Helpers
 			});
 		}
 
-		protected async Task Delete<TResult, TSubResult, TCell>(TCell cvm, Action<TResult> extraOperations)
+		protected async Task Delete<TResult, TSubResult, TCell>(TCell cvm, Func<TResult, Task> extraOperations)
 			where TResult : ModelEntity, new()
 			where TSubResult : ModelEntity, new()
 			where TCell : global::ViewModels.ICellViewModel
@@ -149,15 +149,15 @@ namespace Forms.Helpers
 			{
 				return;
 			}
-			await DM.CDB.RunInTransactionAsync(conn => DM.CDB.DeleteModel<TResult, TSubResult>(conn, itemToDelete.Id)).ContinueWith(t =>
+			await DM.CDB.RunInTransactionAsync(conn => DM.CDB.DeleteModel<TResult, TSubResult>(conn, itemToDelete.Id)).ContinueWith(async t =>
 			{
 				if (t.Status != TaskStatus.RanToCompletion)
 				{
 					return;
 				}
 				PerformRemove(cvm);
-				extraOperations?.Invoke(itemToDelete);
-			});
+				await (extraOperations?.Invoke(itemToDelete) ?? Task.CompletedTask);
+			}).Unwrap();
 		}
 
 		public async Task DeleteActualTimeOnMultiServiceTech<TCell>(TCell cvm)
@@ -187,8 +187,14 @@ namespace Forms.Helpers
 			{
 				return;
 			}
+			if (!await ShouldDeleteOrderLineAsync(line.Id))
+			{
+				await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileCannotDelete,
+					LLR.Instance.CannotDeleteOrderLine, LLR.Instance.MobileOk);
+				return;
+			}
 
-			await DM.CDB.DeleteModelAsync<OrderLine, ServiceTech>(line.Id).ContinueWith(t =>
+			await DM.CDB.DeleteModelAsync<OrderLine, ServiceTech>(line.Id).ContinueWith(async t =>
 			{
 				if (t.Status != TaskStatus.RanToCompletion)
 				{
@@ -196,9 +202,9 @@ namespace Forms.Helpers
 				}
 
 				PerformRemove(cvm);
-				// This transaction is not awaited, so the delete message below can be sent before
-				// these ActualTime and PunchClockTechEntry rows are gone.
-				DM.CDB.RunInTransactionAsync(conn =>
+				// The delete message below is sent once these ActualTime and PunchClockTechEntry
+				// rows are gone.
+				await DM.CDB.RunInTransactionAsync(conn =>
 				{
 					var actualTimes = conn.Table<ActualTime>().Where(x => x.ActualOrderLineId == line.Id).ToList();
 					if (actualTimes.Any())
@@ -208,7 +214,7 @@ namespace Forms.Helpers
 
 					conn.Execute($"DELETE FROM {nameof(PunchClockTechEntry)} WHERE {nameof(PunchClockTechEntry.OrderLineId)} = {line.Id}", Array.Empty<object>());
 				}).ConfigureAwait(false);
-			});
+			}).Unwrap();
 			
 			MessagingCenter.Send(this,MessagingCenterHelper.GetDeleteMessageForHelper(cvm, nameof(ActualTime)));
 		}
@@ -275,8 +281,15 @@ namespace Forms.Helpers
 
 		public async Task DeleteServiceTechLaborLine<TCell>(TCell cvm) where TCell : global::ViewModels.ICellViewModel
 		{
-			// Unlike the other order-line deletions, this path does no PaymentLine check before
-			// removing the parent OrderLine.
+			// As in the other order-line deletions, nothing is deleted once a PaymentLine
+			// references the parent OrderLine.
+			var entry = await DM.CDB.GetByIdAsync<PunchClockTechEntry>(cvm.EntityId);
+			if (!await ShouldDeleteOrderLineAsync(entry?.OrderLineId ?? 0))
+			{
+				await FormsDialoger.Instance.DisplayAlert(LLR.Instance.MobileCannotDelete,
+					LLR.Instance.CannotDeleteOrderLine, LLR.Instance.MobileOk);
+				return;
+			}
 			await Delete<PunchClockTechEntry, TCell>(cvm, async pcte =>
 			{
 				var ol = await DM.CDB.GetByIdAsync<OrderLine>(pcte.OrderLineId);
