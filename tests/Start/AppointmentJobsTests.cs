@@ -163,10 +163,12 @@ namespace ServicePro.Tests.Start
         public async Task ANotesDeletionEndsAfterTheWorkItPassesOn()
         {
             OpenAppointment();
+            var started = new TaskCompletionSource<bool>();
             var passedOn = new TaskCompletionSource<bool>();
             var cell = global::Forms.Providers.CellProvider.Instance.GetEntityCellViewModel(1, "note", null, null);
-            var deleting = ItemDeletionHelper.Instance.Delete<Models.OrderNote, global::ViewModels.ICellViewModel>(cell, async note => await passedOn.Task);
+            var deleting = ItemDeletionHelper.Instance.Delete<Models.OrderNote, global::ViewModels.ICellViewModel>(cell, async note => { started.SetResult(true); await passedOn.Task; });
 
+            await started.Task.WaitAsync(TimeSpan.FromSeconds(30));
             Assert.NotSame(deleting, await Task.WhenAny(deleting, Task.Delay(3000)));
             Assert.Null(await DM.CDB.GetByIdAsync<Models.OrderNote>(1));
             passedOn.SetResult(true);
